@@ -3,7 +3,6 @@ using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI.HtmlControls;
 using PortalComponent;
-using PortalComponent.BL.InformationCreator;
 using PortalComponent.BL.DataAccess;
 using PortalComponent.UI;
 using PortalComponent.UI.Page;

@@ -85,11 +85,11 @@ namespace Portal
 	namespace Community
 	{
 		/// <summary>
-		/// Community pages use the same page-state type as the admin pages.
+		/// Community pages use the community page-state type, which adds ForumID.
 		/// </summary>
 		public class Template : TemplateBase
 		{
-			public Admin.Current Current = new Admin.Current();
+			public Portal.Community.Current Current = new Portal.Community.Current();
 		}
 	}
 	#endregion

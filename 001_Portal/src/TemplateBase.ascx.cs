@@ -14,8 +14,6 @@ using PortalComponent.UI;
 using PortalComponent.BL;
 using PortalComponent.UI.Menu;
 using PortalComponent.UI.Page;
-using PortalComponent.DB;
-using PortalComponent.UI.HomeItem;
 
 namespace Portal
 {
@@ -29,7 +27,7 @@ namespace Portal
 
 		public PageClose PageClose;
 		public PageOpen PageOpen;       
-        public Menu Menu;
+        public PortalComponent.UI.Menu.Menu Menu;
 
         bool mNeedLogin = true;
         public bool NeedLogin
@@ -711,7 +709,7 @@ namespace Portal
 
             //2、构造菜单
             string lXmlFileName = Server.MapPath(string.Format("{0}Menu.xml", this.BaseUrl));
-            Menu = new Menu(this.BaseUrl, lXmlFileName, this.ActivePageMenuName, this.ClientImagesLogicalPath);
+            Menu = new PortalComponent.UI.Menu.Menu(this.BaseUrl, lXmlFileName, this.ActivePageMenuName, this.ClientImagesLogicalPath);
             PageOpen = new PageOpen(this.mUserName, Menu, this.BaseUrl, this.WholeUrl, this.ClientImagesLogicalPath, this.CurrentBase.PrintFriendly, mUserAdminEditor);
             PageClose = new PageClose(this.mUserName, Menu, this.BaseUrl, this.ClientImagesLogicalPath, this.CurrentBase.PrintFriendly);
             CheckLogin(lFormsAuthenticationTicket);

@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using System.Web;
 using ICSharpCode.SharpZipLib.Zip;
 
-using PortalComponent.DALC;
 using PortalComponent.UI;
 
 namespace PortalComponent {

@@ -14,12 +14,9 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Resources;
 using ICSharpCode.SharpZipLib.Core;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Zip;
 using PortalComponent.BL.DataAccess;
-using PortalComponent.Upgrade;
-using PortalComponent.Module;
-using PortalComponent.DataInitializer;
 
 namespace PortalComponent
 {

@@ -10,7 +10,6 @@ using System.IO;
 using System.Web.Caching;
 using System.Security.Cryptography;
 using ICSharpCode.SharpZipLib.Zip;
-using UrlRewriting.Net.UrlRewrite;
 
 
 #endregion

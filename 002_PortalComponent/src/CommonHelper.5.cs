@@ -12,8 +12,6 @@ using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Drawing;
 using UrlRewrite;
-using PortalComponent.BIZ;
-using PortalComponent.DAO;
 using PortalComponent.UI;
 using PortalComponent.UI.LayoutTemplates;
 

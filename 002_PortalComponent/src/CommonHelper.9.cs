@@ -11,7 +11,7 @@ using PortalComponent.UI.PortalInput;
 using PortalComponent.UI.WebVideo;
 using ICSharpCode.SharpZipLib;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 
 namespace PortalComponent
 {
@@ -196,7 +196,7 @@ namespace PortalComponent
                         // resources are rendered on one page.
                         string vRandomAnchorGuid = SimpleGuid();
                         ResourceTypeEnum vResourceType = ResourceType(vOriginalFileInfo);
-                        if (vResourceType == ResourceTypeEnum.Image)
+                        if (vResourceType == ResourceTypeEnum.Picture)
                         {
                             #region ##
                             // The on-page view is scaled into 450x237 by the same rule as the

@@ -199,4 +199,47 @@ namespace PortalComponent {
         /// </summary>
         Revoke
     }
+
+    /// <summary>
+    /// 文本框样式类（名称用作 CSS 类名）
+    /// </summary>
+    public enum TextBoxEnum {
+        TextBox,
+        TinyMce
+    }
+
+    /// <summary>
+    /// 文件框样式类（名称用作 CSS 类名）
+    /// </summary>
+    public enum FileEnum {
+        File
+    }
+
+    /// <summary>
+    /// 代码样式类（名称用作 CSS 类名）
+    /// </summary>
+    public enum CodeEnum {
+        Code
+    }
+
+    /// <summary>
+    /// Cookie 名称
+    /// </summary>
+    public enum CookieName {
+        AuthenticationTicket
+    }
+
+    /// <summary>
+    /// 选项名称
+    /// </summary>
+    public enum OptionName {
+        CookieExpireInMinute
+    }
+
+    /// <summary>
+    /// 页面模式的公共查询参数名称
+    /// </summary>
+    public enum PageModeCommonKey {
+        ActivePageMenuName
+    }
 }

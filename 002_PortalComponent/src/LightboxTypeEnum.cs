@@ -33,7 +33,35 @@ namespace PortalComponent
 		/// <summary>
 		/// iFrame
 		/// </summary>
-		iFrame
+		iFrame,
+		Alert,
+		BlackImageTooltip,
+		BoxBlank,
+		BoxError,
+		BoxInfo,
+		Chooser,
+		Competent,
+		Confirm,
+		Debug,
+		Done,
+		Edit,
+		Empty,
+		Enquiry,
+		ErrorMessage,
+		ErrorReport,
+		Image,
+		Info,
+		Information,
+		Message,
+		MessageBox,
+		MessageOrigin,
+		None,
+		NormalWithCookie,
+		Permanent,
+		ResourceMove,
+		Waiting,
+		Warn,
+		WarningMessage
 	}
 	#endregion
 }

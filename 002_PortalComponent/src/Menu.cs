@@ -84,10 +84,6 @@ namespace
     .
     GZip
     ;
-  using UrlRewriting
-    .
-    Configuration
-    ;
   public
     partial
     class
@@ -110,7 +106,7 @@ namespace
       foreach (MainMenu m in mMainMenus) {
         // A hidden entry is still listed only when its EditorPermission is ChiefEditor. Every
         // other hidden entry is skipped for everyone.
-        if (m.Hidden == false || (m.Hidden == true && m.EditorPermission == (int)MainMenu.EditorPermissionEnum.ChiefEditor)) {
+        if (m.Hidden == false || (m.Hidden == true && m.EditorPermission == (int)EditorPermissionEnum.ChiefEditor)) {
           // System menus are never drawn in this bar.
           if (m.IsSystemMenu == false) {
             // An admin menu counts only for a signed-in user (a non-blank UserName) whose
@@ -152,7 +148,7 @@ namespace
       // Second pass: draws each entry. The filters repeat the counting pass exactly, so MenuSeq
       // runs from 1 to MenuCount.
       foreach (MainMenu m in mMainMenus) {
-        if (m.Hidden == false || (m.Hidden == true && m.EditorPermission == (int)MainMenu.EditorPermissionEnum.ChiefEditor)) {
+        if (m.Hidden == false || (m.Hidden == true && m.EditorPermission == (int)EditorPermissionEnum.ChiefEditor)) {
           if (m.IsSystemMenu == false) {
             if (m.IsAdminMenu == false || (m.IsAdminMenu == true && UserName.Trim().Length >= 1 && UserAdminEditor == 1)) {
               // MenuSeq is 1-based and is only raised for drawn entries. On the last drawn entry
@@ -175,7 +171,7 @@ namespace
               // unless the hover-panel style sets it below.
               MenuWidth = 1;
               // 显示引导当前主菜单的工具链接
-              if ((m.EditorPermission == (int)MainMenu.EditorPermissionEnum.ChiefEditor && m.IsAdminMenu == false) || (m.IsCommunityMenu == true && UserAdmin == 1)) {
+              if ((m.EditorPermission == (int)EditorPermissionEnum.ChiefEditor && m.IsAdminMenu == false) || (m.IsCommunityMenu == true && UserAdmin == 1)) {
                 // A knowledge entry takes this branch. A community entry drops to the else-if,
                 // which checks UserAdmin again.
                 if (m.IsCommunityMenu == false) {

@@ -2,7 +2,6 @@ using System.Web;
 using System.Web.SessionState;
 using System.Data.SqlClient;
 using PortalComponent.BL.DataAccess;
-using PortalComponent.DataSetTableAdapters;
 namespace PortalComponent
 {
     /// <summary>

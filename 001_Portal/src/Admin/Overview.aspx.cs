@@ -40,7 +40,7 @@ namespace Portal.Admin
 				// Anchor that #UiBookmark links and form posts jump to.
 				lStringBuilderUserInterFace.Append("<a name='UiBookmark' id='UiBookmark'></a>");
 
-				PortalRoundCornerGrid lPortalRoundCornerGrid = new PortalRoundCornerGrid(PortalRoundCornerGridEnum.NormalWithoutWrapupLine, CommonHelper.GetResourceString("Menu_Xml_AdminOverview_Title", "系统后台管理"));
+				PortalRoundCornerGrid lPortalRoundCornerGrid = new PortalRoundCornerGrid(PortalRoundCornerGridEnum.Grid, CommonHelper.GetResourceString("Menu_Xml_AdminOverview_Title", "系统后台管理"));
 				lStringBuilderUserInterFace.Append(lPortalRoundCornerGrid.Render());
 
 				OverviewUI lOverviewUI = new OverviewUI(UserName, BaseUrl, ThisContextPage, ClientImagesLogicalPath);

@@ -6,7 +6,6 @@ using PortalComponent.UI;
 using PortalComponent.UI.Admin.Resource;
 using PortalComponent.UI.Admin.Knowledge;
 using PortalComponent.UI.Admin.Community;
-using PortalComponent.UI.Admin.Media;
 
 namespace Portal.Admin
 {

@@ -33,7 +33,7 @@ namespace Portal.Admin
 				// Anchor that #UiBookmark links jump to.
 				lStringBuilderUserInterFace.Append("<a name='UiBookmark' id='UiBookmark'></a>");
 
-				PortalRoundCornerGrid lPortalRoundCornerGrid = new PortalRoundCornerGrid(PortalRoundCornerGridEnum.NormalWithoutWrapupLine, CommonHelper.GetResourceString("SystemMenu_ASPX_UserInterFace_SystemMenu_Title", "系统菜单"));
+				PortalRoundCornerGrid lPortalRoundCornerGrid = new PortalRoundCornerGrid(PortalRoundCornerGridEnum.Grid, CommonHelper.GetResourceString("SystemMenu_ASPX_UserInterFace_SystemMenu_Title", "系统菜单"));
 				lStringBuilderUserInterFace.Append(lPortalRoundCornerGrid.Render());
 
 				lStringBuilderUserInterFace.Append(string.Format("<table {0}>\n", "width='100%' border='0' cellspacing='0' cellpadding='20'"));

@@ -8,8 +8,6 @@ using PortalComponent.UI;
 using PortalComponent.UI.Menu;
 using PortalComponent.UI.Page;
 using PortalComponent.BL;
-using PortalComponent.DB;
-using PortalComponent.UI.HomeItem;
 
 namespace Portal.Admin
 {

@@ -10,7 +10,7 @@ namespace Portal.Community
 	/// <summary>
 	/// 翻译 
 	/// </summary>
-	public class Current : Portal.Module.CurrentBase
+	public class Current : Portal.CurrentBase
 	{
 		/// <summary>
 		/// 论坛版面标识符(由用户自己定义).

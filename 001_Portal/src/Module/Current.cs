@@ -8,7 +8,7 @@ namespace Portal.Module
 	/// <summary>
 	/// 翻译 
 	/// </summary>
-	public class Current :Portal.Module.CurrentBase
+	public class Current :Portal.CurrentBase
 	{
 	}
 	

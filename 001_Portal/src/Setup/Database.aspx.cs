@@ -4,10 +4,6 @@ using System.Xml.XPath;
 using System.Diagnostics;
 using System.Data.SqlClient;
 using PortalComponent;
-using PortalComponent.PortalCustomer;
-using PortalComponent.PortalInterFace;
-using PortalComponent.PortalStruct;
-using PortalComponent.Content;
 
 namespace Portal.Setup
 {

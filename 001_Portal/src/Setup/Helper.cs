@@ -270,7 +270,7 @@ namespace Portal.Setup
 				// The first check lists the members of db_owner and compares names
 				// case-insensitively, ignoring surrounding spaces, with the login that was
 				// supplied.
-				DataAccess.ExecuteSQL sDataAccess = new DataAccess.ExecuteSQL(sConnectionString, "exec dbo.sp_helprolemember N'db_owner' ");
+				PortalComponent.BL.DataAccess.ExecuteSQL sDataAccess = new PortalComponent.BL.DataAccess.ExecuteSQL(sConnectionString, "exec dbo.sp_helprolemember N'db_owner' ");
 				DataTable sDataTable = (DataTable) sDataAccess.Execute(ExecuteSQLReturnObjectTypeEnum.DataTable);
 
 				if (sDataTable.Rows.Count>0)

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using PortalComponent;
 using PortalComponent.BL.DataAccess;
-using PortalComponent.BL.InformationCreator;
 using PortalComponent.UI;
 
 namespace Portal.Setup
@@ -167,7 +166,7 @@ namespace Portal.Setup
 						if(Cultures != null && Cultures.Trim().Length > 0)
 						{
 							ExecuteSQL esu2 = new ExecuteSQL(DatabaseConnectionString, String.Format("UPDATE dbo.[Option] SET Value=N'{0}' WHERE [Key]=N'Cultures' ", EscapeSqlLiteral(Cultures)));
-							Boolean result2 = (Boolean)esu2.Execute(ExecuteSQLReturnObjectTypeEnum.ScalarReturnBoolean);
+							Boolean result2 = (Boolean)esu2.Execute(ExecuteSQLReturnObjectTypeEnum.Boolean);
 						}
 						
 						if(!Helper.MigrateFlag())

@@ -113,9 +113,9 @@ namespace PortalComponent.BL
                     mPortrait.SaveAs(mRealPortraitName);
 
                     System.IO.FileInfo FileInfo = new System.IO.FileInfo(mRealPortraitName);
-                    if (CommonHelper.ResourceType(FileInfo) == PortalComponent.BL.ResourceTypeEnum.Picture)
+                    if (CommonHelper.ResourceType(FileInfo) == PortalComponent.ResourceTypeEnum.Picture)
                     {
-                        PortalComponent.BL.CommonHelper.ScalePicture(FileInfo.FullName, mAutoScale);
+                        PortalComponent.CommonHelper.ScalePicture(FileInfo.FullName, mAutoScale);
                     }
                 }
             }

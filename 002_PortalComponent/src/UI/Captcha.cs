@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Xml.Serialization;
 using PortalComponent;
 using System.Text;
-using PortalComponent.BL.TreeView;
 using System.Text.RegularExpressions;
 using System.Security.Cryptography;
 using ICSharpCode.SharpZipLib.GZip;

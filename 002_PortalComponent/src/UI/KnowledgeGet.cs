@@ -7,8 +7,6 @@ using System.Web;
 using System.Threading;
 using System.Xml.Xsl;
 using PortalComponent.UI.Menu;
-using PortalComponent.UI.Menu.PageMenus;
-using PortalComponent.UI.Menu.SubMenus;
 using PortalComponent.UI.PortalDataPresentation;
 using PortalComponent.BL.DataAccess;
 

@@ -10,8 +10,6 @@ using System.Text.RegularExpressions;
 
 using PortalComponent.BL;
 using PortalComponent.UI.Menu;
-using PortalComponent.Application;
-using PortalComponent.Component;
 
 namespace PortalComponent.UI
 {

@@ -11,7 +11,6 @@ using PortalComponent.BL;
 using PortalComponent.BL.PortalFuscator;
 using PortalComponent.UI;
 using PortalComponent.UI.PortalInput;
-using PortalComponent.UI.PortalOutput;
 
 using PortalComponent.UI.PortalDataPresentation;
 

@@ -463,7 +463,7 @@ namespace PortalComponent.UI
           sb.Append("</table> \n");
         }
         // replace image icon
-        else if (CommonHelper.ResourceType(resourceFileInfo)==ResourceTypeEnum.Image)
+        else if (CommonHelper.ResourceType(resourceFileInfo)==ResourceTypeEnum.Picture)
         {
           sb.AppendFormat("<table style='width:1px;height:1px;' cellspacing='0' cellpadding='0'> \n");
           sb.Append("<tr><td> \n");

@@ -7,7 +7,6 @@ using System.Threading;
 using System.Data;
 using System.Data.SqlClient;
 using PortalComponent.BL.DataAccess;
-using PortalComponent.DataSetTableAdapters;
 namespace PortalComponent.UI
 {
     /// <summary>

@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 
 using PortalComponent;
 using PortalComponent.BL.Admin.Community;
-using PortalComponent.SiteControl;
 using PortalComponent.UI;
 using PortalComponent.UI.Admin.Community;
 using PortalComponent.UI.Page;

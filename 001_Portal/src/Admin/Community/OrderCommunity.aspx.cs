@@ -2,7 +2,6 @@ using System;
 
 using PortalComponent;
 using PortalComponent.BL.Admin.Community;
-using PortalComponent.SiteControl;
 using PortalComponent.UI;
 using PortalComponent.UI.Menu;
 using PortalComponent.UI.Page;
@@ -18,7 +17,7 @@ namespace Portal.Admin.Community
         /// Replaced in Page_Load by the CommunityDirectory query value, which defaults to
         /// "Community".
         /// </summary>
-        private CommunityDirectoryEnum mCommunityDirectory = CommunityDirectoryEnum.Domain;
+        private CommunityDirectoryEnum mCommunityDirectory = CommunityDirectoryEnum.Community;
         private int mCommunityItem = 0;
         /// <summary>
         /// Passed through to CommunityOrder; when the query string has no Action, the value comes

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 
 using PortalComponent;
-using PortalComponent.SiteControl;
 using PortalComponent.UI;
 using PortalComponent.UI.Admin.Community;
 using PortalComponent.UI.Page;

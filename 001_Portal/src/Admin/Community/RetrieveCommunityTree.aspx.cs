@@ -175,7 +175,7 @@ namespace Portal.Admin.Community
 								// In edit mode, each node gets a hover menu. The panel markup is
 								// collected in sbFreeMenu and written after the list, so the
 								// panels sit outside the ul.
-								Free_Menu_Type_Enum FreeMenuType=Free_Menu_Type_Enum.Community;
+								Free_Menu_Type_Enum FreeMenuType=Free_Menu_Type_Enum.Main;
 
 								string MenuEditUrl=CommonHelper.AttachMenuContextPageMode2Url(string.Format("{0}Admin/Community/ModifyCommunity.aspx",BaseUrl),myActivePageMenuName,PageModeEnum.CrossBrowserDialog);
 								string MenuHideUrl=CommonHelper.AttachMenuContextPageMode2Url(string.Format("{0}Admin/Community/HideCommunity.aspx",BaseUrl),myActivePageMenuName,PageModeEnum.CrossBrowserDialog);

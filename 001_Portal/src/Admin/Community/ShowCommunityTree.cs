@@ -9,7 +9,6 @@ using System.Text.RegularExpressions;
 using PortalComponent;
 using PortalComponent.UI;
 using PortalComponent.UI.Page;
-using PortalComponent.UI.TabContainer;
 using PortalComponent.UI.Admin.Community;
 using PortalComponent.BL;
 using PortalComponent.BL.Admin.Community;
@@ -128,8 +127,8 @@ namespace Portal.Admin.Community
 			}
 			catch(Exception ex)
 			{
-				ErrorReport errorReport = new ErrorReport(this.BaseUrl, this.ClientImagesLogicalPath, CommonHelper.GetResourceString("ShowCommunityTree_ASPX_BusinessLogicDelete_ErrorTitle"), 
-					ex.Message, CommonHelper.GetResourceString("ShowCommunityTree_ASPX_BusinessLogicDelete_ErrorAction"), "javascript:history.go(-2);");
+				ErrorReport errorReport = new ErrorReport(this.BaseUrl, this.ClientImagesLogicalPath, CommonHelper.GetResourceString("ShowCommunityTree_ASPX_BusinessLogicDelete_ErrorTitle", "删除选定的社区条目"), 
+					ex.Message, CommonHelper.GetResourceString("ShowCommunityTree_ASPX_BusinessLogicDelete_ErrorAction", "返回"), "javascript:history.go(-2);");
 				this.PageClose.LightboxMessage = errorReport.Render();
 				this.PageClose.LightboxOn = true;
 				this.PageClose.LightboxType = LightboxTypeEnum.WarningMessage;
@@ -191,7 +190,7 @@ namespace Portal.Admin.Community
 			try
 			{
 				CommunityTree rendering = new CommunityTree(this.UserName, this.BaseUrl, this.ThisContextPage, this.ClientImagesLogicalPath,  
-					true, CommunityTreeRadioOptionEnum.Control, 0);
+					true, CommunityTreeRadioOptionEnum.None, 0);
 				Response.Write(rendering.Render());
 			}
 			catch(Exception ex)

@@ -9,12 +9,8 @@ using System.Text;
 using PortalComponent;
 using PortalComponent.UI;
 using PortalComponent.UI.Page;
-using PortalComponent.UI.TabContainer;
-using PortalComponent.UI.Admin.Column;
 using PortalComponent.UI.Admin.DesignAssistant;
 using PortalComponent.BL;
-using PortalComponent.BL.Column;
-using PortalComponent.BL.DesignAssistant;
 
 namespace Portal.Admin.DesignAssistant
 {

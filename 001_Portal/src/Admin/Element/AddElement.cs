@@ -9,11 +9,9 @@ using System.Text;
 using PortalComponent;
 using PortalComponent.UI;
 using PortalComponent.UI.Page;
-using PortalComponent.UI.TabContainer;
 using PortalComponent.UI.Admin.DesignAssistant;
 using PortalComponent.UI.Admin.Element;
 using PortalComponent.BL;
-using PortalComponent.BL.DesignAssistant;
 using PortalComponent.BL.Admin.Element;
 
 namespace Portal.Admin.Element
@@ -101,16 +99,16 @@ namespace Portal.Admin.Element
 				{
 					if(this.mBannerLayerCommand.Trim().Length > 0)
 					{
-						// The target is Home when MainDirectoryName is empty, Item when it matches
-						// the admin menu name, and Directory otherwise.
-						BannerLayerTypeEnum bannerLayerType = BannerLayerTypeEnum.Home;
+						// The target is Default when MainDirectoryName is empty, MainDirectoryAdmin when it
+						// matches the admin menu name, and MainDirectory otherwise.
+						BannerLayerTypeEnum bannerLayerType = BannerLayerTypeEnum.Default;
 						string mainDirectoryName = this.GetQueryString("MainDirectoryName");
 						if(mainDirectoryName.Trim().Length > 0)
 						{
 							if(mainDirectoryName.Trim().ToLower() == this.Menu.AdminMenuName().Trim().ToLower())
-								bannerLayerType = BannerLayerTypeEnum.Item;
+								bannerLayerType = BannerLayerTypeEnum.MainDirectoryAdmin;
 							else
-								bannerLayerType = BannerLayerTypeEnum.Directory;
+								bannerLayerType = BannerLayerTypeEnum.MainDirectory;
 						}
 						PortalComponent.BL.Admin.BannerLayerCommands instructorObjBannerLayerCommands = new PortalComponent.BL.Admin.BannerLayerCommands(this.UserName, this.ClientImagesLogicalPath, 
 							bannerLayerType, mainDirectoryName, this.mBannerLayerCommand);

@@ -9,7 +9,6 @@ using System.Text;
 using PortalComponent;
 using PortalComponent.UI;
 using PortalComponent.UI.Page;
-using PortalComponent.UI.TabContainer;
 using PortalComponent.UI.Admin.Element;
 using PortalComponent.BL.Admin.Element;
 

@@ -4,7 +4,6 @@ using PortalComponent.UI;
 using PortalComponent.UI.Menu;
 using PortalComponent.UI.Admin;
 using PortalComponent.UI.Admin.Knowledge;
-using PortalComponent.FileStream;
 using PortalComponent.BL.Admin.Knowledge;
 
 namespace Portal.Admin.Knowledge
@@ -118,7 +117,7 @@ namespace Portal.Admin.Knowledge
 						// A subdirectory added from the system entry page lives under the system
 						// entry menu and returns to its first page menu. Other subdirectories
 						// return to the overview page of the active main menu.
-						if(this.ActivePageMenuName.Trim().ToLower() == SystemPageMenuNameEnum.SystemEntry.ToString().Trim().ToLower())
+						if(this.ActivePageMenuName.Trim().ToLower() == SystemPageMenuNameEnum.System_System_Entry.ToString().Trim().ToLower())
 						{
 							tRedirectBack = this.Menu.SystemEntryMainMenu.SubMenus[tKnowledgeSave.Name].PageMenus[0].Url;
 							tMenuName = this.Menu.SystemEntryMainMenu.SubMenus[tKnowledgeSave.Name].PageMenus[0].Name;
@@ -149,9 +148,9 @@ namespace Portal.Admin.Knowledge
 						tMenuName = this.Menu.ActiveSubMenu.PageMenus[tKnowledgeSave.Name].Name;
 					}
 				}
-				else if(this.mKnowledgeDirectory == KnowledgeDirectoryEnum.KnowledgeItem)
+				else if(this.mKnowledgeDirectory == KnowledgeDirectoryEnum.Knowledge)
 				{
-					KnowledgeSave tKnowledgeSave = new KnowledgeSave(this.UserName, this.ClientImagesLogicalPath, KnowledgeDirectoryEnum.KnowledgeItem, this.mParent);
+					KnowledgeSave tKnowledgeSave = new KnowledgeSave(this.UserName, this.ClientImagesLogicalPath, KnowledgeDirectoryEnum.Knowledge, this.mParent);
 					tKnowledgeSave.Execute();
 					tID = tKnowledgeSave.NewID;
 
@@ -219,7 +218,7 @@ namespace Portal.Admin.Knowledge
 				KnowledgeUI tKnowledgeUIMainDirectory = new KnowledgeUI(this.UserName, this.BaseUrl, this.ClientImagesLogicalPath, KnowledgeDirectoryEnum.MainDirectory);
 				KnowledgeUI tKnowledgeUISubDirectory = new KnowledgeUI(this.UserName, this.BaseUrl, this.ClientImagesLogicalPath, KnowledgeDirectoryEnum.SubDirectory);
 				KnowledgeUI tKnowledgeUIPageDirectory = new KnowledgeUI(this.UserName, this.BaseUrl, this.ClientImagesLogicalPath, KnowledgeDirectoryEnum.PageDirectory);
-				KnowledgeUI tKnowledgeUIKnowledgeItem = new KnowledgeUI(this.UserName, this.BaseUrl, this.ClientImagesLogicalPath, KnowledgeDirectoryEnum.KnowledgeItem);
+				KnowledgeUI tKnowledgeUIKnowledgeItem = new KnowledgeUI(this.UserName, this.BaseUrl, this.ClientImagesLogicalPath, KnowledgeDirectoryEnum.Knowledge);
 
 				tKnowledgeUIMainDirectory.KnowledgeTemplateLogicalPath = this.KnowledgeTemplateLogicalPath;
 				tKnowledgeUISubDirectory.KnowledgeTemplateLogicalPath = this.KnowledgeTemplateLogicalPath;
@@ -274,7 +273,7 @@ namespace Portal.Admin.Knowledge
 					tKnowledgeUIPageDirectory.CurrentSerialBind(this.mParent);
 					tStringBuilderRender.Append(tKnowledgeUIPageDirectory.Render());
 				}
-				else if(this.mKnowledgeDirectory == KnowledgeDirectoryEnum.KnowledgeItem)
+				else if(this.mKnowledgeDirectory == KnowledgeDirectoryEnum.Knowledge)
 				{
 					tKnowledgeUIKnowledgeItem.ResolveActionIndicatorTitle(this.mParent);
 					tKnowledgeUIKnowledgeItem.RenderSimplifiedChineseTraditionalChineseTranslateCheckbox = true;

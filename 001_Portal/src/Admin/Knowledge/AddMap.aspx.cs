@@ -3,7 +3,6 @@ using PortalComponent;
 using PortalComponent.UI;
 using PortalComponent.UI.Admin;
 using PortalComponent.UI.Admin.Knowledge;
-using PortalComponent.FileStream;
 using PortalComponent.BL.Admin.Knowledge;
 
 namespace Portal.Admin.Knowledge

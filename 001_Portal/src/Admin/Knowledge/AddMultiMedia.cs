@@ -48,7 +48,7 @@ namespace Portal.Admin.Knowledge
                 int vNewID = 0;
                 string vRedirectBack = "";
                 string vMenuName = "";
-                BL.Admin.Knowledge.MultiMediaSave vBLMultiMediaSave = new BL.Admin.Knowledge.MultiMediaSave(this.UserName, this.BaseUrl, this.ThisContextPage, this.ClientImagesLogicalPath, this.RandomResourceLogicalPath, this.mParent);
+                PortalComponent.BL.Admin.Knowledge.MultiMediaSave vBLMultiMediaSave = new PortalComponent.BL.Admin.Knowledge.MultiMediaSave(this.UserName, this.BaseUrl, this.ThisContextPage, this.ClientImagesLogicalPath, this.RandomResourceLogicalPath, this.mParent);
                 vBLMultiMediaSave.Execute();
                 vNewID = vBLMultiMediaSave.NewID;
                 vRedirectBack = Menu.ActivePageMenu.Url;

@@ -47,7 +47,7 @@ namespace Portal.Admin.Knowledge
                 int vNewID = 0;
                 string vRedirectBack = "";
                 string vMenuName = "";
-                BL.Admin.Knowledge.OnlineDocSave vBLOnlineDocSave = new BL.Admin.Knowledge.OnlineDocSave(this.UserName, this.BaseUrl, this.ThisContextPage, this.ClientImagesLogicalPath, this.RandomResourceLogicalPath, this.mParent);
+                PortalComponent.BL.Admin.Knowledge.OnlineDocSave vBLOnlineDocSave = new PortalComponent.BL.Admin.Knowledge.OnlineDocSave(this.UserName, this.BaseUrl, this.ThisContextPage, this.ClientImagesLogicalPath, this.RandomResourceLogicalPath, this.mParent);
                 vBLOnlineDocSave.Execute();
                 vNewID = vBLOnlineDocSave.NewID;
                 vRedirectBack = Menu.ActivePageMenu.Url;

@@ -40,7 +40,7 @@ namespace Portal.Admin.Knowledge
             {
                 // This save takes only the user, the image path and the content ID, with no form
                 // values.
-                BL.Admin.Knowledge.KnowledgeApproveSave vBLKnowledgeApproveSave = new BL.Admin.Knowledge.KnowledgeApproveSave(this.UserName, this.ClientImagesLogicalPath, this.mKnowledgeContentID);
+                PortalComponent.BL.Admin.Knowledge.KnowledgeApproveSave vBLKnowledgeApproveSave = new PortalComponent.BL.Admin.Knowledge.KnowledgeApproveSave(this.UserName, this.ClientImagesLogicalPath, this.mKnowledgeContentID);
                 vBLKnowledgeApproveSave.Execute();
                 string vRedirectBack = string.Format("{0}&KnowledgeContentID={1}", PortalComponent.CommonHelper.AttachPageMode2Url(this.ThisContextPage, PortalComponent.PageModeEnum.UserInterFace), this.mKnowledgeContentID);
                 vRedirectBack = PortalComponent.CommonHelper.AttachPrintFriendly2Url(vRedirectBack, CurrentBase.PrintFriendly);

@@ -35,7 +35,7 @@ namespace Portal.Admin.Knowledge
         {
             try
             {
-                BL.Admin.Knowledge.KnowledgeHide vBLKnowledgeHide = new BL.Admin.Knowledge.KnowledgeHide(this.UserName, pKnowledgeDirectory, pKnowledgeItem);
+                PortalComponent.BL.Admin.Knowledge.KnowledgeHide vBLKnowledgeHide = new PortalComponent.BL.Admin.Knowledge.KnowledgeHide(this.UserName, pKnowledgeDirectory, pKnowledgeItem);
                 vBLKnowledgeHide.Execute();
                 // A request from the tree goes back to the previous page. A content entry goes
                 // back with a #Content{id} anchor so the list scrolls to it.
@@ -45,7 +45,7 @@ namespace Portal.Admin.Knowledge
                     vRedirectBack = PortalComponent.CommonHelper.AttachPrintFriendly2Url(vRedirectBack, CurrentBase.PrintFriendly);
                     Response.Redirect(vRedirectBack, true);
                 }
-                else if (vBLKnowledgeHide.KnowledgeDirectory == PortalComponent.KnowledgeDirectoryEnum.KnowledgeContent)
+                else if (vBLKnowledgeHide.KnowledgeDirectory == PortalComponent.KnowledgeDirectoryEnum.Knowledge)
                 {
                     string vRedirectBack = PortalComponent.CommonHelper.RedirectBack();
                     // The anchor uses the item ID returned by the hide call, not the query value.

@@ -34,7 +34,7 @@ namespace Portal.Admin.Knowledge
         {
             try
             {
-                BL.Admin.Knowledge.KnowledgeHome vBLKnowledgeHome = new BL.Admin.Knowledge.KnowledgeHome(this.UserName, pKnowledgeDirectory, pKnowledgeItem);
+                PortalComponent.BL.Admin.Knowledge.KnowledgeHome vBLKnowledgeHome = new PortalComponent.BL.Admin.Knowledge.KnowledgeHome(this.UserName, pKnowledgeDirectory, pKnowledgeItem);
                 vBLKnowledgeHome.Execute();
                 // A tree request goes back to the previous page. Any other request goes to the
                 // active menu URL; unlike the hide page, there is no fallback when that URL is

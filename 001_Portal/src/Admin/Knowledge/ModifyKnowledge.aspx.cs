@@ -26,7 +26,7 @@ namespace Portal.Admin.Knowledge
 		private bool mFromTree = false;
 
 		/// <summary>
-		/// Banner layer state is used only for MainDirectory and ContributionInformation entries.
+		/// Banner layer state is used only for MainDirectory and MainDirectoryAdmin entries.
 		/// For other directories these values stay empty.
 		/// </summary>
 		private string mBannerLayer = "";
@@ -84,7 +84,7 @@ namespace Portal.Admin.Knowledge
 			// Banner parameters are read only for the two directories that own banner layers. An
 			// empty value is replaced by a freshly initialized layer, so later code never sees an
 			// empty layer string.
-			if (mKnowledgeDirectory == KnowledgeDirectoryEnum.ContributionInformation
+			if (mKnowledgeDirectory == KnowledgeDirectoryEnum.MainDirectoryAdmin
 				|| mKnowledgeDirectory == KnowledgeDirectoryEnum.MainDirectory )
 			{
 				mBannerLayer = PortalComponent.CommonHelper.ReplaceNullString( GetQueryString("BannerLayer", "") );
@@ -135,7 +135,7 @@ namespace Portal.Admin.Knowledge
 				
 				// BannerLayer2Save is given to the modify object only for the banner-owning
 				// directories, and it must be set before Execute.
-				if (mKnowledgeDirectory == KnowledgeDirectoryEnum.ContributionInformation
+				if (mKnowledgeDirectory == KnowledgeDirectoryEnum.MainDirectoryAdmin
 					|| mKnowledgeDirectory == KnowledgeDirectoryEnum.MainDirectory
 					)
 					oKnowledgeModify.BannerLayer2Save = mBannerLayer2Save;
@@ -177,7 +177,7 @@ namespace Portal.Admin.Knowledge
 					//- 当前页的跳转地址 
 					string strURLModify;
 					strURLModify = "";
-					if (mKnowledgeDirectory == KnowledgeDirectoryEnum.ContributionInformation
+					if (mKnowledgeDirectory == KnowledgeDirectoryEnum.MainDirectoryAdmin
 						|| mKnowledgeDirectory == KnowledgeDirectoryEnum.MainDirectory )
 						strURLModify = string.Format(
 							"&BannerLayer={0}&BannerLayer2Save={1}", 
@@ -217,7 +217,7 @@ namespace Portal.Admin.Knowledge
 						strURLRedirectBack = PortalComponent.CommonHelper.AttachPrintFriendly2Url(strURLRedirectBack, CurrentBase.PrintFriendly);
 						Response.Redirect(strURLRedirectBack, true);
 					}
-					else if (ActivePageMenuName == ((PortalComponent.SystemPageMenuNameEnum)PortalComponent.SystemPageMenuNameEnum.Informations).ToString() )
+					else if (ActivePageMenuName == ((PortalComponent.SystemPageMenuNameEnum)PortalComponent.SystemPageMenuNameEnum.System_Modify_AdminMenu).ToString() )
 					{
 						string strURLInformations = "";
 						foreach(PortalComponent.UI.Menu.MainMenu oMainMenu in Menu.MainMenus)
@@ -252,7 +252,7 @@ namespace Portal.Admin.Knowledge
 							}
 						}
 					}
-					else if (oKnowledgeModify.KnowledgeDirectory == KnowledgeDirectoryEnum.ContentionForum)
+					else if (oKnowledgeModify.KnowledgeDirectory == KnowledgeDirectoryEnum.Knowledge)
 					{
 						string strURLContentionForum;
 						// Forum entries go back to their own #Content anchor on the checked
@@ -267,7 +267,7 @@ namespace Portal.Admin.Knowledge
 
 						// The Webmaster menu returns to the system entry menu instead of the
 						// active page menu.
-						if (ActivePageMenuName.Trim().ToLower() == ((PortalComponent.SystemPageMenuNameEnum)PortalComponent.SystemPageMenuNameEnum.Webmaster).ToString().Trim().ToLower())
+						if (ActivePageMenuName.Trim().ToLower() == ((PortalComponent.SystemPageMenuNameEnum)PortalComponent.SystemPageMenuNameEnum.System_System_Entry).ToString().Trim().ToLower())
 						{
 							strURLReturn = Menu.SystemEntryMainMenu.Url;
 						}
@@ -298,20 +298,20 @@ namespace Portal.Admin.Knowledge
 					{
 						PortalComponent.BannerLayerTypeEnum oBannerLayerType;
 						string strBannerLayerName;
-						oBannerLayerType = PortalComponent.BannerLayerTypeEnum.TMainDirectory;
+						oBannerLayerType = PortalComponent.BannerLayerTypeEnum.MainDirectory;
 						strBannerLayerName = "";
 
 						// The banner owner depends on the directory. MainDirectory uses the
-						// directory name looked up from the item id. ContributionInformation uses
+						// directory name looked up from the item id. MainDirectoryAdmin uses
 						// the admin menu name.
 						if (mKnowledgeDirectory == KnowledgeDirectoryEnum.MainDirectory)
 						{
-							oBannerLayerType = PortalComponent.BannerLayerTypeEnum.TMainDirectory;
+							oBannerLayerType = PortalComponent.BannerLayerTypeEnum.MainDirectory;
 							strBannerLayerName = PortalComponent.UI.UIHelper.GetMainDirectoryNameFromMainDirectoryID(UserName, mKnowledgeItem);
 						}
-						else if (mKnowledgeDirectory == KnowledgeDirectoryEnum.ContributionInformation)
+						else if (mKnowledgeDirectory == KnowledgeDirectoryEnum.MainDirectoryAdmin)
 						{
-							oBannerLayerType = PortalComponent.BannerLayerTypeEnum.Administration;
+							oBannerLayerType = PortalComponent.BannerLayerTypeEnum.MainDirectoryAdmin;
 							strBannerLayerName = Menu.AdminMenuName();
 						}
 						PortalComponent.BL.Admin.BannerLayerCommands oBannerLayerCommands;
@@ -334,7 +334,7 @@ namespace Portal.Admin.Knowledge
 					//- 当前页的跳转地址 
 					string strURLModify_Banner;
 					strURLModify_Banner = "";
-					if (mKnowledgeDirectory == KnowledgeDirectoryEnum.ContributionInformation
+					if (mKnowledgeDirectory == KnowledgeDirectoryEnum.MainDirectoryAdmin
 						|| mKnowledgeDirectory == KnowledgeDirectoryEnum.MainDirectory )
 						strURLModify_Banner = string.Format(
 							"&BannerLayer={0}&BannerLayer2Save={1}&GotoBannerLayerBookmark=True", 
@@ -425,7 +425,7 @@ namespace Portal.Admin.Knowledge
 				oKnowledgeUI_Modify.OnPageModifyPageDirectory = mOnPageModifyPageDirectory;
 				oKnowledgeUI_Modify.KnowledgeTemplateLogicalPath = KnowledgeTemplateLogicalPath;
 
-				if (mKnowledgeDirectory == KnowledgeDirectoryEnum.ContributionInformation
+				if (mKnowledgeDirectory == KnowledgeDirectoryEnum.MainDirectoryAdmin
 					|| mKnowledgeDirectory == KnowledgeDirectoryEnum.MainDirectory)
 				{
 					// Banner state is given to the form only for the banner-owning directories.
@@ -452,7 +452,7 @@ namespace Portal.Admin.Knowledge
 				// 运行 FORM POST 的URL
 				string strFormActionAddon;
 				strFormActionAddon = "";
-				if (mKnowledgeDirectory == KnowledgeDirectoryEnum.ContributionInformation
+				if (mKnowledgeDirectory == KnowledgeDirectoryEnum.MainDirectoryAdmin
 					|| mKnowledgeDirectory == KnowledgeDirectoryEnum.MainDirectory )
 					strFormActionAddon = string.Format(
 						"&BannerLayer={0}&BannerLayer2Save={1}", 

@@ -24,7 +24,7 @@ namespace Portal.Admin.Knowledge
         /// Overwritten in Page_Load, which falls back to SubDirectory when the query string lacks
         /// the value.
         /// </summary>
-        private KnowledgeDirectoryEnum mKnowledgeDirectory = KnowledgeDirectoryEnum.EditorDirectory;
+        private KnowledgeDirectoryEnum mKnowledgeDirectory = KnowledgeDirectoryEnum.SubDirectory;
         private int mKnowledgeItem = 0;
         /// <summary>
         /// Target folder of the move; 0 when not given.

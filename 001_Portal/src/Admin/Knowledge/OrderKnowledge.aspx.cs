@@ -53,7 +53,7 @@ namespace Portal.Admin.Knowledge
 
 
         /// <summary>
-        /// Redirect order: tree caller first, then the LocateDirectory view with an anchor to the
+        /// Redirect order: tree caller first, then the Knowledge view with an anchor to the
         /// item, else the active menu page.
         /// </summary>
         private void Knowledge_Order(KnowledgeDirectoryEnum pKnowledgeDirectory, int pKnowledgeItem, int pAction)
@@ -70,7 +70,7 @@ namespace Portal.Admin.Knowledge
                     aUrl = CommonHelper.AttachPrintFriendly2Url(aUrl, CurrentBase.PrintFriendly);
                     Response.Redirect(aUrl, true);
                 }
-                else if (aKnowledgeHide.KnowledgeDirectory == KnowledgeDirectoryEnum.LocateDirectory)
+                else if (aKnowledgeHide.KnowledgeDirectory == KnowledgeDirectoryEnum.Knowledge)
                 {
                     string aUrl = CommonHelper.RedirectBack();
                     aUrl = string.Format("{0}#Content{1}", aUrl, aKnowledgeHide.KnowledgeItem);

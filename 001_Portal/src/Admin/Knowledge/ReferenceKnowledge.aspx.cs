@@ -8,11 +8,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using PortalComponent;
-using PortalComponent.Db;
-using PortalComponent.Control;
 using PortalComponent.UI;
 using PortalComponent.UI.Page;
-using PortalComponent.Role;
 
 namespace Portal.Admin.Knowledge
 {

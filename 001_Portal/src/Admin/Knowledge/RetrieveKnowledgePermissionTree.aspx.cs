@@ -1,10 +1,10 @@
 namespace Portal.Admin.Knowledge
 {
     using Portal;
-    using Portal.UI.Container;
     using PortalComponent;
     using PortalComponent.UI;
     using PortalComponent.UI.Menu;
+    using PortalDataPresentation = PortalComponent.UI.PortalDataPresentation;
     using System;
     using System.Data;
     using System.Text;
@@ -101,7 +101,7 @@ namespace Portal.Admin.Knowledge
 
                         PortalComponent.BL.DataAccess.ExecuteStoredProcedure ExecuteStoredProcedureWebUi03 = new global::PortalComponent.BL.DataAccess.ExecuteStoredProcedure(CommonHelper.BuiltInConnectionString, "KnowledgePermissionSelect", HashtableWebUi03);
 
-                        DataTable Table = (DataTable)ExecuteStoredProcedureWebUi03.Execute(global::PortalComponent.ExecuteStoredProcedureReturnObjectTypeEnum.ReturnDataTable);
+                        DataTable Table = (DataTable)ExecuteStoredProcedureWebUi03.Execute(global::PortalComponent.ExecuteStoredProcedureReturnObjectTypeEnum.DataTable);
 
                         if (Table != null && Table.Rows.Count > 0)
                         {
@@ -176,7 +176,7 @@ namespace Portal.Admin.Knowledge
 
                             PortalComponent.BL.DataAccess.ExecuteStoredProcedure ExecuteStoredProcedureWebUi02 = new global::PortalComponent.BL.DataAccess.ExecuteStoredProcedure(CommonHelper.BuiltInConnectionString, "KnowledgePermissionSelect", HashtableWebUi02);
 
-                            DataTable Table = (DataTable)ExecuteStoredProcedureWebUi02.Execute(global::PortalComponent.ExecuteStoredProcedureReturnObjectTypeEnum.ReturnDataTable);
+                            DataTable Table = (DataTable)ExecuteStoredProcedureWebUi02.Execute(global::PortalComponent.ExecuteStoredProcedureReturnObjectTypeEnum.DataTable);
 
                             // This starts at 1, so when there are no rows no page links are
                             // written.
@@ -303,7 +303,7 @@ namespace Portal.Admin.Knowledge
 
                         PortalComponent.BL.DataAccess.ExecuteStoredProcedure ExecuteStoredProcedureWebUi01 = new global::PortalComponent.BL.DataAccess.ExecuteStoredProcedure(CommonHelper.BuiltInConnectionString, "KnowledgePermissionSelect", HashtableWebUi01);
 
-                        DataTable TableWebUi01 = (DataTable)ExecuteStoredProcedureWebUi01.Execute(global::PortalComponent.ExecuteStoredProcedureReturnObjectTypeEnum.ReturnDataTable);
+                        DataTable TableWebUi01 = (DataTable)ExecuteStoredProcedureWebUi01.Execute(global::PortalComponent.ExecuteStoredProcedureReturnObjectTypeEnum.DataTable);
 
                         if (TableWebUi01 != null && TableWebUi01.Rows.Count > 0)
                         {
@@ -387,7 +387,7 @@ namespace Portal.Admin.Knowledge
 
                             PortalComponent.BL.DataAccess.ExecuteStoredProcedure ExecuteStoredProcedureWebUi05 = new global::PortalComponent.BL.DataAccess.ExecuteStoredProcedure(CommonHelper.BuiltInConnectionString, "KnowledgePermissionSelect", HashtableWebUi05);
 
-                            DataTable TableWebUi02 = (DataTable)ExecuteStoredProcedureWebUi05.Execute(global::PortalComponent.ExecuteStoredProcedureReturnObjectTypeEnum.ReturnDataTable);
+                            DataTable TableWebUi02 = (DataTable)ExecuteStoredProcedureWebUi05.Execute(global::PortalComponent.ExecuteStoredProcedureReturnObjectTypeEnum.DataTable);
 
                             // This starts at 1, so when there are no rows no page links are
                             // written.
@@ -507,7 +507,7 @@ namespace Portal.Admin.Knowledge
 
                         PortalComponent.BL.DataAccess.ExecuteStoredProcedure ExecuteStoredProcedureWebUi07 = new global::PortalComponent.BL.DataAccess.ExecuteStoredProcedure(CommonHelper.BuiltInConnectionString, "KnowledgePermissionSelect", HashtableWebUi07);
 
-                        DataTable TableWebUi03 = (DataTable)ExecuteStoredProcedureWebUi07.Execute(global::PortalComponent.ExecuteStoredProcedureReturnObjectTypeEnum.ReturnDataTable);
+                        DataTable TableWebUi03 = (DataTable)ExecuteStoredProcedureWebUi07.Execute(global::PortalComponent.ExecuteStoredProcedureReturnObjectTypeEnum.DataTable);
 
                         if (TableWebUi03 != null && TableWebUi03.Rows.Count > 0)
                         {
@@ -570,7 +570,7 @@ namespace Portal.Admin.Knowledge
 
                         PortalComponent.BL.DataAccess.ExecuteStoredProcedure ExecuteStoredProcedureWebUi04 = new global::PortalComponent.BL.DataAccess.ExecuteStoredProcedure(CommonHelper.BuiltInConnectionString, "KnowledgePermissionSelect", HashtableWebUi04);
 
-                        DataTable Table = (DataTable)ExecuteStoredProcedureWebUi04.Execute(global::PortalComponent.ExecuteStoredProcedureReturnObjectTypeEnum.ReturnDataTable);
+                        DataTable Table = (DataTable)ExecuteStoredProcedureWebUi04.Execute(global::PortalComponent.ExecuteStoredProcedureReturnObjectTypeEnum.DataTable);
 
                         // This starts at 1, so an empty result writes no page links.
                         int PageCountWebUi03 = 1;

@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using PortalComponent;
 using PortalComponent.UI;
 using PortalComponent.UI.Menu;
+using PortalDataPresentation = PortalComponent.UI.PortalDataPresentation;
 namespace Portal.Admin.Knowledge
 {
     /// <summary>
@@ -128,7 +129,7 @@ namespace Portal.Admin.Knowledge
                     // The title is escaped first and then passed to NoTitle. A red span added
                     // later wraps the escaped text.
                     string title = PortalDataPresentation.ReflectionMethods.NoTitle(CommonHelper.HtmlEscape(mainMenu.Title));
-                    if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.BindPageDirectory)
+                    if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.Reference)
                     {
                         // In the bind scenario, a main menu gets a radio only when its overview
                         // page directory holds knowledge for this user and culture. The radio
@@ -144,7 +145,7 @@ namespace Portal.Admin.Knowledge
                             selectedRadioInputElement = string.Format("<input type='radio' id='radioKnowledgeItemPageMenu{0}' name='radioKnowledgeItem' value='{0}' onclick='javascript:document.getElementById(\"hiddenReturnValue\").value=this.value;' class='radio' {1} />", mainMenu.OverviewSubMenu.OverviewPageMenu.Item.ToString(), strCheckMark);
                         }
                     }
-                    else if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.MoveKnowledge)
+                    else if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.Move)
                     {
                         //如果备选父结点是主菜单
                         if (currentSourceKnowledgeDirectory == KnowledgeDirectoryEnum.SubDirectory || currentSourceKnowledgeDirectory == KnowledgeDirectoryEnum.PageDirectory || currentSourceKnowledgeDirectory == KnowledgeDirectoryEnum.Knowledge)
@@ -171,7 +172,7 @@ namespace Portal.Admin.Knowledge
                                 selectedRadioInputElement = string.Format("<input type='radio' id='radioKnowledgeItemMainMenu{0}' name='radioKnowledgeItem' value='{1}:{0}' onclick='javascript:document.getElementById(\"hiddenReturnValue\").value=this.value;' class='radio'  {2} />", mainMenu.Item.ToString(), KnowledgeDirectoryEnum.MainDirectory.ToString(), checkMark);
                         }
                     }
-                    else if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.Prowl && mainMenu.OverviewSubMenu != null && mainMenu.OverviewSubMenu.OverviewPageMenu != null)
+                    else if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.Show && mainMenu.OverviewSubMenu != null && mainMenu.OverviewSubMenu.OverviewPageMenu != null)
                     {
                         // In the browse scenario the radio value is the HTML-escaped URL of the
                         // overview page, so the chosen link is returned.
@@ -381,7 +382,7 @@ namespace Portal.Admin.Knowledge
                             string href = string.Format("{0}{1}/{2}/{3}_k{4}.aspx", BaseUrl, CommonHelper.ContentUrlEntry, System.Threading.Thread.CurrentThread.CurrentCulture.Name, pageMenu.Name, id.ToString());
 
                             string selectedRadioInputElement = "";
-                            if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.Prowl)
+                            if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.Show)
                             {
                                 // In the browse scenario, knowledge rows return their public link,
                                 // built as shown below.
@@ -509,7 +510,7 @@ namespace Portal.Admin.Knowledge
 
                             string selectedRadioInputElement = "";
                             string title = PortalDataPresentation.ReflectionMethods.NoTitle(CommonHelper.HtmlEscape(subMenu.Title));
-                            if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.BindPageDirectory)
+                            if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.Reference)
                             {
                                 // A sub menu gets a bind radio only when its overview page
                                 // directory holds knowledge.
@@ -521,7 +522,7 @@ namespace Portal.Admin.Knowledge
                                     selectedRadioInputElement = string.Format("<input type='radio' id='radioKnowledgeItemPageMenu{0}' name='radioKnowledgeItem' value='{0}' onclick='javascript:document.getElementById(\"hiddenReturnValue\").value=this.value;' class='radio' {1} />", subMenu.OverviewPageMenu.Item.ToString(), strCheckMark);
                                 }
                             }
-                            else if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.MoveKnowledge)
+                            else if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.Move)
                             {
                                 //如果备选父结点是副菜单
                                 if (currentSourceKnowledgeDirectory == KnowledgeDirectoryEnum.PageDirectory || currentSourceKnowledgeDirectory == KnowledgeDirectoryEnum.Knowledge)
@@ -539,7 +540,7 @@ namespace Portal.Admin.Knowledge
                                     selectedRadioInputElement = string.Format("<input type='radio' id='radioKnowledgeItemSubMenu{0}' name='radioKnowledgeItem' value='{1}:{0}' onclick='javascript:document.getElementById(\"hiddenReturnValue\").value=this.value;' class='radio' {2} />", subMenu.Item.ToString(), KnowledgeDirectoryEnum.SubDirectory.ToString(), checkMark);
                                 }
                             }
-                            else if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.Prowl && subMenu.OverviewPageMenu != null)
+                            else if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.Show && subMenu.OverviewPageMenu != null)
                             {
                                 selectedRadioInputElement = string.Format("<input type='radio' id='radioKnowledgeItemPageMenu{0}' name='radioKnowledgeItem' value='{1}' onclick='javascript:document.getElementById(\"hiddenReturnValue\").value=this.value;' class='radio'  />", subMenu.OverviewPageMenu.Item.ToString(), CommonHelper.HtmlEscape(subMenu.OverviewPageMenu.Url));
                                 strSelectedAElement = "";
@@ -685,7 +686,7 @@ namespace Portal.Admin.Knowledge
                             int knowledgeType = CommonHelper.ReplaceNullInt(r["KnowledgeType"].ToString(), 1);
                             string href = string.Format("{0}{1}/{2}/{3}_k{4}.aspx", BaseUrl, CommonHelper.ContentUrlEntry, System.Threading.Thread.CurrentThread.CurrentCulture.Name, pageMenu.Name, id.ToString());
                             string selectedRadioInputElement = "";
-                            if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.Prowl)
+                            if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.Show)
                             {
                                 selectedRadioInputElement = string.Format("<input type='radio' id='radioKnowledgeItemKnowledge{0}' name='radioKnowledgeItem' value='{1}' onclick='javascript:document.getElementById(\"hiddenReturnValue\").value=this.value;' class='radio'  />", id.ToString(), CommonHelper.HtmlEscape(href));
                                 strSelectedAElement = "";
@@ -799,14 +800,14 @@ namespace Portal.Admin.Knowledge
 
                             string selectedRadioInputElement = "";
                             string title = PortalDataPresentation.ReflectionMethods.NoTitle(CommonHelper.HtmlEscape(pageMenu.Title));
-                            if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.BindPageDirectory)
+                            if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.Reference)
                             {
                                 string strCheckMark = "";
                                 if (selectedRadioID == pageMenu.Item) strCheckMark = "checked";
 
                                 selectedRadioInputElement = string.Format("<input type='radio' id='radioKnowledgeItemPageMenu{0}' name='radioKnowledgeItem' value='{0}' onclick='javascript:document.getElementById(\"hiddenReturnValue\").value=this.value;' class='radio' {1} />", pageMenu.Item.ToString(), strCheckMark);
                             }
-                            else if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.MoveKnowledge)
+                            else if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.Move)
                             {
                                 // Only knowledge can be moved under a page menu.
                                 if (currentSourceKnowledgeDirectory == KnowledgeDirectoryEnum.Knowledge)
@@ -820,7 +821,7 @@ namespace Portal.Admin.Knowledge
                                     selectedRadioInputElement = string.Format("<input type='radio' id='radioKnowledgeItemPageMenu{0}' name='radioKnowledgeItem' value='{1}:{0}' onclick='javascript:document.getElementById(\"hiddenReturnValue\").value=this.value;' class='radio' {2} />", pageMenu.Item.ToString(), KnowledgeDirectoryEnum.PageDirectory.ToString(), checkMark);
                                 }
                             }
-                            else if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.Prowl)
+                            else if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.Show)
                             {
                                 selectedRadioInputElement = string.Format("<input type='radio' id='radioKnowledgeItemPageMenu{0}' name='radioKnowledgeItem' value='{1}' onclick='javascript:document.getElementById(\"hiddenReturnValue\").value=this.value;' class='radio' />", pageMenu.Item.ToString(), CommonHelper.HtmlEscape(pageMenu.Url));
                                 strSelectedAElement = "";
@@ -974,7 +975,7 @@ namespace Portal.Admin.Knowledge
                         // object.
                         string href = string.Format("{0}{1}/{2}/{3}_k{4}.aspx", BaseUrl, CommonHelper.ContentUrlEntry, System.Threading.Thread.CurrentThread.CurrentCulture.Name, strPageDirectoryName, id.ToString());
                         string selectedRadioInputElement = "";
-                        if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.Prowl)
+                        if (currentKnowledgeTreeScenario == KnowledgeTreeScenarioEnum.Show)
                         {
                             selectedRadioInputElement = string.Format("<input type='radio' id='radioKnowledgeItemKnowledge{0}' name='radioKnowledgeItem' value='{1}' onclick='javascript:document.getElementById(\"hiddenReturnValue\").value=this.value;' class='radio'  />", id.ToString(), CommonHelper.HtmlEscape(href));
                             strSelectedAElement = "";

@@ -106,7 +106,7 @@ namespace Portal.Admin.Knowledge
                     // For knowledge base items, the return URL gets an anchor so the page scrolls
                     // to the item. For example, item 42 appends "#Content42". The print-friendly
                     // flag is not attached on this path.
-                    if (mKnowledgeShow.KnowledgeDirectory == KnowledgeDirectoryEnum.KnowledgeBase)
+                    if (mKnowledgeShow.KnowledgeDirectory == KnowledgeDirectoryEnum.Knowledge)
                     {
                         string RedirectBackUrl = CommonHelper.RedirectBack();
                         RedirectBackUrl = String.Format("{0}#Content{1}", RedirectBackUrl, mKnowledgeShow.KnowledgeItem);

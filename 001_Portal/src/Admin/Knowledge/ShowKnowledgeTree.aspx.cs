@@ -156,12 +156,12 @@ namespace Portal.Admin.Knowledge
                 Menu.MainMenus = new MainMenus();
                 Menu.MenuBuild();
 
-                if (mKnowledgeDirectory == KnowledgeDirectoryEnum.ResourceDirectory)
+                if (mKnowledgeDirectory == KnowledgeDirectoryEnum.MainDirectory)
                 {
                     // If the deleted resource was the last system menu, the system menu page is
                     // opened instead.
                     if (mIsSystemMenu && !Menu.SystemMenuExists())
-                        RedirectUrl = CommonHelper.AttachMenuContextPageMode2Url(String.Format("{0}Admin/SystemMenu.aspx", BaseUrl), SystemPageMenuNameEnum.基本内容.ToString(), PageModeEnum.UserInterface);
+                        RedirectUrl = CommonHelper.AttachMenuContextPageMode2Url(String.Format("{0}Admin/SystemMenu.aspx", BaseUrl), SystemPageMenuNameEnum.System_System_Entry.ToString(), PageModeEnum.UserInterface);
                 }
 
                 RedirectUrl = CommonHelper.AttachPrintFriendly2Url(RedirectUrl, CurrentBase.PrintFriendly);

@@ -6,6 +6,8 @@ using System.ComponentModel;
 using System.Web;
 using System.Threading;
 using PortalComponent;
+using BL = PortalComponent.BL;
+using UI = PortalComponent.UI;
 
 namespace Portal.Admin.Maintain
 {

@@ -5,6 +5,8 @@ using System.ComponentModel;
 using System.Web;
 using System.Threading;
 using PortalComponent;
+using BL = PortalComponent.BL;
+using UI = PortalComponent.UI;
 
 namespace Portal.Admin.Option
 {

@@ -5,6 +5,8 @@ using System.ComponentModel;
 using System.Web;
 using System.Threading;
 using PortalComponent;
+using BL = PortalComponent.BL;
+using UI = PortalComponent.UI;
 
 namespace Portal.Admin.Resource
 {
@@ -13,7 +15,7 @@ namespace Portal.Admin.Resource
     /// </summary>
     public class AddResource : Template
     {
-        private ResourceDirectoryEnum mResourceDirectory = ResourceDirectoryEnum.Layout;
+        private ResourceDirectoryEnum mResourceDirectory = ResourceDirectoryEnum.Folder;
         private String mParentPath = "";
 
         private void Page_Load(object sender, System.EventArgs e)

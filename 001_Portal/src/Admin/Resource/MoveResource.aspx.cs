@@ -17,7 +17,7 @@ namespace Portal.Admin.Resource
 	/// </summary>
 	public class MoveResource : Template
 	{
-		private PortalComponent.ResourceDirectoryEnum mResourceDirectory = PortalComponent.ResourceDirectoryEnum.Root;
+		private PortalComponent.ResourceDirectoryEnum mResourceDirectory = PortalComponent.ResourceDirectoryEnum.Folder;
 		private string mParentPath = "";
 		private string mResourceItem = "";
 		private	int mClone = 0;

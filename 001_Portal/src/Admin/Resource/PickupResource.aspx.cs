@@ -9,7 +9,7 @@ namespace Portal.Admin.Resource
 	/// <summary>
 	/// 资源浏览
 	/// </summary>
-	public class PickupResource : Portal.Template
+	public class PickupResource : Template
 	{
 		/// <summary>
 		/// 文件载入处理
@@ -130,7 +130,7 @@ namespace Portal.Admin.Resource
                 }
                 else if (mActiveTab == 1)
                 {
-                    PortalComponent.UI.Admin.Resource.ResourceTree tree = new PortalComponent.UI.Admin.Resource.ResourceTree(UserName, BaseUrl, ThisContextPage, ClientImagesLogicalPath, ResourceLogicalPath, true,false,ResourceTreeRadioOptionEnum.RadioByBranch,"100%");
+                    PortalComponent.UI.Admin.Resource.ResourceTree tree = new PortalComponent.UI.Admin.Resource.ResourceTree(UserName, BaseUrl, ThisContextPage, ClientImagesLogicalPath, ResourceLogicalPath, true,false,ResourceTreeRadioOptionEnum.File,"100%");
                     Response.Write(tree.Render());
                 }
                 else if (mActiveTab == 2)
@@ -140,7 +140,7 @@ namespace Portal.Admin.Resource
                 }
                 else
                 {
-                    PortalComponent.UI.Admin.Knowledge.KnowledgeTree knowledgeTree = new PortalComponent.UI.Admin.Knowledge.KnowledgeTree(UserName, BaseUrl, ThisContextPage, ClientImagesLogicalPath, true,false,KnowledgeTreeScenarioEnum.OriginalResourceKnowledgeTree,"100%");
+                    PortalComponent.UI.Admin.Knowledge.KnowledgeTree knowledgeTree = new PortalComponent.UI.Admin.Knowledge.KnowledgeTree(UserName, BaseUrl, ThisContextPage, ClientImagesLogicalPath, true,false,KnowledgeTreeScenarioEnum.Show,"100%");
                     // The content tree takes the page menu. The other tab widgets are not given
                     // it.
                     knowledgeTree.Menu = Menu;

@@ -9,7 +9,7 @@ namespace Portal.Admin.Resource
 	/// <summary>
 	/// 资源审核
 	/// </summary>
-	public class QueryResourceApprove : Portal.Template
+	public class QueryResourceApprove : Template
 	{
 		/// <summary>
 		/// 文件载入处理

@@ -9,7 +9,7 @@ namespace Portal.Admin.Resource
 	/// <summary>
 	/// 引用资源
 	/// </summary>
-	public class ReferenceResource : Portal.Template
+	public class ReferenceResource : Template
 	{
 		/// <summary>
 		/// 文件载入处理

@@ -16,7 +16,7 @@ namespace Portal.Admin.Resource
 	/// <summary>
 	/// 获取资源树。
 	/// </summary>
-	public class RetrieveResourceTree : PortalComponent.Template
+	public class RetrieveResourceTree : Template
 	{
 		#region 获取资源树。
 		/// <summary>
@@ -87,7 +87,7 @@ namespace Portal.Admin.Resource
 							//is resource selectable.
 							string selectableSpan="";
 						
-							if(enumResourceTreeRadioOption==ResourceTreeRadioOptionEnum.FolderSelectable || enumResourceTreeRadioOption==ResourceTreeRadioOptionEnum.FolderAndFileSelectable){
+							if(enumResourceTreeRadioOption==ResourceTreeRadioOptionEnum.Folder || enumResourceTreeRadioOption==ResourceTreeRadioOptionEnum.Both){
 								string resourceLogicalPath=String.Format("{0}{1}",dir,objChildDirectoryInfo.Name);
 								string checkedAttribute="";
 								if(CommonHelper.PathTrim(selectedItem.Trim().ToLower(),"/") == CommonHelper.PathTrim(resourceLogicalPath.Trim().ToLower(),"/"))
@@ -124,26 +124,26 @@ namespace Portal.Admin.Resource
 							
 							modifyurl=String.Format("{0}&Dialogue=false&EditTool=true&ResourceDirectory={1}&ParentPath={2}&ResourceItem={3}#UiBookmark",
 							                        modifyurl,
-							                        HttpContext.Current.Server.UrlEncode(ResourceDirectoryEnum.Management.ToString()),
+							                        HttpContext.Current.Server.UrlEncode(ResourceDirectoryEnum.Folder.ToString()),
 							                        HttpContext.Current.Server.UrlEncode(dir),
 							                        HttpContext.Current.Server.UrlEncode(objChildDirectoryInfo.Name));
 							structureurl=String.Format("{0}&ResourceDirectory={1}&ParentPath={2}&ResourceItem={3}#UiBookmark",
 							                           structureurl,
-							                           HttpContext.Current.Server.UrlEncode(ResourceDirectoryEnum.Management.ToString()),
+							                           HttpContext.Current.Server.UrlEncode(ResourceDirectoryEnum.Folder.ToString()),
 							                           HttpContext.Current.Server.UrlEncode(dir),
 							                           HttpContext.Current.Server.UrlEncode(objChildDirectoryInfo.Name));
 							moveurl=String.Format("{0}&ResourceDirectory={1}&ParentPath={2}&ResourceItem={3}#UiBookmark",
 							                         moveurl,
-							                         HttpContext.Current.Server.UrlEncode(ResourceDirectoryEnum.Management.ToString()),
+							                         HttpContext.Current.Server.UrlEncode(ResourceDirectoryEnum.Folder.ToString()),
 							                         HttpContext.Current.Server.UrlEncode(dir),
 							                         HttpContext.Current.Server.UrlEncode(objChildDirectoryInfo.Name));
 							addfolderurl=String.Format("{0}&ResourceDirectory={1}&ParentPath={2}#UiBookmark",
 							                           addfolderurl,
-							                           HttpContext.Current.Server.UrlEncode(ResourceDirectoryEnum.Management.ToString()),
+							                           HttpContext.Current.Server.UrlEncode(ResourceDirectoryEnum.Folder.ToString()),
 							                           HttpContext.Current.Server.UrlEncode(String.Format("{0}{1}/",dir,objChildDirectoryInfo.Name)));
 							addfileurl=String.Format("{0}&ResourceDirectory={1}&ParentPath={2}#UiBookmark",
 							                           addfileurl,
-							                           HttpContext.Current.Server.UrlEncode(ResourceDirectoryEnum.Personalize.ToString()),
+							                           HttpContext.Current.Server.UrlEncode(ResourceDirectoryEnum.File.ToString()),
 							                           HttpContext.Current.Server.UrlEncode(String.Format("{0}{1}/",dir,objChildDirectoryInfo.Name)));
 							synchronizeurl=String.Format("{0}&ResourceItem={1}#UiBookmark",synchronizeurl,
 							                            HttpContext.Current.Server.UrlEncode(String.Format("{0}{1}/",dir,objChildDirectoryInfo.Name)));
@@ -246,7 +246,7 @@ namespace Portal.Admin.Resource
 						if(!blEditTool){
 							#region 富文本框中的图片、媒体和文件路径的选择器子项。
 							StringBuilder sbject=new StringBuilder("");
-							if(enumResourceTreeRadioOption==ResourceTreeRadioOptionEnum.FileSelectable || enumResourceTreeRadioOption==ResourceTreeRadioOptionEnum.FolderAndFileSelectable){
+							if(enumResourceTreeRadioOption==ResourceTreeRadioOptionEnum.File || enumResourceTreeRadioOption==ResourceTreeRadioOptionEnum.Both){
 								
 								//get resource logical path
 								string resourceLogicalPath=String.Format("{0}{1}",dir,objFileInfo.Name);
@@ -260,7 +260,7 @@ namespace Portal.Admin.Resource
 									checkedAttribute="checked='true'";
 								// determine whether hide thumb preivew or full radiobox.
 								string thumbPreviewFullStyle="";
-								if(CommonHelper.ResourceType(objFileInfo)!=ResourceTypeEnum.Image)
+								if(CommonHelper.ResourceType(objFileInfo)!=ResourceTypeEnum.Picture)
 									thumbPreviewFullStyle="disabled";
 								// render control.
 								
@@ -312,17 +312,17 @@ namespace Portal.Admin.Resource
 							
 							modifyurl=String.Format("{0}&Dialogue=false&EditTool=true&ResourceDirectory={1}&ParentPath={2}&ResourceItem={3}#UiBookmark",
 							                        modifyurl,
-							                        HttpContext.Current.Server.UrlEncode(ResourceDirectoryEnum.Personalize.ToString()),
+							                        HttpContext.Current.Server.UrlEncode(ResourceDirectoryEnum.File.ToString()),
 							                        HttpContext.Current.Server.UrlEncode(dir),
 							                        HttpContext.Current.Server.UrlEncode(objFileInfo.Name));
 							structureurl=String.Format("{0}&ResourceDirectory={1}&ParentPath={2}&ResourceItem={3}#UiBookmark",
 							                           structureurl,
-							                           HttpContext.Current.Server.UrlEncode(ResourceDirectoryEnum.Personalize.ToString()),
+							                           HttpContext.Current.Server.UrlEncode(ResourceDirectoryEnum.File.ToString()),
 							                           HttpContext.Current.Server.UrlEncode(dir),
 							                           HttpContext.Current.Server.UrlEncode(objFileInfo.Name));
 							moveurl=String.Format("{0}&ResourceDirectory={1}&ParentPath={2}&ResourceItem={3}#UiBookmark",
 							                         moveurl,
-							                         HttpContext.Current.Server.UrlEncode(ResourceDirectoryEnum.Personalize.ToString()),
+							                         HttpContext.Current.Server.UrlEncode(ResourceDirectoryEnum.File.ToString()),
 							                         HttpContext.Current.Server.UrlEncode(dir),
 							                         HttpContext.Current.Server.UrlEncode(objFileInfo.Name));
 							

@@ -78,7 +78,7 @@ namespace Portal.Admin.Resource
         private string mKeyword = "";
 
         //搜索类型:简单搜索,高级搜索,AND,OR
-        private ResourceSearchTypeEnum mResourceSearchType = ResourceSearchTypeEnum.SimpleSearch;
+        private ResourceSearchTypeEnum mResourceSearchType = ResourceSearchTypeEnum.FileName;
 
         //是否在搜索结果前显示资源预览，只在简单搜索的时候有效
         private bool mShowPreview = false;

@@ -27,6 +27,33 @@ namespace Portal.Admin.UserAccount
 		private DateTime mDateTo = DateTime.Today;
 
 		#region ***Page_Load***
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			RemoveCache();
+			// The filter comes back on the query string that the paging links carry; a missing date part is today's.
+			mActivity = CommonHelper.ReplaceNullInt(GetQueryString("Activity"), 0);
+			mFromYear = CommonHelper.ReplaceNullYear(GetQueryString("FromYear"));
+			mFromMonth = CommonHelper.ReplaceNullMonth(GetQueryString("FromMonth"));
+			mFromDay = CommonHelper.ReplaceNullDay(GetQueryString("FromDay"));
+			mToYear = CommonHelper.ReplaceNullYear(GetQueryString("ToYear"));
+			mToMonth = CommonHelper.ReplaceNullMonth(GetQueryString("ToMonth"));
+			mToDay = CommonHelper.ReplaceNullDay(GetQueryString("ToDay"));
+			mDateFrom = new DateTime(mFromYear, mFromMonth, mFromDay);
+			mDateTo = new DateTime(mToYear, mToMonth, mToDay);
+
+			PageFrameInitialization();
+			PageFrameOpen();
+			switch (this.Current.PageMode)
+			{
+				case PageModeEnum.BusinessLogicQuery:
+					BusinessLogicQuery();
+					break;
+				default:
+					UserInterFace();
+					break;
+			}
+			PageFrameClose();
+		}
 		private void BusinessLogicQuery()
 		{
 			int mPageSize = CommonHelper.ReplaceNullInt(CommonHelper.GetOption("CountdownPageSize"), 100);

@@ -7,7 +7,6 @@ namespace Portal.Community.Forum
 	using PortalComponent;
 	using PortalComponent.UI;
 	using PortalComponent.UI.Page;
-	using PortalComponent.DB;
 	using PortalComponent.BL;
 
 	/// <summary>

@@ -6,11 +6,9 @@ namespace Portal.Community.Forum
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using PortalComponent;
-	using PortalComponent.CachedDataItem;
 	using PortalComponent.UI;
 	using PortalComponent.UI.Page;
 	using PortalComponent.UI.Community.Forum;
-	using PortalComponent.DB;
 	using PortalComponent.BL;
 
 	/// <summary>

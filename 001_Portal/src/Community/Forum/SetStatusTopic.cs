@@ -8,10 +8,8 @@ using System.Web.UI;
 using Portal.Module;
 using Portal.Community;
 using PortalComponent.UI;
-using PortalComponent.Util.FileUtil;
 using PortalComponent.BL.Community.Forum;
 using PortalComponent.UI.Community.Forum;
-using PortalComponent.DAO.Community.Forum;
 using PortalComponent.UI.Page;
 
 namespace Portal.Community.Forum
@@ -32,7 +30,7 @@ namespace Portal.Community.Forum
 		/// <summary>
 		///	主题状态(精华 违禁 置顶 讨论).
 		/// </summary>
-		private TopicStatusEnum mTopicStatus = TopicStatusEnum.Normal;
+		private TopicStatusEnum mTopicStatus = TopicStatusEnum.Elite;
 
 		#endregion		   
 

@@ -3,10 +3,8 @@ using System.Text;
 using PortalComponent;
 using PortalComponent.BL;
 using PortalComponent.BL.Community.Forum;
-using PortalComponent.DAO.Community.Forum;
 using PortalComponent.UI;
 using PortalComponent.UI.Community.Forum;
-using PortalComponent.Util.FileUtil;
 
 namespace Portal.Community.Forum
 {

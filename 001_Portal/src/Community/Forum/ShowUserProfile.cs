@@ -11,9 +11,7 @@ using Portal.Community;
 using PortalComponent.UI;
 using PortalComponent.BL.Community.Forum;
 using PortalComponent.UI.Community.Forum;
-using PortalComponent.DAO.Community.Forum;
 using PortalComponent.UI.Page;
-using PortalComponent.Util.FileUtil;
 
 namespace Portal.Community.Forum
 {

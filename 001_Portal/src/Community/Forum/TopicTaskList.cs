@@ -11,8 +11,6 @@ using Portal.Community;
 using PortalComponent.UI;
 using PortalComponent.BL.Community.Forum;
 using PortalComponent.UI.Community.Forum;
-using PortalComponent.DAO.Community.Forum;
-using PortalComponent.Util.FileUtil;
 
 namespace Portal.Community.Forum
 {

@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Text;
 using System.Collections;
-using PortalComponent.General;
 using PortalComponent.UI.Admin.Knowledge;
 using PortalComponent.UI.Menu;
 using PortalComponent.UI.PortalDataPresentation;

@@ -12,18 +12,11 @@ using System.Web.UI.HtmlControls;
 using System.Web.Caching;
 using System.Data.SqlTypes;
 
-using WebSite;
 using PortalComponent;
-using PortalComponent.DataAccess;
 using PortalComponent.UI;
 using PortalComponent.UI.Admin;
-using PortalComponent.UI.Email;
-using PortalComponent.UI.Knowledge;
-using PortalComponent.UI.Graphic;
 using PortalComponent.UI.Menu;
-using PortalComponent.UI.Install;
 using PortalComponent.UI.PortalDataPresentation;
-using PortalComponent.UI.Calendar;
 
 namespace PortalComponent.UI.LayoutTemplates
 {

@@ -4,9 +4,6 @@ namespace PortalComponent.UI.LayoutTemplates
     using System.Text;
     using PortalComponent.UI;
     using PortalComponent.UI.Menu;
-    using PortalComponent.UI.SitePage;
-    using PortalComponent.UI.FastTag;
-    using PortalComponent.UI.SearchEngine;
     using PortalComponent.UI.PortalDataPresentation;
     using System.Collections;
 

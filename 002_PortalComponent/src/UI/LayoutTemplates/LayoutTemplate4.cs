@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.Security;
 using System.Web.UI.WebControls;
-using PortalComponent.Query;
 using PortalComponent.UI.Admin.Knowledge;
 using PortalComponent.UI.Menu;
 using PortalComponent.UI.PortalDataPresentation;

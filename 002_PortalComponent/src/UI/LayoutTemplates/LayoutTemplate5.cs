@@ -11,7 +11,6 @@ using PortalComponent.UI.Admin.Knowledge;
 using PortalComponent.UI.Menu;
 using PortalComponent.UI.PortalDataPresentation;
 using PortalComponent.UI;
-using Lab.UI.RoundCornerDotGrid;
 
 namespace PortalComponent.UI.LayoutTemplates
 {

@@ -1,10 +1,7 @@
 using System;
 using System.Text;
 using System.Text.RegularExpressions;
-using PortalComponent.Business;
-using PortalComponent.Resource;
 using PortalComponent.UI.PortalDataPresentation;
-using PortalComponent.Utility;
 using System.Web;
 using System.Threading;
 using System.Collections;

@@ -4,7 +4,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
 
-using PortalComponent.Web;
 
 namespace PortalComponent.UI.Menu
 {

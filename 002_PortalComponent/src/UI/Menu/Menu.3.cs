@@ -4,25 +4,7 @@ namespace PortalComponent.UI.Menu {
 /// RenderSystemMenu runs: ActiveSubMenu, UserName and (for editors) SystemEntryMainMenu are read
 /// without null checks.
 /// </summary>
-public class Menu : PortalComponentBase {
-    public string UserName;
-    public int UserAdmin;
-    public int UserChiefEditor;
-    public SubMenu ActiveSubMenu;
-    public MainMenu SystemEntryMainMenu;
-    public string SystemEntryMainMenuCommand;
-    private string mActivePageMenuName;
-    private MainMenus mMainMenus;
-    private string mClientImagesLogicalPath;
-    public MainMenus MainMenus { 
-        get {
-                return mMainMenus;
-        }
-        set {
-                mMainMenus = value;
-        }
-    }
-
+public partial class Menu : PortalComponentBase {
     /// <summary>
     /// Returns one table with up to three content rows: the language row, the system menu row, and
     /// the quick search row. When the system entry tools are built, it also sets

@@ -47,7 +47,7 @@ namespace PortalComponent.UI.Menu
             // Each location gets its own image set, named by infix: pm for content, sm for main,
             // ym for system. The eti_ files are the row-of-icons images and the fmi_ files are the
             // hover-panel trigger icons.
-            if (pSubMenuLocationEnum == SubMenuLocationEnum.ContentMenu)
+            if (pSubMenuLocationEnum == SubMenuLocationEnum.SideBar)
             {
                 cssClass = "PageMenuTool";
 

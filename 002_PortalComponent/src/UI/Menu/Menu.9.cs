@@ -14,7 +14,6 @@ using System.Web.Caching;
 using System.Threading;
 using PortalComponent.BL;
 using PortalComponent.BL.DataAccess;
-using UrlRewriter;
 
 namespace PortalComponent.UI.Menu
 {
@@ -85,38 +84,38 @@ namespace PortalComponent.UI.Menu
                     pageMenu.AppendFormat("<a class='PageMenuTool' href='{0}' title='{1}'><img class='PageMenuTool' alt='{2}' title='{2}' src='{3}eti/{4}' /></a>",
                         refURLEditPageKnowledge, CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_RenderPageMenu_EditPageKnowledge_Description", "Menu_CS_RenderPageMenu_EditPageKnowledge_Description")),
                         CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_RenderPageMenu_EditPageKnowledge_Title", "Menu_CS_RenderPageMenu_EditPageKnowledge_Title")), 
-                        CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.SystemElementPageMenuEdit_LwNaming()));
+                        CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.PageMenuEditToolIconModifyNaming));
 
                     if (!pPageMenu.Hidden)
                         pageMenu.AppendFormat("<a class='PageMenuTool' href='{0}' title='{1}'><img class='PageMenuTool' alt='{2}' title='{2}' src='{3}eti/{4}' /></a>",
                             refURLHidePageKnowledge, CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_RenderPageMenu_HidePageKnowledge_Description", "Menu_CS_RenderPageMenu_HidePageKnowledge_Description")),
                             CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_RenderPageMenu_HidePageKnowledge_Title", "Menu_CS_RenderPageMenu_HidePageKnowledge_Title")), 
-                            CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.SystemElementPageMenuHide_LwNaming()));
+                            CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.PageMenuEditToolIconHideNaming));
                     else
                         pageMenu.AppendFormat("<a class='PageMenuTool' href='{0}' title='{1}'><img class='PageMenuTool' alt='{2}' title='{2}' src='{3}eti/{4}' /></a>",
                             refURLShowPageKnowledge, CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_RenderPageMenu_ShowPageKnowledge_Description", "Menu_CS_RenderPageMenu_ShowPageKnowledge_Description")),
                             CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_RenderPageMenu_ShowPageKnowledge_Title", "Menu_CS_RenderPageMenu_ShowPageKnowledge_Title")), 
-                            CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.SystemElementPageMenuShow_LwNaming()));
+                            CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.PageMenuEditToolIconShowNaming));
 
                     pageMenu.AppendFormat("<a class='PageMenuTool' href='{0}' title='{1}'><img class='PageMenuTool' alt='{2}' title='{2}' src='{3}eti/{4}' /></a>",
                         refURLOrderUpPageKnowledge, CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_RenderPageMenu_OrderUpPageKnowledge_Description", "Menu_CS_RenderPageMenu_OrderUpPageKnowledge_Description")),
                         CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_RenderPageMenu_OrderUpPageKnowledge_Title", "Menu_CS_RenderPageMenu_OrderUpPageKnowledge_Title")), 
-                        CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.SystemElementPageMenuOrderUp_LwNaming()));
+                        CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.PageMenuEditToolIconOrderUpNaming));
 
                     pageMenu.AppendFormat("<a class='PageMenuTool' href='{0}' title='{1}'><img class='PageMenuTool' alt='{2}' title='{2}' src='{3}eti/{4}' /></a>",
                         refURLOrderDownPageKnowledge, CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_RenderPageMenu_OrderDownPageKnowledge_Description", "Menu_CS_RenderPageMenu_OrderDownPageKnowledge_Description")),
                         CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_RenderPageMenu_OrderDownPageKnowledge_Title", "Menu_CS_RenderPageMenu_OrderDownPageKnowledge_Title")), 
-                        CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.SystemElementPageMenuOrderDown_LwNaming()));
+                        CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.PageMenuEditToolIconOrderDownNaming));
 
                     pageMenu.AppendFormat("<a class='PageMenuTool' href='{0}' title='{1}'><img class='PageMenuTool' alt='{2}' title='{2}' src='{3}eti/{4}' /></a>", 
                         refURLDeletePageKnowledge, CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_RenderPageMenu_DeletePageKnowledge_Description", "Menu_CS_RenderPageMenu_DeletePageKnowledge_Description")),
                         CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_RenderPageMenu_DeletePageKnowledge_Title", "Menu_CS_RenderPageMenu_DeletePageKnowledge_Title")), 
-                        CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.SystemElementPageMenuDelete_LwNaming()));
+                        CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.PageMenuEditToolIconDeleteNaming));
 
                     pageMenu.AppendFormat("<a class='PageMenuTool' href='{0}' title='{1}'><img class='PageMenuTool' alt='{2}' title='{2}' src='{3}eti/{4}' /></a>", 
                         refURLMovePageKnowledge, CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_RenderPageMenu_MovePageKnowledge_Description", "Menu_CS_RenderPageMenu_MovePageKnowledge_Description")),
                         CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_RenderPageMenu_MovePageKnowledge_Title", "Menu_CS_RenderPageMenu_MovePageKnowledge_Title")), 
-                        CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.SystemElementPageMenuMove_LwNaming()));
+                        CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.PageMenuEditToolIconMoveNaming));
                     
                     // Both branches link to the same home page URL. Only the icon differs, so a
                     // page that is already home shows the active home icon.
@@ -124,12 +123,12 @@ namespace PortalComponent.UI.Menu
                         pageMenu.AppendFormat("<a class='PageMenuTool' href='{0}' title='{1}'><img class='PageMenuTool' alt='{2}' title='{2}' src='{3}eti/{4}' /></a>",
                             refURLHomePageKnowledge, CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_RenderPageMenu_HomePageKnowledge_Description", "Menu_CS_RenderPageMenu_HomePageKnowledge_Description")),
                             CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_RenderPageMenu_HomePageKnowledge_Title", "Menu_CS_RenderPageMenu_HomePageKnowledge_Title")), 
-                            CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.SystemElementPageMenuHome_LwNaming()));
+                            CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.PageMenuEditToolIconHomeNaming));
                     else
                         pageMenu.AppendFormat("<a class='PageMenuTool' href='{0}' title='{1}'><img class='PageMenuTool' alt='{2}' title='{2}' src='{3}eti/{4}' /></a>",
                             refURLHomePageKnowledge, CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_RenderPageMenu_HomePageKnowledge_Description", "Menu_CS_RenderPageMenu_HomePageKnowledge_Description")),
                             CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_RenderPageMenu_HomePageKnowledge_Title", "Menu_CS_RenderPageMenu_HomePageKnowledge_Title")), 
-                            CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.SystemElementPageMenuHomeActive_LwNaming()));
+                            CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.PageMenuEditToolIconHomeActiveNaming));
                 }
                 else
                 {
@@ -148,22 +147,22 @@ namespace PortalComponent.UI.Menu
                         if (!pPageMenu.Home)
                             pageMenu.AppendFormat("<img class='free_menu_icon' id='free_menu_icon_page_{0}' alt='{3}' src='{4}eti/{5}' onmouseover='javascript:{1}'  onmouseout='javascript:{2}' />",
                                 pPageMenu.Name.ToLower(), trParaFreeMenuIcon, trParaFreeMenuShow, CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_FreeMenuIcon_Title", "Menu_CS_FreeMenuIcon_Title")), 
-                                CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.SystemElementPageFreeMenuIcon_LwNaming()));
+                                CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.PageMenuFreeMenuIconNaming));
                         else
                             pageMenu.AppendFormat("<img class='free_menu_icon' id='free_menu_icon_page_{0}' alt='{3}' src='{4}eti/{5}' onmouseover='javascript:{1}'  onmouseout='javascript:{2}' />",
                                 pPageMenu.Name.ToLower(), trParaFreeMenuIcon, trParaFreeMenuShow, CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_FreeMenuIcon_Title", "Menu_CS_FreeMenuIcon_Title")), 
-                                CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.SystemElementPageFreeMenuIconHome_LwNaming()));
+                                CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.PageMenuFreeMenuIconHomeNaming));
                     }
                     else
                     {
                         if (!pPageMenu.Home)
                             pageMenu.AppendFormat("<img class='free_menu_icon' id='free_menu_icon_page_{0}' alt='{3}' src='{4}eti/{5}' onmouseover='javascript:{1}'  onmouseout='javascript:{2}' />",
                                 pPageMenu.Name.ToLower(), trParaFreeMenuIcon, trParaFreeMenuShow, CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_FreeMenuIcon_Title", "Menu_CS_FreeMenuIcon_Title")), 
-                                CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.SystemElementPageFreeMenuIconHide_LwNaming()));
+                                CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.PageMenuFreeMenuIconHiddenNaming));
                         else
                             pageMenu.AppendFormat("<img class='free_menu_icon' id='free_menu_icon_page_{0}' alt='{3}' src='{4}eti/{5}' onmouseover='javascript:{1}'  onmouseout='javascript:{2}' />",
                                 pPageMenu.Name.ToLower(), trParaFreeMenuIcon, trParaFreeMenuShow, CommonHelper.HtmlEscape(CommonHelper.GetResourceString("Menu_CS_FreeMenuIcon_Title", "Menu_CS_FreeMenuIcon_Title")), 
-                                CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.SystemElementPageFreeMenuIconHomeActiveHide_LwNaming()));
+                                CommonHelper.HtmlEscape(mClientImagesLogicalPath), CommonHelper.HtmlEscape(CommonHelper.PageMenuFreeMenuIconHomeHiddenNaming));
                     }
 
                     // Hovering the panel calls keep_free_menu so it stays open while the pointer

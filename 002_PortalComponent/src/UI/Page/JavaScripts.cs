@@ -8,7 +8,7 @@ namespace PortalComponent.UI.Page
 	/// Typed list of script includes. The string indexer finds an item by JavaScriptFileName; the
 	/// first match wins, and a name that isn't found gives index -1, so the int indexer throws.
 	/// </summary>
-	public class JavaScripts : CollectionBase
+	public class JavaScripts : CollectionBase, IEnumerable
 	{
 		public void Add(JavaScript pJavaScript)
 		{

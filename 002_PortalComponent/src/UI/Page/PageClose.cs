@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 using System.Xml.Xsl;
 using System.Xml.XPath;
-using PortalComponent.DataStructure;
 using PortalComponent.UI.LayoutTemplates;
 using PortalComponent.UI.Menu;
 

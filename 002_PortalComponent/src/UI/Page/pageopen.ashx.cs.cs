@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using PortalComponent.UI.Menu;
-using PortalComponent.CRD.DBPortal;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Drawing;

@@ -7,7 +7,7 @@ namespace PortalComponent.UI.PortalDataPresentation
 	/// Typed list of bar items. The string indexer matches on Label; the first match wins, and an
 	/// unknown label gives index -1, so the int indexer throws.
 	/// </summary>
-	public class BarChartItems : CollectionBase
+	public class BarChartItems : CollectionBase, IEnumerable
 	{
 		public void Add(BarChartItem pBarChartItem)
 		{

@@ -7,7 +7,7 @@ namespace PortalComponent.UI.PortalDataPresentation
 	/// Typed list of grid columns in render order. The string indexer matches on Header; the first
 	/// match wins, and an unknown header gives index -1, so the int indexer throws.
 	/// </summary>
-	public class GridColumns : CollectionBase
+	public class GridColumns : CollectionBase, IEnumerable
 	{
 		public void Add(GridColumn pGridColumn)
 		{

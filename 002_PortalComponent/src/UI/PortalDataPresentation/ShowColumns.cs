@@ -7,7 +7,7 @@ namespace PortalComponent.UI.PortalDataPresentation
     /// Typed list of ShowColumn on CollectionBase; columns keep insertion order, and a lookup by
     /// header returns the first match.
     /// </summary>
-    public class ShowColumns : System.Collections.CollectionBase
+    public class ShowColumns : System.Collections.CollectionBase, IEnumerable
     {
         public ShowColumns()
         {

@@ -7,7 +7,7 @@ namespace PortalComponent.UI.PortalDataPresentation
     /// Typed list of TreeColumn with the same rules as ShowColumns: insertion order is kept, and a
     /// lookup by header returns the first match.
     /// </summary>
-    public class TreeColumns : System.Collections.CollectionBase
+    public class TreeColumns : System.Collections.CollectionBase, IEnumerable
     {
         public TreeColumns()
         {

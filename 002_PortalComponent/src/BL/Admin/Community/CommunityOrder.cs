@@ -1,6 +1,5 @@
 using System;
 using System.Web;
-using PortalComponent.BL.Admin.Digital;
 using PortalComponent.BL.DataAccess;
 using PortalComponent.UI.Admin.Community;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Web;
-using PortalComponent.BL.Admin.Digital;
 using PortalComponent.BL.DataAccess;
 using PortalComponent.UI.Admin.Community;
 

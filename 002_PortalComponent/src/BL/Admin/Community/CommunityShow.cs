@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using PortalComponent.BL.Admin.Digital;
 using PortalComponent.BL.DataAccess;
 
 namespace PortalComponent.BL.Admin.Community

@@ -7,7 +7,6 @@ using System.Web;
 using System.Web.Caching;
 using System.Collections;
 using PortalComponent.UI.Menu;
-using PortalComponent.UI.Role;
 using PortalComponent.UI.Admin.Element;
 
 namespace PortalComponent.BL.Admin.Element

@@ -6,7 +6,6 @@ using System.Net.Sockets;
 using System.Web;
 using System.Web.Caching;
 using PortalComponent.UI.Menu;
-using PortalComponent.UI.Role;
 using PortalComponent.UI.Admin.Element;
 
 namespace PortalComponent.BL.Admin.Element

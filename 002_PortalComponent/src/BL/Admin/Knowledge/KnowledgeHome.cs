@@ -11,7 +11,7 @@ namespace PortalComponent.BL.Admin.Knowledge
     public class KnowledgeHome : PortalComponentBase
     {
 
-        public PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum KnowledgeDirectory
+        public KnowledgeDirectoryEnum KnowledgeDirectory
         {
             get { return mKnowledgeDirectory; }
             set { mKnowledgeDirectory = value; }
@@ -24,7 +24,7 @@ namespace PortalComponent.BL.Admin.Knowledge
         }
 
         // Private membervariables
-        private PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum mKnowledgeDirectory = PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum.PageDirectory;
+        private KnowledgeDirectoryEnum mKnowledgeDirectory = KnowledgeDirectoryEnum.PageDirectory;
         private Int32 mKnowledgeItem = 0;
 
         // Constructors
@@ -32,7 +32,7 @@ namespace PortalComponent.BL.Admin.Knowledge
         public KnowledgeHome()  { }
 
         public KnowledgeHome(String pUserName,
-                             PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum pKnowledgeDirectory,
+                             KnowledgeDirectoryEnum pKnowledgeDirectory,
                              Int32 pKnowledgeItem)
         {
             // Navigation info

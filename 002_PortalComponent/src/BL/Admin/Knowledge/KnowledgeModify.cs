@@ -19,7 +19,7 @@ namespace PortalComponent.BL.Admin.Knowledge
             set { mClientImagesLogicalPath = value; }
         }
 
-        public PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum KnowledgeDirectory
+        public KnowledgeDirectoryEnum KnowledgeDirectory
         {
             get { return mKnowledgeDirectory; }
             set { mKnowledgeDirectory = value; }
@@ -53,7 +53,7 @@ namespace PortalComponent.BL.Admin.Knowledge
         /// <summary>
         /// With no constructor arguments, Execute takes the main directory branch for item 0.
         /// </summary>
-        private PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum mKnowledgeDirectory = PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum.MainDirectory;
+        private KnowledgeDirectoryEnum mKnowledgeDirectory = KnowledgeDirectoryEnum.MainDirectory;
         private Int32 mKnowledgeItem = 0;
         private String mRedirectBack = "";
 
@@ -63,7 +63,7 @@ namespace PortalComponent.BL.Admin.Knowledge
 
         public KnowledgeModify(String pUserName,
                                String pClientImagesLogicalPath,
-                               PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum pKnowledgeDirectory,
+                               KnowledgeDirectoryEnum pKnowledgeDirectory,
                                Int32 pKnowledgeItem)
         {
             // Navigation info
@@ -83,7 +83,7 @@ namespace PortalComponent.BL.Admin.Knowledge
             {
                 switch (mKnowledgeDirectory)
                 {
-                    case PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum.MainDirectory:
+                    case KnowledgeDirectoryEnum.MainDirectory:
                         // [MainDirectory]
                             String MainDirectoryNameOld = PortalComponent.UI.UIHelper.GetMainDirectoryNameFromMainDirectoryID(UserName, mKnowledgeItem);
 
@@ -377,7 +377,7 @@ namespace PortalComponent.BL.Admin.Knowledge
                         break;
                     // The admin menu has no database row; its icon and banner maps are kept as
                     // portal options instead.
-                    case PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum.MainDirectoryAdmin:
+                    case KnowledgeDirectoryEnum.MainDirectoryAdmin:
                         // [MainDirectoryAdmin]
                             // -- Admin menu only --
                                 PortalComponent.UI.Admin.Knowledge.KnowledgeUI AdminKnowledgeUI = new PortalComponent.UI.Admin.Knowledge.KnowledgeUI(mClientImagesLogicalPath, mKnowledgeDirectory);
@@ -562,7 +562,7 @@ namespace PortalComponent.BL.Admin.Knowledge
                         break;
                     // Sub directories have no icons or banners, so only the row and its
                     // per-culture texts are saved.
-                    case PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum.SubDirectory:
+                    case KnowledgeDirectoryEnum.SubDirectory:
                         // [SubDirectory]
                             PortalComponent.BL.DataAccess.ExecuteStoredProcedure SubStoredProcedure = null;
                             Hashtable SubReturnValues = new Hashtable();
@@ -621,7 +621,7 @@ namespace PortalComponent.BL.Admin.Knowledge
                         break;
                     // Page directories add per-culture SEO fields and a template to the content
                     // rows.
-                    case PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum.PageDirectory:
+                    case KnowledgeDirectoryEnum.PageDirectory:
                         // [PageDirectory]
 
                             PortalComponent.BL.DataAccess.ExecuteStoredProcedure PageStoredProcedure = null;
@@ -681,7 +681,7 @@ namespace PortalComponent.BL.Admin.Knowledge
                         break;
                     // Articles have no navigation header, footer or link fields; their rows carry
                     // content, tag and abstract.
-                    case PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum.Knowledge:
+                    case KnowledgeDirectoryEnum.Knowledge:
                         // [Knowledge(News, FAQ, File)]
 
                             PortalComponent.BL.DataAccess.ExecuteStoredProcedure KnowledgeStoredProcedure = null;

@@ -17,7 +17,7 @@ namespace PortalComponent.BL.Admin.Knowledge
             set { mClientImagesLogicalPath = value; }
         }
 
-        public PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum KnowledgeDirectory
+        public KnowledgeDirectoryEnum KnowledgeDirectory
         {
             get { return mKnowledgeDirectory; }
             set { mKnowledgeDirectory = value; }
@@ -47,7 +47,7 @@ namespace PortalComponent.BL.Admin.Knowledge
         /// A main directory has no move procedure, so with this default Execute calls a procedure
         /// with an empty name.
         /// </summary>
-        private PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum mKnowledgeDirectory = PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum.MainDirectory;
+        private KnowledgeDirectoryEnum mKnowledgeDirectory = KnowledgeDirectoryEnum.MainDirectory;
         private Int32 mKnowledgeItem = 0;
         private Int32 mParent = 0;
         private String mRedirectBack = "";
@@ -58,7 +58,7 @@ namespace PortalComponent.BL.Admin.Knowledge
 
         public KnowledgeMove(String pUserName,
                              String pClientImagesLogicalPath,
-                             PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum pKnowledgeDirectory,
+                             KnowledgeDirectoryEnum pKnowledgeDirectory,
                              Int32 pKnowledgeItem,
                              Int32 pParent)
         {
@@ -85,11 +85,11 @@ namespace PortalComponent.BL.Admin.Knowledge
 
                 // Only these three kinds are mapped; MainDirectory or MainDirectoryAdmin leaves
                 // the name empty.
-                if (mKnowledgeDirectory == PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum.SubDirectory)
+                if (mKnowledgeDirectory == KnowledgeDirectoryEnum.SubDirectory)
                     Sproc = "SubDirectoryMove";
-                else if (mKnowledgeDirectory == PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum.PageDirectory)
+                else if (mKnowledgeDirectory == KnowledgeDirectoryEnum.PageDirectory)
                     Sproc = "PageDirectoryMove";
-                else if (mKnowledgeDirectory == PortalComponent.BL.Admin.Knowledge.KnowledgeDirectoryEnum.Knowledge)
+                else if (mKnowledgeDirectory == KnowledgeDirectoryEnum.Knowledge)
                     Sproc = "KnowledgeMove";
 
                 PortalComponent.UI.Admin.Knowledge.KnowledgeMoveUI KnowledgeMoveUI = new PortalComponent.UI.Admin.Knowledge.KnowledgeMoveUI();

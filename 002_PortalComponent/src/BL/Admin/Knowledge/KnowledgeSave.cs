@@ -565,7 +565,7 @@ namespace PortalComponent.BL.Admin.Knowledge
               hash.Add("User", this.UserName);
               hash.Add("PageDirectoryID", mParent);
               // Always saved as Content type; this path never picks another KnowledgeType.
-              hash.Add("KnowledgeType", (int)KnowledgeTypeEnum.Content);
+              hash.Add("KnowledgeType", (int)KnowledgeTypeEnum.OrdinaryContent);
               hash.Add("oNewID", null);
               objExecuteStoredProcedure = new PortalComponent.BL.DataAccess.ExecuteStoredProcedure(CommonHelper.BuiltInConnectionString, "KnowledgeSave", hash);
               drsData = (Hashtable)objExecuteStoredProcedure.Execute(ExecuteStoredProcedureReturnObjectTypeEnum.HashTable);

@@ -182,7 +182,7 @@ namespace PortalComponent.BL.Admin.Knowledge
                     string FlashVars=pFlashVars;
                     string FlashMediaURL=string.Format("http://{0}{1}",HttpContext.Current.Request.ServerVariables["SERVER_NAME"].ToString(),MultiMediaClientFileLogicalPathWithName);
                     ResourceTypeEnum FlashMediaType=CommonHelper.ResourceType(Path.GetExtension(MultiMediaClientFileLogicalPathWithName));
-                    if(FlashMediaType==ResourceTypeEnum.Image)
+                    if(FlashMediaType==ResourceTypeEnum.Picture)
                     {
                         Result.Append(CommonHelper.HtmlCodePicture(Width,Height,FlashMediaURL,Width,Height,FlashMediaURL));
                     }

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 
 using PortalComponent;
 using PortalComponent.BL.DataAccess;
-using PortalComponent.BL.Image;
 
 using PortalComponent.UI;
 using PortalComponent.UI.Admin.Option;

@@ -6,11 +6,9 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using ICSharpCode.SharpZipLib.Zip;
 
-using PortalComponent.BL.Image;
 
 using PortalComponent.UI;
 using PortalComponent.UI.Admin.Resource;
-using PortalComponent.UTL.SharpZipLibHelper;
 
 namespace PortalComponent.BL.Admin.Resource
 {

@@ -3,8 +3,6 @@ using System.Data.SqlClient;
 using System.Text;
 using System.IO;
 using System.Text.RegularExpressions;
-using PortalComponent.DAL.Admin.Resource;
-using PortalComponent.BL.Mail;
 using PortalComponent.UI;
 using PortalComponent.UI.Admin.Resource;
 

@@ -1936,7 +1936,7 @@ namespace PortalComponent.BL.Admin.Resource
 					if (pChecked) strChecked="checked";
 
 					string strSafeVersionDisabled="";
-					if (CommonHelper.ResourceType(pFileInfo)!=ResourceTypeEnum.Image)
+					if (CommonHelper.ResourceType(pFileInfo)!=ResourceTypeEnum.Picture)
 						strSafeVersionDisabled="disabled";
 
 					thumbnailBuilder.AppendFormat("<input class='ResourceSearchResultRadio' type='radio' name='radioItem' id='radioItem{0}' value='{1}' onclick='javascript:CheckOnResourceSearchResult(\"\",{0},true);' {2} title='{3}' />S&nbsp;",
@@ -2058,7 +2058,7 @@ namespace PortalComponent.BL.Admin.Resource
 				}
 				else
 				{
-					if (CommonHelper.ResourceType(pFileInfo)==ResourceTypeEnum.Image)
+					if (CommonHelper.ResourceType(pFileInfo)==ResourceTypeEnum.Picture)
 					{
 						if (mDialogue)
 						{

@@ -9,7 +9,6 @@ using PortalComponent.UI;
 using PortalComponent.UI.Menu;
 using PortalComponent.BL;
 using PortalComponent.BL.DataAccess;
-using PortalComponent.BL.DataAccess.BLLImplements;
 
 namespace PortalComponent.BL.Admin.Theme
 {

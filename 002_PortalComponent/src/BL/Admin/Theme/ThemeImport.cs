@@ -9,7 +9,6 @@ namespace PortalComponent.BL.Admin.Theme
 
 	using PortalComponent.UI.Menu;
     using PortalComponent.BL.DataAccess;
-    using PortalComponent.UI.Admin.Login;
 
 	public class ThemeImport : PortalComponentBase
 	{

@@ -5,7 +5,6 @@ namespace PortalComponent.BL.Admin.Tools
 	using System.Web.Security;
 
 	using PortalComponent.BL.DataAccess;
-    using PortalComponent.UI.Admin.Login;
 	using PortalComponent.UI.Menu;
 
     public class GoogleAnalyticsAssistanceSave : PortalComponentBase

@@ -3,7 +3,6 @@ using System.Collections;
 using PortalComponent;
 using PortalComponent.BL;
 using PortalComponent.BL.DataAccess;
-using PortalComponent.BL.Data;
 using PortalComponent.UI;
 using PortalComponent.UI.Admin.Tools;
 

@@ -5,7 +5,6 @@ using System.Web;
 using System.Text;
 using PortalComponent;
 using PortalComponent.BL;
-using PortalComponent.BL.Data;
 using PortalComponent.BL.DataAccess;
 using PortalComponent.UI;
 using PortalComponent.UI.PortalDataPresentation;

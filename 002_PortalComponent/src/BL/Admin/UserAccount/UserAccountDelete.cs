@@ -5,7 +5,6 @@ using System.IO;
 using System.Collections;
 using PortalComponent;
 using PortalComponent.BL;
-using PortalComponent.BL.Data;
 using PortalComponent.BL.DataAccess;
 using PortalComponent.UI;
 

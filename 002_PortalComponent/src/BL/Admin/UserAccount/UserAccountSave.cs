@@ -133,7 +133,7 @@ namespace PortalComponent.BL.Admin.UserAccount
 					mPortrait.SaveAs(lPhysicalFileName);
 					// Only files recognised as images are scaled; other uploaded types are kept as
 					// saved.
-					if(CommonHelper.ResourceType(new FileInfo(lPhysicalFileName)) == ResourceTypeEnum.Image)
+					if(CommonHelper.ResourceType(new FileInfo(lPhysicalFileName)) == ResourceTypeEnum.Picture)
 						CommonHelper.ScalePicture(new FileInfo(lPhysicalFileName).FullName, mAutoScale);
 				}
 			}

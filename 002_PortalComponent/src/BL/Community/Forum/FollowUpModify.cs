@@ -74,7 +74,7 @@ namespace PortalComponent.BL.Community.Forum
 					followUp.Attachment.SaveAs(strPhysicalName);
 
 					FileInfo fileinfo				= new FileInfo(strPhysicalName);
-					if  (CommonHelper.ResourceType(fileinfo)==PortalComponent.BL.DownloadResourceType.图片)
+					if  (CommonHelper.ResourceType(fileinfo)==PortalComponent.ResourceTypeEnum.Picture)
 						CommonHelper.ScalePicture(fileinfo.FullName,followUp.AutoScale);
 				}
 			}

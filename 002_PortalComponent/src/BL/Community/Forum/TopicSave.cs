@@ -134,7 +134,7 @@ namespace PortalComponent.BL.Community.Forum
 					FileInfo lFileInfo = new FileInfo(lFile);
 					// Only files classified as community photos are rescaled, using the TopicUI
 					// AutoScale setting.
-					if(CommonHelper.ResourceType(lFileInfo) == ResourceTypeEnum.CommunityPhoeInfo) CommonHelper.ScalePicture(lFileInfo.FullName, lTopicUI.AutoScale);
+					if(CommonHelper.ResourceType(lFileInfo) == ResourceTypeEnum.Picture) CommonHelper.ScalePicture(lFileInfo.FullName, lTopicUI.AutoScale);
 				}
 			}
 			catch (Exception e)

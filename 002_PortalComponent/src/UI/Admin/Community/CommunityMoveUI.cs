@@ -106,6 +106,10 @@ namespace PortalComponent.UI.Admin.Community
             }
         }
 
+        //Filter the target tree by the user's permissions
+        public bool UseUserAuthorization { get { return mUseUserAuthorization; } set { mUseUserAuthorization = value; } }
+        private bool mUseUserAuthorization = false;
+
         //Layout image path
         private string mClientImagesLogicalPath = "";
         //CommunityDirectory
@@ -262,7 +266,7 @@ namespace PortalComponent.UI.Admin.Community
 
 
                 //创建存储过程实例
-                DataAccess.ExecuteStoredProcedure oExecuteStoredProcedure = new PortalComponent.BL.DataAccess.ExecuteStoredProcedure(CommonHelper.BuiltInConnectionString, "CommunityTreeSelect", oHashTable);
+                PortalComponent.BL.DataAccess.ExecuteStoredProcedure oExecuteStoredProcedure = new PortalComponent.BL.DataAccess.ExecuteStoredProcedure(CommonHelper.BuiltInConnectionString, "CommunityTreeSelect", oHashTable);
 
                 DataTable oDataTableNodes = (DataTable)oExecuteStoredProcedure.Execute(ExecuteStoredProcedureReturnObjectTypeEnum.DataTable);
 

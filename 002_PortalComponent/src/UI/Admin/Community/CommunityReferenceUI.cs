@@ -2,10 +2,7 @@ using System;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
-using PortalComponent.ObjectCache;
-using PortalComponent.DataBase;
 using PortalComponent.UI.Menu;
-using PortalComponent.UI.LoginControl;
 using PortalComponent.UI.PortalDataPresentation;
 using PortalComponent.UI.PortalInput;
 

@@ -1579,7 +1579,7 @@ document.getElementById(""formModifyCommunity"").submit();
 						}
 						else
 							mResolveBannerLayer = "";
-						PortalRoundCornerGrid mElementGridTitle = new PortalRoundCornerGrid(PortalRoundCornerGridEnum.GridTitle, string.Format("<table {0}><tr><td style='width:30%;'>{1}<b>{2}</b>{3} - {4}</td><td>{5}</td></tr></table>", "width='100%' border='0' cellspacing='0' cellpadding='0'", mGridTitleHint, pElementTitle, mMainMenuRenderOption, mCultureText, mResolveBannerLayer));
+						PortalRoundCornerGrid mElementGridTitle = new PortalRoundCornerGrid(PortalRoundCornerGridEnum.GridHeader, string.Format("<table {0}><tr><td style='width:30%;'>{1}<b>{2}</b>{3} - {4}</td><td>{5}</td></tr></table>", "width='100%' border='0' cellspacing='0' cellpadding='0'", mGridTitleHint, pElementTitle, mMainMenuRenderOption, mCultureText, mResolveBannerLayer));
 						mMultiCultureElement.Append(mElementGridTitle.Render());
 
 						mMultiCultureElement.AppendFormat("<table {0}><tr><td class='GridNormal' {1}>\n", "width='100%' border='0' cellspacing='0' cellpadding='8'", CommonHelper.TableCellBorderWidthStyle("BLR"));

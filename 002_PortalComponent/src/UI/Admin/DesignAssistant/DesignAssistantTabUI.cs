@@ -95,7 +95,7 @@ namespace PortalComponent.UI.Admin.DesignAssistant
 				myBuilder.AppendFormat("<link rel='stylesheet' href='{0}JavaScript/jQueryColorPicker/colorpicker.css' media='screen' /> \n", BaseUrl);
 				myBuilder.Append("<br/>");
 				
-				PortalInput myInput = new PortalInput();
+				PortalInput.PortalInput myInput = new PortalInput.PortalInput();
 
 				StringBuilder mySubBuilder = new StringBuilder("");
 				mySubBuilder.AppendFormat("<table {0}>", "width='100%' border='0' cellspacing='0' cellpadding='0'");
@@ -398,7 +398,7 @@ namespace PortalComponent.UI.Admin.DesignAssistant
 			try
 			{
 				StringBuilder myBuilder = new StringBuilder("");
-				PortalInput myInput = new PortalInput();
+				PortalInput.PortalInput myInput = new PortalInput.PortalInput();
 
 				PortalRoundCornerGrid myRoundCornerGrid = new PortalRoundCornerGrid(PortalRoundCornerGridEnum.GridHeader, CommonHelper.GetResourceString("DesignAssistantTabUI_CS_RenderGeneratedCode_Header", "生成的代码"));
 				myBuilder.Append(myRoundCornerGrid.Render());
@@ -427,7 +427,7 @@ namespace PortalComponent.UI.Admin.DesignAssistant
 			try
 			{
 				StringBuilder myBuilder = new StringBuilder("");
-				PortalInput myInput = new PortalInput();
+				PortalInput.PortalInput myInput = new PortalInput.PortalInput();
 
 				PortalRoundCornerGrid myRoundCornerGrid = new PortalRoundCornerGrid(PortalRoundCornerGridEnum.GridHeader, CommonHelper.GetResourceString("DesignAssistantTabUI_CS_PreviewGeneratedCode_Header", "预览"));
 				myBuilder.Append(myRoundCornerGrid.Render());
@@ -456,7 +456,7 @@ namespace PortalComponent.UI.Admin.DesignAssistant
 			try
 			{
 				StringBuilder myBuilder = new StringBuilder("");
-				PortalInput myInput = new PortalInput();
+				PortalInput.PortalInput myInput = new PortalInput.PortalInput();
 
 				PortalRoundCornerGrid myRoundCornerGrid = new PortalRoundCornerGrid(PortalRoundCornerGridEnum.GridHeader, CommonHelper.GetResourceString("DesignAssistantTabUI_CS_CopyGeneratedCode_Header", "复制内容"));
 				myBuilder.Append(myRoundCornerGrid.Render());

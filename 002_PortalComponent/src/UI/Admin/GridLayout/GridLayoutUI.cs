@@ -15,8 +15,6 @@ using PortalComponent.UI.PortalInput;
 using PortalComponent.UI.PortalDataPresentation;
 using PortalComponent.BL;
 using PortalComponent.BL.Admin;
-using PortalComponent.DA;
-using PortalComponent.COM;
 
 namespace PortalComponent.UI.Admin.GridLayout
     {
@@ -142,7 +140,7 @@ namespace PortalComponent.UI.Admin.GridLayout
         public string Render()
             {
             string strReturnValue = "";
-            PortalInput objPortalInput = new PortalInput();
+            PortalInput.PortalInput objPortalInput = new PortalInput.PortalInput();
             StringBuilder strRenderHtml = new StringBuilder("");
 
             #region 输出书签
@@ -608,7 +606,7 @@ namespace PortalComponent.UI.Admin.GridLayout
                 #endregion
 
                 #region 主体
-                PortalInput objPortalInput = new PortalInput();
+                PortalInput.PortalInput objPortalInput = new PortalInput.PortalInput();
 
                 strRenderHtml.Append("<tr>");
                 strRenderHtml.AppendFormat("<td class='GridNormal' {0}>{1}</td>", CommonHelper.TableCellBorderWidthStyle("TL"), CommonHelper.GetResourceString("TextureUI_CS_MultiCultureTexture_Repeat", "重复："));

@@ -11,7 +11,6 @@ using PortalComponent.BL.DataAccess;
 using PortalComponent.UI;
 using PortalComponent.UI.PortalInput;
 using PortalComponent.UI.PortalDataPresentation;
-using PortalComponent.UI.PortalDataPresentation.Flash;
 
 namespace PortalComponent.UI.Admin.Knowledge {
   /// <summary>

@@ -345,31 +345,31 @@ namespace PortalComponent.UI.Admin.Knowledge
 				// The only input to KnowledgeApproveSelect is mKnowledgeContentID, set by the
 				// constructor or the KnowledgeContentID property.
 				PortalHashTable vParamValues=new PortalHashTable("KnowledgeContentID",this.mKnowledgeContentID);
-				PortalComponent.BL.DataAccess.ExecuteStoredProcedure vDataAccess = new PortalComponent.BL.DataAccess.ExecuteStoredProcedure(PortalComponent.UI.CommonHelper.BuiltInConnectionString,"KnowledgeApproveSelect",vParamValues);
+				PortalComponent.BL.DataAccess.ExecuteStoredProcedure vDataAccess = new PortalComponent.BL.DataAccess.ExecuteStoredProcedure(PortalComponent.CommonHelper.BuiltInConnectionString,"KnowledgeApproveSelect",vParamValues);
 				System.Data.DataTable vDataTable = (DataTable)vDataAccess.Execute(ExecuteStoredProcedureReturnObjectTypeEnum.DataTable);
 				// With no row, every field keeps its earlier value, so an unknown
 				// KnowledgeContentID renders the defaults (empty strings, 0, false).
 				if(vDataTable.Rows.Count>=1)
 				{
 					System.Data.DataRow vDataRow = vDataTable.Rows[0];
-					this.Title = PortalComponent.UI.CommonHelper.ReplaceNullString(vDataRow["Title"].ToString());	
-					this.Culture = PortalComponent.UI.CommonHelper.ReplaceNullString(vDataRow["Culture"].ToString());	
-					this.Author= PortalComponent.UI.CommonHelper.ReplaceNullString(vDataRow["Author"].ToString());
-					this.NotifyEmail= PortalComponent.UI.CommonHelper.ReplaceNullString(vDataRow["AuthorEmail"].ToString());
-					this.UpdateTime = PortalComponent.UI.CommonHelper.ReplaceNullString(vDataRow["UpdateTime"].ToString());
+					this.Title = PortalComponent.CommonHelper.ReplaceNullString(vDataRow["Title"].ToString());	
+					this.Culture = PortalComponent.CommonHelper.ReplaceNullString(vDataRow["Culture"].ToString());	
+					this.Author= PortalComponent.CommonHelper.ReplaceNullString(vDataRow["Author"].ToString());
+					this.NotifyEmail= PortalComponent.CommonHelper.ReplaceNullString(vDataRow["AuthorEmail"].ToString());
+					this.UpdateTime = PortalComponent.CommonHelper.ReplaceNullString(vDataRow["UpdateTime"].ToString());
 					// Hidden falls back to false when the column is null or unreadable.
-					this.Hidden = PortalComponent.UI.CommonHelper.ReplaceNullBool(vDataRow["Hidden"].ToString(),false);
+					this.Hidden = PortalComponent.CommonHelper.ReplaceNullBool(vDataRow["Hidden"].ToString(),false);
 					// Where the KnowledgeApprove option is "true", a missing Approved value counts
 					// as not approved (0). Otherwise it counts as approved (1), so articles stay
 					// visible when review is switched off.
-					if(PortalComponent.UI.CommonHelper.GetOption("KnowledgeApprove").Trim().ToLower()=="true")
-						this.Approved = PortalComponent.UI.CommonHelper.ReplaceNullInt(vDataRow["Approved"].ToString(),0);
+					if(PortalComponent.CommonHelper.GetOption("KnowledgeApprove").Trim().ToLower()=="true")
+						this.Approved = PortalComponent.CommonHelper.ReplaceNullInt(vDataRow["Approved"].ToString(),0);
 					else
-						this.Approved = PortalComponent.UI.CommonHelper.ReplaceNullInt(vDataRow["Approved"].ToString(),1);
-					this.ApproveMessage = PortalComponent.UI.CommonHelper.ReplaceNullString(vDataRow["ApproveMessage"].ToString());
-					this.ApprovedBy= PortalComponent.UI.CommonHelper.ReplaceNullString(vDataRow["ApprovedBy"].ToString());
-					this.PageDirectoryName= PortalComponent.UI.CommonHelper.ReplaceNullString(vDataRow["PageDirectoryName"].ToString());
-					this.KnowledgeID=PortalComponent.UI.CommonHelper.ReplaceNullInt(vDataRow["KnowledgeID"].ToString());
+						this.Approved = PortalComponent.CommonHelper.ReplaceNullInt(vDataRow["Approved"].ToString(),1);
+					this.ApproveMessage = PortalComponent.CommonHelper.ReplaceNullString(vDataRow["ApproveMessage"].ToString());
+					this.ApprovedBy= PortalComponent.CommonHelper.ReplaceNullString(vDataRow["ApprovedBy"].ToString());
+					this.PageDirectoryName= PortalComponent.CommonHelper.ReplaceNullString(vDataRow["PageDirectoryName"].ToString());
+					this.KnowledgeID=PortalComponent.CommonHelper.ReplaceNullInt(vDataRow["KnowledgeID"].ToString());
 
 					// An empty or blank title is replaced with a localized placeholder, so the
 					// heading cell is never blank.

@@ -7,8 +7,6 @@ using System.Text.RegularExpressions;
 using PortalComponent;
 using PortalComponent.UI;
 using PortalComponent.UI.Menu;
-using PortalComponent.UI.Identity;
-using PortalComponent.UI.PortalTree;
 using PortalComponent.UI.PortalDataPresentation;
 using PortalComponent.UI.PortalInput;
 namespace PortalComponent.UI.Admin.Knowledge

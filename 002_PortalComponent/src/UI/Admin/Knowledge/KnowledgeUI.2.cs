@@ -10,8 +10,6 @@ using System.Web.UI.HtmlControls;
 using System.Collections;
 using Microsoft.VisualBasic;
 using ICSharpCode.SharpZipLib.Zip;
-using ManagementComponent.DBL;
-using PortalComponent.DAL;
 using PortalComponent.UI.PortalDataPresentation;
 using PortalComponent.UI.PortalInput;
 using PortalComponent.UI.Menu;

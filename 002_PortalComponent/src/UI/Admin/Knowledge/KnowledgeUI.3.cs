@@ -12,12 +12,10 @@ using System.Threading;
 using PortalComponent.UI.PortalDataPresentation;
 using PortalComponent.UI.PortalInput;
 
-using DataAccess = PortalComponent.UI.Common.DataAccess;
-using Resx = PortalComponent.UI.PortalComponentResource.Resx;
 
 namespace PortalComponent.UI.Admin.Knowledge
 {
-    public partial class KnowledgeUI : PortalComponent.UI.PortalComponentBase
+    public partial class KnowledgeUI : PortalComponentBase
     {
         /// <summary>
         /// 多语言元素
@@ -126,7 +124,7 @@ namespace PortalComponent.UI.Admin.Knowledge
 
                         // 容器标题
                         PortalRoundCornerGrid oPortalRoundCornerGrid = new PortalRoundCornerGrid(
-                            PortalRoundCornerGridEnum.GridNormal, string.Format("<table {0}><tr><td style='width:30%;'>{1}<b>{2}</b>{3} - {4}</td><td>{5}</td></tr></table>",
+                            PortalRoundCornerGridEnum.Grid, string.Format("<table {0}><tr><td style='width:30%;'>{1}<b>{2}</b>{3} - {4}</td><td>{5}</td></tr></table>",
                             "width='100%' border='0' cellspacing='0' cellpadding='0'", pIcon, pElementTitle, pMainMenuRenderOption, oCultureNativeName, pBannerLayerTools));
                         oTabContent.Append(oPortalRoundCornerGrid.Render());
 

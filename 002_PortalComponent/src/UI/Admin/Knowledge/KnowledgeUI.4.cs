@@ -7,9 +7,8 @@ using System.Collections;
 using PortalComponent;
 using PortalComponent.UI.PortalInput;
 using PortalComponent.UI.Admin;
-using PortalComponent.UI.PortalAccess;
  
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
  
 namespace PortalComponent.UI.Admin.Knowledge
 {

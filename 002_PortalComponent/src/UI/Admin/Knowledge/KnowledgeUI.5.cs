@@ -859,13 +859,13 @@ switch (mKnowledgeDirectory)
 				table.Add("Keyword", mKeywordTemp);
 				// The culture parameter is taken from the current thread culture, so results
 				// follow the language the request is running in.
-				table.Add("Culture", System.Threading.Thread.CurrentThread.CurrentCulture.Name);
+				table.Add("Culture", global::System.Threading.Thread.CurrentThread.CurrentCulture.Name);
 
 				mQueryPersistStringTemp.Length = 0;
 				// Both values are encoded and carried forward, so every later page repeats the
 				// same keyword and culture.
 				mQueryPersistStringTemp.AppendFormat("&Keyword={0}&Culture={1}", HttpContext.Current.Server.UrlEncode(mKeywordTemp),
-												HttpContext.Current.Server.UrlEncode(System.Threading.Thread.CurrentThread.CurrentCulture.Name));
+												HttpContext.Current.Server.UrlEncode(global::System.Threading.Thread.CurrentThread.CurrentCulture.Name));
 				mQueryPersistString = mQueryPersistStringTemp.ToString();
 
                 break;

@@ -9,13 +9,10 @@ using System.Text.RegularExpressions;
 using System.IO;
 using System.IO.Compression;
 
-using PortalComponent.Cache;
 using PortalComponent.UI.PortalInput;
-using PortalComponent.UI.ActionIndicatorTitle;
 using PortalComponent.UI.PortalDataPresentation;
 using PortalComponent.BL.DataAccess;
 using PortalComponent.BL.Admin;
-using PortalComponent.SHZip;
 
 
 

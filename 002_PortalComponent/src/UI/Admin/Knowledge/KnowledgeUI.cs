@@ -4,13 +4,9 @@ using System.ComponentModel;
 using System.Web;
 using System.Web.UI.WebControls;
 
-using static PortalComponent.Constant.Constant;
 
-using PortalComponent.Configuration;
-using PortalComponent.Persistence;
 using PortalComponent.UI.Menu;
 
-using static PortalComponent.Constant.KnowledgeAdministratorConsoleConstant;
 
 namespace PortalComponent.UI.Admin.Knowledge
 {

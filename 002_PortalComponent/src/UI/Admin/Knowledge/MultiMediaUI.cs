@@ -17,7 +17,6 @@ using PortalComponent.BL;
 using PortalComponent.BL.DataAccess;
 using PortalComponent.UI.PortalInput;
 using PortalComponent.UI.Menu;
-using PortalComponent.UI.PortalNavigation;
 using PortalComponent.UI.PortalDataPresentation;
 
 namespace PortalComponent.UI.Admin.Knowledge

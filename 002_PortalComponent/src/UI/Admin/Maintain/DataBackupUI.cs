@@ -5,11 +5,11 @@ using System.Web;
 using System.Web.UI.WebControls;
 using PortalComponent;
 using PortalComponent.BL;
-using PortalComponent.DA;
 using PortalComponent.UI.Admin.Maintain;
 using PortalComponent.UI;
 using PortalComponent.UI.PortalDataPresentation;
 using PortalComponent.UI.PortalInput;
+using PortalFuscator = PortalComponent.BL.PortalFuscator;
 
 namespace PortalComponent.UI.Admin.Maintain
 {
@@ -89,7 +89,7 @@ namespace PortalComponent.UI.Admin.Maintain
             {
                 sb.Append("<a name='UiBookmark' id='UiBookmark'></a>");
 
-                PortalInput portalInput = new PortalInput();
+                PortalInput.PortalInput portalInput = new PortalInput.PortalInput();
 
                 PortalRoundCornerGrid portalRoundCornerGrid = new PortalRoundCornerGrid(PortalRoundCornerGridEnum.GridHeader,
                     CommonHelper.GetResourceString("DataBackupUI_CS_Render_BackupHeader", "选择备份实例"));

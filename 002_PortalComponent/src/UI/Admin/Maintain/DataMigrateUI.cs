@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using PortalComponent;
 using PortalComponent.BL;
-using PortalComponent.DA;
 using PortalComponent.UI.Admin.Maintain;
 using PortalComponent.UI;
 using PortalComponent.UI.PortalDataPresentation;

@@ -12,7 +12,6 @@ using System.Xml.Xsl;
 using System.Threading;
 using System.Globalization;
 using PortalComponent.BL;
-using PortalComponent.BL.PortalInstaller;
 using PortalComponent.UI.PortalDataPresentation;
 using PortalComponent.UI.PortalInput;
 

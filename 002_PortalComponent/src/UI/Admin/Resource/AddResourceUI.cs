@@ -26,13 +26,9 @@ using System.Web.Util;
 using System.Web.Compilation;
 using System.Xml.Schema;
 using System.Xml.XPath;
-using PortalComponent.Core ;
 using PortalComponent.UI;
-using PortalComponent.UI.PortalAction;
 using PortalComponent.UI.PortalDataPresentation;
 using PortalComponent.UI.PortalInput;
-using PortalComponent.UI.WebPart;
-using PortalComponent.UI.HomePage ;
 namespace PortalComponent.UI.Admin.Resource {
 	// class AddResourceUI
 	public class AddResourceUI : PortalComponentBase

@@ -5,7 +5,6 @@ using System.Text;
 using System.Web;
 using System.Collections;
 using PortalComponent.BL.DataAccess;
-using PortalComponent.BL.Security;
 using PortalComponent.BL.Admin.Resource;
 using ICSharpCode.SharpZipLib.Zip;
 

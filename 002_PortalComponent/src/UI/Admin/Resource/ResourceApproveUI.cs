@@ -19,7 +19,7 @@ namespace PortalComponent.UI.Admin.Resource
 	/// This renders the file review page: previous and next links, an approve tab and a move-to
 	/// folder tree. It also collects the posted review values.
 	/// </summary>
-	public class ResourceApproveUI : PortalComponent.UI.PortalComponentBase
+	public class ResourceApproveUI : PortalComponentBase
 	{
 		private string mClientImagesLogicalPath="";
 		public string ClientImagesLogicalPath

@@ -2,15 +2,9 @@ using System;
 using System.IO;
 using System.Text;
 using System.Web;
-using System.Web.UI.Design;
 using PortalComponent.UI;
-using PortalComponent.UI.PortalBasement;
 using PortalComponent.UI.PortalInput;
-using PortalComponent.UI.PortalDataAccess;
-using PortalComponent.UI.PortalDataSource;
 using PortalComponent.UI.PortalDataPresentation;
-using PortalComponent.Util;
-using PortalComponent.Storage;
 
 namespace PortalComponent.UI.Admin.Resource
 {

@@ -4,7 +4,6 @@ using System.Text;
 using System.IO;
 using System.Data.SqlClient;
 using System.Web;
-using PortalComponent.UI.PortalControl;
 
 namespace PortalComponent.UI.Admin.Resource
 {

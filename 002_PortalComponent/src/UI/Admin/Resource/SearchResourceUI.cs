@@ -2,14 +2,7 @@ using System;
 using System.Text;
 using System.Data.SqlClient;
 using System.Web;
-using PortalComponent.WebComponent.PropertyDataType;
-using PortalComponent.WebComponent.ManageTable;
-using PortalComponent.DATA;
-using PortalComponent.UI.PortalControl;
-using PortalComponent.UI.SystemManagement;
-using PortalComponent.UI.UserManagement;
 using PortalComponent.UI.PortalDataPresentation;
-using PortalComponent.UI.PortalRuleManager;
 using PortalComponent.UI.PortalInput;
 
 namespace PortalComponent.UI.Admin.Resource

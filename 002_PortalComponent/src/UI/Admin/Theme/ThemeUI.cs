@@ -358,7 +358,7 @@ namespace PortalComponent.UI.Admin.Theme
                         if (Directory.Exists(themeFolder)) iconArea.AppendFormat("|<a class='Icon' href='{0}'><img style='border:0px;margin-right:10px;margin-left:10px;position:relative;top:1px;' src='{1}{2}' alt='{3}' title='{4}' /></a>", absoluteTransformToZipLink, mClientImagesLogicalPath, CommonHelper.SystemElementThemeZipIconNaming(), CommonHelper.GetResourceString("ThemeUI_CS_Render_ThemeZipTitle", "对本主题重新进行 Zip 压缩打包"), CommonHelper.GetResourceString("ThemeUI_CS_Render_ThemeZipDescription", "对本主题重新进行 Zip 压缩打包"));
 
                         outStr.AppendFormat("<div {0}>", displayStr);
-                        PortalComponent.UI.PortalDataPresentation.PortalRoundCornerGrid PortalRoundCornerGridX = new PortalComponent.UI.PortalDataPresentation.PortalRoundCornerGrid(PortalRoundCornerGridEnum.TL_TR_BL_BR_All, String.Format("{0}<b>{1} - {2}</b>&nbsp;{3}", activeStar, CommonHelper.GetResourceString("ThemeUI_CS_Render_ThemeHeader", "界面主题"), nameVal, iconArea.ToString()));
+                        PortalComponent.UI.PortalDataPresentation.PortalRoundCornerGrid PortalRoundCornerGridX = new PortalComponent.UI.PortalDataPresentation.PortalRoundCornerGrid(PortalRoundCornerGridEnum.GridHeader, String.Format("{0}<b>{1} - {2}</b>&nbsp;{3}", activeStar, CommonHelper.GetResourceString("ThemeUI_CS_Render_ThemeHeader", "界面主题"), nameVal, iconArea.ToString()));
                         outStr.Append(PortalRoundCornerGridX.Render());
 
                         // The theme name goes into the id unescaped. Names that pass the

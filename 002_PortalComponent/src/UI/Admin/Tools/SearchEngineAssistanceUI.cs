@@ -7,11 +7,8 @@ namespace PortalComponent.UI.Admin.Tools
   using System.Web;
   using System.Web.UI.WebControls;
 
-  using QuariLix.PortalFramework;
-  using PortalComponent.UI.Admin.Account;
   using PortalComponent.UI.PortalInput;
   using PortalComponent.UI.PortalDataPresentation;
-  using PortalComponent.UI.PortalDataStorage;
 
   /// <summary>
   /// Admin screen with one tab per search engine. Only the Google and Yahoo tabs carry input boxes,

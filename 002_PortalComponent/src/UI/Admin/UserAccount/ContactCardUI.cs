@@ -6,12 +6,9 @@ namespace PortalComponent.UI.Admin.UserAccount
   using System.Web;
   using System.Web.UI.WebControls;
 
-  using QuariLix.PortalFramework;
 
-  using PortalComponent.UI.Admin.Account;
   using PortalComponent.UI.PortalInput;
   using PortalComponent.UI.PortalDataPresentation;
-  using PortalComponent.UI.PortalDataStorage;
 
   /// <summary>
   /// Input screen for contact-card settings: user list, column count and two style sheets.

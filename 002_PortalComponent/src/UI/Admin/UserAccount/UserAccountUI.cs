@@ -305,7 +305,7 @@ RenderSubStringBuilder.Append("</table>\n\n");
                         RenderStringBuilder.Append("<tr>\n");
 
                         PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputName", "账号")
-                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", "1%", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BL")));
+                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", "1%", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BL")));
 
                         string mTextAttribute = "";
                         if (pPageMode == PageModeEnum.Modify) mTextAttribute = "readonly";
@@ -323,16 +323,16 @@ RenderSubStringBuilder.Append("</table>\n\n");
 , new PortalTableElement("GridNormal", "1%", TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
                         PortalUserAccountInput.AddTextBox(new PortalTextBox("Name", "GridNormalTextBox", "100%", "", mTextAttribute
                             , new PortalValidator(@"^[^\,]{1,50}$",CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputNameValidator","用户名不允许使用逗号，并且长度在 1-50 之间"))
-                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", "45%", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mName));
+                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", "45%", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mName));
                         RenderStringBuilder.Append(PortalUserAccountInput.Render());
 
                         PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputPassword", "密码")
-                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", "1%", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
+                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", "1%", TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
                         PortalUserAccountInput.AddLiteral(new PortalLiteral("<span class='GridNormalHighlight' style='float:right;'>*</span>"
-, new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", "1%", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
+, new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", "1%", TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
                         PortalUserAccountInput.AddPassword(new PortalPassword("Password", "GridNormalTextBox", mUiPasswordWidth
                             , new PortalMaxLengthValidator(20)
-                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", "45%", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpen, "BR"), mPassword));
+                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", "45%", TalnodorCellOpenCloseEnum.CellOpen, "BR"), mPassword));
                         PortalUserAccountInput.AddMisc(string.Format("{0}</td>", mUiIgnorePassword));
                         RenderStringBuilder.Append(PortalUserAccountInput.Render());
 
@@ -341,40 +341,40 @@ RenderSubStringBuilder.Append("</table>\n\n");
                         RenderStringBuilder.Append("<tr>\n");
 
                         PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputFirstName", "姓")
-                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BL")));
+                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BL")));
                         PortalUserAccountInput.AddLiteral(new PortalLiteral(string.Format(@"<span class='GridNormalHighlight' style='float:right;'>&nbsp;</span>")
 , new PortalTableElement("GridNormal", "1%", TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
                         PortalUserAccountInput.AddTextBox(new PortalTextBox("FirstName", "GridNormalTextBox", "100%"
                             , new PortalMaxLengthValidator(50)
-                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mFirstName));
+                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mFirstName));
                         RenderStringBuilder.Append(PortalUserAccountInput.Render());
 
                         PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputLastName", "名")
-                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
+                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
                         PortalUserAccountInput.AddLiteral(new PortalLiteral(string.Format(@"<span class='GridNormalHighlight' style='float:right;'>&nbsp;</span>")
 , new PortalTableElement("GridNormal", "1%", TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
                         PortalUserAccountInput.AddTextBox(new PortalTextBox("LastName", "GridNormalTextBox", "100%"
                             , new PortalMaxLengthValidator(50)
-                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mLastName));
+                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mLastName));
                         RenderStringBuilder.Append(PortalUserAccountInput.Render());
                         RenderStringBuilder.Append("</tr>\n");
 
                         RenderStringBuilder.Append("<tr>\n");
 
                         PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputTel", "电话")
-                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BL")));
+                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BL")));
                         PortalUserAccountInput.AddLiteral(new PortalLiteral(string.Format(@"<span class='GridNormalHighlight' style='float:right;'>&nbsp;</span>")
 , new PortalTableElement("GridNormal", "1%", TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
-                        PortalUserAccountInput.AddTextBox(new PortalTextBox("Tel", "GridNormalTextBox", "100%", new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mTel));
+                        PortalUserAccountInput.AddTextBox(new PortalTextBox("Tel", "GridNormalTextBox", "100%", new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mTel));
                         RenderStringBuilder.Append(PortalUserAccountInput.Render());
 
                         PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputEmail", "电子邮件")
-                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
+                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
                         PortalUserAccountInput.AddLiteral(new PortalLiteral("<span class='GridNormalHighlight' style='float:right;'>*</span>"
 , new PortalTableElement("GridNormal", "1%", TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
                         PortalUserAccountInput.AddTextBox(new PortalTextBox("Email", "GridNormalTextBox", "100%"
                             , new PortalEmailAddressValidator()
-                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mEmail));
+                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mEmail));
                         RenderStringBuilder.Append(PortalUserAccountInput.Render());
 
                         RenderStringBuilder.Append("</tr>\n");
@@ -382,17 +382,17 @@ RenderSubStringBuilder.Append("</table>\n\n");
                         RenderStringBuilder.Append("<tr>\n");
 
                         PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputMobile", "移动电话")
-, new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BL")));
+, new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BL")));
                         PortalUserAccountInput.AddLiteral(new PortalLiteral(string.Format(@"<span class='GridNormalHighlight' style='float:right;'>&nbsp;</span>")
 , new PortalTableElement("GridNormal", "1%", TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
-                        PortalUserAccountInput.AddTextBox(new PortalTextBox("Mobile", "GridNormalTextBox", "100%", new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mMobile));
+                        PortalUserAccountInput.AddTextBox(new PortalTextBox("Mobile", "GridNormalTextBox", "100%", new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mMobile));
                         RenderStringBuilder.Append(PortalUserAccountInput.Render());
 
                         PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputFax", "传真")
-                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
+                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
                         PortalUserAccountInput.AddLiteral(new PortalLiteral(string.Format(@"<span class='GridNormalHighlight' style='float:right;'>&nbsp;</span>")
 , new PortalTableElement("GridNormal", "1%", TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
-                        PortalUserAccountInput.AddTextBox(new PortalTextBox("Fax", "GridNormalTextBox", "100%", new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mFax));
+                        PortalUserAccountInput.AddTextBox(new PortalTextBox("Fax", "GridNormalTextBox", "100%", new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mFax));
                         RenderStringBuilder.Append(PortalUserAccountInput.Render());
 
                         RenderStringBuilder.Append("</tr>\n");
@@ -400,7 +400,7 @@ RenderSubStringBuilder.Append("</table>\n\n");
                         RenderStringBuilder.Append("<tr>\n");
 
                         PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputMSN", "MSN")
-, new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BL")));
+, new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BL")));
                         PortalUserAccountInput.AddLiteral(new PortalLiteral(string.Format(@"<span class='GridNormalHighlight' style='float:right;'>&nbsp;</span>")
 , new PortalTableElement("GridNormal", "1%", TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
                         PortalUserAccountInput.AddTextBox(new PortalTextBox("MSN", "GridNormalTextBox", "100%", new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mMSN));
@@ -435,13 +435,13 @@ RenderSubStringBuilder.Append("</table>\n\n");
 
                         RenderStringBuilder.Append("<tr>\n");
 
-                        PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputAddress", "地址"), new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", 6, PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "LR")));
+                        PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputAddress", "地址"), new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", 6, TalnodorCellOpenCloseEnum.CellOpenAndClose, "LR")));
                         RenderStringBuilder.Append(PortalUserAccountInput.Render());
                         RenderStringBuilder.Append("</tr>\n");
 
                         RenderStringBuilder.Append("<tr>\n");
 
-                        PortalUserAccountInput.AddTextArea(new PortalTextArea("Address", "GridNormalTextBox", "100%", 4, 40, new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", 6, PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BLR"), mAddress));
+                        PortalUserAccountInput.AddTextArea(new PortalTextArea("Address", "GridNormalTextBox", "100%", 4, 40, new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", 6, TalnodorCellOpenCloseEnum.CellOpenAndClose, "BLR"), mAddress));
                         RenderStringBuilder.Append(PortalUserAccountInput.Render());
 
                         RenderStringBuilder.Append("</tr>\n");
@@ -449,37 +449,37 @@ RenderSubStringBuilder.Append("</table>\n\n");
                         RenderStringBuilder.Append("<tr>\n");
 
                         PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputSex", "性别")
-, new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BL")));
+, new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BL")));
                         PortalUserAccountInput.AddLiteral(new PortalLiteral(string.Format(@"<span class='GridNormalHighlight' style='float:right;'>&nbsp;</span>")
 , new PortalTableElement("GridNormal", "1%", TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
                         if (Thread.CurrentThread.CurrentCulture.Name.Trim().ToLower() == "zh-cn")
-                            PortalUserAccountInput.AddSelectBox(new PortalSelectBox("Sex", "100%", new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), new PopulateSelectBox("Sex", "NameC", "ID"), mSex.ToString()));
+                            PortalUserAccountInput.AddSelectBox(new PortalSelectBox("Sex", "100%", new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), new PopulateSelectBox("Sex", "NameC", "ID"), mSex.ToString()));
                         else
-                            PortalUserAccountInput.AddSelectBox(new PortalSelectBox("Sex", "100%", new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), new PopulateSelectBox("Sex", "Name", "ID"), mSex.ToString()));
+                            PortalUserAccountInput.AddSelectBox(new PortalSelectBox("Sex", "100%", new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), new PopulateSelectBox("Sex", "Name", "ID"), mSex.ToString()));
                         RenderStringBuilder.Append(PortalUserAccountInput.Render());
 
                         PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputOrganization", "公司")
-                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
+                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
                         PortalUserAccountInput.AddLiteral(new PortalLiteral(string.Format(@"<span class='GridNormalHighlight' style='float:right;'>&nbsp;</span>")
 , new PortalTableElement("GridNormal", "1%", TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
-                        PortalUserAccountInput.AddTextBox(new PortalTextBox("Organization", "GridNormalTextBox", "100%", new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mOrganization));
+                        PortalUserAccountInput.AddTextBox(new PortalTextBox("Organization", "GridNormalTextBox", "100%", new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mOrganization));
                         RenderStringBuilder.Append(PortalUserAccountInput.Render());
                         RenderStringBuilder.Append("</tr>\n");
 
                         RenderStringBuilder.Append("<tr>\n");
 
                         PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputPosition", "职务")
-, new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BL")));
+, new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BL")));
                         PortalUserAccountInput.AddLiteral(new PortalLiteral(string.Format(@"<span class='GridNormalHighlight' style='float:right;'>&nbsp;</span>")
 , new PortalTableElement("GridNormal", "1%", TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
-                        PortalUserAccountInput.AddTextBox(new PortalTextBox("Position", "GridNormalTextBox", "100%", new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mPosition));
+                        PortalUserAccountInput.AddTextBox(new PortalTextBox("Position", "GridNormalTextBox", "100%", new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mPosition));
                         RenderStringBuilder.Append(PortalUserAccountInput.Render());
 
                         PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputRank", "等级")
-, new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
+, new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
                         PortalUserAccountInput.AddLiteral(new PortalLiteral(string.Format(@"<span class='GridNormalHighlight' style='float:right;'>&nbsp;</span>")
 , new PortalTableElement("GridNormal", "1%", TalnodorCellOpenCloseEnum.CellOpenAndClose, "B")));
-                        PortalUserAccountInput.AddTextBox(new PortalTextBox("Rank", "GridNormalTextBox", "100%", true, new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mRank.ToString()));
+                        PortalUserAccountInput.AddTextBox(new PortalTextBox("Rank", "GridNormalTextBox", "100%", true, new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mRank.ToString()));
                         RenderStringBuilder.Append(PortalUserAccountInput.Render());
                         RenderStringBuilder.Append("</tr>\n");
 
@@ -498,7 +498,7 @@ RenderSubStringBuilder.Append("</table>\n\n");
                         }
 
                         RenderStringBuilder.Append("<tr>\n");
-                        PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputPortrait", "头像"), new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", 6, PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "LR")));
+                        PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputPortrait", "头像"), new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", 6, TalnodorCellOpenCloseEnum.CellOpenAndClose, "LR")));
                         RenderStringBuilder.Append(PortalUserAccountInput.Render());
                         RenderStringBuilder.Append("</tr>\n");
 
@@ -517,12 +517,12 @@ RenderSubStringBuilder.Append("</table>\n\n");
                         RenderStringBuilder.Append("</tr>\n");
 
                         RenderStringBuilder.Append("<tr>\n");
-                        PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputRemark", "备注"), new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", 6, PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "LR")));
+                        PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_InputRemark", "备注"), new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", 6, TalnodorCellOpenCloseEnum.CellOpenAndClose, "LR")));
                         RenderStringBuilder.Append(PortalUserAccountInput.Render());
                         RenderStringBuilder.Append("</tr>\n");
 
                         RenderStringBuilder.Append("<tr>\n");
-                        PortalUserAccountInput.AddTextArea(new PortalTextArea("Remark", "GridNormalTextBox", "100%", 4, 40, new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", 6, PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BLR"), mRemark));
+                        PortalUserAccountInput.AddTextArea(new PortalTextArea("Remark", "GridNormalTextBox", "100%", 4, 40, new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", 6, TalnodorCellOpenCloseEnum.CellOpenAndClose, "BLR"), mRemark));
                         RenderStringBuilder.Append(PortalUserAccountInput.Render());
                         RenderStringBuilder.Append("</tr>\n");
 
@@ -546,10 +546,10 @@ RenderSubStringBuilder.Append("</table>\n\n");
                         RenderStringBuilder.AppendFormat("<tr><td class='GridTitle' colspan='2' style='text-align:left;' {0}>{1}</td></tr>\n", CommonHelper.TableCellBorderWidthStyle("TBLR"), CommonHelper.GetResourceString("UserAccountUI_CS_Render_SaveAsHeader", "本用户账号另存为新账号"));
                         RenderStringBuilder.Append("<tr>\n");
                         PortalUserAccountInput.AddCaption(new PortalCaption(CommonHelper.GetResourceString("UserAccountUI_CS_Render_SaveAsName", "新账号")
-                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", "1%", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BL")));
+                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", "1%", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BL")));
                         PortalUserAccountInput.AddTextBox(new PortalTextBox("Name", "GridNormalTextBox", "100%"
                             , new PortalValidator(@"^[^\,]{1,50}$",CommonHelper.GetResourceString("UserAccountUI_CS_Render_SaveAsNameValidator","用户名不允许使用逗号，并且长度在 1-50 之间"))
-                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", PortalComponent.UI.PortalInput.TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mName));
+                            , new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal", TalnodorCellOpenCloseEnum.CellOpenAndClose, "BR"), mName));
                         RenderStringBuilder.Append(PortalUserAccountInput.Render());
                         RenderStringBuilder.Append("</tr>\n");
                         RenderStringBuilder.Append("</table>\n");

@@ -10,10 +10,7 @@ using System.Web.UI.WebControls;
 using System.Web.Configuration;
 using System.Threading;
 using ICSharpCode.SharpZipLib;
-using PortalComponent.UI.PortalOutline;
 using PortalComponent.UI.PortalDataPresentation;
-using PortalComponent.UI.PortalControl;
-using PortalComponent.BL.Cryptography;
 using PortalComponent.BL.DataAccess;
 
 namespace PortalComponent.UI.Community.Forum
