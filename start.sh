@@ -12,7 +12,9 @@ SITE="$RUN/site"
 
 stop() {
 	for p in nginx fastcgi sqlserver; do
-		[ -f "$RUN/$p.pid" ] && kill "$(cat "$RUN/$p.pid")" 2>/dev/null || true
+		[ -f "$RUN/$p.pid" ] || continue
+		pid=$(cat "$RUN/$p.pid"); kill "$pid" 2>/dev/null || true
+		for i in $(seq 1 40); do kill -0 "$pid" 2>/dev/null || break; sleep 0.25; done
 		rm -f "$RUN/$p.pid"
 	done
 }
@@ -70,6 +72,7 @@ http {
 		absolute_redirect off;
 		index default.aspx;
 		location / { try_files \$uri/ @mono; }
+		location ~* ^/bin/ { return 404; }
 		location @mono {
 			include /etc/nginx/fastcgi_params;
 			fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;

@@ -1,0 +1,112 @@
+using System.Diagnostics;
+using System.Net;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Portal.Tests;
+
+/// <summary>
+/// One copy of the site for the whole test run: started by the README's start command on test ports,
+/// from an empty run folder and database, then installed through the setup wizard as a browser does it.
+/// </summary>
+public sealed class Site : IDisposable
+{
+	public const string SitePort = "18080", FastCgiPort = "19000", SqlPort = "24330";
+	public const string SqlLogin = "sa", SqlPassword = "Portal_2024";
+	public const string AdminName = "admin", AdminPassword = "Admin_pass1";
+	public static readonly string Root = FindRoot();
+	public static readonly string BaseUrl = $"http://127.0.0.1:{SitePort}/";
+	public string InstallLog = "";
+
+	public Site()
+	{
+		Start("--fresh", "run/test");
+		InstallLog = Install("Portal");
+	}
+
+	public void Dispose() => Start("--stop", "run/test");
+
+	static string FindRoot()
+	{
+		var d = AppContext.BaseDirectory;
+		while (!File.Exists(Path.Combine(d, "start.sh"))) d = Path.GetDirectoryName(d);
+		return d;
+	}
+
+	public static void Start(string pOption, string pRunDir)
+	{
+		var lInfo = new ProcessStartInfo("bash", $"start.sh {pOption}") { WorkingDirectory = Root, RedirectStandardOutput = true, RedirectStandardError = true };
+		lInfo.Environment["SITE_PORT"] = SitePort;
+		lInfo.Environment["FASTCGI_PORT"] = FastCgiPort;
+		lInfo.Environment["SQL_PORT"] = SqlPort;
+		lInfo.Environment["SQL_PASSWORD"] = SqlPassword;
+		lInfo.Environment["RUN_DIR"] = pRunDir;
+		using var lProcess = Process.Start(lInfo);
+		var lOut = lProcess.StandardOutput.ReadToEndAsync();
+		var lError = lProcess.StandardError.ReadToEndAsync();
+		lProcess.WaitForExit();
+		if (lProcess.ExitCode != 0) throw new Exception($"start.sh {pOption} failed: {lOut.Result}{lError.Result}");
+	}
+
+	/// <summary>A browser of its own: cookies kept, redirects followed.</summary>
+	public static Browser NewBrowser() => new Browser();
+
+	/// <summary>
+	/// The wizard's pages in order, with the cookies that setup.js sets from their forms; returns the
+	/// three install steps' reports.
+	/// </summary>
+	public static string Install(string pCatalog)
+	{
+		var b = NewBrowser();
+		b.Get("Setup/default.aspx");
+		b.Get("Setup/license.aspx");
+		b.SetupCookie("License", "");
+		b.Get("Setup/database.aspx");
+		b.SetupCookie("DatabaseDataSource", $"127.0.0.1,{SqlPort}");
+		b.SetupCookie("DatabaseInitialCatalog", pCatalog);
+		b.SetupCookie("DatabaseUserId", SqlLogin);
+		b.SetupCookie("DatabasePassword", SqlPassword);
+		b.Get("Setup/account.aspx");
+		b.SetupCookie("Cultures", "zh-CN");
+		b.SetupCookie("AdminUserName", AdminName);
+		b.SetupCookie("AdminPassword", AdminPassword);
+		b.Get("Setup/start.aspx");
+		var lLog = "";
+		for (var i = 1; i <= 3; i++)
+		{
+			var lStep = b.Get($"Setup/StartStep{i}.aspx");
+			lLog += lStep;
+			if (!lStep.Contains($"CommonSetCookie(\"StartStep{i}Result\",\"1\"")) throw new Exception($"StartStep{i} failed:\n{lStep}");
+		}
+		return lLog;
+	}
+}
+
+public sealed class Browser
+{
+	public readonly CookieContainer Cookies = new CookieContainer();
+	public readonly HttpClient Client;
+	public HttpStatusCode LastStatus;
+	public Uri LastUrl;
+
+	public Browser()
+	{
+		Client = new HttpClient(new HttpClientHandler { CookieContainer = Cookies }) { BaseAddress = new Uri(Site.BaseUrl), Timeout = TimeSpan.FromMinutes(5) };
+	}
+
+	public void SetupCookie(string pName, string pValue) => Cookies.Add(new Uri(Site.BaseUrl + "Setup/"), new Cookie(pName, Uri.EscapeDataString(pValue), "/Setup"));
+
+	string Read(HttpResponseMessage pResponse)
+	{
+		LastStatus = pResponse.StatusCode;
+		LastUrl = pResponse.RequestMessage.RequestUri;
+		return pResponse.Content.ReadAsStringAsync().Result;
+	}
+
+	public string Get(string pUrl) => Read(Client.GetAsync(pUrl).Result);
+
+	public string Post(string pUrl, params (string, string)[] pFields) => Read(Client.PostAsync(pUrl, new FormUrlEncodedContent(pFields.Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2)))).Result);
+}
+
+[CollectionDefinition("site")]
+public class SiteCollection : ICollectionFixture<Site> { }
