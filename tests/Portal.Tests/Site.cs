@@ -80,6 +80,9 @@ public sealed class Site : IDisposable
 		}
 		return lLog;
 	}
+
+	/// <summary>Signs the browser in through the login form.</summary>
+	public static string SignIn(Browser b, string user, string password) => b.Post("Login.aspx?PageMode=LoginAuthentication", ("textLoginName", user), ("textLoginPassword", password));
 }
 
 public sealed class Browser

@@ -62,10 +62,13 @@ namespace Portal.Admin.Knowledge
             switch (Current.PageMode)
             {
                 case PageModeEnum.BusinessLogicDelete:
+                case PageModeEnum.Delete:
                     BusinessLogicDelete();
                     break;
 
                 case PageModeEnum.BusinessLogicConfirm :
+                case PageModeEnum.Confirm:
+                case PageModeEnum.DeletePage:
                     BusinessLogicConfirm();
                     break;
 

@@ -1,0 +1,13 @@
+// Checks the add/modify content form before it is posted: names and titles must not be empty.
+function KnowledgeInputValidate() {
+	var f = document.forms[0], i, e;
+	for (i = 0; i < f.elements.length; i++) {
+		e = f.elements[i];
+		if (e.type == 'text' && /^text(MainDirectory|SubDirectory|PageDirectory)Name$|^text(MainDirectory|SubDirectory|PageDirectory|Knowledge)Title/.test(e.name) && e.value.replace(/\s/g, '') == '') {
+			alert('Please fill in this field.');
+			e.focus();
+			return false;
+		}
+	}
+	return true;
+}

@@ -1,0 +1,157 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Portal.Tests;
+
+/// <summary>Admin: site structure and content (main, sub and page directories, content items), seen on the public site.</summary>
+[Collection("site")]
+public class AdminContentTests
+{
+	const string Culture = "zh-CN";
+
+	static Browser Admin()
+	{
+		var b = Site.NewBrowser();
+		Site.SignIn(b, Site.AdminName, Site.AdminPassword);
+		return b;
+	}
+
+	static string Unique() => Guid.NewGuid().ToString("N").Substring(0, 8);
+
+	/// <summary>Posts an add form ("Save" opens the new entry for editing) and returns the new entry's id.</summary>
+	static int Add(Browser b, string pPage, string pDirectory, int pParent, params (string, string)[] pFields)
+	{
+		var lPage = b.Post($"Admin/Knowledge/{pPage}?PageMode=Save&KnowledgeDirectory={pDirectory}&Parent={pParent}&FromTree=True", pFields.Append(("submitSave", "1")).ToArray());
+		var m = Regex.Match(b.LastUrl.ToString(), @"KnowledgeItem=(\d+)");
+		Assert.True(m.Success, lPage);
+		return int.Parse(m.Groups[1].Value);
+	}
+
+	/// <summary>A main directory holding a sub directory holding a page; returns their ids and the page's name.</summary>
+	static (int Main, int Sub, int Page, string PageName) Tree(Browser b, string pTitle)
+	{
+		var u = Unique();
+		int lMain = Add(b, "AddKnowledge.aspx", "MainDirectory", 0, ("textMainDirectoryName", "m" + u), ("textMainDirectoryOverviewPageDirectoryName", "o" + u), ("textMainDirectoryTitle" + Culture, pTitle + " main"));
+		int lSub = Add(b, "AddKnowledge.aspx", "SubDirectory", lMain, ("textSubDirectoryName", "s" + u), ("textSubDirectoryOverviewPageDirectoryName", "v" + u), ("textSubDirectoryTitle" + Culture, pTitle + " sub"));
+		int lPage = Add(b, "AddKnowledge.aspx", "PageDirectory", lSub, ("textPageDirectoryName", "p" + u), ("textPageDirectoryPageSize", "10"), ("textPageDirectoryTitle" + Culture, pTitle + " page"));
+		return (lMain, lSub, lPage, "p" + u);
+	}
+
+	static int AddItem(Browser b, int pPage, string pTitle) =>
+		Add(b, "AddKnowledge.aspx", "Knowledge", pPage, ("textKnowledgeTitle" + Culture, pTitle), ("textKnowledgeContent" + Culture, "<p>Body of " + pTitle + "</p>"));
+
+	static string Visitor(string pUrl) => Site.NewBrowser().Get(pUrl);
+
+	[Fact]
+	public void E1_OverviewAndSystemMenu()
+	{
+		var b = Admin();
+		var lOverview = b.Get("Admin/Overview.aspx");
+		Assert.Equal(System.Net.HttpStatusCode.OK, b.LastStatus);
+		Assert.Contains("系统后台管理", lOverview);
+		Assert.Contains("系统菜单", b.Get("Admin/SystemMenu.aspx"));
+	}
+
+	[Fact]
+	public void E2_SiteTree()
+	{
+		var b = Admin();
+		var t = Tree(b, "E2");
+		int lItem = AddItem(b, t.Page, "E2 item");
+		Assert.Contains("jQueryFileTree", b.Get("Admin/Knowledge/ShowKnowledgeTree.aspx?PageMode=UserInterface"));
+		Assert.Contains("E2 main", b.Post("Admin/Knowledge/RetrieveKnowledgeTree.aspx?EditTool=True&KnowledgeTreeScenario=Show", ("dir", "MainDirectory:0/")));
+		Assert.Contains("E2 page", b.Post("Admin/Knowledge/RetrieveKnowledgeTree.aspx?EditTool=True&KnowledgeTreeScenario=Show", ("dir", $"PageDirectory:{t.Sub}/")));
+		Assert.Contains("E2 item", b.Get($"Admin/Knowledge/ShowKnowledgeTree.aspx?PageMode=Confirm&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}"));
+		b.Get($"Admin/Knowledge/ShowKnowledgeTree.aspx?PageMode=Delete&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}");
+		Assert.DoesNotContain("E2 item", b.Get($"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyUserInterFace&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}"));
+		// A page that still holds items can't go; an empty one can.
+		AddItem(b, t.Page, "E2 kept");
+		Assert.Contains("delete them first", b.Get($"Admin/Knowledge/ShowKnowledgeTree.aspx?PageMode=Delete&KnowledgeDirectory=SubDirectory&KnowledgeItem={t.Sub}"));
+		Assert.Contains("E2 sub", Visitor("default.aspx"));
+	}
+
+	[Fact]
+	public void E3_AddAndModify()
+	{
+		var b = Admin();
+		var t = Tree(b, "E3");
+		int lItem = AddItem(b, t.Page, "E3 item");
+		var lHome = Visitor("default.aspx");
+		Assert.Contains("E3 main", lHome);
+		Assert.Contains("E3 item", b.Get($"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyUserInterFace&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}"));
+		b.Post($"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyDataPost&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}&FromTree=True",
+			("textKnowledgeTitle" + Culture, "E3 changed"), ("textKnowledgeContent" + Culture, "<p>changed body</p>"), ("submitModify", "1"));
+		Assert.Contains("E3 changed", b.Get($"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyUserInterFace&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}"));
+		b.Post($"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyDataPost&KnowledgeDirectory=SubDirectory&KnowledgeItem={t.Sub}&FromTree=True",
+			("textSubDirectoryName", "r" + Unique()), ("textSubDirectoryTitle" + Culture, "E3 renamed sub"), ("submitModify", "1"));
+		Assert.Contains("E3 renamed sub", Visitor("default.aspx"));
+	}
+
+	[Fact]
+	public void E3_EmptyTitleIsRefused()
+	{
+		var b = Admin();
+		var t = Tree(b, "E3e");
+		var lPage = b.Post($"Admin/Knowledge/AddKnowledge.aspx?PageMode=Save&KnowledgeDirectory=Knowledge&Parent={t.Page}&FromTree=True", ("textKnowledgeTitle" + Culture, " "), ("submitSave", "1"));
+		Assert.Contains("title must not be empty", lPage);
+		Assert.Contains("is empty or already taken", b.Post("Admin/Knowledge/AddKnowledge.aspx?PageMode=Save&KnowledgeDirectory=PageDirectory&Parent=" + t.Sub + "&FromTree=True", ("textPageDirectoryName", t.PageName), ("submitSave", "1")));
+	}
+
+	/// <summary>Posts a form with one file, as the browser does for the media and document pages; returns the new item's id.</summary>
+	static int Upload(Browser b, string pUrl, string pFileField, string pFileName, byte[] pFile, params (string, string)[] pFields)
+	{
+		var lForm = new MultipartFormDataContent();
+		foreach (var f in pFields.Append(("submitSave", "1"))) lForm.Add(new StringContent(f.Item2), f.Item1);
+		lForm.Add(new ByteArrayContent(pFile), pFileField, pFileName);
+		var lResponse = b.Client.PostAsync(pUrl, lForm).Result;
+		var lPage = lResponse.Content.ReadAsStringAsync().Result;
+		var m = Regex.Match(lResponse.RequestMessage.RequestUri.ToString(), @"KnowledgeItem=(\d+)");
+		Assert.True(m.Success, lPage);
+		return int.Parse(m.Groups[1].Value);
+	}
+
+	[Fact]
+	public void E4_OtherContentKinds()
+	{
+		var b = Admin();
+		var t = Tree(b, "E4");
+		int lFree = Add(b, "AddFreeCode.aspx", "Knowledge", t.Page, ("textKnowledgeTitle" + Culture, "E4 free"), ("textFreeCodeEdit" + Culture, "<b>free code</b>"));
+		Assert.Contains("free code", b.Get($"Admin/Knowledge/ModifyFreeCode.aspx?PageMode=ModifyUserInterFace&KnowledgeItem={lFree}"));
+		int lMap = Add(b, "AddMap.aspx", "Knowledge", t.Page, ("textKnowledgeTitle" + Culture, "E4 map"), ("textMapReferenceAddress" + Culture, "Main Street 1"), ("textMapWidth" + Culture, "400"), ("textMapHeight" + Culture, "300"));
+		Assert.Contains("Main Street 1", b.Get($"Admin/Knowledge/ModifyMap.aspx?PageMode=ModifyUserInterFace&KnowledgeItem={lMap}"));
+		int lMedia = Upload(b, $"Admin/Knowledge/AddMultiMedia.aspx?PageMode=BusinessLogicSave&Parent={t.Page}", "fileMultiMediaFile" + Culture, "e4clip.mp3", new byte[] { 73, 68, 51, 3, 0 }, ("textKnowledgeTitle" + Culture, "E4 media"));
+		Assert.Contains("E4 media", b.Get($"Admin/Knowledge/ModifyMultiMedia.aspx?KnowledgeItem={lMedia}"));
+		int lDoc = Upload(b, $"Admin/Knowledge/AddOnlineDoc.aspx?PageMode=BusinessLogicSave&Parent={t.Page}", "fileOnlineDocFile" + Culture, "e4doc.pdf", System.Text.Encoding.ASCII.GetBytes("%PDF-1.4 e4"), ("textKnowledgeTitle" + Culture, "E4 doc"));
+		Assert.Contains("E4 doc", b.Get($"Admin/Knowledge/ModifyOnlineDoc.aspx?KnowledgeItem={lDoc}"));
+	}
+
+	[Fact]
+	public void E5_Publishing()
+	{
+		var b = Admin();
+		var t = Tree(b, "E5");
+		int lItem = AddItem(b, t.Page, "E5 item");
+		b.Get($"Admin/Knowledge/HideKnowledge.aspx?KnowledgeDirectory=SubDirectory&KnowledgeItem={t.Sub}&FromTree=True");
+		Assert.DoesNotContain("E5 sub", Visitor("default.aspx"));
+		b.Get($"Admin/Knowledge/ShowKnowledge.aspx?KnowledgeDirectory=SubDirectory&KnowledgeItem={t.Sub}&FromTree=True");
+		Assert.Contains("E5 sub", Visitor("default.aspx"));
+		int lSecond = Add(b, "AddKnowledge.aspx", "PageDirectory", t.Sub, ("textPageDirectoryName", "q" + Unique()), ("textPageDirectoryTitle" + Culture, "E5 second"));
+		b.Get($"Admin/Knowledge/OrderKnowledge.aspx?KnowledgeDirectory=PageDirectory&KnowledgeItem={lSecond}&Action=-1&FromTree=True");
+		var lHome = Visitor("default.aspx");
+		Assert.True(lHome.IndexOf("E5 second") < lHome.IndexOf("E5 page"), "the page moved up comes first in the menu");
+		b.Get($"Admin/Knowledge/MoveKnowledge.aspx?PageMode=MoveKnowledge&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}");
+		var lQuery = b.Get("Admin/Knowledge/QueryKnowledgeApprove.aspx?PageMode=QueryKnowledgeApprove&ApproveQueryFlag=1");
+		Assert.Contains("E5 item", lQuery);
+	}
+
+	[Fact]
+	public void E6_PermissionTreeAndOutlineMode()
+	{
+		var b = Admin();
+		var t = Tree(b, "E6");
+		Assert.Contains("jQueryFileTree", b.Get("Admin/Knowledge/ShowKnowledgePermissionTree.aspx?PageMode=UserInterface"));
+		Assert.Contains("E6 main", b.Post("Admin/Knowledge/RetrieveKnowledgePermissionTree.aspx?PageMode=EditPageMode", ("dir", "MainDirectory:0/")));
+		b.Get($"Admin/Knowledge/SetPageDirectoryContentOutlineMode.aspx?PageDirectoryID={t.Page}&OutlineMode=true");
+		Assert.Equal(System.Net.HttpStatusCode.OK, b.LastStatus);
+	}
+}
