@@ -11,7 +11,7 @@ namespace Portal.Tests;
 /// </summary>
 public sealed class Site : IDisposable
 {
-	public const string SitePort = "18080", FastCgiPort = "19000", SqlPort = "24330";
+	public static readonly string SitePort = Setting("TEST_SITE_PORT", "18080"), FastCgiPort = Setting("TEST_FASTCGI_PORT", "19000"), SqlPort = Setting("TEST_SQL_PORT", "24330");
 	public const string SqlLogin = "sa", SqlPassword = "Portal_2024";
 	public const string AdminName = "admin", AdminPassword = "Admin_pass1";
 	public static readonly string Root = FindRoot();
@@ -25,6 +25,8 @@ public sealed class Site : IDisposable
 	}
 
 	public void Dispose() => Start("--stop", "run/test");
+
+	static string Setting(string pName, string pDefault) => Environment.GetEnvironmentVariable(pName) ?? pDefault;
 
 	static string FindRoot()
 	{
