@@ -7,7 +7,7 @@ namespace Portal.Tests;
 [Collection("site")]
 public class AdminContentTests
 {
-	const string Culture = "zh-CN";
+	const string Culture = "zh-cn";
 
 	static Browser Admin()
 	{
@@ -67,7 +67,7 @@ public class AdminContentTests
 		// A page that still holds items can't go; an empty one can.
 		AddItem(b, t.Page, "E2 kept");
 		Assert.Contains("delete them first", b.Get($"Admin/Knowledge/ShowKnowledgeTree.aspx?PageMode=Delete&KnowledgeDirectory=SubDirectory&KnowledgeItem={t.Sub}"));
-		Assert.Contains("E2 sub", Visitor("default.aspx"));
+		Assert.Contains("E2 sub", Visitor("SiteMap.aspx"));
 	}
 
 	[Fact]
@@ -76,7 +76,7 @@ public class AdminContentTests
 		var b = Admin();
 		var t = Tree(b, "E3");
 		int lItem = AddItem(b, t.Page, "E3 item");
-		var lHome = Visitor("default.aspx");
+		var lHome = Visitor("SiteMap.aspx");
 		Assert.Contains("E3 main", lHome);
 		Assert.Contains("E3 item", b.Get($"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyUserInterFace&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}"));
 		b.Post($"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyDataPost&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}&FromTree=True",
@@ -84,7 +84,7 @@ public class AdminContentTests
 		Assert.Contains("E3 changed", b.Get($"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyUserInterFace&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}"));
 		b.Post($"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyDataPost&KnowledgeDirectory=SubDirectory&KnowledgeItem={t.Sub}&FromTree=True",
 			("textSubDirectoryName", "r" + Unique()), ("textSubDirectoryTitle" + Culture, "E3 renamed sub"), ("submitModify", "1"));
-		Assert.Contains("E3 renamed sub", Visitor("default.aspx"));
+		Assert.Contains("E3 renamed sub", Visitor("SiteMap.aspx"));
 	}
 
 	[Fact]
@@ -132,12 +132,12 @@ public class AdminContentTests
 		var t = Tree(b, "E5");
 		int lItem = AddItem(b, t.Page, "E5 item");
 		b.Get($"Admin/Knowledge/HideKnowledge.aspx?KnowledgeDirectory=SubDirectory&KnowledgeItem={t.Sub}&FromTree=True");
-		Assert.DoesNotContain("E5 sub", Visitor("default.aspx"));
+		Assert.DoesNotContain("E5 sub", Visitor("SiteMap.aspx"));
 		b.Get($"Admin/Knowledge/ShowKnowledge.aspx?KnowledgeDirectory=SubDirectory&KnowledgeItem={t.Sub}&FromTree=True");
-		Assert.Contains("E5 sub", Visitor("default.aspx"));
+		Assert.Contains("E5 sub", Visitor("SiteMap.aspx"));
 		int lSecond = Add(b, "AddKnowledge.aspx", "PageDirectory", t.Sub, ("textPageDirectoryName", "q" + Unique()), ("textPageDirectoryTitle" + Culture, "E5 second"));
 		b.Get($"Admin/Knowledge/OrderKnowledge.aspx?KnowledgeDirectory=PageDirectory&KnowledgeItem={lSecond}&Action=-1&FromTree=True");
-		var lHome = Visitor("default.aspx");
+		var lHome = Visitor("SiteMap.aspx");
 		Assert.True(lHome.IndexOf("E5 second") < lHome.IndexOf("E5 page"), "the page moved up comes first in the menu");
 		b.Get($"Admin/Knowledge/MoveKnowledge.aspx?PageMode=MoveKnowledge&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}");
 		var lQuery = b.Get("Admin/Knowledge/QueryKnowledgeApprove.aspx?PageMode=QueryKnowledgeApprove&ApproveQueryFlag=1");
