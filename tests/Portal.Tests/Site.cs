@@ -17,10 +17,14 @@ public sealed class Site : IDisposable
 	public static readonly string Root = FindRoot();
 	public static readonly string BaseUrl = $"http://127.0.0.1:{SitePort}/";
 	public string InstallLog = "";
+	public Uri FirstUrl;
 
 	public Site()
 	{
 		Start("--fresh", "run/test");
+		var b = NewBrowser();
+		b.Get("");
+		FirstUrl = b.LastUrl;
 		InstallLog = Install("Portal");
 	}
 
@@ -69,13 +73,16 @@ public sealed class Site : IDisposable
 		b.SetupCookie("DatabaseUserId", SqlLogin);
 		b.SetupCookie("DatabasePassword", SqlPassword);
 		b.Get("Setup/account.aspx");
-		b.SetupCookie("Cultures", "zh-CN");
+		b.SetupCookie("Cultures", "zh-cn:简体,en-us:English");
 		b.SetupCookie("AdminUserName", AdminName);
 		b.SetupCookie("AdminPassword", AdminPassword);
 		b.Get("Setup/start.aspx");
 		var lLog = "";
 		for (var i = 1; i <= 3; i++)
 		{
+			// start.aspx polls every 2 seconds before it starts the next step; step 1 rewrites web.config,
+			// which restarts the application meanwhile.
+			Thread.Sleep(2000);
 			var lStep = b.Get($"Setup/StartStep{i}.aspx");
 			lLog += lStep;
 			if (!lStep.Contains($"CommonSetCookie(\"StartStep{i}Result\",\"1\"")) throw new Exception($"StartStep{i} failed:\n{lStep}");
