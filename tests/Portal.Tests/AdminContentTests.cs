@@ -7,7 +7,15 @@ namespace Portal.Tests;
 [Collection("site")]
 public class AdminContentTests
 {
-	const string Culture = "zh-cn";
+	static readonly string[] Cultures = { "zh-cn", "en-us" };
+
+	/// <summary>The same value for a field in every culture the site is installed with.</summary>
+	static (string, string)[] All(string pField, string pValue) => Cultures.Select(c => (pField + c, pValue)).ToArray();
+
+	/// <summary>Form fields given one by one or in groups.</summary>
+	static (string, string)[] Fields(object[] pFields) => pFields.SelectMany(f => f is ValueTuple<string, string> t ? new[] { t } : ((string, string)[])f).ToArray();
+
+	static string Post(Browser b, string pUrl, params object[] pFields) => b.Post(pUrl, Fields(pFields));
 
 	static Browser Admin()
 	{
@@ -19,9 +27,9 @@ public class AdminContentTests
 	static string Unique() => Guid.NewGuid().ToString("N").Substring(0, 8);
 
 	/// <summary>Posts an add form ("Save" opens the new entry for editing) and returns the new entry's id.</summary>
-	static int Add(Browser b, string pPage, string pDirectory, int pParent, params (string, string)[] pFields)
+	static int Add(Browser b, string pPage, string pDirectory, int pParent, params object[] pFields)
 	{
-		var lPage = b.Post($"Admin/Knowledge/{pPage}?PageMode=Save&KnowledgeDirectory={pDirectory}&Parent={pParent}&FromTree=True", pFields.Append(("submitSave", "1")).ToArray());
+		var lPage = b.Post($"Admin/Knowledge/{pPage}?PageMode=Save&KnowledgeDirectory={pDirectory}&Parent={pParent}&FromTree=True", Fields(pFields).Append(("submitSave", "1")).ToArray());
 		var m = Regex.Match(b.LastUrl.ToString(), @"KnowledgeItem=(\d+)");
 		Assert.True(m.Success, lPage);
 		return int.Parse(m.Groups[1].Value);
@@ -31,14 +39,14 @@ public class AdminContentTests
 	static (int Main, int Sub, int Page, string PageName) Tree(Browser b, string pTitle)
 	{
 		var u = Unique();
-		int lMain = Add(b, "AddKnowledge.aspx", "MainDirectory", 0, ("textMainDirectoryName", "m" + u), ("textMainDirectoryOverviewPageDirectoryName", "o" + u), ("textMainDirectoryTitle" + Culture, pTitle + " main"));
-		int lSub = Add(b, "AddKnowledge.aspx", "SubDirectory", lMain, ("textSubDirectoryName", "s" + u), ("textSubDirectoryOverviewPageDirectoryName", "v" + u), ("textSubDirectoryTitle" + Culture, pTitle + " sub"));
-		int lPage = Add(b, "AddKnowledge.aspx", "PageDirectory", lSub, ("textPageDirectoryName", "p" + u), ("textPageDirectoryPageSize", "10"), ("textPageDirectoryTitle" + Culture, pTitle + " page"));
+		int lMain = Add(b, "AddKnowledge.aspx", "MainDirectory", 0, ("textMainDirectoryName", "m" + u), ("textMainDirectoryOverviewPageDirectoryName", "o" + u), All("textMainDirectoryTitle", pTitle + " main"));
+		int lSub = Add(b, "AddKnowledge.aspx", "SubDirectory", lMain, ("textSubDirectoryName", "s" + u), ("textSubDirectoryOverviewPageDirectoryName", "v" + u), All("textSubDirectoryTitle", pTitle + " sub"));
+		int lPage = Add(b, "AddKnowledge.aspx", "PageDirectory", lSub, ("textPageDirectoryName", "p" + u), ("textPageDirectoryPageSize", "10"), All("textPageDirectoryTitle", pTitle + " page"));
 		return (lMain, lSub, lPage, "p" + u);
 	}
 
 	static int AddItem(Browser b, int pPage, string pTitle) =>
-		Add(b, "AddKnowledge.aspx", "Knowledge", pPage, ("textKnowledgeTitle" + Culture, pTitle), ("textKnowledgeContent" + Culture, "<p>Body of " + pTitle + "</p>"));
+		Add(b, "AddKnowledge.aspx", "Knowledge", pPage, All("textKnowledgeTitle", pTitle), All("textKnowledgeContent", "<p>Body of " + pTitle + "</p>"));
 
 	static string Visitor(string pUrl) => Site.NewBrowser().Get(pUrl);
 
@@ -79,11 +87,11 @@ public class AdminContentTests
 		var lHome = Visitor("SiteMap.aspx");
 		Assert.Contains("E3 main", lHome);
 		Assert.Contains("E3 item", b.Get($"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyUserInterFace&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}"));
-		b.Post($"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyDataPost&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}&FromTree=True",
-			("textKnowledgeTitle" + Culture, "E3 changed"), ("textKnowledgeContent" + Culture, "<p>changed body</p>"), ("submitModify", "1"));
+		Post(b, $"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyDataPost&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}&FromTree=True",
+			All("textKnowledgeTitle", "E3 changed"), All("textKnowledgeContent", "<p>changed body</p>"), ("submitModify", "1"));
 		Assert.Contains("E3 changed", b.Get($"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyUserInterFace&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}"));
-		b.Post($"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyDataPost&KnowledgeDirectory=SubDirectory&KnowledgeItem={t.Sub}&FromTree=True",
-			("textSubDirectoryName", "r" + Unique()), ("textSubDirectoryTitle" + Culture, "E3 renamed sub"), ("submitModify", "1"));
+		Post(b, $"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyDataPost&KnowledgeDirectory=SubDirectory&KnowledgeItem={t.Sub}&FromTree=True",
+			("textSubDirectoryName", "r" + Unique()), All("textSubDirectoryTitle", "E3 renamed sub"), ("submitModify", "1"));
 		Assert.Contains("E3 renamed sub", Visitor("SiteMap.aspx"));
 	}
 
@@ -92,17 +100,17 @@ public class AdminContentTests
 	{
 		var b = Admin();
 		var t = Tree(b, "E3e");
-		var lPage = b.Post($"Admin/Knowledge/AddKnowledge.aspx?PageMode=Save&KnowledgeDirectory=Knowledge&Parent={t.Page}&FromTree=True", ("textKnowledgeTitle" + Culture, " "), ("submitSave", "1"));
+		var lPage = Post(b, $"Admin/Knowledge/AddKnowledge.aspx?PageMode=Save&KnowledgeDirectory=Knowledge&Parent={t.Page}&FromTree=True", All("textKnowledgeTitle", " "), ("submitSave", "1"));
 		Assert.Contains("title must not be empty", lPage);
 		Assert.Contains("is empty or already taken", b.Post("Admin/Knowledge/AddKnowledge.aspx?PageMode=Save&KnowledgeDirectory=PageDirectory&Parent=" + t.Sub + "&FromTree=True", ("textPageDirectoryName", t.PageName), ("submitSave", "1")));
 	}
 
 	/// <summary>Posts a form with one file, as the browser does for the media and document pages; returns the new item's id.</summary>
-	static int Upload(Browser b, string pUrl, string pFileField, string pFileName, byte[] pFile, params (string, string)[] pFields)
+	static int Upload(Browser b, string pUrl, string pFileField, string pFileName, byte[] pFile, params object[] pFields)
 	{
 		var lForm = new MultipartFormDataContent();
-		foreach (var f in pFields.Append(("submitSave", "1"))) lForm.Add(new StringContent(f.Item2), f.Item1);
-		lForm.Add(new ByteArrayContent(pFile), pFileField, pFileName);
+		foreach (var f in Fields(pFields).Append(("submitSave", "1"))) lForm.Add(new StringContent(f.Item2), f.Item1);
+		foreach (var c in Cultures) lForm.Add(new ByteArrayContent(pFile), pFileField + c, c + pFileName);
 		var lResponse = b.Client.PostAsync(pUrl, lForm).Result;
 		var lPage = lResponse.Content.ReadAsStringAsync().Result;
 		var m = Regex.Match(lResponse.RequestMessage.RequestUri.ToString(), @"KnowledgeItem=(\d+)");
@@ -115,13 +123,13 @@ public class AdminContentTests
 	{
 		var b = Admin();
 		var t = Tree(b, "E4");
-		int lFree = Add(b, "AddFreeCode.aspx", "Knowledge", t.Page, ("textKnowledgeTitle" + Culture, "E4 free"), ("textFreeCodeEdit" + Culture, "<b>free code</b>"));
+		int lFree = Add(b, "AddFreeCode.aspx", "Knowledge", t.Page, All("textKnowledgeTitle", "E4 free"), All("textFreeCodeEdit", "<b>free code</b>"));
 		Assert.Contains("free code", b.Get($"Admin/Knowledge/ModifyFreeCode.aspx?PageMode=ModifyUserInterFace&KnowledgeItem={lFree}"));
-		int lMap = Add(b, "AddMap.aspx", "Knowledge", t.Page, ("textKnowledgeTitle" + Culture, "E4 map"), ("textMapReferenceAddress" + Culture, "Main Street 1"), ("textMapWidth" + Culture, "400"), ("textMapHeight" + Culture, "300"));
+		int lMap = Add(b, "AddMap.aspx", "Knowledge", t.Page, All("textKnowledgeTitle", "E4 map"), All("textMapReferenceAddress", "Main Street 1"), All("textMapWidth", "400"), All("textMapHeight", "300"));
 		Assert.Contains("Main Street 1", b.Get($"Admin/Knowledge/ModifyMap.aspx?PageMode=ModifyUserInterFace&KnowledgeItem={lMap}"));
-		int lMedia = Upload(b, $"Admin/Knowledge/AddMultiMedia.aspx?PageMode=BusinessLogicSave&Parent={t.Page}", "fileMultiMediaFile" + Culture, "e4clip.mp3", new byte[] { 73, 68, 51, 3, 0 }, ("textKnowledgeTitle" + Culture, "E4 media"));
+		int lMedia = Upload(b, $"Admin/Knowledge/AddMultiMedia.aspx?PageMode=BusinessLogicSave&Parent={t.Page}", "fileMultiMediaFile", "e4clip.mp3", new byte[] { 73, 68, 51, 3, 0 }, All("textKnowledgeTitle", "E4 media"));
 		Assert.Contains("E4 media", b.Get($"Admin/Knowledge/ModifyMultiMedia.aspx?KnowledgeItem={lMedia}"));
-		int lDoc = Upload(b, $"Admin/Knowledge/AddOnlineDoc.aspx?PageMode=BusinessLogicSave&Parent={t.Page}", "fileOnlineDocFile" + Culture, "e4doc.pdf", System.Text.Encoding.ASCII.GetBytes("%PDF-1.4 e4"), ("textKnowledgeTitle" + Culture, "E4 doc"));
+		int lDoc = Upload(b, $"Admin/Knowledge/AddOnlineDoc.aspx?PageMode=BusinessLogicSave&Parent={t.Page}", "fileOnlineDocFile", "e4doc.pdf", System.Text.Encoding.ASCII.GetBytes("%PDF-1.4 e4"), All("textKnowledgeTitle", "E4 doc"));
 		Assert.Contains("E4 doc", b.Get($"Admin/Knowledge/ModifyOnlineDoc.aspx?KnowledgeItem={lDoc}"));
 	}
 
@@ -135,13 +143,18 @@ public class AdminContentTests
 		Assert.DoesNotContain("E5 sub", Visitor("SiteMap.aspx"));
 		b.Get($"Admin/Knowledge/ShowKnowledge.aspx?KnowledgeDirectory=SubDirectory&KnowledgeItem={t.Sub}&FromTree=True");
 		Assert.Contains("E5 sub", Visitor("SiteMap.aspx"));
-		int lSecond = Add(b, "AddKnowledge.aspx", "PageDirectory", t.Sub, ("textPageDirectoryName", "q" + Unique()), ("textPageDirectoryTitle" + Culture, "E5 second"));
+		int lSecond = Add(b, "AddKnowledge.aspx", "PageDirectory", t.Sub, ("textPageDirectoryName", "q" + Unique()), All("textPageDirectoryTitle", "E5 second"));
 		b.Get($"Admin/Knowledge/OrderKnowledge.aspx?KnowledgeDirectory=PageDirectory&KnowledgeItem={lSecond}&Action=-1&FromTree=True");
-		var lHome = Visitor("SiteMap.aspx");
-		Assert.True(lHome.IndexOf("E5 second") < lHome.IndexOf("E5 page"), "the page moved up comes first in the menu");
-		b.Get($"Admin/Knowledge/MoveKnowledge.aspx?PageMode=MoveKnowledge&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}");
-		var lQuery = b.Get("Admin/Knowledge/QueryKnowledgeApprove.aspx?PageMode=QueryKnowledgeApprove&ApproveQueryFlag=1");
-		Assert.Contains("E5 item", lQuery);
+		var lMap = Visitor("SiteMap.aspx");
+		Assert.True(lMap.IndexOf("E5 second") < lMap.IndexOf("E5 page"), "the page moved up comes first");
+		b.Post($"Admin/Knowledge/MoveKnowledge.aspx?PageMode=MoveKnowledge&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}&FromTree=True", ("radioKnowledgeItem", $"PageDirectory:{lSecond}"));
+		Assert.Contains("E5 item", b.Post("Admin/Knowledge/RetrieveKnowledgeTree.aspx?EditTool=True&KnowledgeTreeScenario=Show", ("dir", $"Knowledge:{lSecond}/")));
+		// Approval: the item waits until it is approved.
+		var lContent = Regex.Match(b.Get("Admin/Knowledge/QueryKnowledgeApprove.aspx?PageMode=QueryKnowledgeApprove&ApproveQueryFlag=0"), @"KnowledgeContentID=(\d+)[^>]*>[^<]*<img[^>]*>[\s\S]{0,300}?E5 item|E5 item[\s\S]{0,600}?KnowledgeContentID=(\d+)");
+		Assert.True(lContent.Success);
+		var lID = lContent.Groups[1].Success ? lContent.Groups[1].Value : lContent.Groups[2].Value;
+		b.Post($"Admin/Knowledge/ApproveKnowledge.aspx?PageMode=BusinessLogicSave&KnowledgeContentID={lID}", ("checkApproved", "on"), ("textApproveMessage", "fine"));
+		Assert.Contains("E5 item", b.Get("Admin/Knowledge/QueryKnowledgeApprove.aspx?PageMode=QueryKnowledgeApprove&ApproveQueryFlag=1"));
 	}
 
 	[Fact]
@@ -151,7 +164,9 @@ public class AdminContentTests
 		var t = Tree(b, "E6");
 		Assert.Contains("jQueryFileTree", b.Get("Admin/Knowledge/ShowKnowledgePermissionTree.aspx?PageMode=UserInterface"));
 		Assert.Contains("E6 main", b.Post("Admin/Knowledge/RetrieveKnowledgePermissionTree.aspx?PageMode=EditPageMode", ("dir", "MainDirectory:0/")));
-		b.Get($"Admin/Knowledge/SetPageDirectoryContentOutlineMode.aspx?PageDirectoryID={t.Page}&OutlineMode=true");
+		Assert.Contains("E6 page", b.Post("Admin/Knowledge/RetrieveKnowledgePermissionTree.aspx?PageMode=EditPageMode", ("dir", $"PageDirectory:{t.Sub}/")));
+		b.Get($"Admin/Knowledge/SetPageDirectoryContentOutlineMode.aspx?PageDirectoryID={t.Page}&OutlineMode=true&RedirectBack=%2FSiteMap.aspx");
 		Assert.Equal(System.Net.HttpStatusCode.OK, b.LastStatus);
+		Assert.EndsWith("SiteMap.aspx", b.LastUrl.AbsolutePath);
 	}
 }
