@@ -953,7 +953,7 @@ namespace PortalComponent
                     System.IO.FileInfo fi = (System.IO.FileInfo)mFile;
 
                     //open it
-                    ZipEntry mZipEntry = new ZipEntry(fi.FullName.Replace(pFolderPath, ""));
+                    ZipEntry mZipEntry = new ZipEntry(fi.FullName.Substring(new DirectoryInfo(pFolderPath).FullName.Length).TrimStart('\\', '/'));
                     mZipOutputStream.PutNextEntry(mZipEntry);
 
                     //write it out

@@ -26,7 +26,7 @@ namespace PortalComponent
 			for (int y = 0; y < lRows.Length; y++)
 				for (int x = 0; x < lRows[y].Length; x++)
 					lBitmap.SetPixel(x, y, lColors[lRows[y][x] - '0']);
-			lBitmap.Save(pPath, ImageFormat.Png);
+			lBitmap.Save(Path.GetFullPath(pPath), ImageFormat.Png);
 			lBitmap.Dispose();
 		}
 

@@ -131,7 +131,7 @@ namespace PortalComponent
 								
 								// Only the first two ':'-separated parts are used, so any text
 								// after a second ':' is dropped.
-								DictionaryEntry rDictionaryEntry = new DictionaryEntry(sCulturePair[1].Trim(), sCulturePair[0].Trim());						
+								DictionaryEntry rDictionaryEntry = new DictionaryEntry(sCulturePair[1].Trim(), new System.Globalization.CultureInfo(sCulturePair[0].Trim()).Name);						
 								rCultures.Add(rDictionaryEntry);
 							}
 						}
@@ -166,7 +166,7 @@ namespace PortalComponent
 								string[] sCulturePair = sOptionCulturesValue.Split(':');
 
 								if (!Regex.IsMatch(sCulturePair[1].Trim(), "\\s*\\[[^\\]]+\\]\\s*", RegexOptions.IgnoreCase)) {
-									DictionaryEntry rDictionaryEntry = new DictionaryEntry(sCulturePair[1].Trim(), sCulturePair[0].Trim());
+									DictionaryEntry rDictionaryEntry = new DictionaryEntry(sCulturePair[1].Trim(), new System.Globalization.CultureInfo(sCulturePair[0].Trim()).Name);
 									rCulturesUnhidden.Add(rDictionaryEntry);
 								}
 							}
