@@ -89,6 +89,13 @@ public sealed class Site : IDisposable
 		}
 		return lLog;
 	}
+
+	/// <summary>Signs b in through the login form; throws when no sign-in cookie comes back.</summary>
+	public static void SignIn(Browser b, string user, string password)
+	{
+		b.Post("Login.aspx?PageMode=LoginAuthentication", ("textLoginName", user), ("textLoginPassword", password));
+		if (b.Cookies.GetCookies(new Uri(BaseUrl))["AuthenticationTicket"] == null) throw new Exception($"sign-in of {user} failed");
+	}
 }
 
 public sealed class Browser
