@@ -64,6 +64,7 @@ public class ThemeOptionToolTests
 		b.Get("Admin/Theme/MaintainTheme.aspx?PageMode=ThemeImport&ThemeName=Default");
 		b.Get("Admin/Theme/MaintainTheme.aspx?PageMode=ThemeImport&ThemeName=Green");
 		Assert.Contains("background-color:#123456", StyleSheet(b));
+		Assert.Contains("ThemeImportConfirm&ThemeName=Green&", b.Get("Admin/Theme/ChooseTheme.aspx?GoToActiveTheme=true"));
 	}
 
 	[Fact]
