@@ -147,7 +147,7 @@ namespace Portal
 			Uri iUri;
 			if (!Uri.TryCreate(pUrl, UriKind.RelativeOrAbsolute, out iUri))
 				return false;
-			if (!iUri.IsAbsoluteUri)
+			if (!iUri.IsAbsoluteUri || pUrl.StartsWith("/"))
 				return !pUrl.StartsWith("//") && !pUrl.StartsWith("/\\") && !pUrl.StartsWith("\\");
 			return (iUri.Scheme == Uri.UriSchemeHttp || iUri.Scheme == Uri.UriSchemeHttps)
 				&& string.Equals(iUri.Host, Request.Url.Host, StringComparison.OrdinalIgnoreCase);
@@ -230,7 +230,7 @@ namespace Portal
 			try
 			{
 				PortalPasswordExecute iPortalPasswordExecute = new PortalPasswordExecute();
-				iPortalPasswordExecute.Execute(PageModeEnum.EmailPasswordSave);
+				iPortalPasswordExecute.Execute(PageModeEnum.ForgetPassword);
 
 				int iResult = iPortalPasswordExecute.Result;
 				string iResultMessage = iPortalPasswordExecute.ResultMessage;
@@ -298,7 +298,7 @@ namespace Portal
 			try
 			{
 				PortalPasswordExecute iPortalPasswordExecute = new PortalPasswordExecute();
-				iPortalPasswordExecute.Execute(PageModeEnum.UserPasswordSave);
+				iPortalPasswordExecute.Execute(PageModeEnum.ChangePassword);
 
 				int iResult = iPortalPasswordExecute.Result;
 				string iResultMessage = iPortalPasswordExecute.ResultMessage;

@@ -372,6 +372,7 @@ namespace PortalComponent.BL
                 {
                     oMail.Fields["http://schemas.microsoft.com/cdo/configuration/smtpusessl"] = "true";
                 }
+                System.Web.Mail.SmtpMail.SmtpServer = PropertySmtpServer;
                 System.Web.Mail.SmtpMail.Send(oMail);
             }
             catch
@@ -404,6 +405,7 @@ namespace PortalComponent.BL
                     {
                         oMail.Fields["http://schemas.microsoft.com/cdo/configuration/smtpusessl"] = "true";
                     }
+                    System.Web.Mail.SmtpMail.SmtpServer = PropertySmtpServerBackup;
                     System.Web.Mail.SmtpMail.Send(oMail);
                 }
                 catch (Exception ex)

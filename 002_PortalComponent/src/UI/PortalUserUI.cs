@@ -137,7 +137,7 @@ namespace PortalComponent.UI
 				// parameter. It is joined with '&', so the login URL is expected to carry a query
 				// string already.
 				string AttachQueryString = string.Format("{0}&RedirectBack={1}"
-					, CommonHelper.AttachMenuContextPageMode2Url(string.Format("{0}Login.aspx", this.BaseUrl), this.ActivePageMenuName, PageModeEnum.Login)
+					, CommonHelper.AttachMenuContextPageMode2Url(string.Format("{0}Login.aspx", this.BaseUrl), this.ActivePageMenuName, PageModeEnum.LoginAuthentication)
 					, HttpContext.Current.Server.UrlEncode(this.mRedirectBack));
 				string lScript = "";
 				// The action is the login page URL, which carries the return address.
