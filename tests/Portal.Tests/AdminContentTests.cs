@@ -20,7 +20,13 @@ public class AdminContentTests
 	static Browser Admin()
 	{
 		var b = Site.NewBrowser();
-		Site.SignIn(b, Site.AdminName, Site.AdminPassword);
+		// The application may still restart once after the install, which drops the sign-in: sign in until it holds.
+		for (var i = 0; i < 5; i++)
+		{
+			Site.SignIn(b, Site.AdminName, Site.AdminPassword);
+			if (b.Get("Admin/Overview.aspx").Contains("系统后台管理")) break;
+			Thread.Sleep(2000);
+		}
 		return b;
 	}
 
