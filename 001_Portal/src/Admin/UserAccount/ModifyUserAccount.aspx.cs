@@ -95,7 +95,7 @@ namespace Portal.Admin.UserAccount
 				mStringBuilder.AppendFormat("<form enctype='multipart/form-data' name='formModifyUserAccount' id='formModifyUserAccount' method='post' action='{0}' onsubmit='{1}'>\n", 
 					CommonHelper.HtmlEscape(mActionUrl),
 					mOnSubmit);
-				mStringBuilder.Append(mUserAccountUI.Render(PageModeEnum.BusinessLogicModify));
+				mStringBuilder.Append(mUserAccountUI.Render(PageModeEnum.Modify));
 				mStringBuilder.Append(mButtonSubmit.Render());
 				mStringBuilder.Append("</form>\n\n");
 

@@ -27,9 +27,11 @@ namespace Portal.Admin.UserAccount
 
 			switch (this.Current.PageMode)
 			{
+				case PageModeEnum.Delete:
 				case PageModeEnum.BusinessLogicDelete:
 					BusinessLogicDelete();
 					break;
+				case PageModeEnum.Top:
 				case PageModeEnum.BusinessLogicConfirm:
 					BusinessLogicConfirm();
 					break;
@@ -81,7 +83,7 @@ namespace Portal.Admin.UserAccount
 
 				string mActionUrl = string.Format("{0}#UiBookmark", CommonHelper.AttachPageMode2Url(ThisContextPage, PageModeEnum.BusinessLogicQuery));
 				mActionUrl = CommonHelper.AttachPrintFriendly2Url(mActionUrl, this.CurrentBase.PrintFriendly);
-				mStringBuilder.Append(mUserAccountUI.Render(PageModeEnum.BusinessLogicQuery));
+				mStringBuilder.Append(mUserAccountUI.Render(PageModeEnum.Query));
 
 				SubmitButton mButtonSubmit = new SubmitButton(BaseUrl,
 					new string[,] {

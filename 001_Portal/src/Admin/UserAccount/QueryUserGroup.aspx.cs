@@ -31,6 +31,7 @@ namespace Portal.Admin.UserAccount
 					BusinessLogicDelete();
 					break;
 
+				case PageModeEnum.Top:
 				case PageModeEnum.DeleteConfirm:
 
 					BusinessLogicConfirm();

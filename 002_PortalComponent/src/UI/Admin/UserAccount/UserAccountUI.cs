@@ -1073,7 +1073,7 @@ RenderSubStringBuilder.Append("</table>\n\n");
                 this.mName = RenderedName;
                 ParameterValues.Add("Name", RenderedName);
             }
-            else if (pPageMode == PageModeEnum.Query)
+            else if (pPageMode == PageModeEnum.Query || pPageMode == PageModeEnum.BusinessLogicQuery)
             {
                 if (CommonHelper.ReplaceNullString(Request.Form["checkName"], "") == "on")
                     RenderedName = CommonHelper.ReplaceNullString(Request.Form["textName"]).Trim();

@@ -1,0 +1,170 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Portal.Tests;
+
+/// <summary>Admin user accounts and groups (issue 10): accounts, groups, contact cards, group mail and activity.</summary>
+[Collection("site")]
+public class UserAccountTests
+{
+	const string P = "Admin/UserAccount/";
+
+	static Browser Admin()
+	{
+		var b = Site.NewBrowser();
+		Site.SignIn(b, Site.AdminName, Site.AdminPassword);
+		return b;
+	}
+
+	/// <summary>The account form as the administrator fills it; roles 1 Admin, 2 AdminEditor, 3 Community.</summary>
+	static string AddAccount(Browser b, string pName, string pRole, string pPassword = null, params (string, string)[] pMore) =>
+		b.Post(P + "AddUserAccount.aspx?PageMode=PageSaveSubmit", new[] { ("textName", pName), ("textPassword", pPassword ?? "pw_" + pName),
+			("textEmail", pName + "@example.com"), ("hiddenUserRoleCount", "3"), ("checkUserRole" + pRole, "on") }.Concat(pMore).ToArray());
+
+	static string AddGroup(Browser b, string pName, params string[] pMembers) =>
+		b.Post(P + "AddUserGroup.aspx?PageMode=PageSaveSubmit", pMembers.Select(m => ("checkGroupMember", m)).Prepend(("textGroupName", pName)).ToArray());
+
+	/// <summary>Ticks an item in a query grid, posts its delete form, then confirms.</summary>
+	static string Delete(Browser b, string pPage, string pItem, string pCaption)
+	{
+		var lConfirm = WebUtility.HtmlDecode(b.Post(pPage + "?PageMode=Top", ("checkDelete", pItem), ("hiddenDeleteItems", pCaption)));
+		return b.Post(pPage + "?PageMode=Delete", ("hiddenDeleteList", Regex.Match(lConfirm, "hiddenDeleteList' value='([^']*)'").Groups[1].Value));
+	}
+
+	static string SignInAs(string pName) => Site.SignIn(Site.NewBrowser(), pName, "pw_" + pName);
+
+	[Fact]
+	public void H1_Accounts()
+	{
+		var b = Admin();
+		AddAccount(b, "h1admin", "1");
+		Assert.Contains("UserAccountSaveSuccess=Yes", b.LastUrl.ToString());
+		AddAccount(b, "h1member", "3");
+		// Each signs in with the role it was given: the admin pages refuse the community user.
+		var lAdmin = Site.NewBrowser();
+		Site.SignIn(lAdmin, "h1admin", "pw_h1admin");
+		Assert.DoesNotContain("本页需要系统管理员权限", lAdmin.Get(P + "QueryUserAccount.aspx"));
+		var lMember = Site.NewBrowser();
+		Site.SignIn(lMember, "h1member", "pw_h1member");
+		Assert.Contains("本页需要系统管理员权限", lMember.Get(P + "QueryUserAccount.aspx"));
+
+		b.Post(P + "ModifyUserAccount.aspx?PageMode=BusinessLogicModify&RedirectBack=" + Uri.EscapeDataString("/" + P + "UserAccountTaskList.aspx"),
+			("textName", "h1member"), ("checkIgnorePassword", "on"), ("textTel", "555-0101"), ("textEmail", "h1member@example.com"), ("hiddenUserRoleCount", "3"), ("checkUserRole3", "on"));
+		Assert.Contains("555-0101", b.Get(P + "UserAccountTaskList.aspx"));
+		Assert.DoesNotContain("用户验证没有通过", SignInAs("h1member"));
+
+		var lFound = b.Post(P + "QueryUserAccount.aspx?PageMode=BusinessLogicQuery", ("checkName", "on"), ("textName", "h1mem"));
+		Assert.Contains(">h1member</a>", lFound);
+		Assert.DoesNotContain(">h1admin</a>", lFound);
+
+		Delete(b, P + "QueryUserAccount.aspx", "h1member", "h1member");
+		Assert.Contains("用户验证没有通过", SignInAs("h1member"));
+	}
+
+	[Fact]
+	public void H1_TakenNameEmptyNameEmptyPassword()
+	{
+		var b = Admin();
+		AddAccount(b, "h1taken", "3");
+		Assert.Contains("该用户名已被使用", AddAccount(b, "h1taken", "3"));
+		Assert.Contains("用户名不能为空", AddAccount(b, "", "3"));
+		Assert.Contains("密码不能为空", AddAccount(b, "h1nopassword", "3", ""));
+	}
+
+	[Fact]
+	public void H2_Groups()
+	{
+		var b = Admin();
+		AddAccount(b, "h2ann", "3");
+		AddAccount(b, "h2ben", "3");
+		AddGroup(b, "H2Team", "h2ann", "h2ben");
+		Assert.Contains("UserGroupSaveSuccess=Yes", b.LastUrl.ToString());
+		var lFound = b.Post(P + "QueryUserGroup.aspx?PageMode=Query", ("checkGroupName", "on"), ("textGroupName", "H2Te"));
+		Assert.Matches(@">H2Team</a></td>\s*<td[^>]*>2</td>", lFound);
+		var lID = Regex.Match(lFound, @"ModifyUserGroup\.aspx\?[^']*ID=(\d+)").Groups[1].Value;
+		Assert.Contains($"value='{lID}' checked", b.Get(P + "ModifyUserAccount.aspx?Name=h2ann"));
+
+		b.Post(P + $"ModifyUserGroup.aspx?PageMode=BusinessLogicModify&ID={lID}&RedirectBack=" + Uri.EscapeDataString("/" + P + "UserGroupTaskList.aspx"),
+			("textGroupName", "H2Crew"), ("checkGroupMember", "h2ben"));
+		var lModify = b.Get(P + "ModifyUserGroup.aspx?ID=" + lID);
+		Assert.Contains("value='H2Crew'", lModify);
+		Assert.Contains("value='h2ben' checked", lModify);
+		Assert.DoesNotContain("value='h2ann' checked", lModify);
+
+		Delete(b, P + "QueryUserGroup.aspx", lID, "H2Crew");
+		Assert.DoesNotContain(">H2Crew</a>", b.Get(P + "UserGroupTaskList.aspx"));
+	}
+
+	[Fact]
+	public void H2_TakenGroupName()
+	{
+		var b = Admin();
+		AddGroup(b, "H2Same");
+		Assert.Contains("该用户组名已被使用", AddGroup(b, "H2Same"));
+	}
+
+	[Fact]
+	public void H3_ContactCardGroupMailActivity()
+	{
+		var b = Admin();
+		AddAccount(b, "h3cat", "3", null, ("textTel", "555-0303"));
+		AddGroup(b, "H3Group", "h3cat");
+		var lCard = b.Post(P + "GenerateContactCard.aspx?PageMode=BusinessLogicGenerate", ("textUsers", "H3Group"), ("textCols", "2"));
+		Assert.Contains("555-0303", lCard);
+		Assert.Contains("h3cat@example.com", lCard);
+
+		using (var lMail = new MailServer())
+		{
+			Assert.Contains("站内邮件群发顺利完成", b.Post(P + "GroupMail.aspx?PageMode=BusinessLogicSendMail",
+				("textTo", "H3Group"), ("textFrom", "admin@example.com"), ("textSubject", "H3 notice"), ("textBody", "Hello group")));
+			Assert.Contains("To: <h3cat@example.com>", lMail.WaitFor("H3 notice"));
+		}
+
+		Assert.Matches(@">admin</td>\s*<td[^>]*>[1-9]\d*</td>", b.Get(P + "CountdownUserActivity.aspx?PageMode=BusinessLogicQuery&Activity=0"));
+	}
+
+	[Fact]
+	public void H3_GroupMailWithoutRecipients() =>
+		Assert.Contains("没有找到收件人", Admin().Post(P + "GroupMail.aspx?PageMode=BusinessLogicSendMail",
+			("textTo", "nobody-h3"), ("textFrom", "admin@example.com"), ("textSubject", "none"), ("textBody", "none")));
+
+	/// <summary>The local SMTP server that the site's SmtpServer option (127.0.0.1,25) points at; keeps what it prints.</summary>
+	sealed class MailServer : IDisposable
+	{
+		readonly Process mProcess;
+		readonly System.Text.StringBuilder mReceived = new();
+
+		public MailServer()
+		{
+			mProcess = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:25") { RedirectStandardOutput = true });
+			mProcess.OutputDataReceived += (s, e) => { lock (mReceived) mReceived.AppendLine(e.Data); };
+			mProcess.BeginOutputReadLine();
+			for (var i = 0; i < 50 && !Listening(); i++) Thread.Sleep(100);
+		}
+
+		static bool Listening()
+		{
+			try { using var c = new TcpClient("127.0.0.1", 25); return true; }
+			catch (SocketException) { return false; }
+		}
+
+		public string WaitFor(string pText)
+		{
+			for (var i = 0; i < 50; i++)
+			{
+				lock (mReceived) if (mReceived.ToString().Contains(pText)) return mReceived.ToString();
+				Thread.Sleep(100);
+			}
+			lock (mReceived) return mReceived.ToString();
+		}
+
+		public void Dispose()
+		{
+			mProcess.Kill();
+			mProcess.Dispose();
+		}
+	}
+}
