@@ -139,6 +139,7 @@ public class UserAccountTests
 
 		public MailServer()
 		{
+			for (var i = 0; i < 300 && Listening(); i++) Thread.Sleep(100); // another test's server still holds the port
 			mProcess = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:25") { RedirectStandardOutput = true });
 			mProcess.OutputDataReceived += (s, e) => { lock (mReceived) mReceived.AppendLine(e.Data); };
 			mProcess.BeginOutputReadLine();
