@@ -38,6 +38,8 @@ namespace Portal.Admin.UserAccount
 				case PageModeEnum.BusinessLogicQuery:
 				case PageModeEnum.BusinessLogicLogout:
 				case PageModeEnum.BusinessLogicReset:
+				case PageModeEnum.Paging:
+				case PageModeEnum.OrderBy:
 					BusinessLogicQuery();
 					break;
 				case PageModeEnum.UserInterface:

@@ -42,6 +42,8 @@ namespace Portal.Admin.UserAccount
 				case PageModeEnum.Query:
 				case PageModeEnum.QueryPickup:
 				case PageModeEnum.QueryPickupNoToggle:
+				case PageModeEnum.Paging:
+				case PageModeEnum.OrderBy:
 
 					BusinessLogicQuery();
 					break;
