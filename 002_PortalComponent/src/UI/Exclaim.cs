@@ -109,7 +109,7 @@ namespace PortalComponent.UI
 		{
 			System.Text.StringBuilder objSB = new System.Text.StringBuilder();
 			objSB.AppendFormat("<b>{0}</b><div class='lightboxHrTop'></div>", CommonHelper.HtmlEscape(this.mTitle));
-			objSB.AppendFormat("{0}<div class='lightboxHrBottom'></div>", CommonHelper.HtmlEscape(this.mExclaimMessage));
+			objSB.AppendFormat("{0}<div class='lightboxHrBottom'></div>", this.mExclaimMessage);
 			objSB.AppendFormat("<a href='{0}'>{1}</a>", CommonHelper.HtmlEscape(this.mCancelUrl),
 				CommonHelper.HtmlEscape(this.mCancelCaption));
 			// Each Render emits the fixed id imgConfirmWait; two dialogs on one page would share
