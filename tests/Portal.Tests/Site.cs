@@ -82,6 +82,10 @@ public sealed class Site : IDisposable
 		}
 		return lLog;
 	}
+
+	/// <summary>Signs in through the login form; returns the page it ends on.</summary>
+	public static string SignIn(Browser b, string user, string password) =>
+		b.Post("Login.aspx?PageMode=LoginAuthentication", ("textLoginName", user), ("textLoginPassword", password));
 }
 
 public sealed class Browser

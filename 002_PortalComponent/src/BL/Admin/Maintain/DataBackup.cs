@@ -86,8 +86,8 @@ namespace PortalComponent.BL.Admin.Maintain
                             string vExcludeFolder = CommonHelper.PathTrim(HttpContext.Current.Server.MapPath(string.Format("{0}Writable/{1}", BaseUrl, exludeFolder)), "\\");
                             sb.AppendFormat("{0}{1}", vExcludeFolder, Environment.NewLine);
                         }
-                    string vBackupPhysicalPathTrim = CommonHelper.PathTrim(mBackupPhysicalPath.Trim(), "\\");
-                    string vMigratePhysicalPathTrim = CommonHelper.PathTrim(mMigratePhysicalPath.Trim(), "\\");
+                    string vBackupPhysicalPathTrim = CommonHelper.PathTrim(Path.GetFullPath(mBackupPhysicalPath.Trim()), Path.DirectorySeparatorChar.ToString());
+                    string vMigratePhysicalPathTrim = CommonHelper.PathTrim(Path.GetFullPath(mMigratePhysicalPath.Trim()), Path.DirectorySeparatorChar.ToString());
                     sb.AppendFormat("{0}{1}", vBackupPhysicalPathTrim, Environment.NewLine);
                     sb.AppendFormat("{0}", vMigratePhysicalPathTrim);
                     string[] excludeFoldersEx = sb.ToString().Split(Environment.NewLine.ToCharArray());

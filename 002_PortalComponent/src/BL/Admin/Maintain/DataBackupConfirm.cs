@@ -60,7 +60,7 @@ namespace PortalComponent.BL.Admin.Maintain
                 string vBackupInstanceDate = vDataBackupUI.BackupInstanceDate;
                 string vNaviTo = CommonHelper.GetActivePageMenuNameFromThisContextPage(ThisContextPage);
                 string vRedirectBackExecutePage = string.Format("{0}&BackupInstance={1}&RedirectBack={2}#UiBookmark"
-                    , CommonHelper.AttachMenuContextPageMode2Url("BackupData.aspx", vNaviTo, PageModeEnum.Backup)
+                    , CommonHelper.AttachMenuContextPageMode2Url("BackupData.aspx", vNaviTo, PageModeEnum.BusinessLogicBackup)
                     , HttpContext.Current.Server.UrlEncode(PortalFuscator.PortalFuscator.Fuscate(vBackupInstance))
                     , HttpContext.Current.Server.UrlEncode(CommonHelper.RedirectBack())
                     );

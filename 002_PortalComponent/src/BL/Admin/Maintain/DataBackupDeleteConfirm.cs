@@ -72,7 +72,7 @@ namespace PortalComponent.BL.Admin.Maintain
                     );
                 string vNaviTo = CommonHelper.GetActivePageMenuNameFromThisContextPage(ThisContextPage);
                 string vRedirectBackExecutePage = string.Format("{0}&BackupInstance={1}&RedirectBack={2}#UiBookmark"
-                    , CommonHelper.AttachMenuContextPageMode2Url("DeleteBackup.aspx", vNaviTo, PageModeEnum.Delete)
+                    , CommonHelper.AttachMenuContextPageMode2Url("DeleteBackup.aspx", vNaviTo, PageModeEnum.BusinessLogicDelete)
                     , HttpContext.Current.Server.UrlEncode(mBackupInstance)
                     , HttpContext.Current.Server.UrlEncode(CommonHelper.RedirectBack())
                     );

@@ -61,11 +61,11 @@ namespace PortalComponent.BL.Admin.Maintain
                         string vExcludeFolder = CommonHelper.PathTrim(HttpContext.Current.Server.MapPath(string.Format("{0}{1}", BaseUrl, exludeFolder)), "\\");
                         sb.AppendFormat("{0}{1}", vExcludeFolder, Environment.NewLine);
                     }
-                string MigratePhysicalPathTrim = CommonHelper.PathTrim(mMigratePhysicalPath.Trim(), "\\");
+                string MigratePhysicalPathTrim = CommonHelper.PathTrim(Path.GetFullPath(mMigratePhysicalPath.Trim()), Path.DirectorySeparatorChar.ToString());
                 sb.AppendFormat("{0}", MigratePhysicalPathTrim);
                 string[] excludeFoldersEx = sb.ToString().Split(Environment.NewLine.ToCharArray());
                 CommonHelper.DirectoryCopy(HttpContext.Current.Server.MapPath(BaseUrl), string.Format("{0}{1}\\", mMigratePhysicalPath, vPathInstance), excludeFoldersEx);
-                DataBackup.BackupDatabase(string.Format("{0}{1}\\Setup\\Database\\6.SystemDictionaryInserts.txt", mMigratePhysicalPath, vPathInstance));
+                DataBackup.BackupDatabase(string.Format("{0}{1}\\Setup\\database\\6.SystemDictionaryInserts.txt", mMigratePhysicalPath, vPathInstance));
                 string webconfigPhysicalPath = string.Format("{0}{1}\\web.config", mMigratePhysicalPath, vPathInstance);
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.Load(webconfigPhysicalPath);
@@ -89,7 +89,7 @@ namespace PortalComponent.BL.Admin.Maintain
                 }
                 string sourceDirectoryToPack = string.Format("{0}{1}\\", mMigratePhysicalPath, vPathInstance);
                 string destinationZipFile = string.Format("{0}{1}.zip", mMigratePhysicalPath, vPathInstance);
-                CommonHelper.ZipFolder(sourceDirectoryToPack, destinationZipFile);
+                CommonHelper.ZipFolder(Path.GetFullPath(sourceDirectoryToPack), destinationZipFile);
             }
             catch (Exception pErr) { throw pErr; }
         }

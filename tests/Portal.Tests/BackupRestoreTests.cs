@@ -1,0 +1,97 @@
+using System.IO.Compression;
+using System.Net;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Portal.Tests;
+
+[Collection("site")]
+public class BackupRestoreTests
+{
+	const string Dir = "Admin/Maintain/", Other = "Other_pass1";
+
+	static Browser Admin()
+	{
+		var b = Site.NewBrowser();
+		Site.SignIn(b, Site.AdminName, Site.AdminPassword);
+		return b;
+	}
+
+	static bool SignsIn(string pPassword)
+	{
+		var b = Site.NewBrowser();
+		Site.SignIn(b, Site.AdminName, pPassword);
+		return b.LastUrl.Query.Contains("LoginWelcomeMenu");
+	}
+
+	/// <summary>Changes the administrator's password through the login page's change-password form.</summary>
+	static void ChangePassword(string pOld, string pNew) =>
+		Site.NewBrowser().Post("Login.aspx?PageMode=UserPasswordSave", ("textName", Site.AdminName), ("textOldPassword", pOld), ("textNewPassword", pNew), ("textNewPasswordRetype", pNew));
+
+	/// <summary>Clicks the confirmation lightbox's link, coming from page pFrom as a browser does.</summary>
+	static string Confirm(Browser b, string pPage, string pFrom)
+	{
+		var lLink = Regex.Match(pPage, "href='([^']*)' onclick");
+		Assert.True(lLink.Success, pPage);
+		b.Client.DefaultRequestHeaders.Referrer = new Uri(Site.BaseUrl + Dir + pFrom);
+		return b.Get(Dir + WebUtility.HtmlDecode(lLink.Groups[1].Value));
+	}
+
+	/// <summary>Backs up into a new instance; returns the instance's value on the forms.</summary>
+	static string Backup(Browser b)
+	{
+		var lInstance = WebUtility.HtmlDecode(Regex.Match(b.Get(Dir + "BackupData.aspx"), "value='([^']*)' checked").Groups[1].Value);
+		Confirm(b, b.Post(Dir + "BackupData.aspx?PageMode=BusinessLogicConfirm", ("radioBackupInstance", lInstance)), "BackupData.aspx");
+		return lInstance;
+	}
+
+	[Fact]
+	public void J1_BackUp()
+	{
+		var b = Admin();
+		var lInstance = Backup(b);
+		var lPage = b.Get(Dir + "BackupData.aspx");
+		Assert.Contains($"value='{WebUtility.HtmlEncode(lInstance)}' />", lPage);
+		var lDelete = Regex.Match(lPage, $"value='{Regex.Escape(WebUtility.HtmlEncode(lInstance))}' />.*?href='([^']*)'", RegexOptions.Singleline).Groups[1].Value;
+		Confirm(b, b.Get(Dir + WebUtility.HtmlDecode(lDelete)), "BackupData.aspx");
+		Assert.DoesNotContain(WebUtility.HtmlEncode(lInstance), b.Get(Dir + "BackupData.aspx"));
+	}
+
+	[Fact]
+	public void J2_Restore()
+	{
+		var b = Admin();
+		var lInstance = Backup(b);
+		ChangePassword(Site.AdminPassword, Other);
+		Assert.True(SignsIn(Other));
+		Confirm(b, b.Post(Dir + "RestoreData.aspx?PageMode=Confirm", ("radioBackupInstance", lInstance)), "RestoreData.aspx");
+		Assert.True(SignsIn(Site.AdminPassword));
+		Assert.False(SignsIn(Other));
+	}
+
+	[Fact]
+	public void RestoreWithNoBackupChosen()
+	{
+		var b = Admin();
+		Backup(b);
+		Assert.Contains("LightboxMessage.gif", Confirm(b, b.Post(Dir + "RestoreData.aspx?PageMode=Confirm"), "RestoreData.aspx"));
+		Assert.Contains("PageMode=Restore", b.LastUrl.Query);
+	}
+
+	[Fact]
+	public void J3_Migrate()
+	{
+		var b = Admin();
+		ChangePassword(Site.AdminPassword, Other);
+		Confirm(b, b.Post(Dir + "MigrateData.aspx?PageMode=Confirm"), "MigrateData.aspx");
+		ChangePassword(Other, Site.AdminPassword);
+		var lPage = b.Get(Dir + "MigrateData.aspx");
+		var lPackage = b.Client.GetByteArrayAsync(Regex.Match(lPage, @"href='([^']*\.zip)'").Groups[1].Value).Result;
+		Confirm(b, b.Get(Dir + WebUtility.HtmlDecode(Regex.Match(lPage, "href='([^']*DeleteMigrate[^']*)'").Groups[1].Value)), "MigrateData.aspx");
+		Assert.DoesNotContain(".zip'", b.Get(Dir + "MigrateData.aspx"));
+		// The package is laid out as a new site (here over this one), then the setup wizard restores it into a new database.
+		new ZipArchive(new MemoryStream(lPackage)).ExtractToDirectory(Path.Combine(Site.Root, "run/test/site"), true);
+		Site.Install("Migrated");
+		Assert.True(SignsIn(Other));
+	}
+}
