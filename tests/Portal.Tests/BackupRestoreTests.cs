@@ -8,7 +8,7 @@ namespace Portal.Tests;
 [Collection("site")]
 public class BackupRestoreTests
 {
-	const string Dir = "Admin/Maintain/", Other = "Other_pass1";
+	const string Dir = "Admin/Maintain/", Other = "Other_pass1", Migrated = "Migrated_pass1";
 
 	static Browser Admin()
 	{
@@ -82,16 +82,24 @@ public class BackupRestoreTests
 	public void J3_Migrate()
 	{
 		var b = Admin();
-		ChangePassword(Site.AdminPassword, Other);
+		ChangePassword(Site.AdminPassword, Migrated);
 		Confirm(b, b.Post(Dir + "MigrateData.aspx?PageMode=Confirm"), "MigrateData.aspx");
-		ChangePassword(Other, Site.AdminPassword);
+		ChangePassword(Migrated, Site.AdminPassword);
 		var lPage = b.Get(Dir + "MigrateData.aspx");
 		var lPackage = b.Client.GetByteArrayAsync(Regex.Match(lPage, @"href='([^']*\.zip)'").Groups[1].Value).Result;
 		Confirm(b, b.Get(Dir + WebUtility.HtmlDecode(Regex.Match(lPage, "href='([^']*DeleteMigrate[^']*)'").Groups[1].Value)), "MigrateData.aspx");
 		Assert.DoesNotContain(".zip'", b.Get(Dir + "MigrateData.aspx"));
-		// The package is laid out as a new site (here over this one), then the setup wizard restores it into a new database.
-		new ZipArchive(new MemoryStream(lPackage)).ExtractToDirectory(Path.Combine(Site.Root, "run/test/site"), true);
+		// The package is laid out as a new site, here over this one (same bin; the wizard writes web.config's connection), then the setup wizard restores it into a new database.
+		var lSite = Path.Combine(Site.Root, "run/test/site/");
+		foreach (var e in new ZipArchive(new MemoryStream(lPackage)).Entries.Where(e => !e.FullName.StartsWith("bin/") && e.FullName != "web.config"))
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(lSite + e.FullName));
+			e.ExtractToFile(lSite + e.FullName, true);
+		}
 		Site.Install("Migrated");
-		Assert.True(SignsIn(Other));
+		Assert.True(SignsIn(Migrated));
+		ChangePassword(Migrated, Site.AdminPassword);
+		File.Delete(lSite + "migrate.flag");
+		File.Copy(Path.Combine(Site.Root, "001_Portal/src/Setup/database/6.SystemDictionaryInserts.txt"), lSite + "Setup/database/6.SystemDictionaryInserts.txt", true);
 	}
 }

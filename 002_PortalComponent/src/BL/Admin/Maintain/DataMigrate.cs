@@ -46,6 +46,8 @@ namespace PortalComponent.BL.Admin.Maintain
                 if (!Directory.Exists(HttpContext.Current.Server.MapPath(string.Format("{0}Setup", BaseUrl))))
                     throw new Exception(CommonHelper.GetResourceString("DataMigrate_CS_Execute_SetupFolderMissing", "系统无法找到 Setup 文件夹"));
                 string vPathInstance = Guid.NewGuid().ToString();
+                // The package is laid out outside the web root: a web.config written under it restarts the application mid-request.
+                string vWorkPhysicalPath = Path.GetTempPath();
                 if (!Directory.Exists(mMigratePhysicalPath))
                     Directory.CreateDirectory(mMigratePhysicalPath);
                 else
@@ -64,9 +66,9 @@ namespace PortalComponent.BL.Admin.Maintain
                 string MigratePhysicalPathTrim = CommonHelper.PathTrim(Path.GetFullPath(mMigratePhysicalPath.Trim()), Path.DirectorySeparatorChar.ToString());
                 sb.AppendFormat("{0}", MigratePhysicalPathTrim);
                 string[] excludeFoldersEx = sb.ToString().Split(Environment.NewLine.ToCharArray());
-                CommonHelper.DirectoryCopy(HttpContext.Current.Server.MapPath(BaseUrl), string.Format("{0}{1}\\", mMigratePhysicalPath, vPathInstance), excludeFoldersEx);
-                DataBackup.BackupDatabase(string.Format("{0}{1}\\Setup\\database\\6.SystemDictionaryInserts.txt", mMigratePhysicalPath, vPathInstance));
-                string webconfigPhysicalPath = string.Format("{0}{1}\\web.config", mMigratePhysicalPath, vPathInstance);
+                CommonHelper.DirectoryCopy(HttpContext.Current.Server.MapPath(BaseUrl), string.Format("{0}{1}\\", vWorkPhysicalPath, vPathInstance), excludeFoldersEx);
+                DataBackup.BackupDatabase(string.Format("{0}{1}\\Setup\\database\\6.SystemDictionaryInserts.txt", vWorkPhysicalPath, vPathInstance));
+                string webconfigPhysicalPath = string.Format("{0}{1}\\web.config", vWorkPhysicalPath, vPathInstance);
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.Load(webconfigPhysicalPath);
                 foreach (XmlNode xNode in xmlDoc.DocumentElement.ChildNodes)
@@ -80,16 +82,17 @@ namespace PortalComponent.BL.Admin.Maintain
                     }
                 }
                 xmlDoc.Save(webconfigPhysicalPath);
-                string migrateFlagFile = string.Format("{0}{1}\\migrate.flag", MigratePhysicalPath, vPathInstance);
+                string migrateFlagFile = string.Format("{0}{1}\\migrate.flag", vWorkPhysicalPath, vPathInstance);
                 if (!File.Exists(migrateFlagFile))
                 {
                     FileStream fsCreate = File.Create(migrateFlagFile);
                     fsCreate.Close();
                     fsCreate = null;
                 }
-                string sourceDirectoryToPack = string.Format("{0}{1}\\", mMigratePhysicalPath, vPathInstance);
+                string sourceDirectoryToPack = string.Format("{0}{1}\\", vWorkPhysicalPath, vPathInstance);
                 string destinationZipFile = string.Format("{0}{1}.zip", mMigratePhysicalPath, vPathInstance);
                 CommonHelper.ZipFolder(Path.GetFullPath(sourceDirectoryToPack), destinationZipFile);
+                Directory.Delete(sourceDirectoryToPack, true);
             }
             catch (Exception pErr) { throw pErr; }
         }
