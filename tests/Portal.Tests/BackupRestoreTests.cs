@@ -28,12 +28,13 @@ public class BackupRestoreTests
 	static void ChangePassword(string pOld, string pNew) =>
 		Site.NewBrowser().Post("Login.aspx?PageMode=UserPasswordSave", ("textName", Site.AdminName), ("textOldPassword", pOld), ("textNewPassword", pNew), ("textNewPasswordRetype", pNew));
 
-	/// <summary>Clicks the confirmation lightbox's link, coming from page pFrom as a browser does.</summary>
-	static string Confirm(Browser b, string pPage, string pFrom)
+	/// <summary>Posts pUrl from page pFrom and clicks the confirmation lightbox's link, as a browser does.</summary>
+	static string Confirm(Browser b, string pFrom, string pUrl, params (string, string)[] pFields)
 	{
-		var lLink = Regex.Match(pPage, "href='([^']*)' onclick");
-		Assert.True(lLink.Success, pPage);
 		b.Client.DefaultRequestHeaders.Referrer = new Uri(Site.BaseUrl + Dir + pFrom);
+		var lPage = b.Post(Dir + pUrl, pFields);
+		var lLink = Regex.Match(lPage, "href='([^']*)' onclick");
+		Assert.True(lLink.Success, lPage);
 		return b.Get(Dir + WebUtility.HtmlDecode(lLink.Groups[1].Value));
 	}
 
@@ -41,7 +42,7 @@ public class BackupRestoreTests
 	static string Backup(Browser b)
 	{
 		var lInstance = WebUtility.HtmlDecode(Regex.Match(b.Get(Dir + "BackupData.aspx"), "value='([^']*)' checked").Groups[1].Value);
-		Confirm(b, b.Post(Dir + "BackupData.aspx?PageMode=BusinessLogicConfirm", ("radioBackupInstance", lInstance)), "BackupData.aspx");
+		Confirm(b, "BackupData.aspx", "BackupData.aspx?PageMode=BusinessLogicConfirm", ("radioBackupInstance", lInstance));
 		return lInstance;
 	}
 
@@ -53,7 +54,7 @@ public class BackupRestoreTests
 		var lPage = b.Get(Dir + "BackupData.aspx");
 		Assert.Contains($"value='{WebUtility.HtmlEncode(lInstance)}' />", lPage);
 		var lDelete = Regex.Match(lPage, $"value='{Regex.Escape(WebUtility.HtmlEncode(lInstance))}' />.*?href='([^']*)'", RegexOptions.Singleline).Groups[1].Value;
-		Confirm(b, b.Get(Dir + WebUtility.HtmlDecode(lDelete)), "BackupData.aspx");
+		Confirm(b, "BackupData.aspx", WebUtility.HtmlDecode(lDelete));
 		Assert.DoesNotContain(WebUtility.HtmlEncode(lInstance), b.Get(Dir + "BackupData.aspx"));
 	}
 
@@ -64,7 +65,7 @@ public class BackupRestoreTests
 		var lInstance = Backup(b);
 		ChangePassword(Site.AdminPassword, Other);
 		Assert.True(SignsIn(Other));
-		Confirm(b, b.Post(Dir + "RestoreData.aspx?PageMode=Confirm", ("radioBackupInstance", lInstance)), "RestoreData.aspx");
+		Confirm(b, "RestoreData.aspx", "RestoreData.aspx?PageMode=Confirm", ("radioBackupInstance", lInstance));
 		Assert.True(SignsIn(Site.AdminPassword));
 		Assert.False(SignsIn(Other));
 	}
@@ -74,7 +75,7 @@ public class BackupRestoreTests
 	{
 		var b = Admin();
 		Backup(b);
-		Assert.Contains("LightboxMessage.gif", Confirm(b, b.Post(Dir + "RestoreData.aspx?PageMode=Confirm"), "RestoreData.aspx"));
+		Assert.Contains("LightboxMessage.gif", Confirm(b, "RestoreData.aspx", "RestoreData.aspx?PageMode=Confirm"));
 		Assert.Contains("PageMode=Restore", b.LastUrl.Query);
 	}
 
@@ -83,11 +84,11 @@ public class BackupRestoreTests
 	{
 		var b = Admin();
 		ChangePassword(Site.AdminPassword, Migrated);
-		Confirm(b, b.Post(Dir + "MigrateData.aspx?PageMode=Confirm"), "MigrateData.aspx");
+		Confirm(b, "MigrateData.aspx", "MigrateData.aspx?PageMode=Confirm");
 		ChangePassword(Migrated, Site.AdminPassword);
 		var lPage = b.Get(Dir + "MigrateData.aspx");
 		var lPackage = b.Client.GetByteArrayAsync(Regex.Match(lPage, @"href='([^']*\.zip)'").Groups[1].Value).Result;
-		Confirm(b, b.Get(Dir + WebUtility.HtmlDecode(Regex.Match(lPage, "href='([^']*DeleteMigrate[^']*)'").Groups[1].Value)), "MigrateData.aspx");
+		Confirm(b, "MigrateData.aspx", WebUtility.HtmlDecode(Regex.Match(lPage, "href='([^']*DeleteMigrate[^']*)'").Groups[1].Value));
 		Assert.DoesNotContain(".zip'", b.Get(Dir + "MigrateData.aspx"));
 		// The package is laid out as a new site, here over this one (same bin; the wizard writes web.config's connection), then the setup wizard restores it into a new database.
 		var lSite = Path.Combine(Site.Root, "run/test/site/");
