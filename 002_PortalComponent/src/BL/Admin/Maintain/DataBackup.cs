@@ -91,6 +91,7 @@ namespace PortalComponent.BL.Admin.Maintain
                     sb.AppendFormat("{0}{1}", vBackupPhysicalPathTrim, Environment.NewLine);
                     sb.AppendFormat("{0}", vMigratePhysicalPathTrim);
                     string[] excludeFoldersEx = sb.ToString().Split(Environment.NewLine.ToCharArray());
+                    Directory.CreateDirectory(string.Format("{0}Application\\", vBackupPhysicalPath));
                     CommonHelper.DirectoryCopy(mWritablePhysicalPath, string.Format("{0}Application\\", vBackupPhysicalPath), excludeFoldersEx);
                 }
                 BackupDatabase(string.Format("{0}{1}\\Database\\DatabaseBackup.txt", mBackupPhysicalPath, PortalFuscator.PortalFuscator.UnFuscate(mBackupInstance)));

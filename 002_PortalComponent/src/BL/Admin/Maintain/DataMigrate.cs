@@ -66,6 +66,8 @@ namespace PortalComponent.BL.Admin.Maintain
                 string MigratePhysicalPathTrim = CommonHelper.PathTrim(Path.GetFullPath(mMigratePhysicalPath.Trim()), Path.DirectorySeparatorChar.ToString());
                 sb.AppendFormat("{0}", MigratePhysicalPathTrim);
                 string[] excludeFoldersEx = sb.ToString().Split(Environment.NewLine.ToCharArray());
+                // DirectoryCopy makes only the subfolders, so the package folder is made first.
+                Directory.CreateDirectory(string.Format("{0}{1}\\", vWorkPhysicalPath, vPathInstance));
                 CommonHelper.DirectoryCopy(HttpContext.Current.Server.MapPath(BaseUrl), string.Format("{0}{1}\\", vWorkPhysicalPath, vPathInstance), excludeFoldersEx);
                 DataBackup.BackupDatabase(string.Format("{0}{1}\\Setup\\database\\6.SystemDictionaryInserts.txt", vWorkPhysicalPath, vPathInstance));
                 string webconfigPhysicalPath = string.Format("{0}{1}\\web.config", vWorkPhysicalPath, vPathInstance);
