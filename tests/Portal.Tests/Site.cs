@@ -69,7 +69,7 @@ public sealed class Site : IDisposable
 		b.SetupCookie("DatabaseUserId", SqlLogin);
 		b.SetupCookie("DatabasePassword", SqlPassword);
 		b.Get("Setup/account.aspx");
-		b.SetupCookie("Cultures", "zh-CN");
+		b.SetupCookie("Cultures", "zh-cn:简体");
 		b.SetupCookie("AdminUserName", AdminName);
 		b.SetupCookie("AdminPassword", AdminPassword);
 		b.Get("Setup/start.aspx");
@@ -82,6 +82,9 @@ public sealed class Site : IDisposable
 		}
 		return lLog;
 	}
+
+	/// <summary>Signs the browser in through the login form.</summary>
+	public static string SignIn(Browser b, string user, string password) => b.Post("Login.aspx?PageMode=LoginAuthentication", ("textLoginName", user), ("textLoginPassword", password));
 }
 
 public sealed class Browser

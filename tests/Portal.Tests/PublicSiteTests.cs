@@ -1,0 +1,113 @@
+using System.Diagnostics;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Portal.Tests;
+
+/// <summary>Public site: content pages and their friendly URLs, site map, search, corner images, e-mail a page, comments.</summary>
+[Collection("site")]
+public class PublicSiteTests
+{
+	/// <summary>A page directory (comments shown) holding one item that anyone may comment on, added through the admin pages.</summary>
+	static readonly Lazy<(string Page, int Item)> Content = new(() =>
+	{
+		var b = Admin();
+		var u = Guid.NewGuid().ToString("N").Substring(0, 8);
+		int Add(string pDirectory, int pParent, params (string, string)[] pFields)
+		{
+			b.Post($"Admin/Knowledge/AddKnowledge.aspx?PageMode=Save&KnowledgeDirectory={pDirectory}&Parent={pParent}&FromTree=True", pFields.Append(("submitSave", "1")).ToArray());
+			return int.Parse(Regex.Match(b.LastUrl.ToString(), @"KnowledgeItem=(\d+)").Groups[1].Value);
+		}
+		int lMain = Add("MainDirectory", 0, ("textMainDirectoryName", "m" + u), ("textMainDirectoryOverviewPageDirectoryName", "o" + u), ("textMainDirectoryTitlezh-cn", "Public main"));
+		int lSub = Add("SubDirectory", lMain, ("textSubDirectoryName", "s" + u), ("textSubDirectoryOverviewPageDirectoryName", "v" + u), ("textSubDirectoryTitlezh-cn", "Public sub"));
+		int lPage = Add("PageDirectory", lSub, ("textPageDirectoryName", "p" + u), ("textPageDirectoryPageSize", "10"), ("textPageDirectoryTitlezh-cn", "Public page " + u), ("checkPageDirectoryShowComments", "on"));
+		return ("p" + u, Add("Knowledge", lPage, ("textKnowledgeTitlezh-cn", "Zebra crossing"), ("textKnowledgeContentzh-cn", "<p>Zebras <b>stripe</b> the road</p>"),
+			("textKnowledgeTagzh-cn", "stripes"), ("textKnowledgeCommentsPermission", "1")));
+	});
+
+	static Browser Admin()
+	{
+		var b = Site.NewBrowser();
+		Site.SignIn(b, Site.AdminName, Site.AdminPassword);
+		return b;
+	}
+
+	string ItemUrl => $"GetKnowledge/zh-CN/{Content.Value.Page}_k{Content.Value.Item}.aspx";
+
+	[Fact]
+	public void A3_FriendlyUrlReachesItsPage() => Assert.Contains("Zebras <b>stripe</b> the road", Site.NewBrowser().Get(ItemUrl));
+
+	[Fact]
+	public void B1_ContentPages()
+	{
+		var (lPage, lItem) = Content.Value;
+		var b = Site.NewBrowser();
+		Assert.Contains("Zebra crossing", b.Get($"GetKnowledge/zh-CN/{lPage}.aspx"));
+		Assert.Contains("Zebra crossing", b.Get($"GetKnowledge.aspx?Culture=zh-CN&ActivePageMenuName={lPage}&Tag=stripes"));
+		Assert.DoesNotContain("Zebra crossing", b.Get($"GetKnowledge.aspx?Culture=zh-CN&ActivePageMenuName={lPage}&Tag=[notag]"));
+		Assert.Contains("Zebra crossing", b.Get(ItemUrl + "?PrintFriendly=true"));
+		Assert.Contains("&lt;b&gt;stripe&lt;/b&gt;", b.Get($"GetKnowledgeHtml.aspx?PageDirectoryName={lPage}&KnowledgeID={lItem}"));
+	}
+
+	[Fact]
+	public void B2_SiteMap() => Assert.Contains("Public page " + Content.Value.Page.Substring(1), Site.NewBrowser().Get("SiteMap.aspx"));
+
+	[Fact]
+	public void B3_Search()
+	{
+		string Find(string pWord) => Site.NewBrowser().Post("Search.aspx?PageMode=Query", ("textKeyword", pWord));
+		Assert.Contains($"KnowledgeID={Content.Value.Item}&", Find("Zebras"));
+		Assert.DoesNotContain("KnowledgeID=", Find("Okapi"));
+		Assert.DoesNotContain("KnowledgeID=", Find(""));
+	}
+
+	[Fact]
+	public void B4_CornerImage()
+	{
+		var lImage = Site.NewBrowser().Client.GetByteArrayAsync("Draw.aspx?BackgroundColor=FF0000&BorderColor=0000FF&TransparentColor=FFFFFF&Position=1&RoundCorner=true&RoundCornerTiny=false").Result;
+		Assert.Equal("BM", System.Text.Encoding.ASCII.GetString(lImage, 0, 2));
+		Assert.Equal(new byte[] { 255, 0, 0, 0, 0, 255 }, lImage.Skip(54 + 12 + 3).Take(6)); // row y=1 (bottom-up, BGR): border (1,1), background (2,1)
+	}
+
+	[Fact]
+	public void B5_EmailTo()
+	{
+		var b = Admin();
+		var lMail = Path.Combine(Path.GetTempPath(), "public-mail-" + Guid.NewGuid());
+		string Send(string pTo) => b.Post("Module/PageBar/EmailTo.aspx?PageMode=SendMail", ("textTo", pTo), ("textFrom", "admin@example.com"), ("textSubject", "Look"), ("textBody", "Okapi page"));
+		using (var lSmtp = Process.Start("/usr/bin/python3", $"-m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox {lMail}"))
+		{
+			for (var i = 0; i < 50 && !Listening(25); i++) Thread.Sleep(100);
+			Assert.Contains("顺利完成", Send("friend@example.com"));
+			Assert.Contains("传送失败", Send(""));
+			lSmtp.Kill();
+		}
+		Assert.Contains("Okapi page", File.ReadAllText(Directory.GetFiles(Path.Combine(lMail, "new")).Single()));
+	}
+
+	[Fact]
+	public void B6_Comments()
+	{
+		var b = Site.NewBrowser();
+		string Post(string pComment, int pOffset)
+		{
+			var lPage = b.Get(ItemUrl);
+			var q = Regex.Match(lPage, @"(\d) ([-+x]) (\d) = \?");
+			int x = int.Parse(q.Groups[1].Value), y = int.Parse(q.Groups[3].Value);
+			var lAnswer = (q.Groups[2].Value == "+" ? x + y : q.Groups[2].Value == "-" ? x - y : x * y) + pOffset;
+			var lAction = Regex.Match(lPage, "id='formCommentsSave' method='post' action='([^']+)'").Groups[1].Value.Replace("&amp;", "&");
+			return b.Post(lAction, ("hiddenCommentsPermission", "1"), ("textCommentsUser", "visitor"), ("textCommentsContent", pComment),
+				("hiddenCaptcha", Regex.Match(lPage, "name='hiddenCaptcha' id='hiddenCaptcha' value='([^']+)'").Groups[1].Value), ("textCaptchaAnswer", lAnswer.ToString()), ("textFishHook", ""));
+		}
+		Assert.Contains("Giraffes agree", Post("Giraffes agree", 0));
+		var lWrong = Post("Wrong sum", 1);
+		Assert.Contains("CaptchaInvalid", lWrong);
+		Assert.DoesNotContain("Wrong sum", lWrong);
+	}
+
+	static bool Listening(int pPort)
+	{
+		try { using var c = new TcpClient("127.0.0.1", pPort); return true; } catch (SocketException) { return false; }
+	}
+}
