@@ -76,13 +76,14 @@ public class PublicSiteTests
 		var b = Admin();
 		var lMail = Path.Combine(Path.GetTempPath(), "public-mail-" + Guid.NewGuid());
 		string Send(string pTo) => b.Post("Module/PageBar/EmailTo.aspx?PageMode=SendMail", ("textTo", pTo), ("textFrom", "admin@example.com"), ("textSubject", "Look"), ("textBody", "Okapi page"));
-		using (var lSmtp = Process.Start("/usr/bin/python3", $"-m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox {lMail}"))
+		var lSmtp = Process.Start("/usr/bin/python3", $"-m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox {lMail}");
+		try
 		{
 			for (var i = 0; i < 50 && !Listening(25); i++) Thread.Sleep(100);
 			Assert.Contains("顺利完成", Send("friend@example.com"));
 			Assert.Contains("传送失败", Send(""));
-			lSmtp.Kill();
 		}
+		finally { lSmtp.Kill(); }
 		Assert.Contains("Okapi page", File.ReadAllText(Directory.GetFiles(Path.Combine(lMail, "new")).Single()));
 	}
 
