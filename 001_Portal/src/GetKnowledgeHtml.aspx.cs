@@ -12,7 +12,7 @@ namespace Portal
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			Response.Write(string.Format("<html><body style='margin:0px;'><textarea readonly='readonly' style='width:100%;height:100%;'>{0}</textarea></body></html>",
-				CommonHelper.HtmlEscape(UIHelper.GetKnowledgeHtml(UserName, GetQueryString("PageDirectoryName"), CommonHelper.ReplaceNullInt(GetQueryString("KnowledgeID"))))));
+				System.Web.HttpUtility.HtmlEncode(UIHelper.GetKnowledgeHtml(UserName, GetQueryString("PageDirectoryName"), CommonHelper.ReplaceNullInt(GetQueryString("KnowledgeID"))))));
 		}
 
 		#region Web Form Designer generated code
