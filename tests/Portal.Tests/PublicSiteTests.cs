@@ -19,11 +19,12 @@ public class PublicSiteTests
 			b.Post($"Admin/Knowledge/AddKnowledge.aspx?PageMode=Save&KnowledgeDirectory={pDirectory}&Parent={pParent}&FromTree=True", pFields.Append(("submitSave", "1")).ToArray());
 			return int.Parse(Regex.Match(b.LastUrl.ToString(), @"KnowledgeItem=(\d+)").Groups[1].Value);
 		}
-		int lMain = Add("MainDirectory", 0, ("textMainDirectoryName", "m" + u), ("textMainDirectoryOverviewPageDirectoryName", "o" + u), ("textMainDirectoryTitlezh-cn", "Public main"));
-		int lSub = Add("SubDirectory", lMain, ("textSubDirectoryName", "s" + u), ("textSubDirectoryOverviewPageDirectoryName", "v" + u), ("textSubDirectoryTitlezh-cn", "Public sub"));
-		int lPage = Add("PageDirectory", lSub, ("textPageDirectoryName", "p" + u), ("textPageDirectoryPageSize", "10"), ("textPageDirectoryTitlezh-cn", "Public page " + u), ("checkPageDirectoryShowComments", "on"));
-		return ("p" + u, Add("Knowledge", lPage, ("textKnowledgeTitlezh-cn", "Zebra crossing"), ("textKnowledgeContentzh-cn", "<p>Zebras <b>stripe</b> the road</p>"),
-			("textKnowledgeTagzh-cn", "stripes"), ("textKnowledgeCommentsPermission", "1")));
+		(string, string)[] All(string pField, string pValue) => new[] { (pField + "zh-cn", pValue), (pField + "en-us", pValue) };
+		int lMain = Add("MainDirectory", 0, All("textMainDirectoryTitle", "Public main").Append(("textMainDirectoryName", "m" + u)).Append(("textMainDirectoryOverviewPageDirectoryName", "o" + u)).ToArray());
+		int lSub = Add("SubDirectory", lMain, All("textSubDirectoryTitle", "Public sub").Append(("textSubDirectoryName", "s" + u)).Append(("textSubDirectoryOverviewPageDirectoryName", "v" + u)).ToArray());
+		int lPage = Add("PageDirectory", lSub, All("textPageDirectoryTitle", "Public page " + u).Append(("textPageDirectoryName", "p" + u)).Append(("checkPageDirectoryShowComments", "on")).ToArray());
+		return ("p" + u, Add("Knowledge", lPage, All("textKnowledgeTitle", "Zebra crossing").Concat(All("textKnowledgeContent", "<p>" + Body + "</p>"))
+			.Concat(All("textKnowledgeTag", "stripes")).Append(("textKnowledgeCommentsPermission", "1")).ToArray()));
 	});
 
 	static Browser Admin()
@@ -35,18 +36,20 @@ public class PublicSiteTests
 
 	string ItemUrl => $"GetKnowledge/zh-CN/{Content.Value.Page}_k{Content.Value.Item}.aspx";
 
+	const string Body = "Zebras <b>stripe</b> the road";
+
 	[Fact]
-	public void A3_FriendlyUrlReachesItsPage() => Assert.Contains("Zebras <b>stripe</b> the road", Site.NewBrowser().Get(ItemUrl));
+	public void A3_FriendlyUrlReachesItsPage() => Assert.Contains(Body, Site.NewBrowser().Get(ItemUrl));
 
 	[Fact]
 	public void B1_ContentPages()
 	{
 		var (lPage, lItem) = Content.Value;
 		var b = Site.NewBrowser();
-		Assert.Contains("Zebra crossing", b.Get($"GetKnowledge/zh-CN/{lPage}.aspx"));
-		Assert.Contains("Zebra crossing", b.Get($"GetKnowledge.aspx?Culture=zh-CN&ActivePageMenuName={lPage}&Tag=stripes"));
-		Assert.DoesNotContain("Zebra crossing", b.Get($"GetKnowledge.aspx?Culture=zh-CN&ActivePageMenuName={lPage}&Tag=[notag]"));
-		Assert.Contains("Zebra crossing", b.Get(ItemUrl + "?PrintFriendly=true"));
+		Assert.Contains(Body, b.Get($"GetKnowledge/zh-CN/{lPage}.aspx"));
+		Assert.Contains(Body, b.Get($"GetKnowledge.aspx?Culture=zh-CN&ActivePageMenuName={lPage}&Tag=stripes"));
+		Assert.DoesNotContain(Body, b.Get($"GetKnowledge.aspx?Culture=zh-CN&ActivePageMenuName={lPage}&Tag=[notag]"));
+		Assert.Contains(Body, b.Get(ItemUrl + "?PrintFriendly=true"));
 		Assert.Contains("&lt;b&gt;stripe&lt;/b&gt;", b.Get($"GetKnowledgeHtml.aspx?PageDirectoryName={lPage}&KnowledgeID={lItem}"));
 	}
 
