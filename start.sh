@@ -77,6 +77,7 @@ http {
 			include /etc/nginx/fastcgi_params;
 			fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
 			fastcgi_param PATH_INFO "";
+			fastcgi_read_timeout 600s;
 			fastcgi_pass 127.0.0.1:$FASTCGI_PORT;
 		}
 	}

@@ -81,9 +81,14 @@ public sealed class Site : IDisposable
 		for (var i = 1; i <= 3; i++)
 		{
 			// start.aspx polls every 2 seconds before it starts the next step; step 1 rewrites web.config,
-			// which restarts the application meanwhile.
-			Thread.Sleep(2000);
-			var lStep = b.Get($"Setup/StartStep{i}.aspx");
+			// which restarts the application meanwhile. A step cut off by that restart is run again, as a
+			// person would press Start again.
+			var lStep = "";
+			for (var lTry = 1; lTry <= 3 && !lStep.Contains($"CommonSetCookie(\"StartStep{i}Result\",\"1\""); lTry++)
+			{
+				Thread.Sleep(2000 * lTry);
+				lStep = b.Get($"Setup/StartStep{i}.aspx");
+			}
 			lLog += lStep;
 			if (!lStep.Contains($"CommonSetCookie(\"StartStep{i}Result\",\"1\"")) throw new Exception($"StartStep{i} failed:\n{lStep}");
 		}
