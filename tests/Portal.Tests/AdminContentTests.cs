@@ -56,6 +56,9 @@ public class AdminContentTests
 
 	static string Visitor(string pUrl) => Site.NewBrowser().Get(pUrl);
 
+	/// <summary>A page directory's public page, as a visitor sees it.</summary>
+	static string PublicPage(string pPageName) => Visitor($"GetKnowledge/zh-cn/{pPageName}.aspx");
+
 	[Fact]
 	public void E1_OverviewAndSystemMenu()
 	{
@@ -90,12 +93,12 @@ public class AdminContentTests
 		var b = Admin();
 		var t = Tree(b, "E3");
 		int lItem = AddItem(b, t.Page, "E3 item");
-		var lHome = Visitor("SiteMap.aspx");
-		Assert.Contains("E3 main", lHome);
+		Assert.Contains("E3 main", Visitor("SiteMap.aspx"));
+		Assert.Contains("Body of E3 item", PublicPage(t.PageName));
 		Assert.Contains("E3 item", b.Get($"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyUserInterFace&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}"));
 		Post(b, $"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyDataPost&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}&FromTree=True",
 			All("textKnowledgeTitle", "E3 changed"), All("textKnowledgeContent", "<p>changed body</p>"), ("submitModify", "1"));
-		Assert.Contains("E3 changed", b.Get($"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyUserInterFace&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}"));
+		Assert.Contains("changed body", PublicPage(t.PageName));
 		Post(b, $"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyDataPost&KnowledgeDirectory=SubDirectory&KnowledgeItem={t.Sub}&FromTree=True",
 			("textSubDirectoryName", "r" + Unique()), All("textSubDirectoryTitle", "E3 renamed sub"), ("submitModify", "1"));
 		Assert.Contains("E3 renamed sub", Visitor("SiteMap.aspx"));
@@ -131,6 +134,7 @@ public class AdminContentTests
 		var t = Tree(b, "E4");
 		int lFree = Add(b, "AddFreeCode.aspx", "Knowledge", t.Page, All("textKnowledgeTitle", "E4 free"), All("textFreeCodeEdit", "<b>free code</b>"));
 		Assert.Contains("free code", b.Get($"Admin/Knowledge/ModifyFreeCode.aspx?PageMode=ModifyUserInterFace&KnowledgeItem={lFree}"));
+		Assert.Contains("free code", PublicPage(t.PageName));
 		int lMap = Add(b, "AddMap.aspx", "Knowledge", t.Page, All("textKnowledgeTitle", "E4 map"), All("textMapReferenceAddress", "Main Street 1"), All("textMapWidth", "400"), All("textMapHeight", "300"));
 		Assert.Contains("Main Street 1", b.Get($"Admin/Knowledge/ModifyMap.aspx?PageMode=ModifyUserInterFace&KnowledgeItem={lMap}"));
 		int lMedia = Upload(b, $"Admin/Knowledge/AddMultiMedia.aspx?PageMode=BusinessLogicSave&Parent={t.Page}", "fileMultiMediaFile", "e4clip.mp3", new byte[] { 73, 68, 51, 3, 0 }, All("textKnowledgeTitle", "E4 media"));
@@ -145,6 +149,10 @@ public class AdminContentTests
 		var b = Admin();
 		var t = Tree(b, "E5");
 		int lItem = AddItem(b, t.Page, "E5 item");
+		b.Get($"Admin/Knowledge/HideKnowledge.aspx?KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}&FromTree=True");
+		Assert.DoesNotContain("Body of E5 item", PublicPage(t.PageName));
+		b.Get($"Admin/Knowledge/ShowKnowledge.aspx?KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}&FromTree=True");
+		Assert.Contains("Body of E5 item", PublicPage(t.PageName));
 		b.Get($"Admin/Knowledge/HideKnowledge.aspx?KnowledgeDirectory=SubDirectory&KnowledgeItem={t.Sub}&FromTree=True");
 		Assert.DoesNotContain("E5 sub", Visitor("SiteMap.aspx"));
 		b.Get($"Admin/Knowledge/ShowKnowledge.aspx?KnowledgeDirectory=SubDirectory&KnowledgeItem={t.Sub}&FromTree=True");
