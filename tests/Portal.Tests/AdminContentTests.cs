@@ -164,8 +164,9 @@ public class AdminContentTests
 		b.Post($"Admin/Knowledge/MoveKnowledge.aspx?PageMode=MoveKnowledge&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}&FromTree=True", ("radioKnowledgeItem", $"PageDirectory:{lSecond}"));
 		Assert.Contains("E5 item", b.Post("Admin/Knowledge/RetrieveKnowledgeTree.aspx?EditTool=True&KnowledgeTreeScenario=Show", ("dir", $"Knowledge:{lSecond}/")));
 		// Approval: the item waits until it is approved.
-		var lContent = Regex.Match(b.Get("Admin/Knowledge/QueryKnowledgeApprove.aspx?PageMode=QueryKnowledgeApprove&ApproveQueryFlag=0"), @"E5 item</a>[\s\S]{0,400}?KnowledgeContentID=(\d+)");
-		Assert.True(lContent.Success);
+		var lWaiting = b.Get("Admin/Knowledge/QueryKnowledgeApprove.aspx?PageMode=QueryKnowledgeApprove&ApproveQueryFlag=0");
+		var lContent = Regex.Match(lWaiting, @"E5 item</a>[\s\S]{0,400}?KnowledgeContentID=(\d+)");
+		Assert.True(lContent.Success, lWaiting);
 		b.Post($"Admin/Knowledge/ApproveKnowledge.aspx?PageMode=BusinessLogicSave&KnowledgeContentID={lContent.Groups[1].Value}", ("checkApproved", "on"), ("textApproveMessage", "fine"));
 		Assert.Contains("E5 item", b.Get("Admin/Knowledge/QueryKnowledgeApprove.aspx?PageMode=QueryKnowledgeApprove&ApproveQueryFlag=1"));
 	}
