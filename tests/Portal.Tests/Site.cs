@@ -91,6 +91,9 @@ public sealed class Site : IDisposable
 			}
 			lLog += lStep;
 			if (!lStep.Contains($"CommonSetCookie(\"StartStep{i}Result\",\"1\"")) throw new Exception($"StartStep{i} failed:\n{lStep}");
+			// The application reads the new connection string only after Mono has noticed the rewritten
+			// web.config and restarted it: until then the home page still sends visitors to Setup.
+			for (var lWait = 0; i == 1 && lWait < 60 && (b.Get("") != null && b.LastUrl.AbsolutePath.StartsWith("/Setup")); lWait++) Thread.Sleep(1000);
 		}
 		return lLog;
 	}
