@@ -80,6 +80,8 @@ public sealed class Site : IDisposable
 		}
 		return lLog;
 	}
+
+	public static string SignIn(Browser b, string user, string password) => b.Post("Login.aspx?PageMode=LoginAuthentication", ("textLoginName", user), ("textLoginPassword", password));
 }
 
 public sealed class Browser

@@ -139,7 +139,7 @@ namespace PortalComponent.BL.Community.Forum
 				if (strContent.Trim().Length>200) strContent = strContent.Substring(0,200);
 
 				string strActivePageMenuName		= CommonHelper.GetActivePageMenuNameFromThisContextPage(this.ThisContextPage);
-				string strTargetPage				= string.Format("{0}&FollowUpID={1}",CommonHelper.AttachMenuContextPageMode2Url("DeleteFollowUp.aspx",strActivePageMenuName,PageModeEnum.Delete),this.mFollowUpID);
+				string strTargetPage				= string.Format("{0}&FollowUpID={1}",CommonHelper.AttachMenuContextPageMode2Url("DeleteFollowUp.aspx",strActivePageMenuName,PageModeEnum.DataSave),this.mFollowUpID);
 				Exclaim exc							= new Exclaim(this.BaseUrl,this.mClientImagesLogicalPath,CommonHelper.GetResourceString("FollowUpDeleteConfirm_CS_Render_DeleteWarnTitle","跟帖删除警告"),String.Format("{0}<br/><br/>{1}<br/><br/>{2}",CommonHelper.GetResourceString("FollowUpDeleteConfirm_CS_Render_DeleteWarnMessageOne","以下跟帖即将被删除"),strContent,CommonHelper.GetResourceString("FollowUpDeleteConfirm_CS_Render_DeleteWarnMessageTwo","您确认这一操作吗？")),strTargetPage);
 				strReturnValue						= exc.Render();
 			}

@@ -170,7 +170,7 @@ namespace PortalComponent.BL.Community.Forum
 				if (dt.Rows.Count>=1) strTopicTitle	= CommonHelper.ReplaceNullString(dt.Rows[0]["Title"].ToString());
 
 				string strActivePageMenuName		= CommonHelper.GetActivePageMenuNameFromThisContextPage(this.ThisContextPage);
-				string strTargetPage				= string.Format("{0}&TopicID={1}",CommonHelper.AttachMenuContextPageMode2Url("DeleteTopic.aspx",strActivePageMenuName,PageModeEnum.Delete),this.mTopicID);
+				string strTargetPage				= string.Format("{0}&TopicID={1}",CommonHelper.AttachMenuContextPageMode2Url("DeleteTopic.aspx",strActivePageMenuName,PageModeEnum.DataSave),this.mTopicID);
 				Exclaim exc							= new Exclaim(this.BaseUrl,this.mClientImagesLogicalPath,CommonHelper.GetResourceString("TopicDeleteConfirm_CS_Render_DeleteWarnTitle","主题删除警告"),String.Format("{0}<br/><br/>{1}<br/><br/>{2}",CommonHelper.GetResourceString("TopicDeleteConfirm_CS_Render_DeleteWarnMessageOne","以下主题即将被删除"),strTopicTitle,CommonHelper.GetResourceString("TopicDeleteConfirm_CS_Render_DeleteWarnMessageTwo","您确认这一操作吗？")),strTargetPage);
 				strReturnValue						= exc.Render();
 			}

@@ -1,0 +1,182 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Portal.Tests;
+
+/// <summary>The forum: boards made by the administrator, topics and follow-ups by members, moderation.</summary>
+[Collection("site")]
+public class ForumTests
+{
+	const string C = "zh-CN";
+	static int mCount;
+
+	static string Unique(string pPrefix) => pPrefix + Interlocked.Increment(ref mCount) + DateTime.Now.Ticks % 100000;
+
+	static Browser Admin()
+	{
+		var b = Site.NewBrowser();
+		Site.SignIn(b, Site.AdminName, Site.AdminPassword);
+		return b;
+	}
+
+	/// <summary>A new member registered through the register form, signed in.</summary>
+	static Browser Member(string pName)
+	{
+		var b = Site.NewBrowser();
+		b.Post("Register.aspx?PageMode=LoginSave", ("textName", pName), ("textPassword", "Pass_word1"), ("textPasswordRetype", "Pass_word1"), ("textEmail", pName + "@example.com"), ("textCaptchaAnswer", "0"));
+		Site.SignIn(b, pName, "Pass_word1");
+		return b;
+	}
+
+	/// <summary>A community with one board, added by the administrator; returns the board's ID from the page the form returns to.</summary>
+	static int AddBoard(Browser pAdmin, string pName)
+	{
+		pAdmin.Post("Admin/Community/AddCommunity.aspx?PageMode=AddCommunity&CommunityDirectory=Community&Parent=0&FromTree=False",
+			("textCommunityName", pName), ("textCommunityTitle" + C, pName + " community"), ("checkCommunityPublic", "on"),
+			("textForumName", pName + "f"), ("textForumTitle" + C, pName + " board"), ("checkForumPublic", "on"), ("submitSaveAndReturn", "1"));
+		return int.Parse(Regex.Match(pAdmin.LastUrl.ToString(), @"ForumID=(\d+)").Groups[1].Value);
+	}
+
+	static string TaskList(Browser b, int pForumID) => b.Get($"Community/Forum/TaskList.aspx?ForumID={pForumID}");
+
+	/// <summary>Posts a topic; returns its ID as the board's task list links it.</summary>
+	static int NewTopic(Browser b, int pForumID, string pTitle, string pBody = "body text")
+	{
+		b.Post($"Community/Forum/NewTopic.aspx?PageMode=DataModify&ForumID={pForumID}", ("textTitle", pTitle), ("textContent", pBody));
+		var m = Regex.Match(TaskList(b, pForumID), @"TopicID=(\d+)[^>]*>" + pTitle + "<");
+		return m.Success ? int.Parse(m.Groups[1].Value) : 0;
+	}
+
+	static string ShowTopic(Browser b, int pTopicID) => b.Get($"Community/Forum/ShowTopic.aspx?TopicID={pTopicID}");
+
+	[Fact]
+	public void F1_Boards()
+	{
+		var a = Admin();
+		var name = Unique("fb");
+		var forum = AddBoard(a, name);
+		Assert.True(forum > 0);
+		Assert.Contains(name + " board", TaskList(a, forum));
+		a.Post($"Admin/Community/ModifyCommunity.aspx?PageMode=ModifyCommunity&CommunityDirectory=Forum&CommunityItem={forum}",
+			("textForumName", name + "f"), ("textForumTitle" + C, name + " renamed"), ("checkForumPublic", "on"), ("submitSaveAndReturn", "1"));
+		Assert.Contains(name + " renamed", TaskList(Site.NewBrowser(), forum));
+	}
+
+	[Fact]
+	public void D1_QueryTopic()
+	{
+		var forum = AddBoard(Admin(), Unique("fq"));
+		var m = Member(Unique("mq"));
+		var title = Unique("Needle");
+		Assert.True(NewTopic(m, forum, title) > 0);
+		var found = m.Post($"Community/Forum/QueryTopic.aspx?PageMode=Query&ForumID={forum}", ("checkKeyword", "on"), ("textKeyword", title), ("selectKeywordFlag", "1"));
+		Assert.Contains(title, found);
+		Assert.DoesNotContain(title, m.Post($"Community/Forum/QueryTopic.aspx?PageMode=Query&ForumID={forum}", ("checkKeyword", "on"), ("textKeyword", "nothing-like-it"), ("selectKeywordFlag", "1")));
+	}
+
+	[Fact]
+	public void D2_ShowTopicAndReply()
+	{
+		var forum = AddBoard(Admin(), Unique("fs"));
+		var author = Member(Unique("ma"));
+		var topic = NewTopic(author, forum, Unique("Read"), "first words");
+		var other = Member(Unique("mr"));
+		Assert.Contains("first words", ShowTopic(other, topic));
+		var page = other.Post($"Community/Forum/ShowTopic.aspx?PageMode=Save&TopicID={topic}", ("textContent", "a reply here"));
+		Assert.Contains("a reply here", page);
+	}
+
+	[Fact]
+	public void D3_NewTopic()
+	{
+		var forum = AddBoard(Admin(), Unique("fn"));
+		var m = Member(Unique("mn"));
+		var title = Unique("Fresh");
+		Assert.True(NewTopic(m, forum, title) > 0);
+		Assert.Contains(title, TaskList(Site.NewBrowser(), forum));
+	}
+
+	[Fact]
+	public void D3_NewTopic_EmptyBodyIsRefused()
+	{
+		var forum = AddBoard(Admin(), Unique("fe"));
+		var m = Member(Unique("me"));
+		Assert.Equal(0, NewTopic(m, forum, Unique("Empty"), ""));
+	}
+
+	[Fact]
+	public void D4_ModifyTopicAndFollowUp()
+	{
+		var forum = AddBoard(Admin(), Unique("fm"));
+		var m = Member(Unique("mm"));
+		var topic = NewTopic(m, forum, Unique("Old"));
+		m.Post($"Community/Forum/ModifyTopic.aspx?PageMode=DataModify&TopicID={topic}", ("textTitle", "New title"), ("textContent", "new body"));
+		var page = m.Post($"Community/Forum/ShowTopic.aspx?PageMode=Save&TopicID={topic}", ("textContent", "old reply"));
+		Assert.Contains("new body", page);
+		var followUp = Regex.Match(page, @"ModifyFollowUp\.aspx[^']*FollowUpID=(\d+)").Groups[1].Value;
+		m.Post($"Community/Forum/ModifyFollowUp.aspx?PageMode=DataModify&FollowUpID={followUp}", ("textContent", "new reply"));
+		Assert.Contains("new reply", ShowTopic(m, topic));
+	}
+
+	[Fact]
+	public void D4_ModifyTopic_OnlyAuthorOrModerator()
+	{
+		var forum = AddBoard(Admin(), Unique("fo"));
+		var topic = NewTopic(Member(Unique("mo")), forum, Unique("Mine"), "untouched");
+		var stranger = Member(Unique("mx"));
+		stranger.Post($"Community/Forum/ModifyTopic.aspx?PageMode=DataModify&TopicID={topic}", ("textTitle", "Hijack"), ("textContent", "hijacked"));
+		Assert.Contains("untouched", ShowTopic(stranger, topic));
+		Assert.DoesNotContain("hijacked", ShowTopic(stranger, topic));
+	}
+
+	[Fact]
+	public void D5_DeleteTopicAndFollowUp()
+	{
+		var forum = AddBoard(Admin(), Unique("fd"));
+		var m = Member(Unique("md"));
+		var title = Unique("Gone");
+		var topic = NewTopic(m, forum, title);
+		var page = m.Post($"Community/Forum/ShowTopic.aspx?PageMode=Save&TopicID={topic}", ("textContent", "short lived"));
+		var followUp = Regex.Match(page, @"DeleteFollowUp\.aspx[^']*FollowUpID=(\d+)").Groups[1].Value;
+		m.Get($"Community/Forum/DeleteFollowUp.aspx?PageMode=DataSave&FollowUpID={followUp}");
+		Assert.DoesNotContain("short lived", ShowTopic(m, topic));
+		m.Get($"Community/Forum/DeleteTopic.aspx?PageMode=DataSave&TopicID={topic}");
+		Assert.DoesNotContain(title, TaskList(m, forum));
+	}
+
+	[Fact]
+	public void D6_MoveAndSetStatus()
+	{
+		var a = Admin();
+		var from = AddBoard(a, Unique("ff"));
+		var to = AddBoard(a, Unique("ft"));
+		var m = Member(Unique("mv"));
+		var title = Unique("Moving");
+		var topic = NewTopic(m, from, title);
+		a.Get($"Community/Forum/SetStatusTopic.aspx?TopicID={topic}&TopicStatus=Sticky");
+		Assert.Contains("StickyTopic", TaskList(a, from));
+		var form = a.Get($"Community/Forum/MoveTopic.aspx?TopicID={topic}&ForumID={from}");
+		var index = Regex.Match(form, @"hiddenForumID(\d+)' value='" + to + "'").Groups[1].Value;
+		a.Post($"Community/Forum/MoveTopic.aspx?PageMode=DataMove&TopicID={topic}&ForumID={from}", ("hiddenForumCount", Regex.Match(form, @"hiddenForumCount' value='(\d+)'").Groups[1].Value), ("checkForum" + index, "on"), ("hiddenForumID" + index, to.ToString()));
+		Assert.Contains(title, TaskList(a, to));
+		Assert.DoesNotContain(title, TaskList(a, from));
+	}
+
+	[Fact]
+	public void D6_SetStatus_OnlyModerator()
+	{
+		var forum = AddBoard(Admin(), Unique("fx"));
+		var m = Member(Unique("mt"));
+		var topic = NewTopic(m, forum, Unique("Plain"));
+		m.Get($"Community/Forum/SetStatusTopic.aspx?TopicID={topic}&TopicStatus=Elite");
+		Assert.DoesNotContain("EliteTopic", TaskList(m, forum));
+	}
+
+	[Fact]
+	public void D7_ShowUserProfile()
+	{
+		var name = Unique("mp");
+		var m = Member(name);
+		Assert.Contains(name + "@example.com", m.Get($"Community/Forum/ShowUserProfile.aspx?Name={name}"));
+	}
+}
