@@ -116,7 +116,7 @@ namespace Portal.Community.Forum
 				// HTML-escaped because it is embedded in a quoted attribute.
 				buf.AppendFormat("<form enctype='multipart/form-data' name='formFollowUpModify' id='formFollowUpModify' method='post' action='{0}'>\n", CommonHelper.HtmlEscape(action));
 				// FormModify makes the UI render editable fields filled from the bound follow-up.
-				buf.Append(followUpUI.Render(PageModeEnum.FormModify));
+				buf.Append(followUpUI.Render(PageModeEnum.Modify));
 				buf.Append(submitButton.Render());
 				buf.Append("</form>\n\n");
 				Response.Write(buf.ToString());

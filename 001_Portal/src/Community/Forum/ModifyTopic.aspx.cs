@@ -107,7 +107,7 @@ namespace Portal.Community.Forum
 				// multipart/form-data allows file fields. The action is HTML-escaped for the
 				// quoted attribute.
 				buf.AppendFormat("<form enctype='multipart/form-data' name='formTopicModify' id='formTopicModify' method='post' action='{0}'>\n", CommonHelper.HtmlEscape(action));
-				buf.Append(topicUI.Render(PageModeEnum.FormModify));
+				buf.Append(topicUI.Render(PageModeEnum.Modify));
 				buf.Append(submitButton.Render());
 				buf.Append("</form>\n\n");
 				Response.Write(buf.ToString());

@@ -109,7 +109,7 @@ namespace Portal.Community.Forum
 				// quoted attribute.
 				buf.AppendFormat("<form enctype='multipart/form-data' name='formTopicSave' id='formTopicSave' method='post' action='{0}'>\n", CommonHelper.HtmlEscape(action));
 				// FormNew renders blank fields for a new topic rather than an existing one.
-				buf.Append(topicUI.Render(PageModeEnum.FormNew));
+				buf.Append(topicUI.Render(PageModeEnum.Input));
 				buf.Append(submitButton.Render());
 				buf.Append("</form>\n\n");
 				Response.Write(buf.ToString());
