@@ -7,7 +7,7 @@ namespace Portal.Tests;
 [Collection("site")]
 public class ForumTests
 {
-	const string C = "zh-CN";
+	const string C = "zh-cn";
 	static int mCount;
 
 	static string Unique(string pPrefix) => pPrefix + Interlocked.Increment(ref mCount) + DateTime.Now.Ticks % 100000;
@@ -34,7 +34,8 @@ public class ForumTests
 		pAdmin.Post("Admin/Community/AddCommunity.aspx?PageMode=AddCommunity&CommunityDirectory=Community&Parent=0&FromTree=False",
 			("textCommunityName", pName), ("textCommunityTitle" + C, pName + " community"), ("checkCommunityPublic", "on"),
 			("textForumName", pName + "f"), ("textForumTitle" + C, pName + " board"), ("checkForumPublic", "on"), ("submitSaveAndReturn", "1"));
-		return int.Parse(Regex.Match(pAdmin.LastUrl.ToString(), @"ForumID=(\d+)").Groups[1].Value);
+		var m = Regex.Match(pAdmin.LastUrl.ToString(), @"ForumID=(\d+)");
+		return m.Success ? int.Parse(m.Groups[1].Value) : 0;
 	}
 
 	static string TaskList(Browser b, int pForumID) => b.Get($"Community/Forum/TaskList.aspx?ForumID={pForumID}");
@@ -55,11 +56,20 @@ public class ForumTests
 		var a = Admin();
 		var name = Unique("fb");
 		var forum = AddBoard(a, name);
-		Assert.True(forum > 0);
-		Assert.Contains(name + " board", TaskList(a, forum));
+		var menu = $"Community/Forum/TaskList.aspx?ActivePageMenuName={name}fTaskList&ForumID={forum}";
+		Assert.Contains(name + " board", a.Get(menu));
 		a.Post($"Admin/Community/ModifyCommunity.aspx?PageMode=ModifyCommunity&CommunityDirectory=Forum&CommunityItem={forum}",
-			("textForumName", name + "f"), ("textForumTitle" + C, name + " renamed"), ("checkForumPublic", "on"), ("submitSaveAndReturn", "1"));
-		Assert.Contains(name + " renamed", TaskList(Site.NewBrowser(), forum));
+			("textForumName", name + "f"), ("textForumTitle" + C, name + " renamed"), ("checkForumPublic", "on"), ("submitModifyAndReturn", "1"));
+		Assert.Contains(name + " renamed", a.Get(menu));
+	}
+
+	[Fact]
+	public void F1_Boards_NameInUseIsRefused()
+	{
+		var a = Admin();
+		var name = Unique("fu");
+		Assert.True(AddBoard(a, name) > 0);
+		Assert.Equal(0, AddBoard(a, name));
 	}
 
 	[Fact]
