@@ -61,6 +61,7 @@ public class ForumTests
 		a.Post($"Admin/Community/ModifyCommunity.aspx?PageMode=ModifyCommunity&CommunityDirectory=Forum&CommunityItem={forum}",
 			("textForumName", name + "f"), ("textForumTitle" + C, name + " renamed"), ("checkForumPublic", "on"), ("submitModifyAndReturn", "1"));
 		Assert.Contains(name + " renamed", a.Get(menu));
+		Assert.Contains($"[%f{forum}(5|1)", a.Post("Admin/Community/ReferenceCommunity.aspx?PageMode=Generate", ("radioCommunityItem", forum.ToString()), ("textTopN", "5")));
 	}
 
 	[Fact]
@@ -78,10 +79,16 @@ public class ForumTests
 		var forum = AddBoard(Admin(), Unique("fq"));
 		var m = Member(Unique("mq"));
 		var title = Unique("Needle");
-		Assert.True(NewTopic(m, forum, title) > 0);
+		var topic = NewTopic(m, forum, title);
+		Assert.True(topic > 0);
 		var found = m.Post($"Community/Forum/QueryTopic.aspx?PageMode=Query&ForumID={forum}", ("checkKeyword", "on"), ("textKeyword", title), ("selectKeywordFlag", "1"));
 		Assert.Contains(title, found);
 		Assert.DoesNotContain(title, m.Post($"Community/Forum/QueryTopic.aspx?PageMode=Query&ForumID={forum}", ("checkKeyword", "on"), ("textKeyword", "nothing-like-it"), ("selectKeywordFlag", "1")));
+		// The administrator ticks the topic in the task list, confirms, and it is gone.
+		var a = Admin();
+		var confirm = a.Post($"Community/Forum/TaskList.aspx?PageMode=Confirm&ForumID={forum}", ("checkDelete", topic.ToString()), ("hiddenDeleteItems", title));
+		a.Post($"Community/Forum/TaskList.aspx?PageMode=Delete&ForumID={forum}", ("hiddenDeleteList", Regex.Match(confirm, "hiddenDeleteList&#39; value=&#39;([^&]*)&#39;").Groups[1].Value));
+		Assert.DoesNotContain(title, TaskList(a, forum));
 	}
 
 	[Fact]
