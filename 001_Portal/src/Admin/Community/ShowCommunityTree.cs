@@ -39,9 +39,11 @@ namespace Portal.Admin.Community
 			switch((PageModeEnum)Current.PageMode)
 			{
 				case PageModeEnum.Administer_Delete:
+				case PageModeEnum.Delete:
 					BusinessLogicDelete();
 					break;
 				case PageModeEnum.Administer_Confirm:
+				case PageModeEnum.Confirm:
 					BusinessLogicConfirm();
 					break;
 				default:
