@@ -62,8 +62,8 @@ public class ForumTests
 			("textForumName", name + "f"), ("textForumTitle" + C, name + " renamed"), ("checkForumPublic", "on"), ("submitModifyAndReturn", "1"));
 		Assert.Contains(name + " renamed", a.Get(menu));
 		Assert.Contains($"[%f{forum}(5|1)", a.Post("Admin/Community/ReferenceCommunity.aspx?PageMode=Generate", ("radioCommunityItem", forum.ToString()), ("textTopN", "5")));
-		Assert.Contains(name + " community", a.Post("Admin/Community/RetrieveCommunityTree.aspx", ("dir", "")));
-		var community = Regex.Match(a.Get(menu), @"CommunityDirectory=Community&(?:amp;)?CommunityItem=(\d+)").Groups[1].Value;
+		var community = Regex.Match(a.Post("Admin/Community/RetrieveCommunityTree.aspx", ("dir", "")), @"rel=""Forum:(\d+)/""\s*>" + name + " community<").Groups[1].Value;
+		Assert.NotEqual("", community);
 		a.Get($"Admin/Community/ShowCommunityTree.aspx?PageMode=Administer_Delete&CommunityDirectory=Community&CommunityItem={community}");
 		Assert.DoesNotContain(name + " community", a.Post("Admin/Community/RetrieveCommunityTree.aspx", ("dir", "")));
 	}
