@@ -27,15 +27,19 @@ namespace Portal.Admin.UserAccount
 
 			switch (this.Current.PageMode)
 			{
+				case PageModeEnum.Delete:
 				case PageModeEnum.BusinessLogicDelete:
 					BusinessLogicDelete();
 					break;
+				case PageModeEnum.Top:
 				case PageModeEnum.BusinessLogicConfirm:
 					BusinessLogicConfirm();
 					break;
 				case PageModeEnum.BusinessLogicQuery:
 				case PageModeEnum.BusinessLogicLogout:
 				case PageModeEnum.BusinessLogicReset:
+				case PageModeEnum.Paging:
+				case PageModeEnum.OrderBy:
 					BusinessLogicQuery();
 					break;
 				case PageModeEnum.UserInterface:
@@ -81,7 +85,7 @@ namespace Portal.Admin.UserAccount
 
 				string mActionUrl = string.Format("{0}#UiBookmark", CommonHelper.AttachPageMode2Url(ThisContextPage, PageModeEnum.BusinessLogicQuery));
 				mActionUrl = CommonHelper.AttachPrintFriendly2Url(mActionUrl, this.CurrentBase.PrintFriendly);
-				mStringBuilder.Append(mUserAccountUI.Render(PageModeEnum.BusinessLogicQuery));
+				mStringBuilder.Append(mUserAccountUI.Render(PageModeEnum.Query));
 
 				SubmitButton mButtonSubmit = new SubmitButton(BaseUrl,
 					new string[,] {

@@ -31,6 +31,7 @@ namespace Portal.Admin.UserAccount
 					BusinessLogicDelete();
 					break;
 
+				case PageModeEnum.Top:
 				case PageModeEnum.DeleteConfirm:
 
 					BusinessLogicConfirm();
@@ -41,6 +42,8 @@ namespace Portal.Admin.UserAccount
 				case PageModeEnum.Query:
 				case PageModeEnum.QueryPickup:
 				case PageModeEnum.QueryPickupNoToggle:
+				case PageModeEnum.Paging:
+				case PageModeEnum.OrderBy:
 
 					BusinessLogicQuery();
 					break;
