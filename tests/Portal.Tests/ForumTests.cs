@@ -91,7 +91,7 @@ public class ForumTests
 		// The administrator ticks the topic in the task list, confirms, and it is gone.
 		var a = Admin();
 		var confirm = a.Post($"Community/Forum/TaskList.aspx?PageMode=Confirm&ForumID={forum}", ("checkDelete", topic.ToString()), ("hiddenDeleteItems", title));
-		a.Post($"Community/Forum/TaskList.aspx?PageMode=Delete&ForumID={forum}", ("hiddenDeleteList", Regex.Match(confirm, "hiddenDeleteList&#39; value=&#39;([^&]*)&#39;").Groups[1].Value));
+		a.Post($"Community/Forum/TaskList.aspx?PageMode=Delete&ForumID={forum}", ("hiddenDeleteList", Regex.Match(confirm, "hiddenDeleteList(?:'|&#39;) value=(?:'|&#39;)([^'&]*)").Groups[1].Value));
 		Assert.DoesNotContain(title, TaskList(a, forum));
 	}
 
