@@ -80,22 +80,40 @@ public sealed class Site : IDisposable
 		var lLog = "";
 		for (var i = 1; i <= 3; i++)
 		{
-			// start.aspx polls every 2 seconds before it starts the next step; step 1 rewrites web.config,
-			// which restarts the application meanwhile. A step cut off by that restart is run again, as a
+			// start.aspx polls every 2 seconds before it starts the next step. Step 1 rewrites web.config,
+			// and Mono restarts the application when it notices: a step cut off by that is run again, as a
 			// person would press Start again.
+			var lRestarts = Restarts();
 			var lStep = "";
 			for (var lTry = 1; lTry <= 3 && !lStep.Contains($"CommonSetCookie(\"StartStep{i}Result\",\"1\""); lTry++)
 			{
 				Thread.Sleep(2000 * lTry);
-				lStep = b.Get($"Setup/StartStep{i}.aspx");
+				try { lStep = b.Get($"Setup/StartStep{i}.aspx"); } catch (AggregateException) { }
 			}
 			lLog += lStep;
 			if (!lStep.Contains($"CommonSetCookie(\"StartStep{i}Result\",\"1\"")) throw new Exception($"StartStep{i} failed:\n{lStep}");
-			// The application reads the new connection string only after Mono has noticed the rewritten
-			// web.config and restarted it: until then the home page still sends visitors to Setup.
-			for (var lWait = 0; i == 1 && lWait < 60 && (b.Get("") != null && b.LastUrl.AbsolutePath.StartsWith("/Setup")); lWait++) Thread.Sleep(1000);
+			if (i == 1) WaitForRestart(lRestarts);
 		}
 		return lLog;
+	}
+
+	static int Restarts()
+	{
+		var lLog = Path.Combine(Root, "run/test/log/fastcgi.log");
+		return File.Exists(lLog) ? Regex.Matches(File.ReadAllText(lLog), "Change: web.config").Count : 0;
+	}
+
+	/// <summary>Waits until Mono has seen the new web.config and the restarted application answers.</summary>
+	public static void WaitForRestart(int pRestartsBefore)
+	{
+		using var lClient = new HttpClient { BaseAddress = new Uri(BaseUrl), Timeout = TimeSpan.FromSeconds(20) };
+		// Mono reports each change more than once, a little apart: the count has to settle too.
+		for (int lWait = 0, lSeen = -1; lWait < 90; lWait++, Thread.Sleep(2000))
+		{
+			var lNow = Restarts();
+			if (lNow <= pRestartsBefore || lNow != lSeen) { lSeen = lNow; continue; }
+			try { if (lClient.GetAsync("Setup/default.aspx").Result.IsSuccessStatusCode) return; } catch (AggregateException) { }
+		}
 	}
 
 	/// <summary>Signs the browser in through the login form.</summary>
