@@ -1078,7 +1078,7 @@ namespace PortalComponent
 		{
 			string LogicalPath = "";
 
-			string PhysicalPathServerBase = string.Format("{0}\\", PathTrim(HttpContext.Current.Server.MapPath(pBaseUrl).Trim(), "\\"));
+			string PhysicalPathServerBase = string.Format("{0}{1}", PathTrim(HttpContext.Current.Server.MapPath(pBaseUrl).Trim(), Path.DirectorySeparatorChar.ToString()), Path.DirectorySeparatorChar);
 
 			string LogicalPathTrimmedStart = Regex.Replace(pPhysicalpath, string.Format("^{0}", Regex.Escape(PhysicalPathServerBase)), "", RegexOptions.IgnoreCase);
 

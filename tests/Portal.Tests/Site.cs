@@ -69,7 +69,7 @@ public sealed class Site : IDisposable
 		b.SetupCookie("DatabaseUserId", SqlLogin);
 		b.SetupCookie("DatabasePassword", SqlPassword);
 		b.Get("Setup/account.aspx");
-		b.SetupCookie("Cultures", "zh-CN");
+		b.SetupCookie("Cultures", "zh-cn:简体");
 		b.SetupCookie("AdminUserName", AdminName);
 		b.SetupCookie("AdminPassword", AdminPassword);
 		b.Get("Setup/start.aspx");
@@ -81,6 +81,13 @@ public sealed class Site : IDisposable
 			if (!lStep.Contains($"CommonSetCookie(\"StartStep{i}Result\",\"1\"")) throw new Exception($"StartStep{i} failed:\n{lStep}");
 		}
 		return lLog;
+	}
+
+	/// <summary>Signs b in through the login form; throws when no sign-in cookie comes back.</summary>
+	public static void SignIn(Browser b, string user, string password)
+	{
+		b.Post("Login.aspx?PageMode=LoginAuthentication", ("textLoginName", user), ("textLoginPassword", password));
+		if (b.Cookies.GetCookies(new Uri(BaseUrl))["AuthenticationTicket"] == null) throw new Exception($"sign-in of {user} failed");
 	}
 }
 

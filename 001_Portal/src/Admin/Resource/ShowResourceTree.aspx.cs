@@ -99,10 +99,12 @@ namespace Portal.Admin.Resource
 			{
 
 				case PortalComponent.PageModeEnum.RecordDelete:
+				case PortalComponent.PageModeEnum.Delete:
 					BusinessLogicDelete();
 					break;
 
 				case PortalComponent.PageModeEnum.RecordDeleteConfirm:
+				case PortalComponent.PageModeEnum.Dilalogue:
 					BusinessLogicConfirm();
 					break;
 

@@ -54,7 +54,7 @@ namespace PortalComponent.BL.Admin.Resource {
 
 		private bool IsWithinResourceBase(string physicalPath) {
 			if (string.IsNullOrEmpty(mResourceLogicalPath)) return true;
-			string basePath = Path.GetFullPath(HttpContext.Current.Server.MapPath(mResourceLogicalPath)).TrimEnd('\\') + "\\";
+			string basePath = Path.GetFullPath(HttpContext.Current.Server.MapPath(mResourceLogicalPath)).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
 			string fullPath = Path.GetFullPath(physicalPath);
 			return fullPath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase);
 		}

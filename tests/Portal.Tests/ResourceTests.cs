@@ -1,0 +1,194 @@
+using System.Net;
+using System.Text;
+using Xunit;
+
+namespace Portal.Tests;
+
+/// <summary>Admin resources (uploaded files): jobs G1-G5 of issue 9, driven as the administrator.</summary>
+[Collection("site")]
+public class ResourceTests
+{
+	const string Parent = "/Writable/Resource/";
+	static readonly string Disk = Path.Combine(Site.Root, "run/test/site/Writable/Resource/");
+	// A 1x1 PNG.
+	static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg==");
+
+	static Browser Admin()
+	{
+		var b = Site.NewBrowser();
+		Site.SignIn(b, Site.AdminName, Site.AdminPassword);
+		return b;
+	}
+
+	/// <summary>A multipart post as a browser's file form sends it; a field with a file name is a file.</summary>
+	static string Send(Browser b, string pUrl, params (string Name, string File, byte[] Data)[] pFields)
+	{
+		var lContent = new MultipartFormDataContent();
+		foreach (var f in pFields)
+			if (f.File == null) lContent.Add(new ByteArrayContent(f.Data), f.Name);
+			else lContent.Add(new ByteArrayContent(f.Data), f.Name, f.File);
+		var lResponse = b.Client.PostAsync(pUrl, lContent).Result;
+		b.LastStatus = lResponse.StatusCode;
+		return lResponse.Content.ReadAsStringAsync().Result;
+	}
+
+	static byte[] T(string s) => Encoding.UTF8.GetBytes(s);
+
+	static string Url(string pPage, string pMode, string pQuery) => $"Admin/Resource/{pPage}.aspx?PageMode={pMode}&{pQuery}";
+
+	static string AddFile(Browser b, string pName, string pTitle, string pTag) =>
+		Send(b, Url("AddResource", "Save", "ResourceDirectory=File&ParentPath=" + Uri.EscapeDataString(Parent)),
+			("fileResource", pName, T("content of " + pName)), ("textTitle", null, T(pTitle)), ("textTag", null, T(pTag)), ("submitSaveAndReturn", null, T("1")));
+
+	static string Item(string pName) => "ResourceDirectory=File&ParentPath=" + Uri.EscapeDataString(Parent) + "&ResourceItem=" + Uri.EscapeDataString(pName);
+
+	/// <summary>A tiny HTTP server on 127.0.0.1 for the addresses the code fetches: /p.png is an image, anything else text.</summary>
+	static string Serve()
+	{
+		var lListener = new HttpListener();
+		var lPort = new Random().Next(30000, 40000);
+		lListener.Prefixes.Add($"http://127.0.0.1:{lPort}/");
+		lListener.Start();
+		Task.Run(() =>
+		{
+			while (lListener.IsListening)
+			{
+				var c = lListener.GetContext();
+				var lImage = c.Request.Url.AbsolutePath.EndsWith(".png");
+				var lBody = lImage ? Png : T("not an image");
+				c.Response.ContentType = lImage ? "image/png" : "text/plain";
+				c.Response.OutputStream.Write(lBody);
+				c.Response.Close();
+			}
+		});
+		return $"http://127.0.0.1:{lPort}/";
+	}
+
+	[Fact]
+	public void G1_Upload()
+	{
+		var b = Admin();
+		Assert.Contains("fileResource", b.Get(Url("AddResource", "New", "ResourceDirectory=File&ParentPath=" + Uri.EscapeDataString(Parent))));
+		AddFile(b, "g1.txt", "G1 title", "g1tag");
+		Assert.Equal("content of g1.txt", File.ReadAllText(Disk + "g1.txt"));
+		Assert.Contains("G1 title", b.Get(Url("ModifyResource", "File", Item("g1.txt"))));
+
+		// The editor's uploader posts the sign-in ticket as a form field.
+		var lTicket = T(b.Cookies.GetCookies(new Uri(Site.BaseUrl))["AuthenticationTicket"].Value);
+		var lFile = Send(b, "Admin/Resource/UEditorFileUpload.aspx", ("AuthenticationTicket", null, lTicket), ("fileRandomResource", "g1file.txt", T("x")));
+		Assert.Matches(@"'url':'/Writable/Resource/_Random_/[-0-9]+/g1file\.txt'.*'state':'SUCCESS'", lFile);
+		Assert.Contains("'title':'pic'", Send(b, "Admin/Resource/UEditorImageUpload.aspx", ("fileRandomResource", "g1pic.png", Png), ("pictitle", null, T("pic"))));
+		Assert.Contains("g1pic.png", b.Get("Admin/Resource/UEditorImageManager.aspx?action=get"));
+
+		var lServer = Serve();
+		var lRemote = b.Post("Admin/Resource/UEditorGetRemoteImage.aspx", ("upfile", lServer + "p.png"));
+		var lSaved = System.Text.RegularExpressions.Regex.Match(lRemote, @"url:'(/[^']+\.png)'").Groups[1].Value;
+		Assert.Equal(Png, File.ReadAllBytes(Path.Combine(Site.Root, "run/test/site" + lSaved)));
+	}
+
+	[Fact]
+	public void G1_UploadErrors()
+	{
+		var b = Admin();
+		// No file chosen: nothing is saved.
+		Send(b, Url("AddResource", "Save", "ResourceDirectory=File&ParentPath=" + Uri.EscapeDataString(Parent)), ("textTitle", null, T("none")), ("submitSaveAndReturn", null, T("1")));
+		Assert.False(File.Exists(Disk + "none"));
+		var lTicket = T(b.Cookies.GetCookies(new Uri(Site.BaseUrl))["AuthenticationTicket"].Value);
+		Assert.Contains("'url':''", Send(b, "Admin/Resource/UEditorFileUpload.aspx", ("AuthenticationTicket", null, lTicket)));
+		// Remote files of a type it refuses.
+		var lServer = Serve();
+		Assert.Contains("not a image url!", b.Post("Admin/Resource/UEditorGetRemoteImage.aspx", ("upfile", lServer + "n.txt")));
+		Assert.Contains("not a real image!", b.Post("Admin/Resource/UEditorGetRemoteImage.aspx", ("upfile", lServer + "n.txt?x=.png")));
+	}
+
+	[Fact]
+	public void G2_Manage()
+	{
+		var b = Admin();
+		Send(b, Url("AddResource", "Save", "ResourceDirectory=File&ParentPath=" + Uri.EscapeDataString(Parent)),
+			("fileResource", "g2.txt", T("g2")), ("fileResourcePreviewImage", "g2.png", Png), ("textTitle", null, T("G2")), ("textTag", null, T("g2tag")), ("submitSaveAndReturn", null, T("1")));
+		Send(b, Url("AddResource", "Save", "ResourceDirectory=Folder&ParentPath=" + Uri.EscapeDataString(Parent)), ("textName", null, T("g2dir")), ("submitSaveAndReturn", null, T("1")));
+		Assert.True(Directory.Exists(Disk + "g2dir"));
+		var lTree = b.Post("Admin/Resource/RetrieveResourceTree.aspx?EditTool=true", ("dir", Parent));
+		Assert.Contains("rel=\"/Writable/Resource/g2.txt\"", lTree);
+		Assert.Contains("PageMode=Dilalogue", lTree);
+
+		// Rename, then a rename onto a name that exists.
+		Send(b, Url("ModifyResource", "Modify", Item("g2.txt")), ("textName", null, T("g2b.txt")), ("textTitle", null, T("G2 renamed")), ("textTag", null, T("g2tag")), ("submitModifyAndReturn", null, T("1")));
+		Assert.True(File.Exists(Disk + "g2b.txt") && !File.Exists(Disk + "g2.txt"));
+		File.WriteAllText(Disk + "g2c.txt", "taken");
+		Assert.Contains("新文件名已经被别的文件使用", Send(b, Url("ModifyResource", "Modify", Item("g2b.txt")), ("textName", null, T("g2c.txt")), ("submitModifyAndReturn", null, T("1"))));
+		Directory.CreateDirectory(Disk + "g2taken");
+		Assert.Contains("Folder Exists", Send(b, Url("ModifyResource", "Modify", "ResourceDirectory=Folder&ParentPath=" + Uri.EscapeDataString(Parent) + "&ResourceItem=g2dir"), ("textName", null, T("g2taken")), ("submitModifyAndReturn", null, T("1"))));
+
+		// Search by file name and by tag finds it with its new name.
+		Assert.Contains("g2b.txt", b.Post(Url("SearchResource", "BusinessLogicQuery", ""), ("textResourceKeyword", "g2b"), ("radioResourceSearchType", "FileName"), ("hiddenSearchDirectory", Parent), ("checkIncludeSubdirectory", "on")));
+		Assert.Contains("g2b.txt", b.Post(Url("SearchResource", "BusinessLogicQuery", ""), ("textResourceKeyword", "g2tag"), ("radioResourceSearchType", "Tag"), ("hiddenSearchDirectory", Parent), ("checkIncludeSubdirectory", "on")));
+
+		// Move into the folder; the row moves along.
+		b.Post(Url("MoveResource", "Move", Item("g2b.txt")), ("radioResourceItem", Parent + "g2dir/"));
+		Assert.True(File.Exists(Disk + "g2dir/g2b.txt"));
+		Assert.Contains("G2 renamed", b.Get(Url("ModifyResource", "File", "ResourceDirectory=File&ParentPath=" + Uri.EscapeDataString(Parent + "g2dir/") + "&ResourceItem=g2b.txt")));
+
+		// Delete the preview image, then the file through the tree's confirmation.
+		var lPreview = Directory.GetFiles(Disk + "g2dir", "*", SearchOption.AllDirectories).Single(f => f.Contains("_preview_"));
+		b.Get(Url("DeleteResourcePreview", "Delete", "RedirectBack=ShowResourceTree.aspx&ResourcePreviewImagePath=" + Uri.EscapeDataString(lPreview.Substring(lPreview.IndexOf("/Writable/")))));
+		Assert.False(File.Exists(lPreview));
+		var lConfirm = b.Get(Url("ShowResourceTree", "Dilalogue", "ResourceDirectory=File&ParentPath=" + Uri.EscapeDataString(Parent + "g2dir/") + "&ResourceItem=g2b.txt"));
+		var lDelete = System.Text.RegularExpressions.Regex.Match(lConfirm, "href='(ShowResourceTree.aspx[^']*PageMode=Delete[^']*)'").Groups[1].Value;
+		b.Get("Admin/Resource/" + WebUtility.HtmlDecode(lDelete));
+		Assert.False(File.Exists(Disk + "g2dir/g2b.txt"));
+	}
+
+	[Fact]
+	public void G3_Approve()
+	{
+		var b = Admin();
+		AddFile(b, "g3.txt", "G3 title", "");
+		Assert.Contains("G3 title", b.Get(Url("QueryResourceApprove", "GoQueryResourceApprove", "ApproveQueryFlag=0")));
+		Assert.Contains("G3 title", b.Get(Url("ApproveResource", "View", "Name=" + Uri.EscapeDataString(Parent + "g3.txt"))));
+		b.Post(Url("ApproveResource", "Save", "Name=" + Uri.EscapeDataString(Parent + "g3.txt")), ("checkApproved", "on"), ("textApproveMessage", "fine g3"), ("textScore", "4"), ("radioResourceItem", Parent));
+		Assert.DoesNotContain("G3 title", b.Get(Url("QueryResourceApprove", "GoQueryResourceApprove", "ApproveQueryFlag=0")));
+		Assert.Contains("G3 title", b.Get(Url("QueryResourceApprove", "GoQueryResourceApprove", "ApproveQueryFlag=2")));
+		Assert.Contains("fine g3", b.Get(Url("ApproveResource", "View", "Name=" + Uri.EscapeDataString(Parent + "g3.txt"))));
+	}
+
+	[Fact]
+	public void G4_UseInContent()
+	{
+		var b = Admin();
+		Send(b, Url("ShowRandomResource", "BusinessLogicSave", ""), ("fileRandomResource", "g4.txt", T("g4")), ("textTag", null, T("g4")));
+		var lList = b.Get(Url("ShowRandomResource", "UserInterFace", ""));
+		var lDay = System.Text.RegularExpressions.Regex.Match(lList, "RandomResourceDirectory=([-0-9]+)&(amp;)?RandomResourceName=g4.txt").Groups[1].Value;
+		Assert.True(File.Exists(Disk + "_Random_/" + lDay + "/g4.txt"));
+		b.Get(Url("DeleteRandomResource", "Delete", $"RandomResourceDirectory={lDay}&RandomResourceName=g4.txt&RedirectBack=ShowRandomResource.aspx"));
+		Assert.False(File.Exists(Disk + "_Random_/" + lDay + "/g4.txt"));
+
+		const string lCode = "[%rf(g4)(3):d():o(dd):r():s(120,120):m(30,30):b(1,#888888,#ff8888):ns(#888888,#888888):t(#888888,#ff8888)%]";
+		Assert.Contains(lCode, b.Post(Url("ReferenceResource", "GenerateResourceReference", ""), ("textResourceKeyword", "g4"), ("radioResourceSearchType", "FileName"), ("radioResourceItem", Parent), ("textTopN", "3")));
+		Assert.Contains(lCode.Replace("(3)", "(4)"), b.Post("Admin/PickupReference.aspx?PageMode=Generate&ReferenceCategory=Resource", ("textResourceKeyword", "g4"), ("radioResourceSearchType", "FileName"), ("radioResourceItem", Parent)));
+
+		var lMaterial = Path.Combine(Site.Root, "run/test/site/Writable/ClientImages/g4.gif");
+		Directory.CreateDirectory(Path.GetDirectoryName(lMaterial));
+		File.WriteAllBytes(lMaterial, Png);
+		Assert.Equal("success", b.Get("Admin/DeleteMaterial.aspx?MaterialName=g4.gif"));
+		Assert.False(File.Exists(lMaterial));
+	}
+
+	[Fact]
+	public void G5_Sync()
+	{
+		var b = Admin();
+		Directory.CreateDirectory(Disk + "g5");
+		File.WriteAllText(Disk + "g5/g5.txt", "g5");
+		var lFull = Path.GetFullPath(Disk + "g5/g5.txt");
+		Assert.Contains(lFull, b.Get(Url("SyncResource", "None", "ResourceItem=" + Uri.EscapeDataString(Parent + "g5/"))));
+		string Sync(string pMode, string pItem) => System.Text.RegularExpressions.Regex.Match(b.Get(Url("SyncResource", pMode, "ResourceItem=" + Uri.EscapeDataString(pItem))), @"^\w+").Value;
+		Assert.Equal("ok", Sync("ResourceSyncDatabase", lFull));
+		Assert.Equal("dim", Sync("ResourceSyncDatabase", lFull));
+		Assert.Contains(Parent + "g5/g5.txt", b.Get(Url("SyncResource", "None", "ResourceItem=" + Uri.EscapeDataString(Parent + "g5/"))));
+		File.Delete(lFull);
+		Assert.Equal("orphan", Sync("DatabaseSyncResource", Parent + "g5/g5.txt"));
+		Assert.DoesNotContain(Parent + "g5/g5.txt", b.Get(Url("SyncResource", "None", "ResourceItem=" + Uri.EscapeDataString(Parent + "g5/"))));
+	}
+}
