@@ -125,19 +125,23 @@ public class ResourceTests
 		Assert.Contains("g2b.txt", b.Post(Url("SearchResource", "BusinessLogicQuery", ""), ("textResourceKeyword", "g2b"), ("radioResourceSearchType", "FileName"), ("hiddenSearchDirectory", Parent), ("checkIncludeSubdirectory", "on")));
 		Assert.Contains("g2b.txt", b.Post(Url("SearchResource", "BusinessLogicQuery", ""), ("textResourceKeyword", "g2tag"), ("radioResourceSearchType", "Tag"), ("hiddenSearchDirectory", Parent), ("checkIncludeSubdirectory", "on")));
 
-		// Move into the folder; the row moves along.
+		// Move the file into the folder, the folder into another, then copy the file back: the rows follow.
 		b.Post(Url("MoveResource", "Move", Item("g2b.txt")), ("radioResourceItem", Parent + "g2dir/"));
-		Assert.True(File.Exists(Disk + "g2dir/g2b.txt"));
-		Assert.Contains("G2 renamed", b.Get(Url("ModifyResource", "File", "ResourceDirectory=File&ParentPath=" + Uri.EscapeDataString(Parent + "g2dir/") + "&ResourceItem=g2b.txt")));
+		b.Post(Url("MoveResource", "Move", "ResourceDirectory=Folder&ParentPath=" + Uri.EscapeDataString(Parent) + "&ResourceItem=g2dir"), ("radioResourceItem", Parent + "g2taken/"));
+		var lDir = "ResourceDirectory=File&ParentPath=" + Uri.EscapeDataString(Parent + "g2taken/g2dir/") + "&ResourceItem=g2b.txt";
+		Assert.Contains("G2 renamed", b.Get(Url("ModifyResource", "File", lDir)));
+		b.Post(Url("MoveResource", "Move", lDir), ("radioResourceItem", Parent), ("checkClone", "on"));
+		Assert.True(File.Exists(Disk + "g2taken/g2dir/g2b.txt"));
+		Assert.Contains("G2 renamed", b.Get(Url("ModifyResource", "File", Item("g2b.txt"))));
 
-		// Delete the preview image, then the file through the tree's confirmation.
-		var lPreview = Directory.GetFiles(Disk + "g2dir", "*", SearchOption.AllDirectories).Single(f => f.Contains("_preview_"));
-		b.Get(Url("DeleteResourcePreview", "Delete", "RedirectBack=ShowResourceTree.aspx&ResourcePreviewImagePath=" + Uri.EscapeDataString(lPreview.Substring(lPreview.IndexOf("/Writable/")))));
+		// Delete the copy's preview image, then the copy through the tree's confirmation.
+		var lPreview = Directory.GetFiles(Disk + "_preview_", "g2b.txt*").Single();
+		b.Get(Url("DeleteResourcePreview", "Delete", "RedirectBack=ShowResourceTree.aspx&ResourcePreviewImagePath=" + Uri.EscapeDataString(Parent + "_preview_/" + Path.GetFileName(lPreview))));
 		Assert.False(File.Exists(lPreview));
-		var lConfirm = b.Get(Url("ShowResourceTree", "Dilalogue", "ResourceDirectory=File&ParentPath=" + Uri.EscapeDataString(Parent + "g2dir/") + "&ResourceItem=g2b.txt"));
+		var lConfirm = b.Get(Url("ShowResourceTree", "Dilalogue", Item("g2b.txt")));
 		var lDelete = System.Text.RegularExpressions.Regex.Match(lConfirm, "href='(ShowResourceTree.aspx[^']*PageMode=Delete[^']*)'").Groups[1].Value;
 		b.Get("Admin/Resource/" + WebUtility.HtmlDecode(lDelete));
-		Assert.False(File.Exists(Disk + "g2dir/g2b.txt"));
+		Assert.False(File.Exists(Disk + "g2b.txt"));
 	}
 
 	[Fact]
