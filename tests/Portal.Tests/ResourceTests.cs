@@ -1,5 +1,6 @@
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Portal.Tests;
@@ -37,10 +38,12 @@ public class ResourceTests
 	static string Url(string pPage, string pMode, string pQuery) => $"Admin/Resource/{pPage}.aspx?PageMode={pMode}&{pQuery}";
 
 	static string AddFile(Browser b, string pName, string pTitle, string pTag) =>
-		Send(b, Url("AddResource", "Save", "ResourceDirectory=File&ParentPath=" + Uri.EscapeDataString(Parent)),
+		Send(b, Url("AddResource", "Save", In("File")),
 			("fileResource", pName, T("content of " + pName)), ("textTitle", null, T(pTitle)), ("textTag", null, T(pTag)), ("submitSaveAndReturn", null, T("1")));
 
-	static string Item(string pName) => "ResourceDirectory=File&ParentPath=" + Uri.EscapeDataString(Parent) + "&ResourceItem=" + Uri.EscapeDataString(pName);
+	static string In(string pDirectory, string pFolder = Parent) => $"ResourceDirectory={pDirectory}&ParentPath={Uri.EscapeDataString(pFolder)}";
+
+	static string Item(string pName, string pFolder = Parent, string pDirectory = "File") => In(pDirectory, pFolder) + "&ResourceItem=" + pName;
 
 	/// <summary>A tiny HTTP server on 127.0.0.1 for the addresses the code fetches: /p.png is an image, anything else text.</summary>
 	static string Serve()
@@ -68,7 +71,7 @@ public class ResourceTests
 	public void G1_Upload()
 	{
 		var b = Admin();
-		Assert.Contains("fileResource", b.Get(Url("AddResource", "New", "ResourceDirectory=File&ParentPath=" + Uri.EscapeDataString(Parent))));
+		Assert.Contains("fileResource", b.Get(Url("AddResource", "New", In("File"))));
 		AddFile(b, "g1.txt", "G1 title", "g1tag");
 		Assert.Equal("content of g1.txt", File.ReadAllText(Disk + "g1.txt"));
 		Assert.Contains("G1 title", b.Get(Url("ModifyResource", "File", Item("g1.txt"))));
@@ -82,7 +85,7 @@ public class ResourceTests
 
 		var lServer = Serve();
 		var lRemote = b.Post("Admin/Resource/UEditorGetRemoteImage.aspx", ("upfile", lServer + "p.png"));
-		var lSaved = System.Text.RegularExpressions.Regex.Match(lRemote, @"url:'(/[^']+\.png)'").Groups[1].Value;
+		var lSaved = Regex.Match(lRemote, @"url:'(/[^']+\.png)'").Groups[1].Value;
 		Assert.Equal(Png, File.ReadAllBytes(Path.Combine(Site.Root, "run/test/site" + lSaved)));
 	}
 
@@ -91,7 +94,7 @@ public class ResourceTests
 	{
 		var b = Admin();
 		// No file chosen: nothing is saved.
-		Send(b, Url("AddResource", "Save", "ResourceDirectory=File&ParentPath=" + Uri.EscapeDataString(Parent)), ("textTitle", null, T("none")), ("submitSaveAndReturn", null, T("1")));
+		Send(b, Url("AddResource", "Save", In("File")), ("textTitle", null, T("none")), ("submitSaveAndReturn", null, T("1")));
 		Assert.False(File.Exists(Disk + "none"));
 		var lTicket = T(b.Cookies.GetCookies(new Uri(Site.BaseUrl))["AuthenticationTicket"].Value);
 		Assert.Contains("'url':''", Send(b, "Admin/Resource/UEditorFileUpload.aspx", ("AuthenticationTicket", null, lTicket)));
@@ -105,9 +108,9 @@ public class ResourceTests
 	public void G2_Manage()
 	{
 		var b = Admin();
-		Send(b, Url("AddResource", "Save", "ResourceDirectory=File&ParentPath=" + Uri.EscapeDataString(Parent)),
+		Send(b, Url("AddResource", "Save", In("File")),
 			("fileResource", "g2.txt", T("g2")), ("fileResourcePreviewImage", "g2.png", Png), ("textTitle", null, T("G2")), ("textTag", null, T("g2tag")), ("submitSaveAndReturn", null, T("1")));
-		Send(b, Url("AddResource", "Save", "ResourceDirectory=Folder&ParentPath=" + Uri.EscapeDataString(Parent)), ("textName", null, T("g2dir")), ("submitSaveAndReturn", null, T("1")));
+		Send(b, Url("AddResource", "Save", In("Folder")), ("textName", null, T("g2dir")), ("submitSaveAndReturn", null, T("1")));
 		Assert.True(Directory.Exists(Disk + "g2dir"));
 		var lTree = b.Post("Admin/Resource/RetrieveResourceTree.aspx?EditTool=true", ("dir", Parent));
 		Assert.Contains("rel=\"/Writable/Resource/g2.txt\"", lTree);
@@ -119,7 +122,7 @@ public class ResourceTests
 		File.WriteAllText(Disk + "g2c.txt", "taken");
 		Assert.Contains("新文件名已经被别的文件使用", Send(b, Url("ModifyResource", "Modify", Item("g2b.txt")), ("textName", null, T("g2c.txt")), ("submitModifyAndReturn", null, T("1"))));
 		Directory.CreateDirectory(Disk + "g2taken");
-		Assert.Contains("Folder Exists", Send(b, Url("ModifyResource", "Modify", "ResourceDirectory=Folder&ParentPath=" + Uri.EscapeDataString(Parent) + "&ResourceItem=g2dir"), ("textName", null, T("g2taken")), ("submitModifyAndReturn", null, T("1"))));
+		Assert.Contains("Folder Exists", Send(b, Url("ModifyResource", "Modify", Item("g2dir", Parent, "Folder")), ("textName", null, T("g2taken")), ("submitModifyAndReturn", null, T("1"))));
 
 		// Search by file name and by tag finds it with its new name.
 		Assert.Contains("g2b.txt", b.Post(Url("SearchResource", "BusinessLogicQuery", ""), ("textResourceKeyword", "g2b"), ("radioResourceSearchType", "FileName"), ("hiddenSearchDirectory", Parent), ("checkIncludeSubdirectory", "on")));
@@ -127,8 +130,8 @@ public class ResourceTests
 
 		// Move the file into the folder, the folder into another, then copy the file back: the rows follow.
 		b.Post(Url("MoveResource", "Move", Item("g2b.txt")), ("radioResourceItem", Parent + "g2dir/"));
-		b.Post(Url("MoveResource", "Move", "ResourceDirectory=Folder&ParentPath=" + Uri.EscapeDataString(Parent) + "&ResourceItem=g2dir"), ("radioResourceItem", Parent + "g2taken/"));
-		var lDir = "ResourceDirectory=File&ParentPath=" + Uri.EscapeDataString(Parent + "g2taken/g2dir/") + "&ResourceItem=g2b.txt";
+		b.Post(Url("MoveResource", "Move", Item("g2dir", Parent, "Folder")), ("radioResourceItem", Parent + "g2taken/"));
+		var lDir = Item("g2b.txt", Parent + "g2taken/g2dir/");
 		Assert.Contains("G2 renamed", b.Get(Url("ModifyResource", "File", lDir)));
 		b.Post(Url("MoveResource", "Move", lDir), ("radioResourceItem", Parent), ("checkClone", "on"));
 		Assert.True(File.Exists(Disk + "g2taken/g2dir/g2b.txt"));
@@ -139,7 +142,7 @@ public class ResourceTests
 		b.Get(Url("DeleteResourcePreview", "Delete", "RedirectBack=ShowResourceTree.aspx&ResourcePreviewImagePath=" + Uri.EscapeDataString(Parent + "_preview_/" + Path.GetFileName(lPreview))));
 		Assert.False(File.Exists(lPreview));
 		var lConfirm = b.Get(Url("ShowResourceTree", "Dilalogue", Item("g2b.txt")));
-		var lDelete = System.Text.RegularExpressions.Regex.Match(lConfirm, "href='(ShowResourceTree.aspx[^']*PageMode=Delete[^']*)'").Groups[1].Value;
+		var lDelete = Regex.Match(lConfirm, "href='(ShowResourceTree.aspx[^']*PageMode=Delete[^']*)'").Groups[1].Value;
 		b.Get("Admin/Resource/" + WebUtility.HtmlDecode(lDelete));
 		Assert.False(File.Exists(Disk + "g2b.txt"));
 	}
@@ -149,12 +152,13 @@ public class ResourceTests
 	{
 		var b = Admin();
 		AddFile(b, "g3.txt", "G3 title", "");
+		var lName = "Name=" + Uri.EscapeDataString(Parent + "g3.txt");
 		Assert.Contains("G3 title", b.Get(Url("QueryResourceApprove", "GoQueryResourceApprove", "ApproveQueryFlag=0")));
-		Assert.Contains("G3 title", b.Get(Url("ApproveResource", "View", "Name=" + Uri.EscapeDataString(Parent + "g3.txt"))));
-		b.Post(Url("ApproveResource", "Save", "Name=" + Uri.EscapeDataString(Parent + "g3.txt")), ("checkApproved", "on"), ("textApproveMessage", "fine g3"), ("textScore", "4"), ("radioResourceItem", Parent));
+		Assert.Contains("G3 title", b.Get(Url("ApproveResource", "View", lName)));
+		b.Post(Url("ApproveResource", "Save", lName), ("checkApproved", "on"), ("textApproveMessage", "fine g3"), ("textScore", "4"), ("radioResourceItem", Parent));
 		Assert.DoesNotContain("G3 title", b.Get(Url("QueryResourceApprove", "GoQueryResourceApprove", "ApproveQueryFlag=0")));
 		Assert.Contains("G3 title", b.Get(Url("QueryResourceApprove", "GoQueryResourceApprove", "ApproveQueryFlag=2")));
-		Assert.Contains("fine g3", b.Get(Url("ApproveResource", "View", "Name=" + Uri.EscapeDataString(Parent + "g3.txt"))));
+		Assert.Contains("fine g3", b.Get(Url("ApproveResource", "View", lName)));
 	}
 
 	[Fact]
@@ -163,7 +167,7 @@ public class ResourceTests
 		var b = Admin();
 		Send(b, Url("ShowRandomResource", "BusinessLogicSave", ""), ("fileRandomResource", "g4.txt", T("g4")), ("textTag", null, T("g4")));
 		var lList = b.Get(Url("ShowRandomResource", "UserInterFace", ""));
-		var lDay = System.Text.RegularExpressions.Regex.Match(lList, "RandomResourceDirectory=([-0-9]+)&(amp;)?RandomResourceName=g4.txt").Groups[1].Value;
+		var lDay = Regex.Match(lList, "RandomResourceDirectory=([-0-9]+)&(amp;)?RandomResourceName=g4.txt").Groups[1].Value;
 		Assert.True(File.Exists(Disk + "_Random_/" + lDay + "/g4.txt"));
 		b.Get(Url("DeleteRandomResource", "Delete", $"RandomResourceDirectory={lDay}&RandomResourceName=g4.txt&RedirectBack=ShowRandomResource.aspx"));
 		Assert.False(File.Exists(Disk + "_Random_/" + lDay + "/g4.txt"));
@@ -186,13 +190,14 @@ public class ResourceTests
 		Directory.CreateDirectory(Disk + "g5");
 		File.WriteAllText(Disk + "g5/g5.txt", "g5");
 		var lFull = Path.GetFullPath(Disk + "g5/g5.txt");
-		Assert.Contains(lFull, b.Get(Url("SyncResource", "None", "ResourceItem=" + Uri.EscapeDataString(Parent + "g5/"))));
-		string Sync(string pMode, string pItem) => System.Text.RegularExpressions.Regex.Match(b.Get(Url("SyncResource", pMode, "ResourceItem=" + Uri.EscapeDataString(pItem))), @"^\w+").Value;
+		var lPage = Url("SyncResource", "None", "ResourceItem=" + Uri.EscapeDataString(Parent + "g5/"));
+		Assert.Contains(lFull, b.Get(lPage));
+		string Sync(string pMode, string pItem) => Regex.Match(b.Get(Url("SyncResource", pMode, "ResourceItem=" + Uri.EscapeDataString(pItem))), @"^\w+").Value;
 		Assert.Equal("ok", Sync("ResourceSyncDatabase", lFull));
 		Assert.Equal("dim", Sync("ResourceSyncDatabase", lFull));
-		Assert.Contains(Parent + "g5/g5.txt", b.Get(Url("SyncResource", "None", "ResourceItem=" + Uri.EscapeDataString(Parent + "g5/"))));
+		Assert.Contains(Parent + "g5/g5.txt", b.Get(lPage));
 		File.Delete(lFull);
 		Assert.Equal("orphan", Sync("DatabaseSyncResource", Parent + "g5/g5.txt"));
-		Assert.DoesNotContain(Parent + "g5/g5.txt", b.Get(Url("SyncResource", "None", "ResourceItem=" + Uri.EscapeDataString(Parent + "g5/"))));
+		Assert.DoesNotContain(Parent + "g5/g5.txt", b.Get(lPage));
 	}
 }
