@@ -28,10 +28,15 @@ public class ResourceTests
 		foreach (var f in pFields)
 			if (f.File == null) lContent.Add(new ByteArrayContent(f.Data), f.Name);
 			else lContent.Add(new ByteArrayContent(f.Data), f.Name, f.File);
-		var lResponse = b.Client.PostAsync(pUrl, lContent).Result;
-		b.LastStatus = lResponse.StatusCode;
-		return lResponse.Content.ReadAsStringAsync().Result;
+		return Retry(() => b.Client.PostAsync(pUrl, lContent).Result.Content.ReadAsStringAsync().Result);
 	}
+
+	// Mono's FastCGI host now and then fails a request before the page runs ("Unable to reset abort"): it is sent again once.
+	static string Retry(Func<string> pRequest) { var r = pRequest(); return r.Contains("Unable to reset abort") ? pRequest() : r; }
+
+	static string Get(Browser b, string pUrl) => Retry(() => b.Get(pUrl));
+
+	static string Post(Browser b, string pUrl, params (string, string)[] pFields) => Retry(() => b.Post(pUrl, pFields));
 
 	static byte[] T(string s) => Encoding.UTF8.GetBytes(s);
 
@@ -71,20 +76,20 @@ public class ResourceTests
 	public void G1_Upload()
 	{
 		var b = Admin();
-		Assert.Contains("fileResource", b.Get(Url("AddResource", "New", In("File"))));
+		Assert.Contains("fileResource", Get(b, Url("AddResource", "New", In("File"))));
 		AddFile(b, "g1.txt", "G1 title", "g1tag");
 		Assert.Equal("content of g1.txt", File.ReadAllText(Disk + "g1.txt"));
-		Assert.Contains("G1 title", b.Get(Url("ModifyResource", "File", Item("g1.txt"))));
+		Assert.Contains("G1 title", Get(b, Url("ModifyResource", "File", Item("g1.txt"))));
 
 		// The editor's uploader posts the sign-in ticket as a form field.
 		var lTicket = T(b.Cookies.GetCookies(new Uri(Site.BaseUrl))["AuthenticationTicket"].Value);
 		var lFile = Send(b, "Admin/Resource/UEditorFileUpload.aspx", ("AuthenticationTicket", null, lTicket), ("fileRandomResource", "g1file.txt", T("x")));
 		Assert.Matches(@"'url':'/Writable/Resource/_Random_/[-0-9]+/g1file\.txt'.*'state':'SUCCESS'", lFile);
 		Assert.Contains("'title':'pic'", Send(b, "Admin/Resource/UEditorImageUpload.aspx", ("fileRandomResource", "g1pic.png", Png), ("pictitle", null, T("pic"))));
-		Assert.Contains("g1pic.png", b.Get("Admin/Resource/UEditorImageManager.aspx?action=get"));
+		Assert.Contains("g1pic.png", Get(b, "Admin/Resource/UEditorImageManager.aspx?action=get"));
 
 		var lServer = Serve();
-		var lRemote = b.Post("Admin/Resource/UEditorGetRemoteImage.aspx", ("upfile", lServer + "p.png"));
+		var lRemote = Post(b, "Admin/Resource/UEditorGetRemoteImage.aspx", ("upfile", lServer + "p.png"));
 		var lSaved = Regex.Match(lRemote, @"url:'(/[^']+\.png)'").Groups[1].Value;
 		Assert.Equal(Png, File.ReadAllBytes(Path.Combine(Site.Root, "run/test/site" + lSaved)));
 	}
@@ -100,8 +105,8 @@ public class ResourceTests
 		Assert.Contains("'url':''", Send(b, "Admin/Resource/UEditorFileUpload.aspx", ("AuthenticationTicket", null, lTicket)));
 		// Remote files of a type it refuses.
 		var lServer = Serve();
-		Assert.Contains("not a image url!", b.Post("Admin/Resource/UEditorGetRemoteImage.aspx", ("upfile", lServer + "n.txt")));
-		Assert.Contains("not a real image!", b.Post("Admin/Resource/UEditorGetRemoteImage.aspx", ("upfile", lServer + "n.txt?x=.png")));
+		Assert.Contains("not a image url!", Post(b, "Admin/Resource/UEditorGetRemoteImage.aspx", ("upfile", lServer + "n.txt")));
+		Assert.Contains("not a real image!", Post(b, "Admin/Resource/UEditorGetRemoteImage.aspx", ("upfile", lServer + "n.txt?x=.png")));
 	}
 
 	[Fact]
@@ -112,7 +117,7 @@ public class ResourceTests
 			("fileResource", "g2.txt", T("g2")), ("fileResourcePreviewImage", "g2.png", Png), ("textTitle", null, T("G2")), ("textTag", null, T("g2tag")), ("submitSaveAndReturn", null, T("1")));
 		Send(b, Url("AddResource", "Save", In("Folder")), ("textName", null, T("g2dir")), ("submitSaveAndReturn", null, T("1")));
 		Assert.True(Directory.Exists(Disk + "g2dir"));
-		var lTree = b.Post("Admin/Resource/RetrieveResourceTree.aspx?EditTool=true", ("dir", Parent));
+		var lTree = Post(b, "Admin/Resource/RetrieveResourceTree.aspx?EditTool=true", ("dir", Parent));
 		Assert.Contains("rel=\"/Writable/Resource/g2.txt\"", lTree);
 		Assert.Contains("PageMode=Dilalogue", lTree);
 
@@ -125,25 +130,25 @@ public class ResourceTests
 		Assert.Contains("Folder Exists", Send(b, Url("ModifyResource", "Modify", Item("g2dir", Parent, "Folder")), ("textName", null, T("g2taken")), ("submitModifyAndReturn", null, T("1"))));
 
 		// Search by file name and by tag finds it with its new name.
-		Assert.Contains("g2b.txt", b.Post(Url("SearchResource", "BusinessLogicQuery", ""), ("textResourceKeyword", "g2b"), ("radioResourceSearchType", "FileName"), ("hiddenSearchDirectory", Parent), ("checkIncludeSubdirectory", "on")));
-		Assert.Contains("g2b.txt", b.Post(Url("SearchResource", "BusinessLogicQuery", ""), ("textResourceKeyword", "g2tag"), ("radioResourceSearchType", "Tag"), ("hiddenSearchDirectory", Parent), ("checkIncludeSubdirectory", "on")));
+		Assert.Contains("g2b.txt", Post(b, Url("SearchResource", "BusinessLogicQuery", ""), ("textResourceKeyword", "g2b"), ("radioResourceSearchType", "FileName"), ("hiddenSearchDirectory", Parent), ("checkIncludeSubdirectory", "on")));
+		Assert.Contains("g2b.txt", Post(b, Url("SearchResource", "BusinessLogicQuery", ""), ("textResourceKeyword", "g2tag"), ("radioResourceSearchType", "Tag"), ("hiddenSearchDirectory", Parent), ("checkIncludeSubdirectory", "on")));
 
 		// Move the file into the folder, the folder into another, then copy the file back: the rows follow.
-		b.Post(Url("MoveResource", "Move", Item("g2b.txt")), ("radioResourceItem", Parent + "g2dir/"));
-		b.Post(Url("MoveResource", "Move", Item("g2dir", Parent, "Folder")), ("radioResourceItem", Parent + "g2taken/"));
+		Post(b, Url("MoveResource", "Move", Item("g2b.txt")), ("radioResourceItem", Parent + "g2dir/"));
+		Post(b, Url("MoveResource", "Move", Item("g2dir", Parent, "Folder")), ("radioResourceItem", Parent + "g2taken/"));
 		var lDir = Item("g2b.txt", Parent + "g2taken/g2dir/");
-		Assert.Contains("G2 renamed", b.Get(Url("ModifyResource", "File", lDir)));
-		b.Post(Url("MoveResource", "Move", lDir), ("radioResourceItem", Parent), ("checkClone", "on"));
+		Assert.Contains("G2 renamed", Get(b, Url("ModifyResource", "File", lDir)));
+		Post(b, Url("MoveResource", "Move", lDir), ("radioResourceItem", Parent), ("checkClone", "on"));
 		Assert.True(File.Exists(Disk + "g2taken/g2dir/g2b.txt"));
-		Assert.Contains("G2 renamed", b.Get(Url("ModifyResource", "File", Item("g2b.txt"))));
+		Assert.Contains("G2 renamed", Get(b, Url("ModifyResource", "File", Item("g2b.txt"))));
 
 		// Delete the copy's preview image, then the copy through the tree's confirmation.
 		var lPreview = Directory.GetFiles(Disk + "_preview_", "g2b.txt*").Single();
-		b.Get(Url("DeleteResourcePreview", "Delete", "RedirectBack=ShowResourceTree.aspx&ResourcePreviewImagePath=" + Uri.EscapeDataString(Parent + "_preview_/" + Path.GetFileName(lPreview))));
+		Get(b, Url("DeleteResourcePreview", "Delete", "RedirectBack=ShowResourceTree.aspx&ResourcePreviewImagePath=" + Uri.EscapeDataString(Parent + "_preview_/" + Path.GetFileName(lPreview))));
 		Assert.False(File.Exists(lPreview));
-		var lConfirm = b.Get(Url("ShowResourceTree", "Dilalogue", Item("g2b.txt")));
+		var lConfirm = Get(b, Url("ShowResourceTree", "Dilalogue", Item("g2b.txt")));
 		var lDelete = Regex.Match(lConfirm, "href='(ShowResourceTree.aspx[^']*PageMode=Delete[^']*)'").Groups[1].Value;
-		b.Get("Admin/Resource/" + WebUtility.HtmlDecode(lDelete));
+		Get(b, "Admin/Resource/" + WebUtility.HtmlDecode(lDelete));
 		Assert.False(File.Exists(Disk + "g2b.txt"));
 	}
 
@@ -153,12 +158,12 @@ public class ResourceTests
 		var b = Admin();
 		AddFile(b, "g3.txt", "G3 title", "");
 		var lName = "Name=" + Uri.EscapeDataString(Parent + "g3.txt");
-		Assert.Contains("G3 title", b.Get(Url("QueryResourceApprove", "GoQueryResourceApprove", "ApproveQueryFlag=0")));
-		Assert.Contains("G3 title", b.Get(Url("ApproveResource", "View", lName)));
-		b.Post(Url("ApproveResource", "Save", lName), ("checkApproved", "on"), ("textApproveMessage", "fine g3"), ("textScore", "4"), ("radioResourceItem", Parent));
-		Assert.DoesNotContain("G3 title", b.Get(Url("QueryResourceApprove", "GoQueryResourceApprove", "ApproveQueryFlag=0")));
-		Assert.Contains("G3 title", b.Get(Url("QueryResourceApprove", "GoQueryResourceApprove", "ApproveQueryFlag=2")));
-		Assert.Contains("fine g3", b.Get(Url("ApproveResource", "View", lName)));
+		Assert.Contains("G3 title", Get(b, Url("QueryResourceApprove", "GoQueryResourceApprove", "ApproveQueryFlag=0")));
+		Assert.Contains("G3 title", Get(b, Url("ApproveResource", "View", lName)));
+		Post(b, Url("ApproveResource", "Save", lName), ("checkApproved", "on"), ("textApproveMessage", "fine g3"), ("textScore", "4"), ("radioResourceItem", Parent));
+		Assert.DoesNotContain("G3 title", Get(b, Url("QueryResourceApprove", "GoQueryResourceApprove", "ApproveQueryFlag=0")));
+		Assert.Contains("G3 title", Get(b, Url("QueryResourceApprove", "GoQueryResourceApprove", "ApproveQueryFlag=2")));
+		Assert.Contains("fine g3", Get(b, Url("ApproveResource", "View", lName)));
 	}
 
 	[Fact]
@@ -166,20 +171,20 @@ public class ResourceTests
 	{
 		var b = Admin();
 		Send(b, Url("ShowRandomResource", "BusinessLogicSave", ""), ("fileRandomResource", "g4.txt", T("g4")), ("textTag", null, T("g4")));
-		var lList = b.Get(Url("ShowRandomResource", "UserInterFace", ""));
+		var lList = Get(b, Url("ShowRandomResource", "UserInterFace", ""));
 		var lDay = Regex.Match(lList, "RandomResourceDirectory=([-0-9]+)&(amp;)?RandomResourceName=g4.txt").Groups[1].Value;
 		Assert.True(File.Exists(Disk + "_Random_/" + lDay + "/g4.txt"));
-		b.Get(Url("DeleteRandomResource", "Delete", $"RandomResourceDirectory={lDay}&RandomResourceName=g4.txt&RedirectBack=ShowRandomResource.aspx"));
+		Get(b, Url("DeleteRandomResource", "Delete", $"RandomResourceDirectory={lDay}&RandomResourceName=g4.txt&RedirectBack=ShowRandomResource.aspx"));
 		Assert.False(File.Exists(Disk + "_Random_/" + lDay + "/g4.txt"));
 
 		const string lCode = "[%rf(g4)(3):d():o(dd):r():s(120,120):m(30,30):b(1,#888888,#ff8888):ns(#888888,#888888):t(#888888,#ff8888)%]";
-		Assert.Contains(lCode, b.Post(Url("ReferenceResource", "GenerateResourceReference", ""), ("textResourceKeyword", "g4"), ("radioResourceSearchType", "FileName"), ("radioResourceItem", Parent), ("textTopN", "3")));
-		Assert.Contains(lCode.Replace("(3)", "(4)"), b.Post("Admin/PickupReference.aspx?PageMode=Generate&ReferenceCategory=Resource", ("textResourceKeyword", "g4"), ("radioResourceSearchType", "FileName"), ("radioResourceItem", Parent)));
+		Assert.Contains(lCode, Post(b, Url("ReferenceResource", "GenerateResourceReference", ""), ("textResourceKeyword", "g4"), ("radioResourceSearchType", "FileName"), ("radioResourceItem", Parent), ("textTopN", "3")));
+		Assert.Contains(lCode.Replace("(3)", "(4)"), Post(b, "Admin/PickupReference.aspx?PageMode=Generate&ReferenceCategory=Resource", ("textResourceKeyword", "g4"), ("radioResourceSearchType", "FileName"), ("radioResourceItem", Parent)));
 
 		var lMaterial = Path.Combine(Site.Root, "run/test/site/Writable/ClientImages/g4.gif");
 		Directory.CreateDirectory(Path.GetDirectoryName(lMaterial));
 		File.WriteAllBytes(lMaterial, Png);
-		Assert.Equal("success", b.Get("Admin/DeleteMaterial.aspx?MaterialName=g4.gif"));
+		Assert.Equal("success", Get(b, "Admin/DeleteMaterial.aspx?MaterialName=g4.gif"));
 		Assert.False(File.Exists(lMaterial));
 	}
 
@@ -191,13 +196,13 @@ public class ResourceTests
 		File.WriteAllText(Disk + "g5/g5.txt", "g5");
 		var lFull = Path.GetFullPath(Disk + "g5/g5.txt");
 		var lPage = Url("SyncResource", "None", "ResourceItem=" + Uri.EscapeDataString(Parent + "g5/"));
-		Assert.Contains(lFull, b.Get(lPage));
-		string Sync(string pMode, string pItem) => Regex.Match(b.Get(Url("SyncResource", pMode, "ResourceItem=" + Uri.EscapeDataString(pItem))), @"^\w+").Value;
+		Assert.Contains(lFull, Get(b, lPage));
+		string Sync(string pMode, string pItem) => Regex.Match(Get(b, Url("SyncResource", pMode, "ResourceItem=" + Uri.EscapeDataString(pItem))), @"^\w+").Value;
 		Assert.Equal("ok", Sync("ResourceSyncDatabase", lFull));
 		Assert.Equal("dim", Sync("ResourceSyncDatabase", lFull));
-		Assert.Contains(Parent + "g5/g5.txt", b.Get(lPage));
+		Assert.Contains(Parent + "g5/g5.txt", Get(b, lPage));
 		File.Delete(lFull);
 		Assert.Equal("orphan", Sync("DatabaseSyncResource", Parent + "g5/g5.txt"));
-		Assert.DoesNotContain(Parent + "g5/g5.txt", b.Get(lPage));
+		Assert.DoesNotContain(Parent + "g5/g5.txt", Get(b, lPage));
 	}
 }
