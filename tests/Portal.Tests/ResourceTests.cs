@@ -31,8 +31,14 @@ public class ResourceTests
 		return Retry(() => b.Client.PostAsync(pUrl, lContent).Result.Content.ReadAsStringAsync().Result);
 	}
 
-	// Mono's FastCGI host now and then fails a request before the page runs ("Unable to reset abort"): it is sent again once.
-	static string Retry(Func<string> pRequest) { var r = pRequest(); return r.Contains("Unable to reset abort") ? pRequest() : r; }
+	// Mono's FastCGI host now and then fails a request before the page runs, mostly while the page's markup is first compiled
+	// ("Unable to reset abort", or a cut response): it is sent again, a second later.
+	static string Retry(Func<string> pRequest)
+	{
+		for (var i = 0; i < 3; i++, Thread.Sleep(1000))
+			try { var r = pRequest(); if (!r.Contains("Unable to reset abort")) return r; } catch (AggregateException) { }
+		return pRequest();
+	}
 
 	static string Get(Browser b, string pUrl) => Retry(() => b.Get(pUrl));
 
