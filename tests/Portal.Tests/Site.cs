@@ -134,16 +134,26 @@ public sealed class Browser
 
 	public void SetupCookie(string pName, string pValue) => Cookies.Add(new Uri(Site.BaseUrl + "Setup/"), new Cookie(pName, Uri.EscapeDataString(pValue), "/Setup"));
 
-	string Read(HttpResponseMessage pResponse)
+	/// <summary>
+	/// Sends a request again when fastcgi-mono-server4 answered it with its own fault ("Unable to reset
+	/// abort"), which it does now and then on a redirect before the page has run.
+	/// </summary>
+	string Read(Func<HttpResponseMessage> pSend)
 	{
-		LastStatus = pResponse.StatusCode;
-		LastUrl = pResponse.RequestMessage.RequestUri;
-		return pResponse.Content.ReadAsStringAsync().Result;
+		for (var lTry = 1; ; lTry++)
+		{
+			var lResponse = pSend();
+			LastStatus = lResponse.StatusCode;
+			LastUrl = lResponse.RequestMessage.RequestUri;
+			var lBody = lResponse.Content.ReadAsStringAsync().Result;
+			if (lTry == 3 || LastStatus != HttpStatusCode.InternalServerError || !lBody.Contains("Unable to reset abort")) return lBody;
+			Thread.Sleep(1000);
+		}
 	}
 
-	public string Get(string pUrl) => Read(Client.GetAsync(pUrl).Result);
+	public string Get(string pUrl) => Read(() => Client.GetAsync(pUrl).Result);
 
-	public string Post(string pUrl, params (string, string)[] pFields) => Read(Client.PostAsync(pUrl, new FormUrlEncodedContent(pFields.Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2)))).Result);
+	public string Post(string pUrl, params (string, string)[] pFields) => Read(() => Client.PostAsync(pUrl, new FormUrlEncodedContent(pFields.Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2)))).Result);
 }
 
 [CollectionDefinition("site")]
