@@ -621,10 +621,10 @@ namespace Portal.Admin.Knowledge
                 SubMenu parentMenu = null;
                 MainMenu superMenu = null;
                 // The page menu collection and its parent sub menu are taken from the sub menu
-                // whose item matches the requested id.
+                // of a knowledge main menu whose item matches the requested id (community sub menus carry forum ids).
                 foreach (MainMenu superTmp in Menu.MainMenus)
                     foreach (SubMenu tmp in superTmp.SubMenus)
-                        if (tmp.Item == currentPageDir)
+                        if (tmp.Item == currentPageDir && !superTmp.IsAdminMenu && !superTmp.IsCommunityMenu)
                         {
                             superMenu = superTmp;
                             parentMenu = tmp;
