@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using System.Net;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -83,7 +82,7 @@ public class AccountTests
 		// The site's SmtpServer option is 127.0.0.1,25 as installed.
 		using (var lSmtp = Process.Start("/usr/bin/python3", $"-m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox {lMail}"))
 		{
-			for (var i = 0; i < 50 && !Listening(25); i++) Thread.Sleep(100);
+			for (var i = 0; i < 50 && !Site.Listening(25); i++) Thread.Sleep(100);
 			Assert.Contains("c3@example.com", Site.NewBrowser().Post("Login.aspx?PageMode=EmailPasswordSave", ("textName", "reg_c3"), ("textEmailAddress", "c3@example.com")));
 			lSmtp.Kill();
 		}
@@ -95,10 +94,5 @@ public class AccountTests
 		Assert.True(CanSignIn("reg_c3", "Pw_new"));
 		Assert.False(CanSignIn("reg_c3", "Pw_old"));
 		Assert.Contains("旧密码不匹配", Site.NewBrowser().Post("Login.aspx?PageMode=UserPasswordSave", ("textName", "reg_c3"), ("textOldPassword", "Pw_old"), ("textNewPassword", "x"), ("textNewPasswordRetype", "x")));
-	}
-
-	static bool Listening(int pPort)
-	{
-		try { using var c = new TcpClient("127.0.0.1", pPort); return true; } catch (SocketException) { return false; }
 	}
 }

@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -59,8 +58,9 @@ public class PublicSiteTests
 	[Fact]
 	public void B3_Search()
 	{
-		string Find(string pWord) => Site.NewBrowser().Post("Search.aspx?PageMode=Query", ("textKeyword", pWord));
+		string Find(string pWord, string pMode = "Query") => Site.NewBrowser().Post($"Search.aspx?PageMode={pMode}", ("textKeyword", pWord));
 		Assert.Contains($"KnowledgeID={Content.Value.Item}&", Find("Zebras"));
+		Assert.Contains($"KnowledgeID={Content.Value.Item}&", Find("Zebras", "ArticleFAQItemQueryAdvanced"));
 		Assert.DoesNotContain("KnowledgeID=", Find("Okapi"));
 		Assert.DoesNotContain("KnowledgeID=", Find(""));
 	}
@@ -82,7 +82,7 @@ public class PublicSiteTests
 		var lSmtp = Process.Start("/usr/bin/python3", $"-m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox {lMail}");
 		try
 		{
-			for (var i = 0; i < 50 && !Listening(25); i++) Thread.Sleep(100);
+			for (var i = 0; i < 50 && !Site.Listening(25); i++) Thread.Sleep(100);
 			Assert.Contains("顺利完成", Send("friend@example.com"));
 			Assert.Contains("传送失败", Send(""));
 		}
@@ -108,10 +108,15 @@ public class PublicSiteTests
 		var lWrong = Post("Wrong sum", 1);
 		Assert.Contains("CaptchaInvalid", lWrong);
 		Assert.DoesNotContain("Wrong sum", lWrong);
-	}
 
-	static bool Listening(int pPort)
-	{
-		try { using var c = new TcpClient("127.0.0.1", pPort); return true; } catch (SocketException) { return false; }
+		// The administrator ticks it in the comment task list, confirms, and it is gone from the list and the page.
+		var a = Admin();
+		const string Tasks = "Admin/Tools/KnowledgeCommentsTaskList.aspx";
+		var lID = Regex.Match(a.Get(Tasks), @"value='(\d+)'[^<]*</td>(?:(?!</tr>).)*Giraffes agree", RegexOptions.Singleline).Groups[1].Value;
+		Assert.NotEqual("", lID);
+		var lConfirm = a.Post(Tasks + "?PageMode=Top", ("checkDelete", lID), ("hiddenDeleteItems", "Giraffes agree"));
+		a.Post(Tasks + "?PageMode=Delete", ("hiddenDeleteList", Regex.Match(lConfirm, "hiddenDeleteList' value='([^']*)'").Groups[1].Value));
+		Assert.DoesNotContain("Giraffes agree", a.Get(Tasks));
+		Assert.DoesNotContain("Giraffes agree", b.Get(ItemUrl));
 	}
 }

@@ -56,11 +56,11 @@ public class ResourceTests
 
 	static string Item(string pName, string pFolder = Parent, string pDirectory = "File") => In(pDirectory, pFolder) + "&ResourceItem=" + pName;
 
-	/// <summary>A tiny HTTP server on 127.0.0.1 for the addresses the code fetches: /p.png is an image, anything else text.</summary>
-	static string Serve()
+	/// <summary>A tiny HTTP server on 127.0.0.1 for the addresses the code fetches: /p.png is an image, anything else text with the query it was asked.</summary>
+	static string Serve(int pPort = 0)
 	{
 		var lListener = new HttpListener();
-		var lPort = new Random().Next(30000, 40000);
+		var lPort = pPort > 0 ? pPort : new Random().Next(30000, 40000);
 		lListener.Prefixes.Add($"http://127.0.0.1:{lPort}/");
 		lListener.Start();
 		Task.Run(() =>
@@ -69,7 +69,7 @@ public class ResourceTests
 			{
 				var c = lListener.GetContext();
 				var lImage = c.Request.Url.AbsolutePath.EndsWith(".png");
-				var lBody = lImage ? Png : T("not an image");
+				var lBody = lImage ? Png : T("not an image" + c.Request.Url.Query);
 				c.Response.ContentType = lImage ? "image/png" : "text/plain";
 				c.Response.OutputStream.Write(lBody);
 				c.Response.Close();
@@ -98,6 +98,10 @@ public class ResourceTests
 		var lRemote = Post(b, "Admin/Resource/UEditorGetRemoteImage.aspx", ("upfile", lServer + "p.png"));
 		var lSaved = Regex.Match(lRemote, @"url:'(/[^']+\.png)'").Groups[1].Value;
 		Assert.Equal(Png, File.ReadAllBytes(Path.Combine(Site.Root, "run/test/site" + lSaved)));
+
+		// The video search goes to the address web.config names, here a server on this machine.
+		Serve(int.Parse(Site.MovieSearchPort));
+		Assert.Contains("&kw=zebra&", Get(b, "Admin/Resource/UEditorGetMovie.aspx?searchKey=zebra&videoType=5"));
 	}
 
 	[Fact]

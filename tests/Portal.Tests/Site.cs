@@ -11,7 +11,8 @@ namespace Portal.Tests;
 /// </summary>
 public sealed class Site : IDisposable
 {
-	public static readonly string SitePort = Setting("TEST_SITE_PORT", "18080"), FastCgiPort = Setting("TEST_FASTCGI_PORT", "19000"), SqlPort = Setting("TEST_SQL_PORT", "24330");
+	public static readonly string SitePort = Setting("TEST_SITE_PORT", "18080"), FastCgiPort = Setting("TEST_FASTCGI_PORT", "19000"), SqlPort = Setting("TEST_SQL_PORT", "24330"),
+		MovieSearchPort = Setting("TEST_MOVIE_SEARCH_PORT", "18081");
 	public const string SqlLogin = "sa", SqlPassword = "Portal_2024";
 	public const string AdminName = "admin", AdminPassword = "Admin_pass1";
 	public static readonly string Root = FindRoot();
@@ -22,6 +23,9 @@ public sealed class Site : IDisposable
 	public Site()
 	{
 		Start("--fresh", "run/test");
+		// The editor's video search (UEditorGetMovie) goes to a server that a test starts on this machine.
+		var lConfig = Path.Combine(Root, "run/test/site/web.config");
+		File.WriteAllText(lConfig, Regex.Replace(File.ReadAllText(lConfig), "(\"UEditorMovieSearchHost\" value=\")[^\"]*", "${1}http://127.0.0.1:" + MovieSearchPort));
 		var b = NewBrowser();
 		b.Get("");
 		FirstUrl = b.LastUrl;
@@ -114,6 +118,13 @@ public sealed class Site : IDisposable
 			if (lNow <= pRestartsBefore || lNow != lSeen) { lSeen = lNow; continue; }
 			try { if (lClient.GetAsync("Setup/default.aspx").Result.IsSuccessStatusCode) return; } catch (AggregateException) { }
 		}
+	}
+
+	/// <summary>Whether something on this machine accepts connections on the port (the local SMTP server the mail tests start).</summary>
+	public static bool Listening(int pPort)
+	{
+		try { using var c = new System.Net.Sockets.TcpClient("127.0.0.1", pPort); return true; }
+		catch (System.Net.Sockets.SocketException) { return false; }
 	}
 
 	/// <summary>Signs the browser in through the login form.</summary>

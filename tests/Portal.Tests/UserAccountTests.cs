@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using System.Net;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -139,17 +138,11 @@ public class UserAccountTests
 
 		public MailServer()
 		{
-			for (var i = 0; i < 300 && Listening(); i++) Thread.Sleep(100); // another test's server still holds the port
+			for (var i = 0; i < 300 && Site.Listening(25); i++) Thread.Sleep(100); // another test's server still holds the port
 			mProcess = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:25") { RedirectStandardOutput = true });
 			mProcess.OutputDataReceived += (s, e) => { lock (mReceived) mReceived.AppendLine(e.Data); };
 			mProcess.BeginOutputReadLine();
-			for (var i = 0; i < 50 && !Listening(); i++) Thread.Sleep(100);
-		}
-
-		static bool Listening()
-		{
-			try { using var c = new TcpClient("127.0.0.1", 25); return true; }
-			catch (SocketException) { return false; }
+			for (var i = 0; i < 50 && !Site.Listening(25); i++) Thread.Sleep(100);
 		}
 
 		public string WaitFor(string pText)

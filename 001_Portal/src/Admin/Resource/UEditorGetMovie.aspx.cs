@@ -28,7 +28,7 @@ namespace Portal.Admin.Resource
                 string keyWord = HttpContext.Current.Server.HtmlEncode(HttpContext.Current.Request["searchKey"]);
                 string kwType = HttpContext.Current.Server.HtmlEncode(HttpContext.Current.Request["videoType"]);
 
-                Uri openUri = new Uri(string.Format("http://api.tudou.com/v3/gw?method=item.search&appKey=myKey&format=json&kw={0}&pageNo=1&pageSize=20&channelId={1}&inDays=7&media=v&sort=s", keyWord, kwType));
+                Uri openUri = new Uri(string.Format("{2}/v3/gw?method=item.search&appKey=myKey&format=json&kw={0}&pageNo=1&pageSize=20&channelId={1}&inDays=7&media=v&sort=s", keyWord, kwType, System.Configuration.ConfigurationSettings.AppSettings["UEditorMovieSearchHost"]));
                 System.Net.WebClient wc = new System.Net.WebClient();
                 wc.Credentials = System.Net.CredentialCache.DefaultCredentials;
                 byte[] pageData = wc.DownloadData(openUri.ToString());

@@ -21,10 +21,12 @@ namespace Portal.Admin.Tools
             switch (Current.PageMode)
             {
                 case PageModeEnum.PageDeleteSubmit:  //删除评论
+                case PageModeEnum.Delete:  // the confirm form's post (DeleteFromQueryConfirm)
                     //业务逻辑处理
                     BusinessLogicDelete();
                     break;
                 case PageModeEnum.PageDeleteConfirm:  //确认删除
+                case PageModeEnum.Top:  // the list form's post (Query)
                     //业务逻辑处理
                     BusinessLogicConfirm();
                     break;

@@ -28,6 +28,7 @@ namespace Portal.Admin.UserAccount
 					break;
 
 				case PageModeEnum.DeleteConfirm:
+				case PageModeEnum.Top: // the list form's post (Query)
 
 					BusinessLogicConfirm();
 					break;

@@ -45,6 +45,7 @@ namespace Portal.Community.Forum
 					BusinessLogicDelete();
 					break;
 				case PageModeEnum.Confirm :
+				case PageModeEnum.Top : // the list form's post (Query)
 					//2.确认删除(BufDeleteItems.js).
 					BusinessLogicConfirm();
 					break;

@@ -835,6 +835,10 @@ switch (mKnowledgeDirectory)
             // A new search takes the keyword from the posted form and keeps it in the query
             // string, so later paging requests can read it back.
             case PageModeEnum.Query:
+            case PageModeEnum.ArticleFAQItemQueryAdvanced:
+            case PageModeEnum.DiscussionItemQueryAdvanced:
+            case PageModeEnum.FileItemQueryAdvanced:
+            case PageModeEnum.MailingListMessageQueryAdvanced:
                 mKeyword = CommonHelper.ReplaceNullString(httpRequest.Form["textKeyword"]).Trim();
 
 				mKeywordTemp = mKeyword;
