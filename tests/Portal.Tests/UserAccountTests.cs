@@ -61,6 +61,8 @@ public class UserAccountTests
 
 		Delete(b, P + "QueryUserAccount.aspx", "h1member", "h1member");
 		Assert.Contains("用户验证没有通过", SignInAs("h1member"));
+		Delete(b, P + "UserAccountTaskList.aspx", "h1admin", "h1admin");
+		Assert.Contains("用户验证没有通过", SignInAs("h1admin"));
 	}
 
 	[Fact]
@@ -93,8 +95,13 @@ public class UserAccountTests
 		Assert.Contains("value='h2ben' checked", lModify);
 		Assert.DoesNotContain("value='h2ann' checked", lModify);
 
+		AddGroup(b, "H2Spare", "h2ann");
+		var lSpare = Regex.Match(b.Get(P + "UserGroupTaskList.aspx"), @"ModifyUserGroup\.aspx\?[^']*ID=(\d+)[^>]*>H2Spare<").Groups[1].Value;
 		Delete(b, P + "QueryUserGroup.aspx", lID, "H2Crew");
-		Assert.DoesNotContain(">H2Crew</a>", b.Get(P + "UserGroupTaskList.aspx"));
+		Delete(b, P + "UserGroupTaskList.aspx", lSpare, "H2Spare");
+		var lLeft = b.Get(P + "UserGroupTaskList.aspx");
+		Assert.DoesNotContain(">H2Crew</a>", lLeft);
+		Assert.DoesNotContain(">H2Spare</a>", lLeft);
 	}
 
 	[Fact]
