@@ -90,8 +90,7 @@ public class ForumTests
 		Assert.DoesNotContain(title, m.Post($"Community/Forum/QueryTopic.aspx?PageMode=Query&ForumID={forum}", ("checkKeyword", "on"), ("textKeyword", "nothing-like-it"), ("selectKeywordFlag", "1")));
 		// The administrator ticks the topic in the task list, confirms, and it is gone.
 		var a = Admin();
-		var confirm = a.Post($"Community/Forum/TaskList.aspx?PageMode=Top&ForumID={forum}", ("checkDelete", topic.ToString()), ("hiddenDeleteItems", title));
-		a.Post($"Community/Forum/TaskList.aspx?PageMode=Delete&ForumID={forum}", ("hiddenDeleteList", Regex.Match(confirm, "hiddenDeleteList(?:'|&#39;) value=(?:'|&#39;)([^'&]*)").Groups[1].Value));
+		Site.DeleteFromQuery(a, "Community/Forum/TaskList.aspx", topic.ToString(), title, $"&ForumID={forum}");
 		Assert.DoesNotContain(title, TaskList(a, forum));
 	}
 

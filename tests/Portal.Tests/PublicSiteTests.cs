@@ -114,8 +114,7 @@ public class PublicSiteTests
 		const string Tasks = "Admin/Tools/KnowledgeCommentsTaskList.aspx";
 		var lID = Regex.Match(a.Get(Tasks), @"value='(\d+)'[^<]*</td>(?:(?!</tr>).)*Giraffes agree", RegexOptions.Singleline).Groups[1].Value;
 		Assert.NotEqual("", lID);
-		var lConfirm = a.Post(Tasks + "?PageMode=Top", ("checkDelete", lID), ("hiddenDeleteItems", "Giraffes agree"));
-		a.Post(Tasks + "?PageMode=Delete", ("hiddenDeleteList", Regex.Match(lConfirm, "hiddenDeleteList' value='([^']*)'").Groups[1].Value));
+		Site.DeleteFromQuery(a, Tasks, lID, "Giraffes agree");
 		Assert.DoesNotContain("Giraffes agree", a.Get(Tasks));
 		Assert.DoesNotContain("Giraffes agree", b.Get(ItemUrl));
 	}

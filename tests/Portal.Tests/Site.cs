@@ -127,6 +127,13 @@ public sealed class Site : IDisposable
 		catch (System.Net.Sockets.SocketException) { return false; }
 	}
 
+	/// <summary>Ticks an item in a query grid, posts its delete form (PageMode=Top), then confirms (PageMode=Delete).</summary>
+	public static string DeleteFromQuery(Browser b, string pPage, string pItem, string pCaption, string pQuery = "")
+	{
+		var lConfirm = WebUtility.HtmlDecode(b.Post($"{pPage}?PageMode=Top{pQuery}", ("checkDelete", pItem), ("hiddenDeleteItems", pCaption)));
+		return b.Post($"{pPage}?PageMode=Delete{pQuery}", ("hiddenDeleteList", Regex.Match(lConfirm, "hiddenDeleteList' value='([^']*)'").Groups[1].Value));
+	}
+
 	/// <summary>Signs the browser in through the login form.</summary>
 	public static string SignIn(Browser b, string user, string password) => b.Post("Login.aspx?PageMode=LoginAuthentication", ("textLoginName", user), ("textLoginPassword", password));
 }

@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -25,13 +24,6 @@ public class UserAccountTests
 
 	static string AddGroup(Browser b, string pName, params string[] pMembers) =>
 		b.Post(P + "AddUserGroup.aspx?PageMode=PageSaveSubmit", pMembers.Select(m => ("checkGroupMember", m)).Prepend(("textGroupName", pName)).ToArray());
-
-	/// <summary>Ticks an item in a query grid, posts its delete form, then confirms.</summary>
-	static string Delete(Browser b, string pPage, string pItem, string pCaption)
-	{
-		var lConfirm = WebUtility.HtmlDecode(b.Post(pPage + "?PageMode=Top", ("checkDelete", pItem), ("hiddenDeleteItems", pCaption)));
-		return b.Post(pPage + "?PageMode=Delete", ("hiddenDeleteList", Regex.Match(lConfirm, "hiddenDeleteList' value='([^']*)'").Groups[1].Value));
-	}
 
 	static string SignInAs(string pName) => Site.SignIn(Site.NewBrowser(), pName, "pw_" + pName);
 
@@ -59,9 +51,9 @@ public class UserAccountTests
 		Assert.Contains(">h1member</a>", lFound);
 		Assert.DoesNotContain(">h1admin</a>", lFound);
 
-		Delete(b, P + "QueryUserAccount.aspx", "h1member", "h1member");
+		Site.DeleteFromQuery(b, P + "QueryUserAccount.aspx", "h1member", "h1member");
 		Assert.Contains("用户验证没有通过", SignInAs("h1member"));
-		Delete(b, P + "UserAccountTaskList.aspx", "h1admin", "h1admin");
+		Site.DeleteFromQuery(b, P + "UserAccountTaskList.aspx", "h1admin", "h1admin");
 		Assert.Contains("用户验证没有通过", SignInAs("h1admin"));
 	}
 
@@ -97,8 +89,8 @@ public class UserAccountTests
 
 		AddGroup(b, "H2Spare", "h2ann");
 		var lSpare = Regex.Match(b.Get(P + "UserGroupTaskList.aspx"), @"ModifyUserGroup\.aspx\?[^']*ID=(\d+)[^>]*>H2Spare<").Groups[1].Value;
-		Delete(b, P + "QueryUserGroup.aspx", lID, "H2Crew");
-		Delete(b, P + "UserGroupTaskList.aspx", lSpare, "H2Spare");
+		Site.DeleteFromQuery(b, P + "QueryUserGroup.aspx", lID, "H2Crew");
+		Site.DeleteFromQuery(b, P + "UserGroupTaskList.aspx", lSpare, "H2Spare");
 		var lLeft = b.Get(P + "UserGroupTaskList.aspx");
 		Assert.DoesNotContain(">H2Crew</a>", lLeft);
 		Assert.DoesNotContain(">H2Spare</a>", lLeft);
