@@ -204,8 +204,6 @@ namespace PortalComponent
 		EmailPasswordSave,
 		File,
 		FileItemQueryAdvanced,
-		FormModify,
-		FormNew,
 		GenerateResourceReference,
 		GoQueryResourceApprove,
 		InnerUse_Editor_PreView,

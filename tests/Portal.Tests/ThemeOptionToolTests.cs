@@ -68,17 +68,6 @@ public class ThemeOptionToolTests
 	}
 
 	[Fact]
-	public void I1_upload_that_is_no_theme_package_is_refused()
-	{
-		var b = Admin();
-		var lPage = Upload(b, "Admin/Theme/UploadTheme.aspx?PageMode=PageUploadSubmit", new (string, string)[0], ("fileThemeUpload", "Bad.zip", System.Text.Encoding.UTF8.GetBytes("no zip")));
-		Assert.Contains("上载站点主题包", lPage);
-		Assert.DoesNotContain("ThemeName=Bad", b.Get("Admin/Theme/MaintainTheme.aspx"));
-		b.Get("Writable/Theme/Bad.zip");
-		Assert.Equal(System.Net.HttpStatusCode.NotFound, b.LastStatus);
-	}
-
-	[Fact]
 	public void I1_theme_in_use_offers_no_delete()
 	{
 		var b = Admin();

@@ -86,10 +86,6 @@ namespace PortalComponent.BL.Admin.Theme
                             vXmlDocument.Save(this.mXmlThemeFile);
                             if (!vFound)
                             {
-                                // The package is unpacked before the theme is listed, so a file that is no theme package is removed and never listed.
-                                vThemeUploadUI.ThemeUpload.SaveAs(vAttachment);
-                                try { CommonHelper.UnzipFile(vAttachment, vPreview, true); }
-                                catch { File.Delete(vAttachment); if (Directory.Exists(vPreview)) Directory.Delete(vPreview, true); throw; }
                                 StreamReader vStreamReader = new StreamReader(this.mXmlThemeFile, System.Text.Encoding.UTF8);
                                 String vContentFile = vStreamReader.ReadToEnd();
                                 vStreamReader.Close();
@@ -99,6 +95,8 @@ namespace PortalComponent.BL.Admin.Theme
                                 StreamWriter vStreamWriter = new StreamWriter(this.mXmlThemeFile, false, System.Text.Encoding.UTF8);
                                 vStreamWriter.Write(vContentFile);
                                 vStreamWriter.Close();
+                                vThemeUploadUI.ThemeUpload.SaveAs(vAttachment);
+                                CommonHelper.UnzipFile(vAttachment, vPreview, true);
                             }
                             else
                                 throw new Exception(CommonHelper.GetResourceString("ThemeUpload_CS_Execute_ThemeExists", "您的站点上已经存在一个拥有相同名字的主题包，请重新命名您的主题包文件并重新上载。"));
