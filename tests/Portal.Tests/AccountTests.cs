@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Portal.Tests;
 
-/// <summary>Accounts (issue 6): register, sign in and out, forgotten and changed password.</summary>
+/// <summary>Accounts: register, sign in and out, forgotten and changed password.</summary>
 [Collection("site")]
 public class AccountTests
 {

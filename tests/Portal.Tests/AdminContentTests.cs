@@ -83,7 +83,7 @@ public class AdminContentTests
 		Assert.DoesNotContain("E2 item", b.Get($"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyUserInterFace&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}"));
 		// A page that still holds items can't go; an empty one can.
 		AddItem(b, t.Page, "E2 kept");
-		Assert.Contains("delete them first", b.Get($"Admin/Knowledge/ShowKnowledgeTree.aspx?PageMode=Delete&KnowledgeDirectory=SubDirectory&KnowledgeItem={t.Sub}"));
+		Assert.Contains("该子目录下还有页面", b.Get($"Admin/Knowledge/ShowKnowledgeTree.aspx?PageMode=Delete&KnowledgeDirectory=SubDirectory&KnowledgeItem={t.Sub}"));
 		Assert.Contains("E2 sub", Visitor("SiteMap.aspx"));
 	}
 
@@ -110,8 +110,8 @@ public class AdminContentTests
 		var b = Admin();
 		var t = Tree(b, "E3e");
 		var lPage = Post(b, $"Admin/Knowledge/AddKnowledge.aspx?PageMode=Save&KnowledgeDirectory=Knowledge&Parent={t.Page}&FromTree=True", All("textKnowledgeTitle", " "), ("submitSave", "1"));
-		Assert.Contains("title must not be empty", lPage);
-		Assert.Contains("is empty or already taken", b.Post("Admin/Knowledge/AddKnowledge.aspx?PageMode=Save&KnowledgeDirectory=PageDirectory&Parent=" + t.Sub + "&FromTree=True", ("textPageDirectoryName", t.PageName), ("submitSave", "1")));
+		Assert.Contains("标题不能为空", lPage);
+		Assert.Contains("名称为空或已被使用", b.Post("Admin/Knowledge/AddKnowledge.aspx?PageMode=Save&KnowledgeDirectory=PageDirectory&Parent=" + t.Sub + "&FromTree=True", ("textPageDirectoryName", t.PageName), ("submitSave", "1")));
 	}
 
 	/// <summary>Posts a form with one file, as the browser does for the media and document pages; returns the new item's id.</summary>

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Portal.Tests;
 
-/// <summary>Admin resources (uploaded files): jobs G1-G5 of issue 9, driven as the administrator.</summary>
+/// <summary>Admin resources (uploaded files): upload, manage, approve, use in content and synchronise, driven as the administrator.</summary>
 [Collection("site")]
 public class ResourceTests
 {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Portal.Tests;
 
-/// <summary>Admin user accounts and groups (issue 10): accounts, groups, contact cards, group mail and activity.</summary>
+/// <summary>Admin user accounts and groups: accounts, groups, contact cards, group mail and activity.</summary>
 [Collection("site")]
 public class UserAccountTests
 {
