@@ -66,6 +66,11 @@ public class Engine : IDisposable
                  CASE type WHEN 'U' THEN 'BASE TABLE' ELSE 'VIEW' END AS TABLE_TYPE FROM __objects WHERE type IN ('U', 'V');
                CREATE VIEW IF NOT EXISTS INFORMATION_SCHEMA_ROUTINES AS SELECT name AS ROUTINE_NAME, name AS SPECIFIC_NAME, 'dbo' AS ROUTINE_SCHEMA,
                  CASE type WHEN 'P' THEN 'PROCEDURE' ELSE 'FUNCTION' END AS ROUTINE_TYPE FROM __objects WHERE type IN ('P', 'FN');
+               CREATE VIEW IF NOT EXISTS INFORMATION_SCHEMA_COLUMNS AS SELECT o.name AS TABLE_NAME, 'dbo' AS TABLE_SCHEMA, c.name COLLATE NOCASE AS COLUMN_NAME,
+                 c.cid + 1 AS ORDINAL_POSITION, rtrim(substr(c.type, 1, instr(c.type || '(', '(') - 1)) AS DATA_TYPE,
+                 CASE WHEN c.type LIKE '%char(%' THEN CAST(substr(c.type, instr(c.type, '(') + 1) AS int) WHEN c.type LIKE '%char' THEN -1
+                   WHEN c.type = 'ntext' THEN 1073741823 WHEN c.type = 'text' THEN 2147483647 END AS CHARACTER_MAXIMUM_LENGTH
+                 FROM __objects o, pragma_table_info(o.name) c WHERE o.type IN ('U', 'V');
                CREATE TABLE IF NOT EXISTS INFORMATION_SCHEMA_PARAMETERS (SPECIFIC_CATALOG nvarchar(128), SPECIFIC_SCHEMA nvarchar(128),
                  SPECIFIC_NAME nvarchar(128) COLLATE NOCASE, ORDINAL_POSITION int, PARAMETER_MODE nvarchar(10), IS_RESULT nvarchar(10),
                  AS_LOCATOR nvarchar(10), PARAMETER_NAME nvarchar(128) COLLATE NOCASE, DATA_TYPE nvarchar(128), CHARACTER_MAXIMUM_LENGTH int,

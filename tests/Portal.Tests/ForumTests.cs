@@ -29,11 +29,11 @@ public class ForumTests
 	}
 
 	/// <summary>A community with one board, added by the administrator; returns the board's ID from the page the form returns to.</summary>
-	static int AddBoard(Browser pAdmin, string pName)
+	static int AddBoard(Browser pAdmin, string pName, string pModerator = "")
 	{
 		pAdmin.Post("Admin/Community/AddCommunity.aspx?PageMode=AddCommunity&CommunityDirectory=Community&Parent=0&FromTree=False",
 			("textCommunityName", pName), ("textCommunityTitle" + C, pName + " community"), ("checkCommunityPublic", "on"),
-			("textForumName", pName + "f"), ("textForumTitle" + C, pName + " board"), ("checkForumPublic", "on"), ("submitSaveAndReturn", "1"));
+			("textForumName", pName + "f"), ("textForumTitle" + C, pName + " board"), ("checkForumPublic", "on"), ("textForumModerator", pModerator), ("submitSaveAndReturn", "1"));
 		var m = Regex.Match(pAdmin.LastUrl.ToString(), @"ForumID=(\d+)");
 		return m.Success ? int.Parse(m.Groups[1].Value) : 0;
 	}
@@ -66,6 +66,13 @@ public class ForumTests
 		Assert.NotEqual("", community);
 		a.Get($"Admin/Community/ShowCommunityTree.aspx?PageMode=Administer_Delete&CommunityDirectory=Community&CommunityItem={community}");
 		Assert.DoesNotContain(name + " community", a.Post("Admin/Community/RetrieveCommunityTree.aspx", ("dir", "")));
+	}
+
+	[Fact]
+	public void F1_Boards_BannerHelpShows()
+	{
+		var page = Admin().Get("Admin/Community/AddCommunity.aspx?CommunityDirectory=Community&Parent=0&FromTree=False");
+		Assert.Matches(@"divBanner\w+MapDescription' style='display:none;'><span class='Code'>[^<]*&lt;area", page);
 	}
 
 	[Fact]
@@ -180,6 +187,27 @@ public class ForumTests
 		a.Post($"Community/Forum/MoveTopic.aspx?PageMode=DataMove&TopicID={topic}&ForumID={from}", ("hiddenForumCount", Regex.Match(form, @"hiddenForumCount' value='(\d+)'").Groups[1].Value), ("checkForum" + index, "on"), ("hiddenForumID" + index, to.ToString()));
 		Assert.Contains(title, TaskList(a, to));
 		Assert.DoesNotContain(title, TaskList(a, from));
+	}
+
+	[Fact]
+	public void D6_Move_NoBoardTickedKeepsTopic()
+	{
+		var a = Admin();
+		var from = AddBoard(a, Unique("fk"));
+		var title = Unique("Staying");
+		var topic = NewTopic(Member(Unique("mk")), from, title);
+		var form = a.Get($"Community/Forum/MoveTopic.aspx?TopicID={topic}&ForumID={from}");
+		a.Post($"Community/Forum/MoveTopic.aspx?PageMode=DataMove&TopicID={topic}&ForumID={from}", ("hiddenForumCount", Regex.Match(form, @"hiddenForumCount' value='(\d+)'").Groups[1].Value));
+		Assert.Contains(title, TaskList(a, from));
+	}
+
+	[Fact]
+	public void D6_TaskList_ShowsModerators()
+	{
+		var name = Unique("mb");
+		Member(name);
+		var forum = AddBoard(Admin(), Unique("fv"), name);
+		Assert.Matches("Moderator.*ShowUserProfile\\.aspx[^']*Name=" + name, TaskList(Site.NewBrowser(), forum));
 	}
 
 	[Fact]

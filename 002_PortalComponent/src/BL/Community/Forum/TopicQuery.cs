@@ -145,7 +145,7 @@ namespace PortalComponent.BL.Community.Forum
 			RenderUiBookmarkOnUrl = true;
 			CustomizedButtons = lRightButtonCustomizedAttributes;
 
-			return base.Render();
+			return ModeratorList() + base.Render();
 		}
 			
 		#endregion
