@@ -315,6 +315,7 @@ namespace Portal.Admin.Resource
             {
                     #region 业务逻辑层输出区
 
+                case PageModeEnum.Query:
                 case PageModeEnum.BusinessLogicQuery:
                     BusinessLogicQuery();
                     break;

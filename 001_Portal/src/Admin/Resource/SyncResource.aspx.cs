@@ -39,12 +39,12 @@ namespace Portal.Admin.Resource
 				case PortalComponent.PageModeEnum.ResourceSyncDatabase:
 
 					BusinessLogicResourceSyncDatabase();
-					break;
+					return;
 
 				case PortalComponent.PageModeEnum.DatabaseSyncResource:
 					
 					BusinessLogicDatabaseSyncResource();
-					break;
+					return;
 
 
 				case PortalComponent.PageModeEnum.None:

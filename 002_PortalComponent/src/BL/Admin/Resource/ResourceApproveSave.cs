@@ -132,7 +132,7 @@ namespace PortalComponent.BL.Admin.Resource {
 				DirectoryInfo dInfoCurrent = fInfo.Directory;
 				DirectoryInfo dInfoTarget = new DirectoryInfo(HttpContext.Current.Server.MapPath(oResource.MoveTarget));
 
-				if (!string.Equals(dInfoTarget.FullName.TrimEnd(Path.DirectorySeparatorChar), dInfoCurrent.FullName.TrimEnd(Path.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase)) {
+				if (oResource.MoveTarget.Trim().Length > 0 && !string.Equals(dInfoTarget.FullName.TrimEnd(Path.DirectorySeparatorChar), dInfoCurrent.FullName.TrimEnd(Path.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase)) {
 					string sourceRefResourceLogicalPath = mName;
 					string sourcePhysicalFilePath = HttpContext.Current.Server.MapPath(mName);
 

@@ -92,6 +92,8 @@ namespace PortalComponent.BL.Admin.Resource
                                 CommonHelper.DirectoryCopy(folderOld, folderPath);
                                 // Delete original directory
                                 Directory.Delete(folderOld, true);
+                                //移动数据库中的目录相关记录
+                                BLHelper.ResourcesFolderMove(UserName, string.Format("{0}/", CommonHelper.PathTrim(mParentPath + mResourceItem, "/")), string.Format("{0}/", CommonHelper.PathTrim(uiFolder.Name, "/")));
                             }
 
                             DirectoryInfo di = new DirectoryInfo(folderPath);
