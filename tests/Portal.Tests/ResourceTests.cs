@@ -48,8 +48,8 @@ public class ResourceTests
 
 	static string Url(string pPage, string pMode, string pQuery) => $"Admin/Resource/{pPage}.aspx?PageMode={pMode}&{pQuery}";
 
-	static string AddFile(Browser b, string pName, string pTitle, string pTag) =>
-		Send(b, Url("AddResource", "Save", In("File")),
+	static string AddFile(Browser b, string pName, string pTitle, string pTag, string pFolder = Parent) =>
+		Send(b, Url("AddResource", "Save", In("File", pFolder)),
 			("fileResource", pName, T("content of " + pName)), ("textTitle", null, T(pTitle)), ("textTag", null, T(pTag)), ("submitSaveAndReturn", null, T("1")));
 
 	static string In(string pDirectory, string pFolder = Parent) => $"ResourceDirectory={pDirectory}&ParentPath={Uri.EscapeDataString(pFolder)}";
@@ -139,9 +139,10 @@ public class ResourceTests
 		Directory.CreateDirectory(Disk + "g2taken");
 		Assert.Contains("Folder Exists", Send(b, Url("ModifyResource", "Modify", Item("g2dir", Parent, "Folder")), ("textName", null, T("g2taken")), ("submitModifyAndReturn", null, T("1"))));
 
-		// Search by file name and by tag finds it with its new name.
-		Assert.Contains("g2b.txt", Post(b, Url("SearchResource", "BusinessLogicQuery", ""), ("textResourceKeyword", "g2b"), ("radioResourceSearchType", "FileName"), ("hiddenSearchDirectory", Parent), ("checkIncludeSubdirectory", "on")));
-		Assert.Contains("g2b.txt", Post(b, Url("SearchResource", "BusinessLogicQuery", ""), ("textResourceKeyword", "g2tag"), ("radioResourceSearchType", "Tag"), ("hiddenSearchDirectory", Parent), ("checkIncludeSubdirectory", "on")));
+		// Search by file name and by tag, through the search page's own form, finds it with its new name.
+		var lSearch = "Admin/Resource/" + Regex.Match(Get(b, "Admin/Resource/SearchResource.aspx"), "action='(SearchResource.aspx[^'#]*)").Groups[1].Value;
+		Assert.Contains("g2b.txt", Send(b, lSearch, ("textResourceKeyword", null, T("g2b")), ("radioResourceSearchType", null, T("FileName")), ("hiddenSearchDirectory", null, T(Parent)), ("checkIncludeSubdirectory", null, T("on"))));
+		Assert.Contains("g2b.txt", Send(b, lSearch, ("textResourceKeyword", null, T("g2tag")), ("radioResourceSearchType", null, T("Tag")), ("hiddenSearchDirectory", null, T(Parent)), ("checkIncludeSubdirectory", null, T("on"))));
 
 		// Move the file into the folder, the folder into another, then copy the file back: the rows follow.
 		Post(b, Url("MoveResource", "Move", Item("g2b.txt")), ("radioResourceItem", Parent + "g2dir/"));
@@ -163,6 +164,17 @@ public class ResourceTests
 	}
 
 	[Fact]
+	public void G2_RenameFolder()
+	{
+		var b = Admin();
+		Send(b, Url("AddResource", "Save", In("Folder")), ("textName", null, T("g2r")), ("submitSaveAndReturn", null, T("1")));
+		AddFile(b, "g2r.txt", "G2r title", "", Parent + "g2r/");
+		Send(b, Url("ModifyResource", "Modify", Item("g2r", Parent, "Folder")), ("textName", null, T("g2s")), ("submitModifyAndReturn", null, T("1")));
+		// The file's row follows it into the renamed folder.
+		Assert.Contains("G2r title", Get(b, Url("ModifyResource", "File", Item("g2r.txt", Parent + "g2s/"))));
+	}
+
+	[Fact]
 	public void G3_Approve()
 	{
 		var b = Admin();
@@ -170,7 +182,9 @@ public class ResourceTests
 		var lName = "Name=" + Uri.EscapeDataString(Parent + "g3.txt");
 		Assert.Contains("G3 title", Get(b, Url("QueryResourceApprove", "GoQueryResourceApprove", "ApproveQueryFlag=0")));
 		Assert.Contains("G3 title", Get(b, Url("ApproveResource", "View", lName)));
-		Post(b, Url("ApproveResource", "Save", lName), ("checkApproved", "on"), ("textApproveMessage", "fine g3"), ("textScore", "4"), ("radioResourceItem", Parent));
+		// No move target chosen: the file and its row stay where they are.
+		Post(b, Url("ApproveResource", "Save", lName), ("checkApproved", "on"), ("textApproveMessage", "fine g3"), ("textScore", "4"));
+		Assert.True(File.Exists(Disk + "g3.txt"));
 		Assert.DoesNotContain("G3 title", Get(b, Url("QueryResourceApprove", "GoQueryResourceApprove", "ApproveQueryFlag=0")));
 		Assert.Contains("G3 title", Get(b, Url("QueryResourceApprove", "GoQueryResourceApprove", "ApproveQueryFlag=2")));
 		Assert.Contains("fine g3", Get(b, Url("ApproveResource", "View", lName)));
@@ -207,7 +221,8 @@ public class ResourceTests
 		var lFull = Path.GetFullPath(Disk + "g5/g5.txt");
 		var lPage = Url("SyncResource", "None", "ResourceItem=" + Uri.EscapeDataString(Parent + "g5/"));
 		Assert.Contains(lFull, Get(b, lPage));
-		string Sync(string pMode, string pItem) => Regex.Match(Get(b, Url("SyncResource", pMode, "ResourceItem=" + Uri.EscapeDataString(pItem))), @"^\w+").Value;
+		// The page's script reads the answer word alone.
+		string Sync(string pMode, string pItem) => Get(b, Url("SyncResource", pMode, "ResourceItem=" + Uri.EscapeDataString(pItem)));
 		Assert.Equal("ok", Sync("ResourceSyncDatabase", lFull));
 		Assert.Equal("dim", Sync("ResourceSyncDatabase", lFull));
 		Assert.Contains(Parent + "g5/g5.txt", Get(b, lPage));
