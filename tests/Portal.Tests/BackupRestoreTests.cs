@@ -38,10 +38,12 @@ public class BackupRestoreTests
 		return b.Get(Dir + WebUtility.HtmlDecode(lLink.Groups[1].Value));
 	}
 
-	/// <summary>Backs up into a new instance; returns the instance's value on the forms.</summary>
-	static string Backup(Browser b)
+	/// <summary>Backs up into a new instance (the form reloaded until its value begins with pBegins); returns the instance's value on the forms.</summary>
+	static string Backup(Browser b, string pBegins = "")
 	{
-		var lInstance = WebUtility.HtmlDecode(Regex.Match(b.Get(Dir + "BackupData.aspx"), "value='([^']*)' checked").Groups[1].Value);
+		string lInstance;
+		do lInstance = WebUtility.HtmlDecode(Regex.Match(b.Get(Dir + "BackupData.aspx"), "value='([^']*)' checked").Groups[1].Value);
+		while (!lInstance.StartsWith(pBegins));
 		Confirm(b, "BackupData.aspx", "BackupData.aspx?PageMode=BusinessLogicConfirm", ("radioBackupInstance", lInstance));
 		return lInstance;
 	}
@@ -51,10 +53,12 @@ public class BackupRestoreTests
 	{
 		var b = Admin();
 		var lInstance = Backup(b);
+		Assert.Equal("/" + Dir + "BackupData.aspx", b.LastUrl.AbsolutePath);
 		var lPage = b.Get(Dir + "BackupData.aspx");
 		Assert.Contains($"value='{WebUtility.HtmlEncode(lInstance)}' />", lPage);
 		var lDelete = Regex.Match(lPage, $"value='{Regex.Escape(WebUtility.HtmlEncode(lInstance))}' />.*?href='([^']*)'", RegexOptions.Singleline).Groups[1].Value;
 		Confirm(b, "BackupData.aspx", WebUtility.HtmlDecode(lDelete));
+		Assert.Equal("/" + Dir + "BackupData.aspx", b.LastUrl.AbsolutePath);
 		Assert.DoesNotContain(WebUtility.HtmlEncode(lInstance), b.Get(Dir + "BackupData.aspx"));
 	}
 
@@ -68,6 +72,16 @@ public class BackupRestoreTests
 		Confirm(b, "RestoreData.aspx", "RestoreData.aspx?PageMode=Confirm", ("radioBackupInstance", lInstance));
 		Assert.True(SignsIn(Site.AdminPassword));
 		Assert.False(SignsIn(Other));
+	}
+
+	[Fact]
+	public void RestoreOfBackupWhoseInstanceBeginsWithSlash()
+	{
+		var b = Admin();
+		var lInstance = Backup(b, "/");
+		Confirm(b, "RestoreData.aspx", "RestoreData.aspx?PageMode=Confirm", ("radioBackupInstance", lInstance));
+		Assert.Equal("/" + Dir + "RestoreData.aspx", b.LastUrl.AbsolutePath);
+		Assert.DoesNotContain("PageMode=Restore", b.LastUrl.Query);
 	}
 
 	[Fact]

@@ -91,6 +91,32 @@ public class ThemeOptionToolTests
 	}
 
 	[Fact]
+	public void I1_theme_zipped_zip_deleted_and_theme_deleted()
+	{
+		var b = Admin();
+		AddTheme(b, "Packed");
+		b.Get("Admin/Theme/MaintainTheme.aspx?PageMode=ThemeZip&ThemeName=Packed");
+		b.Get("Writable/Theme/Packed.zip");
+		Assert.Equal(System.Net.HttpStatusCode.OK, b.LastStatus);
+		b.Get("Admin/Theme/MaintainTheme.aspx?PageMode=ThemeZipDelete&ThemeName=Packed");
+		b.Get("Writable/Theme/Packed.zip");
+		Assert.Equal(System.Net.HttpStatusCode.NotFound, b.LastStatus);
+		b.Get("Admin/Theme/MaintainTheme.aspx?PageMode=ThemeDelete&ThemeName=Packed");
+		Assert.False(Directory.Exists(Path.Combine(Site.Root, "run/test/site/Writable/Theme/Packed")));
+	}
+
+	[Fact]
+	public void I1_theme_list_saved_from_its_first_page_keeps_the_themes_of_other_pages()
+	{
+		var b = Admin();
+		AddTheme(b, "Kept");
+		Upload(b, "Admin/Theme/MaintainTheme.aspx?PageMode=ThemeSave", new[] { ("textNameDefault", "Default"), ("textDescriptionDefault", "Default"), ("submitSave", "1") });
+		var lPage = b.Get("Admin/Theme/MaintainTheme.aspx");
+		Assert.Contains("<b>界面主题 - Kept</b>", lPage);
+		Assert.Matches("name='textDescriptionKept'[^>]*>Kept<", lPage);
+	}
+
+	[Fact]
 	public void I2_design_elements_show_in_the_page_frame()
 	{
 		var b = Admin();

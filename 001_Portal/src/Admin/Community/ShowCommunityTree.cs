@@ -150,7 +150,9 @@ namespace Portal.Admin.Community
 					return false;
 			}
 			Uri absoluteUri;
-			if(Uri.TryCreate(value, UriKind.Absolute, out absoluteUri))
+			// A value that begins with "/" is a path on this site (Mono reads it as an absolute file: URI),
+			// so it is checked as a relative one below.
+			if(!value.StartsWith("/") && Uri.TryCreate(value, UriKind.Absolute, out absoluteUri))
 			{
 				string baseUrl = this.BaseUrl == null ? "" : this.BaseUrl.Trim();
 				// An empty BaseUrl rejects every absolute URL.

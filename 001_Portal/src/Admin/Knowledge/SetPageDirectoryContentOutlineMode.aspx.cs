@@ -112,7 +112,9 @@ namespace Portal.Admin.Knowledge
             Uri mUri;
             // An absolute URL is accepted only over http or https, and only for this request's
             // host or BaseUrl's host.
-            if (Uri.TryCreate(mUrl, UriKind.Absolute, out mUri))
+            // A value that begins with "/" is a path on this site (Mono reads it as an absolute file: URI),
+            // so it is checked as a relative one below.
+            if (!mUrl.StartsWith("/") && Uri.TryCreate(mUrl, UriKind.Absolute, out mUri))
             {
                 Uri mBaseUri;
                 // Authority includes the port, so the same host on another port does not match.

@@ -241,7 +241,9 @@ namespace Portal.Admin.Knowledge
             if (mUrl.IndexOfAny(new char[] { '\t', '\r', '\n' }) >= 0)
                 return pDefaultUrl;
             Uri mUri;
-            if (Uri.TryCreate(mUrl, UriKind.Absolute, out mUri))
+            // A value that begins with "/" is a path on this site (Mono reads it as an absolute file: URI),
+            // so it is checked as a relative one below.
+            if (!mUrl.StartsWith("/") && Uri.TryCreate(mUrl, UriKind.Absolute, out mUri))
             {
                 Uri mBaseUri;
                 bool mSameHost = String.Equals(mUri.Authority, Request.Url.Authority, StringComparison.OrdinalIgnoreCase)

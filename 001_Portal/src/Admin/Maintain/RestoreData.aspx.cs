@@ -43,10 +43,10 @@ namespace Portal.Admin.Maintain
             try
             {
                 String mBackupInstance = GetQueryString("BackupInstance");
-                if (!IsInsideFolder(BackupPhysicalPath, mBackupInstance))
-                    throw new ArgumentException("Invalid backup instance.", "BackupInstance");
                 String mRedirectBack = GetQueryString("RedirectBack");
                 BL.Admin.Maintain.DataRestore mDataRestore = new BL.Admin.Maintain.DataRestore(UserName, WritablePhysicalPath, BackupPhysicalPath, mBackupInstance);
+                if (!IsInsideFolder(BackupPhysicalPath, mDataRestore.BackupFolder))
+                    throw new ArgumentException("Invalid backup instance.", "BackupInstance");
                 mDataRestore.Execute();
                 Response.Redirect(mRedirectBack, true);
             }

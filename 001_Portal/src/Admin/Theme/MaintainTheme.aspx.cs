@@ -475,8 +475,8 @@ namespace Portal.Admin.Theme {
 
 		#region IsInsideFolder ( String baseFolder, String path )
 		private static bool IsInsideFolder ( String baseFolder, String path ) {
-			String	fullBase	= System.IO.Path.GetFullPath( baseFolder ).TrimEnd( '\\' ) + "\\";
-			String	fullPath	= System.IO.Path.GetFullPath( path ).TrimEnd( '\\' );
+			String	fullBase	= System.IO.Path.GetFullPath( baseFolder ).Replace( '\\', '/' ).TrimEnd( '/' ) + "/";
+			String	fullPath	= System.IO.Path.GetFullPath( path ).Replace( '\\', '/' ).TrimEnd( '/' );
 			return fullPath.StartsWith( fullBase, StringComparison.OrdinalIgnoreCase );
 		}
 		#endregion

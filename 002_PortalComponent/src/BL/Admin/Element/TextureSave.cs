@@ -34,6 +34,7 @@ namespace PortalComponent.BL.Admin.Element
             try
             {
                 TextureUI vTextureUI = new TextureUI();
+                if (mGrid.Trim() == "") mGrid = "PageTexture";
                 vTextureUI.Grid = mGrid;
                 vTextureUI.ClientImagesLogicalPath = mClientImagesLogicalPath;
                 vTextureUI.BuildStoredProcedureParameterValues();
@@ -47,11 +48,6 @@ namespace PortalComponent.BL.Admin.Element
                     foreach (string vExtensionFile in Enum.GetNames(typeof(ClientImagesFormatEnum)))
                     {
                         string vPhysicalFile = "";
-
-                        // This sits inside the extension loop but is applied on its first pass, so
-                        // the default is already in place by the time the option key is built
-                        // below.
-                        if (mGrid.Trim() == "") mGrid = "PageTexture";
 
                         // A Grid value that matches no name here leaves vPhysicalFile empty.
                         // File.Exists is false for an empty path, so nothing is deleted, but the
@@ -122,7 +118,7 @@ namespace PortalComponent.BL.Admin.Element
 
                 // The option key is the area name with "Css" added. For example, Grid
                 // "BannerTexture" is stored as "BannerTextureCss", and an empty Grid becomes
-                // "PageTextureCss" only when a file was uploaded.
+                // "PageTextureCss".
                 CommonHelper.SetOption(string.Format("{0}Css", mGrid), vTextureUI.Css);
                 CommonHelper.RefreshOptions();
                 // The stylesheet is rebuilt after RefreshOptions so that it is generated from the

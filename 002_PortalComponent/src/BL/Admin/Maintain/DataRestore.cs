@@ -35,6 +35,8 @@ namespace PortalComponent.BL.Admin.Maintain
             get { return mBackupInstance; }
             set { mBackupInstance = value; }
         }
+        // The backup's folder name under BackupPhysicalPath, as Execute reads it from BackupInstance.
+        public string BackupFolder { get { return PortalFuscator.PortalFuscator.UnFuscate(mBackupInstance); } }
         #endregion
 
         #region Constructor

@@ -550,9 +550,10 @@ namespace PortalComponent.UI.Admin.Theme
 
                     // The form keys are read with a "text" prefix, while Render names the controls
                     // "Name{0}" and "Description{0}". Both sides must change together, and the key
-                    // uses the old name from the XML, not the edited one.
-                    String nameVal = CommonHelper.ReplaceNullString(Request.Form[String.Format("textName{0}", nameOldVal)]).Trim();
-                    String descriptionVal = CommonHelper.ReplaceNullString(Request.Form[String.Format("textDescription{0}", nameOldVal)]).Trim();
+                    // uses the old name from the XML, not the edited one. A theme whose fields
+                    // were not posted keeps its name and description from the XML.
+                    String nameVal = CommonHelper.ReplaceNullString(Request.Form[String.Format("textName{0}", nameOldVal)] ?? nameOldVal).Trim();
+                    String descriptionVal = CommonHelper.ReplaceNullString(Request.Form[String.Format("textDescription{0}", nameOldVal)] ?? XmlNodeXX.Attributes["description"].Value).Trim();
                     // Posted files are matched to themes by position, not by name: the n-th file
                     // input belongs to the n-th theme in the XML. This holds only while Render
                     // writes exactly one file input per theme, in XML order, before any other file
