@@ -106,14 +106,14 @@ public class ThemeOptionToolTests
 	}
 
 	[Fact]
-	public void I1_theme_list_saved_from_its_first_page_keeps_the_themes_of_other_pages()
+	public void I1_theme_list_saved_from_one_page_keeps_the_themes_of_other_pages()
 	{
 		var b = Admin();
 		AddTheme(b, "Kept");
-		Upload(b, "Admin/Theme/MaintainTheme.aspx?PageMode=ThemeSave", new[] { ("textNameDefault", "Default"), ("textDescriptionDefault", "Default"), ("submitSave", "1") });
+		Upload(b, "Admin/Theme/MaintainTheme.aspx?PageMode=ThemeSave", new[] { ("textNameKept", "Kept"), ("textDescriptionKept", "Kept here"), ("submitSave", "1") });
 		var lPage = b.Get("Admin/Theme/MaintainTheme.aspx");
-		Assert.Contains("<b>界面主题 - Kept</b>", lPage);
-		Assert.Matches("name='textDescriptionKept'[^>]*>Kept<", lPage);
+		Assert.Matches("name='textDescriptionKept'[^>]*>Kept here<", lPage);
+		Assert.Contains("<b>界面主题 - Default</b>", lPage);
 	}
 
 	[Fact]
