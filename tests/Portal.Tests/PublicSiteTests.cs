@@ -50,6 +50,8 @@ public class PublicSiteTests
 		Assert.DoesNotContain(Body, b.Get($"GetKnowledge.aspx?Culture=zh-CN&ActivePageMenuName={lPage}&Tag=[notag]"));
 		Assert.Contains(Body, b.Get(ItemUrl + "?PrintFriendly=true"));
 		Assert.Contains("&lt;b&gt;stripe&lt;/b&gt;", b.Get($"GetKnowledgeHtml.aspx?PageDirectoryName={lPage}&KnowledgeID={lItem}"));
+		// The home page's main menu shows its entries' captions.
+		Assert.Matches($"id='aMainMenum{lPage.Substring(1)}'[^>]*>Public main</a>", b.Get(""));
 	}
 
 	[Fact]

@@ -169,6 +169,16 @@ namespace Portal.Setup
 							Boolean result2 = (Boolean)esu2.Execute(ExecuteSQLReturnObjectTypeEnum.Boolean);
 						}
 						
+						// 按系统参数绘制界面图片与样式表（同启用主题）
+						string ClientImagesLogicalPath = String.Format("{0}/Writable/ClientImages/",CommonHelper.PathTrim(CommonHelper.ReplaceNullString(Request.ApplicationPath),"/"));
+						CommonHelper.RefreshOptions();
+						CommonHelper.GenerateRoundCornerImages(ClientImagesLogicalPath);
+						CommonHelper.GenerateEditToolIcons(ClientImagesLogicalPath);
+						CommonHelper.GenerateTopicStatusIcons(ClientImagesLogicalPath);
+						CommonHelper.GenerateSystemElements(ClientImagesLogicalPath);
+						CommonHelper.GenerateShadowImages(ClientImagesLogicalPath);
+						CommonHelper.GenerateClientStyleSheet(ClientImagesLogicalPath);
+						
 						if(!Helper.MigrateFlag())
 						{
 							Log.Append("<div class=\"success\" >\n");
