@@ -1,3 +1,4 @@
+using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -141,6 +142,14 @@ public class AdminContentTests
 		Assert.Contains("E4 media", b.Get($"Admin/Knowledge/ModifyMultiMedia.aspx?KnowledgeItem={lMedia}"));
 		int lDoc = Upload(b, $"Admin/Knowledge/AddOnlineDoc.aspx?PageMode=BusinessLogicSave&Parent={t.Page}", "fileOnlineDocFile", "e4doc.pdf", System.Text.Encoding.ASCII.GetBytes("%PDF-1.4 e4"), All("textKnowledgeTitle", "E4 doc"));
 		Assert.Contains("E4 doc", b.Get($"Admin/Knowledge/ModifyOnlineDoc.aspx?KnowledgeItem={lDoc}"));
+		// The page points at the saved files at the site's own address, port included.
+		var lPublic = PublicPage(t.PageName);
+		foreach (var (lFile, lBody) in new[] { ("e4clip.mp3", "ID3"), ("e4doc.pdf", "%PDF-1.4 e4") })
+		{
+			var lAddress = WebUtility.UrlDecode(Regex.Match(lPublic, $"(?:file|url)=([^'&]*{Regex.Escape(lFile)})").Groups[1].Value);
+			Assert.StartsWith(Site.BaseUrl, lAddress);
+			Assert.StartsWith(lBody, Visitor(lAddress));
+		}
 	}
 
 	[Fact]
@@ -181,5 +190,59 @@ public class AdminContentTests
 		Assert.Contains("E6 page", b.Post("Admin/Knowledge/RetrieveKnowledgePermissionTree.aspx?PageMode=EditPageMode", ("dir", $"PageDirectory:{t.Sub}/")));
 		b.Get($"Admin/Knowledge/SetPageDirectoryContentOutlineMode.aspx?PageDirectoryID={t.Page}&OutlineMode=true&RedirectBack=%2FSiteMap.aspx");
 		Assert.Equal(System.Net.HttpStatusCode.OK, b.LastStatus);
+	}
+
+	[Fact]
+	public void E7_EditBarAddsContentItem()
+	{
+		var b = Admin();
+		var t = Tree(b, "E7");
+		var lPage = b.Get($"GetKnowledge/zh-cn/{t.PageName}.aspx");
+		var lAdd = Regex.Match(lPage, "href='([^']*)'[^>]*>在当前页添加常规内容</a>");
+		Assert.True(lAdd.Success, lPage);
+		var lForm = b.Get(WebUtility.HtmlDecode(lAdd.Groups[1].Value));
+		Assert.Contains("textKnowledgeTitle", lForm);
+		Assert.DoesNotContain("textPageDirectoryName", lForm);
+	}
+
+	[Fact]
+	public void E8_MoveShowsItemPath()
+	{
+		var b = Admin();
+		var t = Tree(b, "E8");
+		int lItem = AddItem(b, t.Page, "E8 item");
+		Assert.Contains("E8 main / E8 sub / E8 page / E8 item", b.Get($"Admin/Knowledge/MoveKnowledge.aspx?PageMode=UI&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}&Parent={t.Page}"));
+	}
+
+	[Fact]
+	public void E9_ApprovalListSortsAndPages()
+	{
+		var b = Admin();
+		var t = Tree(b, "E9");
+		var u = Unique();
+		// "!" sorts before the other titles; more items than a page of the list holds (QueryPageSize 20).
+		AddItem(b, t.Page, "!E9 a " + u);
+		for (var i = 0; i < 20; i++) AddItem(b, t.Page, "E9 more");
+		AddItem(b, t.Page, "!E9 b " + u);
+		string List(string pOrder, int pPage) => b.Get($"Admin/Knowledge/QueryKnowledgeApprove.aspx?PageMode=Paging&ApproveQueryFlag=0&OrderBy=Title&OrderByOrder={pOrder}&CurrentPage={pPage}");
+		var lAscending = List("ASC", 1);
+		Assert.InRange(lAscending.IndexOf("!E9 a " + u), 0, lAscending.IndexOf("!E9 b " + u));
+		var lPages = Regex.Matches(List("DESC", 1), @"CurrentPage=(\d+)").Max(m => int.Parse(m.Groups[1].Value));
+		Assert.True(lPages >= 2);
+		var lDescending = List("DESC", lPages);
+		Assert.InRange(lDescending.IndexOf("!E9 b " + u), 0, lDescending.IndexOf("!E9 a " + u));
+	}
+
+	[Fact]
+	public void E10_ApprovalMailsAuthor()
+	{
+		var b = Admin();
+		var t = Tree(b, "E10");
+		AddItem(b, t.Page, "E10 item");
+		var lContent = Regex.Match(b.Get("Admin/Knowledge/QueryKnowledgeApprove.aspx?PageMode=QueryKnowledgeApprove&ApproveQueryFlag=0"), @"E10 item</a>[\s\S]{0,400}?KnowledgeContentID=(\d+)").Groups[1].Value;
+		using var lMail = new MailServer();
+		b.Post($"Admin/Knowledge/ApproveKnowledge.aspx?PageMode=BusinessLogicSave&KnowledgeContentID={lContent}",
+			("checkApproved", "on"), ("checkNotify", "on"), ("textNotifyEmail", "e10author@example.com"), ("textApproveMessage", "fine e10"), ("hiddenTitle", "E10 item"));
+		Assert.Contains("To: <e10author@example.com>", lMail.WaitFor("fine e10"));
 	}
 }

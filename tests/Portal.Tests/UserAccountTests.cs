@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -128,36 +127,4 @@ public class UserAccountTests
 	public void H3_GroupMailWithoutRecipients() =>
 		Assert.Contains("没有找到收件人", Admin().Post(P + "GroupMail.aspx?PageMode=BusinessLogicSendMail",
 			("textTo", "nobody-h3"), ("textFrom", "admin@example.com"), ("textSubject", "none"), ("textBody", "none")));
-
-	/// <summary>The local SMTP server that the site's SmtpServer option (127.0.0.1,25) points at; keeps what it prints.</summary>
-	sealed class MailServer : IDisposable
-	{
-		readonly Process mProcess;
-		readonly System.Text.StringBuilder mReceived = new();
-
-		public MailServer()
-		{
-			for (var i = 0; i < 300 && Site.Listening(25); i++) Thread.Sleep(100); // another test's server still holds the port
-			mProcess = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:25") { RedirectStandardOutput = true });
-			mProcess.OutputDataReceived += (s, e) => { lock (mReceived) mReceived.AppendLine(e.Data); };
-			mProcess.BeginOutputReadLine();
-			for (var i = 0; i < 50 && !Site.Listening(25); i++) Thread.Sleep(100);
-		}
-
-		public string WaitFor(string pText)
-		{
-			for (var i = 0; i < 50; i++)
-			{
-				lock (mReceived) if (mReceived.ToString().Contains(pText)) return mReceived.ToString();
-				Thread.Sleep(100);
-			}
-			lock (mReceived) return mReceived.ToString();
-		}
-
-		public void Dispose()
-		{
-			mProcess.Kill();
-			mProcess.Dispose();
-		}
-	}
 }

@@ -154,7 +154,8 @@ namespace Portal.Setup
 						se.AppendFormat("N'',");
 						se.AppendFormat("1,");
 						se.AppendFormat("N'',");
-						se.AppendFormat("N'',");
+						// The administrator's e-mail is the site's support address: mail the administrator sends (approval notices) goes out from it.
+						se.AppendFormat("(SELECT CAST(Value AS nvarchar(100)) FROM dbo.[Option] WHERE [Key]=N'SupportEmail'),");
 						se.AppendFormat("N'',");
 						se.AppendFormat("N'',");
 						se.AppendFormat("GetDate(),");

@@ -187,7 +187,7 @@ namespace PortalComponent.BL.Admin.Knowledge
                     int Width=CommonHelper.ReplaceNullInt(pMultiMediaWidth);
                     int Height=CommonHelper.ReplaceNullInt(pMultiMediaHeight);
                     string FlashVars=pFlashVars;
-                    string FlashMediaURL=string.Format("http://{0}{1}",HttpContext.Current.Request.ServerVariables["SERVER_NAME"].ToString(),MultiMediaClientFileLogicalPathWithName);
+                    string FlashMediaURL=string.Format("http://{0}{1}",HttpContext.Current.Request.Url.Authority,MultiMediaClientFileLogicalPathWithName);
                     ResourceTypeEnum FlashMediaType=CommonHelper.ResourceType(Path.GetExtension(MultiMediaClientFileLogicalPathWithName));
                     if(FlashMediaType==ResourceTypeEnum.Picture)
                     {
@@ -241,7 +241,7 @@ namespace PortalComponent.BL.Admin.Knowledge
                     int Width=CommonHelper.ReplaceNullInt(pMultiMediaWidth);
                     int Height=CommonHelper.ReplaceNullInt(pMultiMediaHeight);
                     string FlashVars=pFlashVars;
-                    string FlashMediaURL=string.Format("http://{0}{1}",HttpContext.Current.Request.ServerVariables["SERVER_NAME"].ToString(),OldMultiMediaFileName);
+                    string FlashMediaURL=string.Format("http://{0}{1}",HttpContext.Current.Request.Url.Authority,OldMultiMediaFileName);
                     ResourceTypeEnum FlashMediaType=CommonHelper.ResourceType(Path.GetExtension(OldMultiMediaFileName));
                     if(FlashMediaType==ResourceTypeEnum.Picture)
                     {

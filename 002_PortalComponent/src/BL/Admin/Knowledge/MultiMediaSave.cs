@@ -180,7 +180,7 @@ namespace PortalComponent.BL.Admin.Knowledge
                     int Width=CommonHelper.ReplaceNullInt(pMultiMediaWidth);
                     int Height=CommonHelper.ReplaceNullInt(pMultiMediaHeight);
                     string FlashVars=pFlashVars;
-                    string FlashMediaURL=string.Format("http://{0}{1}",HttpContext.Current.Request.ServerVariables["SERVER_NAME"].ToString(),MultiMediaClientFileLogicalPathWithName);
+                    string FlashMediaURL=string.Format("http://{0}{1}",HttpContext.Current.Request.Url.Authority,MultiMediaClientFileLogicalPathWithName);
                     ResourceTypeEnum FlashMediaType=CommonHelper.ResourceType(Path.GetExtension(MultiMediaClientFileLogicalPathWithName));
                     if(FlashMediaType==ResourceTypeEnum.Picture)
                     {

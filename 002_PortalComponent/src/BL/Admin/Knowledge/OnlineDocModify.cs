@@ -176,7 +176,7 @@ namespace PortalComponent.BL.Admin.Knowledge
                     OnlineDocTags.Append("OnlineDoc--> \n\n");
                     OnlineDocTags.Append(pDescription);
 
-                    string xViewSrc = String.Format("http://{0}{1}", HttpContext.Current.Request.ServerVariables["SERVER_NAME"].ToString(), xFileNameLogical);
+                    string xViewSrc = String.Format("http://{0}{1}", HttpContext.Current.Request.Url.Authority, xFileNameLogical);
                     if (pOnlineDocUrl.Trim().Length > 0) xViewSrc = pOnlineDocUrl;
 
                     OnlineDocTags.Append("<iframe ");
@@ -206,7 +206,7 @@ namespace PortalComponent.BL.Admin.Knowledge
                     OnlineDocTags.Append("OnlineDoc--> \n\n");
                     OnlineDocTags.Append(pDescription);
 
-                    string xViewSrc = String.Format("http://{0}{1}", HttpContext.Current.Request.ServerVariables["SERVER_NAME"].ToString(), xFileName);
+                    string xViewSrc = String.Format("http://{0}{1}", HttpContext.Current.Request.Url.Authority, xFileName);
                     if (pOnlineDocUrl.Trim().Length > 0) xViewSrc = pOnlineDocUrl;
 
                     OnlineDocTags.Append("<iframe ");
