@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -9,15 +8,7 @@ namespace Portal.Tests;
 [Collection("site")]
 public class AccountTests
 {
-	static string Register(Browser b, string pName, string pPassword, string pEmail = "someone@example.com")
-	{
-		var lForm = b.Get("Register.aspx");
-		var q = Regex.Match(lForm, @"(\d) ([-+x]) (\d) = \?");
-		int n1 = int.Parse(q.Groups[1].Value), n2 = int.Parse(q.Groups[3].Value);
-		var lAnswer = q.Groups[2].Value == "+" ? n1 + n2 : q.Groups[2].Value == "-" ? n1 - n2 : n1 * n2;
-		return b.Post("Register.aspx?PageMode=LoginSave", ("textName", pName), ("textPassword", pPassword), ("textPasswordRetype", pPassword), ("textEmail", pEmail), ("textOrganization", "Org"),
-			("hiddenCaptcha", Regex.Match(lForm, "id='hiddenCaptcha' value='([^']*)'").Groups[1].Value), ("textCaptchaAnswer", lAnswer.ToString()), ("textFishHook", ""));
-	}
+	static string Register(Browser b, string pName, string pPassword, string pEmail = "someone@example.com") => Site.Register(b, pName, pPassword, pEmail);
 
 	static bool SignedIn(Browser b) => b.Cookies.GetCookies(new Uri(Site.BaseUrl))["AuthenticationTicket"] != null;
 
@@ -78,15 +69,11 @@ public class AccountTests
 	public void C3_Passwords()
 	{
 		Register(Site.NewBrowser(), "reg_c3", "Pw_old", "c3@example.com");
-		var lMail = Path.Combine(Path.GetTempPath(), "accounts-mail-" + Guid.NewGuid());
-		// The site's SmtpServer option is 127.0.0.1,25 as installed.
-		using (var lSmtp = Process.Start("/usr/bin/python3", $"-m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox {lMail}"))
+		using (var lMail = new Site.MailServer())
 		{
-			for (var i = 0; i < 50 && !Site.Listening(25); i++) Thread.Sleep(100);
 			Assert.Contains("c3@example.com", Site.NewBrowser().Post("Login.aspx?PageMode=EmailPasswordSave", ("textName", "reg_c3"), ("textEmailAddress", "c3@example.com")));
-			lSmtp.Kill();
+			Assert.Contains("Pw_old", lMail.WaitFor("Pw_old"));
 		}
-		Assert.Contains("Pw_old", File.ReadAllText(Directory.GetFiles(Path.Combine(lMail, "new")).Single()));
 		Assert.Contains("邮箱不匹配", Site.NewBrowser().Post("Login.aspx?PageMode=EmailPasswordSave", ("textName", "reg_c3"), ("textEmailAddress", "other@example.com")));
 
 		var lChange = Site.NewBrowser().Post("Login.aspx?PageMode=UserPasswordSave", ("textName", "reg_c3"), ("textOldPassword", "Pw_old"), ("textNewPassword", "Pw_new"), ("textNewPasswordRetype", "Pw_new"));

@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using Xunit;
+using static Portal.Tests.Site;
 
 namespace Portal.Tests;
 
@@ -7,52 +8,12 @@ namespace Portal.Tests;
 [Collection("site")]
 public class AdminContentTests
 {
-	static readonly string[] Cultures = { "zh-cn", "en-us" };
-
-	/// <summary>The same value for a field in every culture the site is installed with.</summary>
-	static (string, string)[] All(string pField, string pValue) => Cultures.Select(c => (pField + c, pValue)).ToArray();
-
-	/// <summary>Form fields given one by one or in groups.</summary>
-	static (string, string)[] Fields(object[] pFields) => pFields.SelectMany(f => f is ValueTuple<string, string> t ? new[] { t } : ((string, string)[])f).ToArray();
-
 	static string Post(Browser b, string pUrl, params object[] pFields) => b.Post(pUrl, Fields(pFields));
-
-	static Browser Admin()
-	{
-		var b = Site.NewBrowser();
-		// The application may still restart once after the install, which drops the sign-in: sign in until it holds.
-		for (var i = 0; i < 5; i++)
-		{
-			Site.SignIn(b, Site.AdminName, Site.AdminPassword);
-			if (b.Get("Admin/Overview.aspx").Contains("系统后台管理")) break;
-			Thread.Sleep(2000);
-		}
-		return b;
-	}
 
 	static string Unique() => Guid.NewGuid().ToString("N").Substring(0, 8);
 
-	/// <summary>Posts an add form ("Save" opens the new entry for editing) and returns the new entry's id.</summary>
-	static int Add(Browser b, string pPage, string pDirectory, int pParent, params object[] pFields)
-	{
-		var lPage = b.Post($"Admin/Knowledge/{pPage}?PageMode=Save&KnowledgeDirectory={pDirectory}&Parent={pParent}&FromTree=True", Fields(pFields).Append(("submitSave", "1")).ToArray());
-		var m = Regex.Match(b.LastUrl.ToString(), @"KnowledgeItem=(\d+)");
-		Assert.True(m.Success, lPage);
-		return int.Parse(m.Groups[1].Value);
-	}
-
-	/// <summary>A main directory holding a sub directory holding a page; returns their ids and the page's name.</summary>
-	static (int Main, int Sub, int Page, string PageName) Tree(Browser b, string pTitle)
-	{
-		var u = Unique();
-		int lMain = Add(b, "AddKnowledge.aspx", "MainDirectory", 0, ("textMainDirectoryName", "m" + u), ("textMainDirectoryOverviewPageDirectoryName", "o" + u), All("textMainDirectoryTitle", pTitle + " main"));
-		int lSub = Add(b, "AddKnowledge.aspx", "SubDirectory", lMain, ("textSubDirectoryName", "s" + u), ("textSubDirectoryOverviewPageDirectoryName", "v" + u), All("textSubDirectoryTitle", pTitle + " sub"));
-		int lPage = Add(b, "AddKnowledge.aspx", "PageDirectory", lSub, ("textPageDirectoryName", "p" + u), ("textPageDirectoryPageSize", "10"), All("textPageDirectoryTitle", pTitle + " page"));
-		return (lMain, lSub, lPage, "p" + u);
-	}
-
 	static int AddItem(Browser b, int pPage, string pTitle) =>
-		Add(b, "AddKnowledge.aspx", "Knowledge", pPage, All("textKnowledgeTitle", pTitle), All("textKnowledgeContent", "<p>Body of " + pTitle + "</p>"));
+		AddKnowledge(b, "AddKnowledge.aspx", "Knowledge", pPage, All("textKnowledgeTitle", pTitle), All("textKnowledgeContent", "<p>Body of " + pTitle + "</p>"));
 
 	static string Visitor(string pUrl) => Site.NewBrowser().Get(pUrl);
 
@@ -62,7 +23,7 @@ public class AdminContentTests
 	[Fact]
 	public void E1_OverviewAndSystemMenu()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		var lOverview = b.Get("Admin/Overview.aspx");
 		Assert.Equal(System.Net.HttpStatusCode.OK, b.LastStatus);
 		Assert.Contains("系统后台管理", lOverview);
@@ -72,7 +33,7 @@ public class AdminContentTests
 	[Fact]
 	public void E2_SiteTree()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		var t = Tree(b, "E2");
 		int lItem = AddItem(b, t.Page, "E2 item");
 		Assert.Contains("jQueryFileTree", b.Get("Admin/Knowledge/ShowKnowledgeTree.aspx?PageMode=UserInterface"));
@@ -90,7 +51,7 @@ public class AdminContentTests
 	[Fact]
 	public void E3_AddAndModify()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		var t = Tree(b, "E3");
 		int lItem = AddItem(b, t.Page, "E3 item");
 		Assert.Contains("E3 main", Visitor("SiteMap.aspx"));
@@ -107,7 +68,7 @@ public class AdminContentTests
 	[Fact]
 	public void E3_EmptyTitleIsRefused()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		var t = Tree(b, "E3e");
 		var lPage = Post(b, $"Admin/Knowledge/AddKnowledge.aspx?PageMode=Save&KnowledgeDirectory=Knowledge&Parent={t.Page}&FromTree=True", All("textKnowledgeTitle", " "), ("submitSave", "1"));
 		Assert.Contains("标题不能为空", lPage);
@@ -117,12 +78,8 @@ public class AdminContentTests
 	/// <summary>Posts a form with one file, as the browser does for the media and document pages; returns the new item's id.</summary>
 	static int Upload(Browser b, string pUrl, string pFileField, string pFileName, byte[] pFile, params object[] pFields)
 	{
-		var lForm = new MultipartFormDataContent();
-		foreach (var f in Fields(pFields).Append(("submitSave", "1"))) lForm.Add(new StringContent(f.Item2), f.Item1);
-		foreach (var c in Cultures) lForm.Add(new ByteArrayContent(pFile), pFileField + c, c + pFileName);
-		var lResponse = b.Client.PostAsync(pUrl, lForm).Result;
-		var lPage = lResponse.Content.ReadAsStringAsync().Result;
-		var m = Regex.Match(lResponse.RequestMessage.RequestUri.ToString(), @"KnowledgeItem=(\d+)");
+		var lPage = b.Upload(pUrl, Fields(pFields).Append(("submitSave", "1")).ToArray(), All(pFileField, pFileName).Select(f => (f.Item1, f.Item1.Substring(pFileField.Length) + f.Item2, pFile)).ToArray());
+		var m = Regex.Match(b.LastUrl.ToString(), @"KnowledgeItem=(\d+)");
 		Assert.True(m.Success, lPage);
 		return int.Parse(m.Groups[1].Value);
 	}
@@ -130,12 +87,12 @@ public class AdminContentTests
 	[Fact]
 	public void E4_OtherContentKinds()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		var t = Tree(b, "E4");
-		int lFree = Add(b, "AddFreeCode.aspx", "Knowledge", t.Page, All("textKnowledgeTitle", "E4 free"), All("textFreeCodeEdit", "<b>free code</b>"));
+		int lFree = AddKnowledge(b, "AddFreeCode.aspx", "Knowledge", t.Page, All("textKnowledgeTitle", "E4 free"), All("textFreeCodeEdit", "<b>free code</b>"));
 		Assert.Contains("free code", b.Get($"Admin/Knowledge/ModifyFreeCode.aspx?PageMode=ModifyUserInterFace&KnowledgeItem={lFree}"));
 		Assert.Contains("free code", PublicPage(t.PageName));
-		int lMap = Add(b, "AddMap.aspx", "Knowledge", t.Page, All("textKnowledgeTitle", "E4 map"), All("textMapReferenceAddress", "Main Street 1"), All("textMapWidth", "400"), All("textMapHeight", "300"));
+		int lMap = AddKnowledge(b, "AddMap.aspx", "Knowledge", t.Page, All("textKnowledgeTitle", "E4 map"), All("textMapReferenceAddress", "Main Street 1"), All("textMapWidth", "400"), All("textMapHeight", "300"));
 		Assert.Contains("Main Street 1", b.Get($"Admin/Knowledge/ModifyMap.aspx?PageMode=ModifyUserInterFace&KnowledgeItem={lMap}"));
 		int lMedia = Upload(b, $"Admin/Knowledge/AddMultiMedia.aspx?PageMode=BusinessLogicSave&Parent={t.Page}", "fileMultiMediaFile", "e4clip.mp3", new byte[] { 73, 68, 51, 3, 0 }, All("textKnowledgeTitle", "E4 media"));
 		Assert.Contains("E4 media", b.Get($"Admin/Knowledge/ModifyMultiMedia.aspx?KnowledgeItem={lMedia}"));
@@ -146,7 +103,7 @@ public class AdminContentTests
 	[Fact]
 	public void E5_Publishing()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		var t = Tree(b, "E5");
 		int lItem = AddItem(b, t.Page, "E5 item");
 		b.Get($"Admin/Knowledge/HideKnowledge.aspx?KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}&FromTree=True");
@@ -157,7 +114,7 @@ public class AdminContentTests
 		Assert.DoesNotContain("E5 sub", Visitor("SiteMap.aspx"));
 		b.Get($"Admin/Knowledge/ShowKnowledge.aspx?KnowledgeDirectory=SubDirectory&KnowledgeItem={t.Sub}&FromTree=True");
 		Assert.Contains("E5 sub", Visitor("SiteMap.aspx"));
-		int lSecond = Add(b, "AddKnowledge.aspx", "PageDirectory", t.Sub, ("textPageDirectoryName", "q" + Unique()), All("textPageDirectoryTitle", "E5 second"));
+		int lSecond = AddKnowledge(b, "AddKnowledge.aspx", "PageDirectory", t.Sub, ("textPageDirectoryName", "q" + Unique()), All("textPageDirectoryTitle", "E5 second"));
 		b.Get($"Admin/Knowledge/OrderKnowledge.aspx?KnowledgeDirectory=PageDirectory&KnowledgeItem={lSecond}&Action=-1&FromTree=True");
 		var lMap = Visitor("SiteMap.aspx");
 		Assert.True(lMap.IndexOf("E5 second") < lMap.IndexOf("E5 page"), "the page moved up comes first");
@@ -174,7 +131,7 @@ public class AdminContentTests
 	[Fact]
 	public void E6_PermissionTreeAndOutlineMode()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		var t = Tree(b, "E6");
 		Assert.Contains("jQueryFileTree", b.Get("Admin/Knowledge/ShowKnowledgePermissionTree.aspx?PageMode=UserInterface"));
 		Assert.Contains("E6 main", b.Post("Admin/Knowledge/RetrieveKnowledgePermissionTree.aspx?PageMode=EditPageMode", ("dir", "MainDirectory:0/")));

@@ -10,13 +10,6 @@ public class BackupRestoreTests
 {
 	const string Dir = "Admin/Maintain/", Other = "Other_pass1", Migrated = "Migrated_pass1";
 
-	static Browser Admin()
-	{
-		var b = Site.NewBrowser();
-		Site.SignIn(b, Site.AdminName, Site.AdminPassword);
-		return b;
-	}
-
 	static bool SignsIn(string pPassword)
 	{
 		var b = Site.NewBrowser();
@@ -49,7 +42,7 @@ public class BackupRestoreTests
 	[Fact]
 	public void J1_BackUp()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		var lInstance = Backup(b);
 		var lPage = b.Get(Dir + "BackupData.aspx");
 		Assert.Contains($"value='{WebUtility.HtmlEncode(lInstance)}' />", lPage);
@@ -61,7 +54,7 @@ public class BackupRestoreTests
 	[Fact]
 	public void J2_Restore()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		var lInstance = Backup(b);
 		ChangePassword(Site.AdminPassword, Other);
 		Assert.True(SignsIn(Other));
@@ -73,7 +66,7 @@ public class BackupRestoreTests
 	[Fact]
 	public void RestoreWithNoBackupChosen()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		Backup(b);
 		Assert.Contains("LightboxMessage.gif", Confirm(b, "RestoreData.aspx", "RestoreData.aspx?PageMode=Confirm"));
 		Assert.Contains("PageMode=Restore", b.LastUrl.Query);
@@ -82,7 +75,7 @@ public class BackupRestoreTests
 	[Fact]
 	public void J3_Migrate()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		ChangePassword(Site.AdminPassword, Migrated);
 		Confirm(b, "MigrateData.aspx", "MigrateData.aspx?PageMode=Confirm");
 		ChangePassword(Migrated, Site.AdminPassword);

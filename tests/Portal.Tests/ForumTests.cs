@@ -12,18 +12,11 @@ public class ForumTests
 
 	static string Unique(string pPrefix) => pPrefix + Interlocked.Increment(ref mCount) + DateTime.Now.Ticks % 100000;
 
-	static Browser Admin()
-	{
-		var b = Site.NewBrowser();
-		Site.SignIn(b, Site.AdminName, Site.AdminPassword);
-		return b;
-	}
-
 	/// <summary>A new member registered through the register form, signed in.</summary>
 	static Browser Member(string pName)
 	{
 		var b = Site.NewBrowser();
-		b.Post("Register.aspx?PageMode=LoginSave", ("textName", pName), ("textPassword", "Pass_word1"), ("textPasswordRetype", "Pass_word1"), ("textEmail", pName + "@example.com"), ("textCaptchaAnswer", "0"));
+		Site.Register(b, pName, "Pass_word1", pName + "@example.com");
 		Site.SignIn(b, pName, "Pass_word1");
 		return b;
 	}
@@ -53,7 +46,7 @@ public class ForumTests
 	[Fact]
 	public void F1_Boards()
 	{
-		var a = Admin();
+		var a = Site.Admin();
 		var name = Unique("fb");
 		var forum = AddBoard(a, name);
 		var menu = $"Community/Forum/TaskList.aspx?ActivePageMenuName={name}fTaskList&ForumID={forum}";
@@ -71,14 +64,14 @@ public class ForumTests
 	[Fact]
 	public void F1_Boards_BannerHelpShows()
 	{
-		var page = Admin().Get("Admin/Community/AddCommunity.aspx?CommunityDirectory=Community&Parent=0&FromTree=False");
+		var page = Site.Admin().Get("Admin/Community/AddCommunity.aspx?CommunityDirectory=Community&Parent=0&FromTree=False");
 		Assert.Matches(@"divBanner\w+MapDescription' style='display:none;'><span class='Code'>[^<]*&lt;area", page);
 	}
 
 	[Fact]
 	public void F1_Boards_NameInUseIsRefused()
 	{
-		var a = Admin();
+		var a = Site.Admin();
 		var name = Unique("fu");
 		Assert.True(AddBoard(a, name) > 0);
 		Assert.Equal(0, AddBoard(a, name));
@@ -87,7 +80,7 @@ public class ForumTests
 	[Fact]
 	public void D1_QueryTopic()
 	{
-		var forum = AddBoard(Admin(), Unique("fq"));
+		var forum = AddBoard(Site.Admin(), Unique("fq"));
 		var m = Member(Unique("mq"));
 		var title = Unique("Needle");
 		var topic = NewTopic(m, forum, title);
@@ -96,7 +89,7 @@ public class ForumTests
 		Assert.Contains(title, found);
 		Assert.DoesNotContain(title, m.Post($"Community/Forum/QueryTopic.aspx?PageMode=Query&ForumID={forum}", ("checkKeyword", "on"), ("textKeyword", "nothing-like-it"), ("selectKeywordFlag", "1")));
 		// The administrator ticks the topic in the task list, confirms, and it is gone.
-		var a = Admin();
+		var a = Site.Admin();
 		Site.DeleteFromQuery(a, "Community/Forum/TaskList.aspx", topic.ToString(), title, $"&ForumID={forum}");
 		Assert.DoesNotContain(title, TaskList(a, forum));
 	}
@@ -104,7 +97,7 @@ public class ForumTests
 	[Fact]
 	public void D2_ShowTopicAndReply()
 	{
-		var forum = AddBoard(Admin(), Unique("fs"));
+		var forum = AddBoard(Site.Admin(), Unique("fs"));
 		var author = Member(Unique("ma"));
 		var topic = NewTopic(author, forum, Unique("Read"), "first words");
 		var other = Member(Unique("mr"));
@@ -116,7 +109,7 @@ public class ForumTests
 	[Fact]
 	public void D3_NewTopic()
 	{
-		var forum = AddBoard(Admin(), Unique("fn"));
+		var forum = AddBoard(Site.Admin(), Unique("fn"));
 		var m = Member(Unique("mn"));
 		var title = Unique("Fresh");
 		Assert.True(NewTopic(m, forum, title) > 0);
@@ -126,7 +119,7 @@ public class ForumTests
 	[Fact]
 	public void D3_NewTopic_EmptyBodyIsRefused()
 	{
-		var forum = AddBoard(Admin(), Unique("fe"));
+		var forum = AddBoard(Site.Admin(), Unique("fe"));
 		var m = Member(Unique("me"));
 		Assert.Equal(0, NewTopic(m, forum, Unique("Empty"), ""));
 	}
@@ -134,7 +127,7 @@ public class ForumTests
 	[Fact]
 	public void D4_ModifyTopicAndFollowUp()
 	{
-		var forum = AddBoard(Admin(), Unique("fm"));
+		var forum = AddBoard(Site.Admin(), Unique("fm"));
 		var m = Member(Unique("mm"));
 		var topic = NewTopic(m, forum, Unique("Old"));
 		m.Post($"Community/Forum/ModifyTopic.aspx?PageMode=DataModify&TopicID={topic}", ("textTitle", "New title"), ("textContent", "new body"));
@@ -148,7 +141,7 @@ public class ForumTests
 	[Fact]
 	public void D4_ModifyTopic_OnlyAuthorOrModerator()
 	{
-		var forum = AddBoard(Admin(), Unique("fo"));
+		var forum = AddBoard(Site.Admin(), Unique("fo"));
 		var topic = NewTopic(Member(Unique("mo")), forum, Unique("Mine"), "untouched");
 		var stranger = Member(Unique("mx"));
 		stranger.Post($"Community/Forum/ModifyTopic.aspx?PageMode=DataModify&TopicID={topic}", ("textTitle", "Hijack"), ("textContent", "hijacked"));
@@ -159,7 +152,7 @@ public class ForumTests
 	[Fact]
 	public void D5_DeleteTopicAndFollowUp()
 	{
-		var forum = AddBoard(Admin(), Unique("fd"));
+		var forum = AddBoard(Site.Admin(), Unique("fd"));
 		var m = Member(Unique("md"));
 		var title = Unique("Gone");
 		var topic = NewTopic(m, forum, title);
@@ -174,7 +167,7 @@ public class ForumTests
 	[Fact]
 	public void D6_MoveAndSetStatus()
 	{
-		var a = Admin();
+		var a = Site.Admin();
 		var from = AddBoard(a, Unique("ff"));
 		var to = AddBoard(a, Unique("ft"));
 		var m = Member(Unique("mv"));
@@ -192,7 +185,7 @@ public class ForumTests
 	[Fact]
 	public void D6_Move_NoBoardTickedKeepsTopic()
 	{
-		var a = Admin();
+		var a = Site.Admin();
 		var from = AddBoard(a, Unique("fk"));
 		var title = Unique("Staying");
 		var topic = NewTopic(Member(Unique("mk")), from, title);
@@ -206,14 +199,14 @@ public class ForumTests
 	{
 		var name = Unique("mb");
 		Member(name);
-		var forum = AddBoard(Admin(), Unique("fv"), name);
+		var forum = AddBoard(Site.Admin(), Unique("fv"), name);
 		Assert.Matches("Moderator.*ShowUserProfile\\.aspx[^']*Name=" + name, TaskList(Site.NewBrowser(), forum));
 	}
 
 	[Fact]
 	public void D6_SetStatus_OnlyModerator()
 	{
-		var forum = AddBoard(Admin(), Unique("fx"));
+		var forum = AddBoard(Site.Admin(), Unique("fx"));
 		var m = Member(Unique("mt"));
 		var topic = NewTopic(m, forum, Unique("Plain"));
 		m.Get($"Community/Forum/SetStatusTopic.aspx?TopicID={topic}&TopicStatus=Elite");

@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -11,27 +10,13 @@ public class PublicSiteTests
 	/// <summary>A page directory (comments shown) holding one item that anyone may comment on, added through the admin pages.</summary>
 	static readonly Lazy<(string Page, int Item)> Content = new(() =>
 	{
-		var b = Admin();
-		var u = Guid.NewGuid().ToString("N").Substring(0, 8);
-		int Add(string pDirectory, int pParent, params (string, string)[] pFields)
-		{
-			b.Post($"Admin/Knowledge/AddKnowledge.aspx?PageMode=Save&KnowledgeDirectory={pDirectory}&Parent={pParent}&FromTree=True", pFields.Append(("submitSave", "1")).ToArray());
-			return int.Parse(Regex.Match(b.LastUrl.ToString(), @"KnowledgeItem=(\d+)").Groups[1].Value);
-		}
-		(string, string)[] All(string pField, string pValue) => new[] { (pField + "zh-cn", pValue), (pField + "en-us", pValue) };
-		int lMain = Add("MainDirectory", 0, All("textMainDirectoryTitle", "Public main").Append(("textMainDirectoryName", "m" + u)).Append(("textMainDirectoryOverviewPageDirectoryName", "o" + u)).ToArray());
-		int lSub = Add("SubDirectory", lMain, All("textSubDirectoryTitle", "Public sub").Append(("textSubDirectoryName", "s" + u)).Append(("textSubDirectoryOverviewPageDirectoryName", "v" + u)).ToArray());
-		int lPage = Add("PageDirectory", lSub, All("textPageDirectoryTitle", "Public page " + u).Append(("textPageDirectoryName", "p" + u)).Append(("checkPageDirectoryShowComments", "on")).ToArray());
-		return ("p" + u, Add("Knowledge", lPage, All("textKnowledgeTitle", "Zebra crossing").Concat(All("textKnowledgeContent", "<p>" + Body + "</p>"))
-			.Concat(All("textKnowledgeTag", "stripes")).Append(("textKnowledgeCommentsPermission", "1")).ToArray()));
+		var b = Site.Admin();
+		var t = Site.Tree(b, Title, ("checkPageDirectoryShowComments", "on"));
+		return (t.PageName, Site.AddKnowledge(b, "AddKnowledge.aspx", "Knowledge", t.Page, Site.All("textKnowledgeTitle", "Zebra crossing"), Site.All("textKnowledgeContent", "<p>" + Body + "</p>"),
+			Site.All("textKnowledgeTag", "stripes"), ("textKnowledgeCommentsPermission", "1")));
 	});
 
-	static Browser Admin()
-	{
-		var b = Site.NewBrowser();
-		Site.SignIn(b, Site.AdminName, Site.AdminPassword);
-		return b;
-	}
+	static readonly string Title = "Public " + Guid.NewGuid().ToString("N").Substring(0, 8);
 
 	string ItemUrl => $"GetKnowledge/zh-CN/{Content.Value.Page}_k{Content.Value.Item}.aspx";
 
@@ -53,7 +38,7 @@ public class PublicSiteTests
 	}
 
 	[Fact]
-	public void B2_SiteMap() => Assert.Contains("Public page " + Content.Value.Page.Substring(1), Site.NewBrowser().Get("SiteMap.aspx"));
+	public void B2_SiteMap() => Assert.Contains(Title + " page", Site.NewBrowser().Get("SiteMap.aspx"));
 
 	[Fact]
 	public void B3_Search()
@@ -76,18 +61,12 @@ public class PublicSiteTests
 	[Fact]
 	public void B5_EmailTo()
 	{
-		var b = Admin();
-		var lMail = Path.Combine(Path.GetTempPath(), "public-mail-" + Guid.NewGuid());
+		var b = Site.Admin();
 		string Send(string pTo) => b.Post("Module/PageBar/EmailTo.aspx?PageMode=SendMail", ("textTo", pTo), ("textFrom", "admin@example.com"), ("textSubject", "Look"), ("textBody", "Okapi page"));
-		var lSmtp = Process.Start("/usr/bin/python3", $"-m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox {lMail}");
-		try
-		{
-			for (var i = 0; i < 50 && !Site.Listening(25); i++) Thread.Sleep(100);
-			Assert.Contains("顺利完成", Send("friend@example.com"));
-			Assert.Contains("传送失败", Send(""));
-		}
-		finally { lSmtp.Kill(); }
-		Assert.Contains("Okapi page", File.ReadAllText(Directory.GetFiles(Path.Combine(lMail, "new")).Single()));
+		using var lMail = new Site.MailServer();
+		Assert.Contains("顺利完成", Send("friend@example.com"));
+		Assert.Contains("传送失败", Send(""));
+		Assert.Contains("Okapi page", lMail.WaitFor("Okapi page"));
 	}
 
 	[Fact]
@@ -97,9 +76,7 @@ public class PublicSiteTests
 		string Post(string pComment, int pOffset)
 		{
 			var lPage = b.Get(ItemUrl);
-			var q = Regex.Match(lPage, @"(\d) ([-+x]) (\d) = \?");
-			int x = int.Parse(q.Groups[1].Value), y = int.Parse(q.Groups[3].Value);
-			var lAnswer = (q.Groups[2].Value == "+" ? x + y : q.Groups[2].Value == "-" ? x - y : x * y) + pOffset;
+			var lAnswer = Site.CaptchaAnswer(lPage) + pOffset;
 			var lAction = Regex.Match(lPage, "id='formCommentsSave' method='post' action='([^']+)'").Groups[1].Value.Replace("&amp;", "&");
 			return b.Post(lAction, ("hiddenCommentsPermission", "1"), ("textCommentsUser", "visitor"), ("textCommentsContent", pComment),
 				("hiddenCaptcha", Regex.Match(lPage, "name='hiddenCaptcha' id='hiddenCaptcha' value='([^']+)'").Groups[1].Value), ("textCaptchaAnswer", lAnswer.ToString()), ("textFishHook", ""));
@@ -110,7 +87,7 @@ public class PublicSiteTests
 		Assert.DoesNotContain("Wrong sum", lWrong);
 
 		// The administrator ticks it in the comment task list, confirms, and it is gone from the list and the page.
-		var a = Admin();
+		var a = Site.Admin();
 		const string Tasks = "Admin/Tools/KnowledgeCommentsTaskList.aspx";
 		var lID = Regex.Match(a.Get(Tasks), @"value='(\d+)'[^<]*</td>(?:(?!</tr>).)*Giraffes agree", RegexOptions.Singleline).Groups[1].Value;
 		Assert.NotEqual("", lID);

@@ -136,6 +136,97 @@ public sealed class Site : IDisposable
 
 	/// <summary>Signs the browser in through the login form.</summary>
 	public static string SignIn(Browser b, string user, string password) => b.Post("Login.aspx?PageMode=LoginAuthentication", ("textLoginName", user), ("textLoginPassword", password));
+
+	/// <summary>A browser signed in as the administrator. The application may still restart once after the install, which drops the sign-in: it signs in until it holds.</summary>
+	public static Browser Admin()
+	{
+		var b = NewBrowser();
+		for (var i = 0; i < 5; i++)
+		{
+			SignIn(b, AdminName, AdminPassword);
+			if (b.Get("Admin/Overview.aspx").Contains("系统后台管理")) break;
+			Thread.Sleep(2000);
+		}
+		return b;
+	}
+
+	/// <summary>The answer to the sum that a page's captcha asks ("3 + 4 = ?").</summary>
+	public static int CaptchaAnswer(string pPage)
+	{
+		var q = Regex.Match(pPage, @"(\d) ([-+x]) (\d) = \?");
+		int x = int.Parse(q.Groups[1].Value), y = int.Parse(q.Groups[3].Value);
+		return q.Groups[2].Value == "+" ? x + y : q.Groups[2].Value == "-" ? x - y : x * y;
+	}
+
+	/// <summary>Registers a member through the register form, answering its captcha.</summary>
+	public static string Register(Browser b, string pName, string pPassword, string pEmail)
+	{
+		var lForm = b.Get("Register.aspx");
+		return b.Post("Register.aspx?PageMode=LoginSave", ("textName", pName), ("textPassword", pPassword), ("textPasswordRetype", pPassword), ("textEmail", pEmail), ("textOrganization", "Org"),
+			("hiddenCaptcha", Regex.Match(lForm, "id='hiddenCaptcha' value='([^']*)'").Groups[1].Value), ("textCaptchaAnswer", CaptchaAnswer(lForm).ToString()), ("textFishHook", ""));
+	}
+
+	/// <summary>A 1x1 PNG.</summary>
+	public static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg==");
+
+	static readonly string[] Cultures = { "zh-cn", "en-us" };
+
+	/// <summary>The same value for a field in every culture the site is installed with.</summary>
+	public static (string, string)[] All(string pField, string pValue) => Cultures.Select(c => (pField + c, pValue)).ToArray();
+
+	/// <summary>Form fields given one by one or in groups.</summary>
+	public static (string, string)[] Fields(object[] pFields) => pFields.SelectMany(f => f is ValueTuple<string, string> t ? new[] { t } : ((string, string)[])f).ToArray();
+
+	/// <summary>Posts a content add form ("Save" opens the new entry for editing) and returns the new entry's id.</summary>
+	public static int AddKnowledge(Browser b, string pPage, string pDirectory, int pParent, params object[] pFields)
+	{
+		var lPage = b.Post($"Admin/Knowledge/{pPage}?PageMode=Save&KnowledgeDirectory={pDirectory}&Parent={pParent}&FromTree=True", Fields(pFields).Append(("submitSave", "1")).ToArray());
+		var m = Regex.Match(b.LastUrl.ToString(), @"KnowledgeItem=(\d+)");
+		Assert.True(m.Success, lPage);
+		return int.Parse(m.Groups[1].Value);
+	}
+
+	/// <summary>A main directory holding a sub directory holding a page (with any more page fields); returns their ids and the page's name.</summary>
+	public static (int Main, int Sub, int Page, string PageName) Tree(Browser b, string pTitle, params (string, string)[] pPageFields)
+	{
+		var u = Guid.NewGuid().ToString("N").Substring(0, 8);
+		int lMain = AddKnowledge(b, "AddKnowledge.aspx", "MainDirectory", 0, ("textMainDirectoryName", "m" + u), ("textMainDirectoryOverviewPageDirectoryName", "o" + u), All("textMainDirectoryTitle", pTitle + " main"));
+		int lSub = AddKnowledge(b, "AddKnowledge.aspx", "SubDirectory", lMain, ("textSubDirectoryName", "s" + u), ("textSubDirectoryOverviewPageDirectoryName", "v" + u), All("textSubDirectoryTitle", pTitle + " sub"));
+		int lPage = AddKnowledge(b, "AddKnowledge.aspx", "PageDirectory", lSub, ("textPageDirectoryName", "p" + u), ("textPageDirectoryPageSize", "10"), All("textPageDirectoryTitle", pTitle + " page"), pPageFields);
+		return (lMain, lSub, lPage, "p" + u);
+	}
+
+	/// <summary>The local SMTP server that the site's SmtpServer option (127.0.0.1,25) points at; keeps what it prints.</summary>
+	public sealed class MailServer : IDisposable
+	{
+		readonly Process mProcess;
+		readonly System.Text.StringBuilder mReceived = new();
+
+		public MailServer()
+		{
+			for (var i = 0; i < 300 && Listening(25); i++) Thread.Sleep(100); // another test's server still holds the port
+			mProcess = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:25") { RedirectStandardOutput = true });
+			mProcess.OutputDataReceived += (s, e) => { lock (mReceived) mReceived.AppendLine(e.Data); };
+			mProcess.BeginOutputReadLine();
+			for (var i = 0; i < 50 && !Listening(25); i++) Thread.Sleep(100);
+		}
+
+		public string WaitFor(string pText)
+		{
+			for (var i = 0; i < 50; i++)
+			{
+				lock (mReceived) if (mReceived.ToString().Contains(pText)) return mReceived.ToString();
+				Thread.Sleep(100);
+			}
+			lock (mReceived) return mReceived.ToString();
+		}
+
+		public void Dispose()
+		{
+			mProcess.Kill();
+			mProcess.Dispose();
+		}
+	}
 }
 
 public sealed class Browser
@@ -154,13 +245,16 @@ public sealed class Browser
 
 	/// <summary>
 	/// Sends a request again when fastcgi-mono-server4 answered it with its own fault ("Unable to reset
-	/// abort"), which it does now and then on a redirect before the page has run.
+	/// abort") or cut its response off, which it does now and then before the page has run (on a redirect,
+	/// or while the page's markup is first compiled).
 	/// </summary>
 	string Read(Func<HttpResponseMessage> pSend)
 	{
 		for (var lTry = 1; ; lTry++)
 		{
-			var lResponse = pSend();
+			HttpResponseMessage lResponse;
+			try { lResponse = pSend(); }
+			catch (AggregateException) when (lTry < 3) { Thread.Sleep(1000); continue; } // a response cut off
 			LastStatus = lResponse.StatusCode;
 			LastUrl = lResponse.RequestMessage.RequestUri;
 			var lBody = lResponse.Content.ReadAsStringAsync().Result;
@@ -172,6 +266,20 @@ public sealed class Browser
 	public string Get(string pUrl) => Read(() => Client.GetAsync(pUrl).Result);
 
 	public string Post(string pUrl, params (string, string)[] pFields) => Read(() => Client.PostAsync(pUrl, new FormUrlEncodedContent(pFields.Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2)))).Result);
+
+	/// <summary>A multipart post as the pages' upload forms send it: fields, then files.</summary>
+	public string Upload(string pUrl, (string, string)[] pFields, params (string Name, string File, byte[] Data)[] pFiles) => Read(() =>
+	{
+		var lForm = new MultipartFormDataContent();
+		foreach (var f in pFields) lForm.Add(new StringContent(f.Item2), f.Item1);
+		foreach (var f in pFiles)
+		{
+			var lFile = new ByteArrayContent(f.Data);
+			lFile.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/octet-stream");
+			lForm.Add(lFile, f.Name, f.File);
+		}
+		return Client.PostAsync(pUrl, lForm).Result;
+	});
 }
 
 [CollectionDefinition("site")]

@@ -1,4 +1,3 @@
-using System.Net.Http.Headers;
 using Xunit;
 
 namespace Portal.Tests;
@@ -7,31 +6,6 @@ namespace Portal.Tests;
 [Collection("site")]
 public class ThemeOptionToolTests
 {
-	static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg==");
-
-	static Browser Admin()
-	{
-		var b = Site.NewBrowser();
-		Site.SignIn(b, Site.AdminName, Site.AdminPassword);
-		return b;
-	}
-
-	/// <summary>A multipart form post as the pages' upload forms send it: fields, then files.</summary>
-	static string Upload(Browser b, string pUrl, (string, string)[] pFields, params (string Name, string File, byte[] Data)[] pFiles)
-	{
-		var lForm = new MultipartFormDataContent();
-		foreach (var f in pFields) lForm.Add(new StringContent(f.Item2), f.Item1);
-		foreach (var f in pFiles)
-		{
-			var lFile = new ByteArrayContent(f.Data);
-			lFile.Headers.ContentType = new MediaTypeHeaderValue("application/octet-stream");
-			lForm.Add(lFile, f.Name, f.File);
-		}
-		var lResponse = b.Client.PostAsync(pUrl, lForm).Result;
-		b.LastStatus = lResponse.StatusCode;
-		return lResponse.Content.ReadAsStringAsync().Result;
-	}
-
 	static string SaveOption(Browser b, string pCat, string pKey, string pValue) => b.Post($"Admin/Option/SaveOption.aspx?PageMode=Save&Cat={pCat}&CatTitle={pCat}",
 		("hiddenOptionKey", pKey), ("text" + pKey, pValue), ("hiddenMultiCulture" + pKey, "false"), ("submitSave", "1"));
 
@@ -40,7 +14,7 @@ public class ThemeOptionToolTests
 	{
 		var lFields = System.Text.RegularExpressions.Regex.Matches(b.Get("Admin/Theme/MaintainTheme.aspx"), "name='textName([0-9A-Za-z_]+)'").Select(m => m.Groups[1].Value)
 			.SelectMany(n => new[] { ("textName" + n, n), ("textDescription" + n, n) }).Concat(new[] { ("textNewThemeName", pName), ("textNewThemeDescription", pName), ("submitAdd", "1") });
-		Upload(b, "Admin/Theme/MaintainTheme.aspx?PageMode=ThemeSave", lFields.ToArray());
+		b.Upload("Admin/Theme/MaintainTheme.aspx?PageMode=ThemeSave", lFields.ToArray());
 	}
 
 	static string StyleSheet(Browser b) => b.Get("Writable/ClientImages/ClientStyleSheet.css");
@@ -48,7 +22,7 @@ public class ThemeOptionToolTests
 	[Fact]
 	public void I1_theme_saved_exported_imported_and_uploaded()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		SaveOption(b, "Page", "PageBackgroundColor", "#123456");
 		AddTheme(b, "Blue");
 		Assert.Contains("ThemeName=Blue", b.Get("Admin/Theme/MaintainTheme.aspx"));
@@ -59,7 +33,7 @@ public class ThemeOptionToolTests
 		Assert.Contains("background-color:#123456", StyleSheet(b));
 
 		var lPackage = b.Client.GetByteArrayAsync("Writable/Theme/Blue.zip").Result;
-		Upload(b, "Admin/Theme/UploadTheme.aspx?PageMode=PageUploadSubmit", new (string, string)[0], ("fileThemeUpload", "Green.zip", lPackage));
+		b.Upload("Admin/Theme/UploadTheme.aspx?PageMode=PageUploadSubmit", new (string, string)[0], ("fileThemeUpload", "Green.zip", lPackage));
 		Assert.Contains("<b>界面主题 - Green</b>", b.Get("Admin/Theme/MaintainTheme.aspx"));
 		b.Get("Admin/Theme/MaintainTheme.aspx?PageMode=ThemeImport&ThemeName=Default");
 		b.Get("Admin/Theme/MaintainTheme.aspx?PageMode=ThemeImport&ThemeName=Green");
@@ -70,7 +44,7 @@ public class ThemeOptionToolTests
 	[Fact]
 	public void I1_theme_in_use_offers_no_delete()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		AddTheme(b, "Spare");
 		var lPage = b.Get("Admin/Theme/MaintainTheme.aspx");
 		var lActive = System.Text.RegularExpressions.Regex.Match(lPage, "checked style='[^']*' /><b>[^<]* - ([0-9A-Za-z_]+)</b>").Groups[1].Value;
@@ -82,14 +56,14 @@ public class ThemeOptionToolTests
 	[Fact]
 	public void I2_design_elements_show_in_the_page_frame()
 	{
-		var b = Admin();
-		Upload(b, "Admin/Element/AddElement.aspx?PageMode=Administer_Save&Element=Logo", new[] { ("submitSave", "1") }, ("fileLogo1", "logo.png", Png), ("fileLogo2", "logo.png", Png));
-		Upload(b, "Admin/GridLayout/AddGridLayout.aspx?PageMode=Administer_Save&Grid=PageTexture", new[] { ("checkPageTextureRepeatX", "on"), ("submitSave", "1") }, ("fileTexture", "texture.png", Png));
-		Upload(b, "Admin/Element/AddTexture.aspx?PageMode=Administer_Save&Grid=BannerTexture", new[] { ("checkBannerTextureRepeatY", "on"), ("submitSave", "1") }, ("fileTexture", "banner.png", Png));
+		var b = Site.Admin();
+		b.Upload("Admin/Element/AddElement.aspx?PageMode=Administer_Save&Element=Logo", new[] { ("submitSave", "1") }, ("fileLogo1", "logo.png", Site.Png), ("fileLogo2", "logo.png", Site.Png));
+		b.Upload("Admin/GridLayout/AddGridLayout.aspx?PageMode=Administer_Save&Grid=PageTexture", new[] { ("checkPageTextureRepeatX", "on"), ("submitSave", "1") }, ("fileTexture", "texture.png", Site.Png));
+		b.Upload("Admin/Element/AddTexture.aspx?PageMode=Administer_Save&Grid=BannerTexture", new[] { ("checkBannerTextureRepeatY", "on"), ("submitSave", "1") }, ("fileTexture", "banner.png", Site.Png));
 		var lHome = Site.NewBrowser().Get("");
 		var lLogo = System.Text.RegularExpressions.Regex.Match(lHome, "<img src='/(Writable/ClientImages/Logo_[^']+)' id='imgLogo'").Groups[1].Value;
 		Assert.NotEqual("", lLogo);
-		Assert.Equal(Png, b.Client.GetByteArrayAsync(lLogo).Result);
+		Assert.Equal(Site.Png, b.Client.GetByteArrayAsync(lLogo).Result);
 		var lCss = StyleSheet(b);
 		Assert.Contains("background-image:url(/Writable/ClientImages/PageTexture.png);background-repeat:repeat-x;", lCss);
 		Assert.Contains("background-image:url(/Writable/ClientImages/BannerTexture.png);background-repeat: repeat-y;", lCss);
@@ -100,7 +74,7 @@ public class ThemeOptionToolTests
 	[Fact]
 	public void I3_saved_option_is_what_the_site_reads_next()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		SaveOption(b, "Page", "WorkPlaceBorderColor", "#abcdef");
 		Assert.Contains("value='#abcdef'", b.Get("Admin/Option/SaveOption.aspx?Cat=Page&CatTitle=Page"));
 		Assert.Contains("#abcdef", StyleSheet(b));
@@ -109,7 +83,7 @@ public class ThemeOptionToolTests
 	[Fact]
 	public void I4_search_engine_and_analytics_codes_show_on_public_pages()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		b.Post("Admin/Tools/SearchEngineAssistance.aspx?PageMode=PageSaveSubmit", ("textGoogleVerification", "gv-7f3a"), ("textYahooVerification", "yv-1"));
 		b.Post("Admin/Tools/GoogleAnalyticsAssistance.aspx?PageMode=PageSaveSubmit", ("textGoogleAnalyticsCode", "<script>var gaId='UA-4242';</script>"));
 		var lHome = Site.NewBrowser().Get("");

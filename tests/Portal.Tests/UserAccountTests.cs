@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -9,13 +8,6 @@ namespace Portal.Tests;
 public class UserAccountTests
 {
 	const string P = "Admin/UserAccount/";
-
-	static Browser Admin()
-	{
-		var b = Site.NewBrowser();
-		Site.SignIn(b, Site.AdminName, Site.AdminPassword);
-		return b;
-	}
 
 	/// <summary>The account form as the administrator fills it; roles 1 Admin, 2 AdminEditor, 3 Community.</summary>
 	static string AddAccount(Browser b, string pName, string pRole, string pPassword = null, params (string, string)[] pMore) =>
@@ -30,7 +22,7 @@ public class UserAccountTests
 	[Fact]
 	public void H1_Accounts()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		AddAccount(b, "h1admin", "1");
 		Assert.Contains("UserAccountSaveSuccess=Yes", b.LastUrl.ToString());
 		AddAccount(b, "h1member", "3");
@@ -60,7 +52,7 @@ public class UserAccountTests
 	[Fact]
 	public void H1_TakenNameEmptyNameEmptyPassword()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		AddAccount(b, "h1taken", "3");
 		Assert.Contains("该用户名已被使用", AddAccount(b, "h1taken", "3"));
 		Assert.Contains("用户名不能为空", AddAccount(b, "", "3"));
@@ -70,7 +62,7 @@ public class UserAccountTests
 	[Fact]
 	public void H2_Groups()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		AddAccount(b, "h2ann", "3");
 		AddAccount(b, "h2ben", "3");
 		AddGroup(b, "H2Team", "h2ann", "h2ben");
@@ -99,7 +91,7 @@ public class UserAccountTests
 	[Fact]
 	public void H2_TakenGroupName()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		AddGroup(b, "H2Same");
 		Assert.Contains("该用户组名已被使用", AddGroup(b, "H2Same"));
 	}
@@ -107,14 +99,14 @@ public class UserAccountTests
 	[Fact]
 	public void H3_ContactCardGroupMailActivity()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		AddAccount(b, "h3cat", "3", null, ("textTel", "555-0303"));
 		AddGroup(b, "H3Group", "h3cat");
 		var lCard = b.Post(P + "GenerateContactCard.aspx?PageMode=BusinessLogicGenerate", ("textUsers", "H3Group"), ("textCols", "2"));
 		Assert.Contains("555-0303", lCard);
 		Assert.Contains("h3cat@example.com", lCard);
 
-		using (var lMail = new MailServer())
+		using (var lMail = new Site.MailServer())
 		{
 			Assert.Contains("站内邮件群发顺利完成", b.Post(P + "GroupMail.aspx?PageMode=BusinessLogicSendMail",
 				("textTo", "H3Group"), ("textFrom", "admin@example.com"), ("textSubject", "H3 notice"), ("textBody", "Hello group")));
@@ -126,38 +118,6 @@ public class UserAccountTests
 
 	[Fact]
 	public void H3_GroupMailWithoutRecipients() =>
-		Assert.Contains("没有找到收件人", Admin().Post(P + "GroupMail.aspx?PageMode=BusinessLogicSendMail",
+		Assert.Contains("没有找到收件人", Site.Admin().Post(P + "GroupMail.aspx?PageMode=BusinessLogicSendMail",
 			("textTo", "nobody-h3"), ("textFrom", "admin@example.com"), ("textSubject", "none"), ("textBody", "none")));
-
-	/// <summary>The local SMTP server that the site's SmtpServer option (127.0.0.1,25) points at; keeps what it prints.</summary>
-	sealed class MailServer : IDisposable
-	{
-		readonly Process mProcess;
-		readonly System.Text.StringBuilder mReceived = new();
-
-		public MailServer()
-		{
-			for (var i = 0; i < 300 && Site.Listening(25); i++) Thread.Sleep(100); // another test's server still holds the port
-			mProcess = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:25") { RedirectStandardOutput = true });
-			mProcess.OutputDataReceived += (s, e) => { lock (mReceived) mReceived.AppendLine(e.Data); };
-			mProcess.BeginOutputReadLine();
-			for (var i = 0; i < 50 && !Site.Listening(25); i++) Thread.Sleep(100);
-		}
-
-		public string WaitFor(string pText)
-		{
-			for (var i = 0; i < 50; i++)
-			{
-				lock (mReceived) if (mReceived.ToString().Contains(pText)) return mReceived.ToString();
-				Thread.Sleep(100);
-			}
-			lock (mReceived) return mReceived.ToString();
-		}
-
-		public void Dispose()
-		{
-			mProcess.Kill();
-			mProcess.Dispose();
-		}
-	}
 }
