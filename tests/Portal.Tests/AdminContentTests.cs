@@ -136,7 +136,11 @@ public class AdminContentTests
 		Assert.Contains("jQueryFileTree", b.Get("Admin/Knowledge/ShowKnowledgePermissionTree.aspx?PageMode=UserInterface"));
 		Assert.Contains("E6 main", b.Post("Admin/Knowledge/RetrieveKnowledgePermissionTree.aspx?PageMode=EditPageMode", ("dir", "MainDirectory:0/")));
 		Assert.Contains("E6 page", b.Post("Admin/Knowledge/RetrieveKnowledgePermissionTree.aspx?PageMode=EditPageMode", ("dir", $"PageDirectory:{t.Sub}/")));
-		b.Get($"Admin/Knowledge/SetPageDirectoryContentOutlineMode.aspx?PageDirectoryID={t.Page}&OutlineMode=true&RedirectBack=%2FSiteMap.aspx");
-		Assert.Equal(System.Net.HttpStatusCode.OK, b.LastStatus);
+		// The outline mode box on the main directory's overview page: ticked, the page lists the sub directory and its pages.
+		var lOverview = "o" + t.PageName.Substring(1);
+		Assert.DoesNotContain("class='Outline SubDirectoryOutline'", PublicPage(lOverview));
+		b.Get(Regex.Match(b.Get($"GetKnowledge/zh-cn/{lOverview}.aspx"), "window.location=\"/([^\"]*SetPageDirectoryContentOutlineMode[^\"]*)\"").Groups[1].Value + "true");
+		Assert.Contains("class='Outline SubDirectoryOutline' ><a href='/GetKnowledge/zh-cn/v", PublicPage(lOverview));
+		Assert.Contains("E6 page</a></p>", PublicPage(lOverview));
 	}
 }
