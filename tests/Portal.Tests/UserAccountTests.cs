@@ -9,13 +9,6 @@ public class UserAccountTests
 {
 	const string P = "Admin/UserAccount/";
 
-	static Browser Admin()
-	{
-		var b = Site.NewBrowser();
-		Site.SignIn(b, Site.AdminName, Site.AdminPassword);
-		return b;
-	}
-
 	/// <summary>The account form as the administrator fills it; roles 1 Admin, 2 AdminEditor, 3 Community.</summary>
 	static string AddAccount(Browser b, string pName, string pRole, string pPassword = null, params (string, string)[] pMore) =>
 		b.Post(P + "AddUserAccount.aspx?PageMode=PageSaveSubmit", new[] { ("textName", pName), ("textPassword", pPassword ?? "pw_" + pName),
@@ -29,7 +22,7 @@ public class UserAccountTests
 	[Fact]
 	public void H1_Accounts()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		AddAccount(b, "h1admin", "1");
 		Assert.Contains("UserAccountSaveSuccess=Yes", b.LastUrl.ToString());
 		AddAccount(b, "h1member", "3");
@@ -59,7 +52,7 @@ public class UserAccountTests
 	[Fact]
 	public void H1_TakenNameEmptyNameEmptyPassword()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		AddAccount(b, "h1taken", "3");
 		Assert.Contains("该用户名已被使用", AddAccount(b, "h1taken", "3"));
 		Assert.Contains("用户名不能为空", AddAccount(b, "", "3"));
@@ -69,7 +62,7 @@ public class UserAccountTests
 	[Fact]
 	public void H2_Groups()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		AddAccount(b, "h2ann", "3");
 		AddAccount(b, "h2ben", "3");
 		AddGroup(b, "H2Team", "h2ann", "h2ben");
@@ -98,7 +91,7 @@ public class UserAccountTests
 	[Fact]
 	public void H2_TakenGroupName()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		AddGroup(b, "H2Same");
 		Assert.Contains("该用户组名已被使用", AddGroup(b, "H2Same"));
 	}
@@ -106,14 +99,14 @@ public class UserAccountTests
 	[Fact]
 	public void H3_ContactCardGroupMailActivity()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		AddAccount(b, "h3cat", "3", null, ("textTel", "555-0303"));
 		AddGroup(b, "H3Group", "h3cat");
 		var lCard = b.Post(P + "GenerateContactCard.aspx?PageMode=BusinessLogicGenerate", ("textUsers", "H3Group"), ("textCols", "2"));
 		Assert.Contains("555-0303", lCard);
 		Assert.Contains("h3cat@example.com", lCard);
 
-		using (var lMail = new MailServer())
+		using (var lMail = new Site.MailServer())
 		{
 			Assert.Contains("站内邮件群发顺利完成", b.Post(P + "GroupMail.aspx?PageMode=BusinessLogicSendMail",
 				("textTo", "H3Group"), ("textFrom", "admin@example.com"), ("textSubject", "H3 notice"), ("textBody", "Hello group")));
@@ -125,6 +118,6 @@ public class UserAccountTests
 
 	[Fact]
 	public void H3_GroupMailWithoutRecipients() =>
-		Assert.Contains("没有找到收件人", Admin().Post(P + "GroupMail.aspx?PageMode=BusinessLogicSendMail",
+		Assert.Contains("没有找到收件人", Site.Admin().Post(P + "GroupMail.aspx?PageMode=BusinessLogicSendMail",
 			("textTo", "nobody-h3"), ("textFrom", "admin@example.com"), ("textSubject", "none"), ("textBody", "none")));
 }
