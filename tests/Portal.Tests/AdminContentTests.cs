@@ -156,7 +156,7 @@ public class AdminContentTests
 	[Fact]
 	public void E7_EditBarAddsContentItem()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		var t = Tree(b, "E7");
 		var lPage = b.Get($"GetKnowledge/zh-cn/{t.PageName}.aspx");
 		var lAdd = Regex.Match(lPage, "href='([^']*)'[^>]*>在当前页添加常规内容</a>");
@@ -169,7 +169,7 @@ public class AdminContentTests
 	[Fact]
 	public void E8_MoveShowsItemPath()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		var t = Tree(b, "E8");
 		int lItem = AddItem(b, t.Page, "E8 item");
 		Assert.Contains("E8 main / E8 sub / E8 page / E8 item", b.Get($"Admin/Knowledge/MoveKnowledge.aspx?PageMode=UI&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}&Parent={t.Page}"));
@@ -178,7 +178,7 @@ public class AdminContentTests
 	[Fact]
 	public void E9_ApprovalListSortsAndPages()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		var t = Tree(b, "E9");
 		var u = Unique();
 		// "!" sorts before the other titles; more items than a page of the list holds (QueryPageSize 20).
@@ -197,11 +197,11 @@ public class AdminContentTests
 	[Fact]
 	public void E10_ApprovalMailsAuthor()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		var t = Tree(b, "E10");
 		AddItem(b, t.Page, "E10 item");
 		var lContent = Regex.Match(b.Get("Admin/Knowledge/QueryKnowledgeApprove.aspx?PageMode=QueryKnowledgeApprove&ApproveQueryFlag=0"), @"E10 item</a>[\s\S]{0,400}?KnowledgeContentID=(\d+)").Groups[1].Value;
-		using var lMail = new MailServer();
+		using var lMail = new Site.MailServer();
 		b.Post($"Admin/Knowledge/ApproveKnowledge.aspx?PageMode=BusinessLogicSave&KnowledgeContentID={lContent}",
 			("checkApproved", "on"), ("checkNotify", "on"), ("textNotifyEmail", "e10author@example.com"), ("textApproveMessage", "fine e10"), ("hiddenTitle", "E10 item"));
 		Assert.Contains("To: <e10author@example.com>", lMail.WaitFor("fine e10"));

@@ -70,7 +70,7 @@ public class BackupRestoreTests
 	[Fact]
 	public void RestoreOfBackupWhoseInstanceBeginsWithSlash()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		var lInstance = Backup(b, "/");
 		Confirm(b, "RestoreData.aspx", "RestoreData.aspx?PageMode=Confirm", ("radioBackupInstance", lInstance));
 		Assert.Equal("/" + Dir + "RestoreData.aspx", b.LastUrl.AbsolutePath);

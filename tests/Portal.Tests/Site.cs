@@ -282,37 +282,5 @@ public sealed class Browser
 	});
 }
 
-/// <summary>The local SMTP server that the site's SmtpServer option (127.0.0.1,25) points at; keeps what it prints.</summary>
-public sealed class MailServer : IDisposable
-{
-	readonly Process mProcess;
-	readonly System.Text.StringBuilder mReceived = new();
-
-	public MailServer()
-	{
-		for (var i = 0; i < 300 && Site.Listening(25); i++) Thread.Sleep(100); // another test's server still holds the port
-		mProcess = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:25") { RedirectStandardOutput = true });
-		mProcess.OutputDataReceived += (s, e) => { lock (mReceived) mReceived.AppendLine(e.Data); };
-		mProcess.BeginOutputReadLine();
-		for (var i = 0; i < 50 && !Site.Listening(25); i++) Thread.Sleep(100);
-	}
-
-	public string WaitFor(string pText)
-	{
-		for (var i = 0; i < 50; i++)
-		{
-			lock (mReceived) if (mReceived.ToString().Contains(pText)) return mReceived.ToString();
-			Thread.Sleep(100);
-		}
-		lock (mReceived) return mReceived.ToString();
-	}
-
-	public void Dispose()
-	{
-		mProcess.Kill();
-		mProcess.Dispose();
-	}
-}
-
 [CollectionDefinition("site")]
 public class SiteCollection : ICollectionFixture<Site> { }

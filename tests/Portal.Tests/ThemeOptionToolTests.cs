@@ -56,7 +56,7 @@ public class ThemeOptionToolTests
 	[Fact]
 	public void I1_theme_zipped_zip_deleted_and_theme_deleted()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		AddTheme(b, "Packed");
 		b.Get("Admin/Theme/MaintainTheme.aspx?PageMode=ThemeZip&ThemeName=Packed");
 		b.Get("Writable/Theme/Packed.zip");
@@ -71,9 +71,9 @@ public class ThemeOptionToolTests
 	[Fact]
 	public void I1_theme_list_saved_from_one_page_keeps_the_themes_of_other_pages()
 	{
-		var b = Admin();
+		var b = Site.Admin();
 		AddTheme(b, "Kept");
-		Upload(b, "Admin/Theme/MaintainTheme.aspx?PageMode=ThemeSave", new[] { ("textNameKept", "Kept"), ("textDescriptionKept", "Kept here"), ("submitSave", "1") });
+		b.Upload("Admin/Theme/MaintainTheme.aspx?PageMode=ThemeSave", new[] { ("textNameKept", "Kept"), ("textDescriptionKept", "Kept here"), ("submitSave", "1") });
 		var lPage = b.Get("Admin/Theme/MaintainTheme.aspx");
 		Assert.Matches("name='textDescriptionKept'[^>]*>Kept here<", lPage);
 		Assert.Contains("<b>界面主题 - Default</b>", lPage);
