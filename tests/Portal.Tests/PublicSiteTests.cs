@@ -36,7 +36,7 @@ public class PublicSiteTests
 		Assert.Contains(Body, b.Get(ItemUrl + "?PrintFriendly=true"));
 		Assert.Contains("&lt;b&gt;stripe&lt;/b&gt;", b.Get($"GetKnowledgeHtml.aspx?PageDirectoryName={lPage}&KnowledgeID={lItem}"));
 		// The home page's main menu shows its entries' captions.
-		Assert.Matches($"id='aMainMenum{lPage.Substring(1)}'[^>]*>Public main</a>", b.Get(""));
+		Assert.Matches($"id='aMainMenum{lPage.Substring(1)}'[^>]*>{Title} main</a>", b.Get(""));
 	}
 
 	[Fact]
