@@ -19,7 +19,7 @@ function RadioValidate(pName)
 {
 	var aRadios = document.getElementsByName(pName);
 	for (var i = 0; i < aRadios.length; i++) if (aRadios[i].checked) return true;
-	alert("Please choose an item.");
+	alert("请选择一项");
 	return false;
 }
 
