@@ -168,6 +168,8 @@ public class ResourceTests
 		var b = Site.Admin();
 		Send(b, Url("ShowRandomResource", "BusinessLogicSave", ""), ("fileRandomResource", "g4.txt", T("g4")), ("textTag", null, T("g4")));
 		var lList = b.Get(Url("ShowRandomResource", "UserInterFace", ""));
+		// The list's box stands in a cell of its own, where a height of 100% is the list's (in the page's cell it was 0 px).
+		Assert.Contains("<td><div style='height:100%;overflow:auto;'>", lList);
 		var lDay = Regex.Match(lList, "RandomResourceDirectory=([-0-9]+)&(amp;)?RandomResourceName=g4.txt").Groups[1].Value;
 		Assert.True(File.Exists(Disk + "_Random_/" + lDay + "/g4.txt"));
 		b.Get(Url("DeleteRandomResource", "Delete", $"RandomResourceDirectory={lDay}&RandomResourceName=g4.txt&RedirectBack=ShowRandomResource.aspx"));

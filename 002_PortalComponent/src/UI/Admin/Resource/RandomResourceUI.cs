@@ -96,7 +96,8 @@ namespace PortalComponent.UI.Admin.Resource
 				sb.Append("tinyMCEPopup.onInit.add(FileBrowserDialogue.init, FileBrowserDialogue);\n// ]]> --> \n</script> \n");
 			}
 
-			sb.AppendFormat("<div style='height:{0};overflow:auto;'><table width='100%' border='0' cellspacing='0' cellpadding='8'><tr>\n", CommonHelper.HtmlEscape(mHeight));
+			// The list's box sits in a cell of its own table: straight in the page's cell a height of 100% came out 0 px high.
+			sb.AppendFormat("<table width='100%' border='0' cellspacing='0' cellpadding='0'><tr><td><div style='height:{0};overflow:auto;'><table width='100%' border='0' cellspacing='0' cellpadding='8'><tr>\n", CommonHelper.HtmlEscape(mHeight));
 			sb.AppendFormat("<td class='GridNormal' valign='top' style='width:120px;' {0}>\n", CommonHelper.TableCellBorderWidthStyle("BLR"));
 			foreach (DirectoryInfo d in days)
 				sb.AppendFormat("<a class='{0}' href='{1}'>{2}</a><br/>\n", d == day ? "GridNormalHighlight" : "GridNormal",
@@ -122,7 +123,7 @@ namespace PortalComponent.UI.Admin.Resource
 					sb.Append("</div>\n");
 				}
 			}
-			sb.Append("</td></tr></table></div>\n");
+			sb.Append("</td></tr></table></div></td></tr></table>\n");
 			return sb.ToString();
 		}
 		#endregion
