@@ -4,6 +4,15 @@ function CultureSetCookie(pCulture)
 	document.cookie = "Culture=" + encodeURIComponent(pCulture) + "; path=/";
 }
 
+// A cookie kept pDays days for the whole site, URL-encoded as CommonHelper.Unescape reads it back
+// (the setup wizard's pages, which don't load this file, have their own in Setup/setup.js).
+function CommonSetCookie(pName, pValue, pDays)
+{
+	var d = new Date();
+	d.setTime(d.getTime() + pDays * 24 * 60 * 60 * 1000);
+	document.cookie = pName + "=" + encodeURIComponent(pValue) + "; expires=" + d.toUTCString() + "; path=/";
+}
+
 function OpenPrintFriendly()
 {
 	var u = window.location.href.replace(/#.*$/, "").replace(/[?&]PrintFriendly=[^&]*/i, "");
