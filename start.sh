@@ -47,6 +47,10 @@ mkdir -p "$SITE/bin" "$RUN/log" "$RUN/data" "$RUN/tmp"
 (cd 001_Portal/src && find . -type f ! -name '*.cs' ! -name web.config -exec cp --parents -t "$SITE" {} +)
 [ -f "$SITE/web.config" ] || cp 001_Portal/src/web.config "$SITE/web.config"
 cp "$BIN"/*.dll "$BIN"/*.pdb "$SITE/bin/"
+# The stand-ins in stubs/: the editor's scripts at the path the pages load them from, and the online
+# document viewer, which nginx serves below and the site's OnlineDocViewer setting is pointed at.
+cp -r stubs/tiny_mce "$SITE/"
+sed -i -E "s|(\"OnlineDocViewer\" value=\")[^\"]*|\1http://127.0.0.1:$SITE_PORT/OnlineDocViewer/viewer.html|" "$SITE/web.config"
 
 setsid dotnet "$SQLDLL" --port "$SQL_PORT" --data "$RUN/data" --login "$SQL_LOGIN" --password "$SQL_PASSWORD" >"$RUN/log/sqlserver.log" 2>&1 </dev/null &
 echo $! >"$RUN/sqlserver.pid"
@@ -80,6 +84,7 @@ http {
 			fastcgi_read_timeout 600s;
 			fastcgi_pass 127.0.0.1:$FASTCGI_PORT;
 		}
+		location /OnlineDocViewer/ { alias $PWD/stubs/OnlineDocViewer/; }
 	}
 }
 EOF

@@ -184,7 +184,7 @@ namespace PortalComponent.BL.Admin.Knowledge
                     OnlineDocTags.AppendFormat("height='{0}' ", pOnlineDocHeight);
                     OnlineDocTags.Append("frameborder='0' ");
                     OnlineDocTags.AppendFormat("style='padding:{0}px;border:solid {1}px {2};' ", pOnlineDocPadding, pOnlineDocBorderWidth, pOnlineDocBorderColor);
-                    OnlineDocTags.AppendFormat("src='http://docs.google.com/viewer?url={0}&embedded=true'", CommonHelper.HtmlEscape(HttpContext.Current.Server.UrlEncode(xViewSrc)));
+                    OnlineDocTags.AppendFormat("src='{1}?url={0}&embedded=true'", CommonHelper.HtmlEscape(HttpContext.Current.Server.UrlEncode(xViewSrc)), System.Configuration.ConfigurationSettings.AppSettings["OnlineDocViewer"]);
                     OnlineDocTags.Append("></iframe>");
 
 
@@ -214,7 +214,7 @@ namespace PortalComponent.BL.Admin.Knowledge
                     OnlineDocTags.AppendFormat("height='{0}' ", pOnlineDocHeight);
                     OnlineDocTags.Append("frameborder='0' ");
                     OnlineDocTags.AppendFormat("style='padding:{0}px;border:solid {1}px {2};' ", pOnlineDocPadding, pOnlineDocBorderWidth, pOnlineDocBorderColor);
-                    OnlineDocTags.AppendFormat("src='http://docs.google.com/viewer?url={0}&embedded=true'", CommonHelper.HtmlEscape(HttpContext.Current.Server.UrlEncode(xViewSrc)));
+                    OnlineDocTags.AppendFormat("src='{1}?url={0}&embedded=true'", CommonHelper.HtmlEscape(HttpContext.Current.Server.UrlEncode(xViewSrc)), System.Configuration.ConfigurationSettings.AppSettings["OnlineDocViewer"]);
                     OnlineDocTags.Append("></iframe>");
                 }
 
