@@ -44,7 +44,7 @@ SQLDLL="${SQLDLL%.runtimeconfig.json}.dll"
 # Lay the site out: the web root without code, the built assemblies in bin; web.config and the
 # site's own writes stay from an earlier start.
 mkdir -p "$SITE/bin" "$RUN/log" "$RUN/data" "$RUN/tmp"
-(cd 001_Portal/src && find . -type f ! -name '*.cs' ! -name web.config -exec cp --parents -t "$SITE" {} +)
+(cd 001_Portal/src && find . -type f ! -name '*.cs' ! -name web.config -exec cp -u --parents -t "$SITE" {} +)
 [ -f "$SITE/web.config" ] || cp 001_Portal/src/web.config "$SITE/web.config"
 cp "$BIN"/*.dll "$BIN"/*.pdb "$SITE/bin/"
 # The stand-ins in stubs/: the editor's scripts at the path the pages load them from, and the online
