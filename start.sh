@@ -71,6 +71,8 @@ http {
 		root $SITE;
 		absolute_redirect off;
 		index default.aspx;
+		# The home page by the address the code expects of it (Request.RawUrl /default.aspx, as IIS hands it).
+		location = / { return 302 /default.aspx\$is_args\$args; }
 		location / { try_files \$uri/ @mono; }
 		location ~* ^/bin/ { return 404; }
 		location @mono {

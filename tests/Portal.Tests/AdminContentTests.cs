@@ -86,6 +86,9 @@ public class AdminContentTests
 	}
 
 	[Fact]
+	public void E3_PageDirectoryFormNamesJQueryVersion() => Assert.Contains("加载 jQuery&nbsp;v1.9.1", Site.Admin().Get("Admin/Knowledge/AddKnowledge.aspx?KnowledgeDirectory=PageDirectory&Parent=0"));
+
+	[Fact]
 	public void E4_OtherContentKinds()
 	{
 		var b = Site.Admin();

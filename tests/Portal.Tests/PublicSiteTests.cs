@@ -40,6 +40,16 @@ public class PublicSiteTests
 	}
 
 	[Fact]
+	public void B1_HomePageCultureLinks()
+	{
+		var b = Site.NewBrowser();
+		string Follow(string pPage, string pCaption) => b.Get(Regex.Match(pPage, $"href='([^']*)'[^>]*>{pCaption}</a>").Groups[1].Value);
+		var lEnglish = Follow(b.Get(""), "English");
+		Assert.Matches("SystemMenuActive'[^>]*>Home</a>", lEnglish);
+		Assert.Matches("SystemMenuActive'[^>]*>首页</a>", Follow(lEnglish, "简体"));
+	}
+
+	[Fact]
 	public void B2_SiteMap() => Assert.Contains(Title + " page", Site.NewBrowser().Get("SiteMap.aspx"));
 
 	[Fact]
