@@ -93,4 +93,4 @@ EOF
 nginx -p "$RUN" -e "$RUN/log/nginx_error.log" -c "$RUN/nginx.conf"
 wait_port "$SITE_PORT" "nginx"
 
-echo "The site is at http://127.0.0.1:$SITE_PORT/ (database: 127.0.0.1,$SQL_PORT, login $SQL_LOGIN, password $SQL_PASSWORD)"
+echo "The site is at http://127.0.0.1$([ "$SITE_PORT" = 80 ] || echo ":$SITE_PORT")/ (database: 127.0.0.1,$SQL_PORT, login $SQL_LOGIN, password $SQL_PASSWORD)"
