@@ -57,7 +57,9 @@ public class ForumTests
 		Assert.Contains($"[%f{forum}(5|1)", a.Post("Admin/Community/ReferenceCommunity.aspx?PageMode=Generate", ("radioCommunityItem", forum.ToString()), ("textTopN", "5")));
 		var community = Regex.Match(a.Post("Admin/Community/RetrieveCommunityTree.aspx", ("dir", "")), @"rel=""Forum:(\d+)/""\s*>" + name + " community<").Groups[1].Value;
 		Assert.NotEqual("", community);
-		a.Get($"Admin/Community/ShowCommunityTree.aspx?PageMode=Administer_Delete&CommunityDirectory=Community&CommunityItem={community}");
+		// The tree's delete opens the page in Modal mode: it asks, and its answer link deletes.
+		var ask = a.Get($"Admin/Community/ShowCommunityTree.aspx?PageMode=Modal&CommunityDirectory=Community&CommunityItem={community}");
+		a.Get("Admin/Community/" + Regex.Match(ask, "ShowCommunityTree.aspx[^']*PageMode=Delete[^']*").Value);
 		Assert.DoesNotContain(name + " community", a.Post("Admin/Community/RetrieveCommunityTree.aspx", ("dir", "")));
 	}
 

@@ -201,5 +201,6 @@ public class ResourceTests
 		File.Delete(lFull);
 		Assert.Equal("orphan", Sync("DatabaseSyncResource", Parent + "g5/g5.txt"));
 		Assert.DoesNotContain(Parent + "g5/g5.txt", b.Get(lPage));
+		Assert.DoesNotContain("web.config", b.Get("Admin/Resource/SyncResource.aspx"));
 	}
 }

@@ -104,6 +104,14 @@ public class ThemeOptionToolTests
 		SaveOption(b, "Page", "WorkPlaceBorderColor", "#abcdef");
 		Assert.Contains("value='#abcdef'", b.Get("Admin/Option/SaveOption.aspx?Cat=Page&CatTitle=Page"));
 		Assert.Contains("#abcdef", StyleSheet(b));
+		b.Upload("Admin/GridLayout/AddGridLayout.aspx?PageMode=Administer_Save&Grid=", new[] { ("checkPageTextureRepeatY", "on"), ("radioPageTexturePositionX", "center"), ("radioPageTexturePositionY", "top"), ("textPageTextureOpacity", "40") });
+		Assert.Matches("(?s)RepeatY' +checked.+PositionXCenter[^>]+checked.+Opacity'[^>]+value='40'", b.Get("Admin/GridLayout/AddGridLayout.aspx"));
+		// 我的 CSS posts the check flag its form carries: a rule reaches mycss.css, one that clashes is refused.
+		var lFlag = ("hiddenOptionValidationMyCss", System.Text.RegularExpressions.Regex.Match(b.Get("Admin/Option/SaveOption.aspx?Cat=Page&CatTitle=Page"), "ValidationMyCss' value='(\\w*)'").Groups[1].Value);
+		string MyCss(string pCss) => b.Post("Admin/Option/SaveOption.aspx?PageMode=Save&Cat=Page&CatTitle=Page", ("hiddenOptionKey", "MyCss"), ("textMyCss", pCss), ("hiddenMultiCultureMyCss", "false"), lFlag, ("submitSave", "1"));
+		MyCss(".i3{color:red}");
+		Assert.Contains("冲突", MyCss("body{color:red}"));
+		Assert.Contains(".i3{color:red}", b.Get("Writable/ClientImages/mycss.css"));
 	}
 
 	[Fact]

@@ -8,7 +8,7 @@ function RegisterInputValidate()
 		if (oInput && oInput.value.replace(/^\s+|\s+$/g, "") == "")
 		{
 			alert("* " + aNames[i].substring(4));
-			oInput.focus();
+			if (!oInput.onblur) oInput.focus();
 			return false;
 		}
 	}

@@ -44,6 +44,7 @@ namespace Portal.Admin.Community
 					break;
 				case PageModeEnum.Administer_Confirm:
 				case PageModeEnum.Confirm:
+				case PageModeEnum.Modal:
 					BusinessLogicConfirm();
 					break;
 				default:

@@ -26,7 +26,7 @@ namespace Portal.Admin.Resource
 			//清除页面缓存
 			RemoveCache();
 
-			mResourceItem = GetQueryString("ResourceItem").Trim();
+			mResourceItem = GetQueryString("ResourceItem", ResourceLogicalPath).Trim();
 
 			//页头初始化
 			PageFrameInitialization();

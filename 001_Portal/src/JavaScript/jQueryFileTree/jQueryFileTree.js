@@ -10,7 +10,7 @@
 				$(c).addClass('wait');
 				$.post(o.script, { dir: dir }, function (data) {
 					$(c).removeClass('wait');
-					if (/<%p\d+%>/.test(dir)) $(c).replaceWith(data); else { $(c).find('ul').remove(); $(c).append(data); }
+					if (/<%p\d+%>/.test(dir)) $(c).parent().html(data); else { $(c).find('ul').remove(); $(c).append(data); }
 					tree.find('ul:hidden').first().show(o.expandSpeed);
 					bind(tree);
 					var way = window.TreeNodesOnTheWay || [];
@@ -18,7 +18,7 @@
 				});
 			}
 			function bind(t) {
-				t.find('li a').off('click.ft').on('click.ft', function () {
+				t.find('li > a').off('click.ft').on('click.ft', function () {
 					var li = $(this).parent();
 					if (li.hasClass('directory')) {
 						if (li.hasClass('collapsed')) {
@@ -26,7 +26,7 @@
 							li.removeClass('collapsed').addClass('expanded');
 							show(li, $(this).attr('rel'));
 						} else { li.find('ul').hide(o.collapseSpeed); li.removeClass('expanded').addClass('collapsed'); }
-					} else if (li.hasClass('more')) show(li, $(this).attr('rel'));
+					} else if (li.hasClass('paging')) show(li, $(this).attr('rel'));
 					else h($(this).attr('rel'));
 					return false;
 				});

@@ -6,7 +6,7 @@ function KnowledgeInputValidate() {
 		e = f.elements[i];
 		if (e.type == 'text' && /^text(MainDirectory|SubDirectory|PageDirectory)Name$|^text(MainDirectory|SubDirectory|PageDirectory|Knowledge)Title/.test(e.name) && e.value.replace(/\s/g, '') == '') {
 			alert('Please fill in this field.');
-			e.focus();
+			if (!e.onblur) e.focus();
 			return false;
 		}
 	}

@@ -2,6 +2,6 @@
 function UserGroupInputValidate()
 {
 	var lGroupName = document.getElementById("textGroupName");
-	if (!/^[^,]{1,50}$/.test(lGroupName.value)) { alert("用户组不允许使用逗号，并且长度在 1-50 之间"); lGroupName.focus(); return false; }
+	if (!/^[^,]{1,50}$/.test(lGroupName.value)) { alert("用户组不允许使用逗号，并且长度在 1-50 之间"); return false; }
 	return true;
 }

@@ -39,6 +39,7 @@ namespace PortalComponent.BL.Admin.GridLayout
 			{
 				PortalComponent.UI.Admin.GridLayout.GridLayoutUI GridLayoutUI = new PortalComponent.UI.Admin.GridLayout.GridLayoutUI();
 
+				if (mGrid.Trim() == "") mGrid = "PageTexture";
 				GridLayoutUI.Grid = mGrid;
 				GridLayoutUI.ClientImagesLogicalPath = mClientImagesLogicalPath;
 				GridLayoutUI.BuildStoredProcedureParameterValues();
@@ -60,10 +61,6 @@ namespace PortalComponent.BL.Admin.GridLayout
 					foreach (String fmt in System.Enum.GetNames(typeof(ClientImagesFormatEnum)))
 					{
 						String_OldFile = "";
-						// An empty Grid falls back to PageTexture. Because mGrid itself is
-						// overwritten, the CSS option later in this method is then stored as
-						// "PageTextureCss".
-						if (mGrid.Trim() == "") mGrid = "PageTexture";
 						// An unrecognised Grid value leaves String_OldFile empty, File.Exists
 						// returns false for it, and no file is deleted.
 						if (mGrid.Trim() == "PageTexture") String_OldFile = System.Web.HttpContext.Current.Server.MapPath(String.Format("{0}{1}", mClientImagesLogicalPath, CommonHelper.PageTextureNaming(fmt)));
