@@ -254,12 +254,12 @@ public sealed class Browser
 		{
 			HttpResponseMessage lResponse;
 			try { lResponse = pSend(); }
-			catch (AggregateException) when (lTry < 3) { Thread.Sleep(1000); continue; } // a response cut off
+			catch (AggregateException) when (lTry < 5) { Thread.Sleep(1000 * lTry); continue; } // a response cut off
 			LastStatus = lResponse.StatusCode;
 			LastUrl = lResponse.RequestMessage.RequestUri;
 			var lBody = lResponse.Content.ReadAsStringAsync().Result;
-			if (lTry == 3 || LastStatus != HttpStatusCode.InternalServerError || !lBody.Contains("Unable to reset abort")) return lBody;
-			Thread.Sleep(1000);
+			if (lTry == 5 || LastStatus != HttpStatusCode.InternalServerError || !lBody.Contains("Unable to reset abort")) return lBody;
+			Thread.Sleep(1000 * lTry);
 		}
 	}
 
