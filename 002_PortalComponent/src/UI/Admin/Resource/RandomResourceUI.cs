@@ -110,9 +110,9 @@ namespace PortalComponent.UI.Admin.Resource
 				{
 					string url = string.Format("{0}{1}/{2}", mRandomResourceLogicalPath, day.Name, file.Name);
 					string thumb = string.Format("{0}images/ResourceFormat/{1}.png", BaseUrl, file.Extension.Replace(".", "").ToLower());
-					// An extension with no icon of its own shows na.png, as the search's thumbnails do.
-					if (!File.Exists(server.MapPath(thumb))) thumb = string.Format("{0}images/ResourceFormat/na.png", BaseUrl);
 					if (CommonHelper.ResourceType(file) == ResourceTypeEnum.Picture) thumb = File.Exists(server.MapPath(CommonHelper.ThumbnailResourceUrl(url))) ? CommonHelper.ThumbnailResourceUrl(url) : url;
+					// An extension with no icon of its own shows na.png, as the search's thumbnails do.
+					else if (!File.Exists(server.MapPath(thumb))) thumb = string.Format("{0}images/ResourceFormat/na.png", BaseUrl);
 					string click = mDialogue
 						? string.Format("javascript:document.getElementById(\"hiddenReturnValue\").value=\"{0}\";FileBrowserDialogue.FileBrowserCallBackSubmit();return false;", CommonHelper.HtmlEscape(url))
 						: "";
