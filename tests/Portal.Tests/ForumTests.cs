@@ -31,6 +31,10 @@ public class ForumTests
 		return m.Success ? int.Parse(m.Groups[1].Value) : 0;
 	}
 
+	/// <summary>The ID of the community that AddBoard made, as the community tree links it.</summary>
+	static string CommunityID(Browser pAdmin, string pName) =>
+		Regex.Match(pAdmin.Post("Admin/Community/RetrieveCommunityTree.aspx", ("dir", "")), @"rel=""Forum:(\d+)/""\s*>" + pName + " community<").Groups[1].Value;
+
 	static string TaskList(Browser b, int pForumID) => b.Get($"Community/Forum/TaskList.aspx?ForumID={pForumID}");
 
 	/// <summary>Posts a topic; returns its ID as the board's task list links it.</summary>
@@ -55,8 +59,21 @@ public class ForumTests
 			("textForumName", name + "f"), ("textForumTitle" + C, name + " renamed"), ("checkForumPublic", "on"), ("submitModifyAndReturn", "1"));
 		Assert.Contains(name + " renamed", a.Get(menu));
 		Assert.Contains($"[%f{forum}(5|1)", a.Post("Admin/Community/ReferenceCommunity.aspx?PageMode=Generate", ("radioCommunityItem", forum.ToString()), ("textTopN", "5")));
-		var community = Regex.Match(a.Post("Admin/Community/RetrieveCommunityTree.aspx", ("dir", "")), @"rel=""Forum:(\d+)/""\s*>" + name + " community<").Groups[1].Value;
+		var community = CommunityID(a, name);
 		Assert.NotEqual("", community);
+		// The tree opens a community onto its own boards, also when a content main directory has the same id:
+		// main directories or communities are added until the two ids meet.
+		var (main, id, board) = (0, int.Parse(community), name + " renamed");
+		for (var i = 0; main != id && i < 100; i++)
+			if (main < id)
+				main = Site.AddKnowledge(a, "AddKnowledge.aspx", "MainDirectory", 0, ("textMainDirectoryName", "m" + name + i), ("textMainDirectoryOverviewPageDirectoryName", "o" + name + i), Site.All("textMainDirectoryTitle", name + " main"));
+			else
+			{
+				var more = Unique("fb");
+				AddBoard(a, more);
+				(id, board) = (int.Parse(CommunityID(a, more)), more + " board");
+			}
+		Assert.Contains(">" + board + "<", a.Post("Admin/Community/RetrieveCommunityTree.aspx", ("dir", $"Forum:{id}/")));
 		// The tree's delete opens the page in Modal mode: it asks, and its answer link deletes.
 		var ask = a.Get($"Admin/Community/ShowCommunityTree.aspx?PageMode=Modal&CommunityDirectory=Community&CommunityItem={community}");
 		a.Get("Admin/Community/" + Regex.Match(ask, "ShowCommunityTree.aspx[^']*PageMode=Delete[^']*").Value);

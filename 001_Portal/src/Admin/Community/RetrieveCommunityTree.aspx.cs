@@ -245,7 +245,7 @@ namespace Portal.Admin.Community
 					// mySubMenus stays null and no forum items are written.
 					foreach(MainMenu myMainMenu in Menu.MainMenus) 
 					{
-						if(myMainMenu.Item==CommunityRoot)
+						if(myMainMenu.IsCommunityMenu && myMainMenu.Item==CommunityRoot)
 						{
 							mySubMenus=myMainMenu.SubMenus;
 							myParentMainMenu=myMainMenu;
