@@ -345,13 +345,14 @@ namespace Portal.Admin.Knowledge
 					string strURLModify2_Banner;
 					strURLModify2_Banner = "";
 					strURLModify2_Banner = string.Format(
-						"{0}&KnowledgeDirectory={1}&KnowledgeItem={2}&OnPageModifyPageDirectory={3}&RedirectBack={4}{5}#BannerLayer", 
+						"{0}&KnowledgeDirectory={1}&KnowledgeItem={2}&OnPageModifyPageDirectory={3}&RedirectBack={4}{5}&FromTree={6}#BannerLayer", 
 						PortalComponent.CommonHelper.AttachMenuContextPageMode2Url("ModifyKnowledge.aspx", strPageMenuName_Banner, PortalComponent.PageModeEnum.ModifyUserInterFace), 
 						Server.UrlEncode(((KnowledgeDirectoryEnum)mKnowledgeDirectory).ToString()), 
 						mKnowledgeItem, 
 						mOnPageModifyPageDirectory.ToString(),  
 						Server.UrlEncode(oKnowledgeModify.RedirectBack), 
-						strURLModify_Banner
+						strURLModify_Banner, 
+						mFromTree.ToString()
 						);
 					strURLModify2_Banner = PortalComponent.CommonHelper.AttachPrintFriendly2Url(strURLModify2_Banner, CurrentBase.PrintFriendly);
 
