@@ -40,6 +40,10 @@ namespace Portal.Admin.Maintain
                 String mRedirectBack = GetQueryString("RedirectBack");
                 BL.Admin.Maintain.DataMigrateDelete mDataMigrateDelete = new BL.Admin.Maintain.DataMigrateDelete(UserName, MigratePhysicalPath);
                 mDataMigrateDelete.Execute();
+                if (!IsLocalUrl(mRedirectBack))
+                {
+                    mRedirectBack = BaseUrl;
+                }
                 Response.Redirect(mRedirectBack, true);
             }
             catch (System.Threading.ThreadAbortException)
