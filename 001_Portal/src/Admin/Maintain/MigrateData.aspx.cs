@@ -44,6 +44,10 @@ namespace Portal.Admin.Maintain
                 String mRedirectBack = GetQueryString("RedirectBack");
                 BL.Admin.Maintain.DataMigrate mDataMigrate = new BL.Admin.Maintain.DataMigrate(UserName, BaseUrl, MigratePhysicalPath);
                 mDataMigrate.Execute();
+                if (!IsLocalUrl(mRedirectBack))
+                {
+                    mRedirectBack = BaseUrl;
+                }
                 Response.Redirect(mRedirectBack, true);
             }
             catch (System.Threading.ThreadAbortException)
