@@ -44,6 +44,8 @@ namespace Portal.Admin.Maintain
             {
                 String mBackupInstance = GetQueryString("BackupInstance");
                 String mRedirectBack = GetQueryString("RedirectBack");
+                if (!IsLocalUrl(mRedirectBack))
+                    mRedirectBack = BaseUrl;
                 BL.Admin.Maintain.DataRestore mDataRestore = new BL.Admin.Maintain.DataRestore(UserName, WritablePhysicalPath, BackupPhysicalPath, mBackupInstance);
                 if (!IsInsideFolder(BackupPhysicalPath, mDataRestore.BackupFolder))
                     throw new ArgumentException("Invalid backup instance.", "BackupInstance");
