@@ -80,7 +80,10 @@ namespace Portal.Admin.Resource
 				Response.End();
 			}
 			catch (System.Threading.ThreadAbortException) {}
-			catch {}
+			catch
+			{
+				ShowSyncError();
+			}
 		}
 
 		/// <summary>
@@ -104,7 +107,21 @@ namespace Portal.Admin.Resource
 				Response.End();
 			}
 			catch (System.Threading.ThreadAbortException) {}
-			catch {}
+			catch
+			{
+				ShowSyncError();
+			}
+		}
+
+		/// <summary>
+		/// 显示同步错误：返回调用页面的脚本所读的 "error"
+		/// </summary>
+		private void ShowSyncError()
+		{
+			Response.Clear();
+			Response.ContentType = "text/html";
+			Response.Write("error");
+			Response.End();
 		}
 
 
