@@ -8,7 +8,7 @@ using PortalComponent.UI.PortalDataPresentation;
 namespace Portal.Admin
 {
 	/// <summary>
-	/// System menu page. Its InitializeComponent clears NeedLogin, NeedAdmin and NeedAdminEditor.
+	/// System menu page. Its InitializeComponent sets NeedLogin and NeedAdminEditor and clears NeedAdmin.
 	/// Unlike the other pages here, it does not call RemoveCache.
 	/// </summary>
 	public class SystemMenu : Template
@@ -94,9 +94,9 @@ namespace Portal.Admin
 		{    
 			this.Load += new System.EventHandler(this.Page_Load);
 
-			NeedLogin = false;
+			NeedLogin = true;
 			NeedAdmin = false;
-			NeedAdminEditor = false;
+			NeedAdminEditor = true;
 		}
 		#endregion
 	}
