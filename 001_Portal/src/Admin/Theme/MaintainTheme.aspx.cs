@@ -124,7 +124,7 @@ namespace Portal.Admin.Theme {
 				System.Text.StringBuilder	confirmMessage			= new System.Text.StringBuilder( "" );
 
 				confirmMessage.Append( PortalComponent.CommonHelper.GetResourceString( "MaintainTheme_ASPX_BusinessLogicExport_ConfirmMessage1", "本站的外观设计即将被刷出到以下主题：" ) );
-				confirmMessage.AppendFormat( "<ul><li>{0}</li></ul>", themeName );
+				confirmMessage.AppendFormat( "<ul><li>{0}</li></ul>", PortalComponent.CommonHelper.HtmlEscape( themeName ) );
 				confirmMessage.Append( PortalComponent.CommonHelper.GetResourceString( "MaintainTheme_ASPX_BusinessLogicExport_ConfirmMessage2", "该操作将覆盖上述主题，如果您确认要刷出，请按 \"确定\"，否则请按 \"取消\" 返回上一步" ) );
 				
 				String confirmUrl	 = String.Format( "{0}&ThemeName={1}&ThirdParty={2}&CurrentPage={3}#UiBookmark"
@@ -166,7 +166,7 @@ namespace Portal.Admin.Theme {
 				// Redirection
 				String redirectionUrl	= GetQueryString( "RedirectBack" );
 				redirectionUrl			= PortalComponent.CommonHelper.AttachPrintFriendly2Url( redirectionUrl, this.CurrentBase.PrintFriendly );
-				if ( redirectionUrl.Trim().Length > 0 )
+				if ( redirectionUrl.Trim().Length > 0 && IsLocalUrl( redirectionUrl ) )
 					Response.Redirect( redirectionUrl );
 				else {
 					redirectionUrl		= String.Format( "{0}&CurrentPage={1}#UiBookmark", PortalComponent.CommonHelper.AttachPageMode2Url( ThisContextPage, PortalComponent.PageModeEnum.ThemeManager ), this.CurrentBase.CurrentPage );
@@ -196,7 +196,7 @@ namespace Portal.Admin.Theme {
 				System.Text.StringBuilder	confirmMessage			= new System.Text.StringBuilder( "" );
 
 				confirmMessage.Append( PortalComponent.CommonHelper.GetResourceString( "MaintainTheme_ASPX_BusinessLogicImport_ConfirmMessage1", "以下主题将被刷入本站：" ) );
-				confirmMessage.AppendFormat( "<ul><li>{0}</li></ul>", themeName );
+				confirmMessage.AppendFormat( "<ul><li>{0}</li></ul>", PortalComponent.CommonHelper.HtmlEscape( themeName ) );
 				confirmMessage.Append( PortalComponent.CommonHelper.GetResourceString( "MaintainTheme_ASPX_BusinessLogicImport_ConfirmMessage2", "您的站点外观设计将被新的主题刷新，如果您确认该操作，请按 \"确定\"，否则请按 \"取消\" 返回上一步" ) );
 				
 				String confirmUrl	 = String.Format( "{0}&ThemeName={1}&CurrentPage={2}&RedirectBack={3}#UiBookmark"
@@ -261,7 +261,7 @@ namespace Portal.Admin.Theme {
 				System.Text.StringBuilder	confirmMessage			= new System.Text.StringBuilder( "" );
 
 				confirmMessage.Append( PortalComponent.CommonHelper.GetResourceString( "MaintainTheme_ASPX_BusinessLogicZipDelete_ConfirmMessage1", "以下站点主题的 Zip 压缩包即将被删除：" ) );
-				confirmMessage.AppendFormat( "<ul><li>{0}</li></ul>", themeName );
+				confirmMessage.AppendFormat( "<ul><li>{0}</li></ul>", PortalComponent.CommonHelper.HtmlEscape( themeName ) );
 				confirmMessage.Append( PortalComponent.CommonHelper.GetResourceString( "MaintainTheme_ASPX_BusinessLogicZipDelete_ConfirmMessage2", "如果您确认要删除该主题，请按 \"确定\"，否则请按 \"取消\" 返回上一步" ) );
 				
 				String confirmUrl	 = String.Format( "{0}&ThemeName={1}&CurrentPage={2}&RedirectBack={3}#UiBookmark"
@@ -347,7 +347,7 @@ namespace Portal.Admin.Theme {
 				System.Text.StringBuilder	confirmMessage			= new System.Text.StringBuilder( "" );
 
 				confirmMessage.Append( PortalComponent.CommonHelper.GetResourceString( "MaintainTheme_ASPX_BusinessLogicDelete_ConfirmMessage1", "以下主题即将被删除：" ) );
-				confirmMessage.AppendFormat( "<ul><li>{0}</li></ul>", themeName );
+				confirmMessage.AppendFormat( "<ul><li>{0}</li></ul>", PortalComponent.CommonHelper.HtmlEscape( themeName ) );
 				confirmMessage.Append( PortalComponent.CommonHelper.GetResourceString( "MaintainTheme_ASPX_BusinessLogicDelete_ConfirmMessage2", "如果您确认要删除该主题，请按 \"确定\"，否则请按 \"取消\" 返回上一步" ) );
 				
 				String confirmUrl	 = String.Format( "{0}&ThemeName={1}&CurrentPage={2}&RedirectBack={3}#UiBookmark"
