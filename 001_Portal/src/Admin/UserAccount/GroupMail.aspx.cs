@@ -72,6 +72,7 @@ namespace Portal.Admin.UserAccount
 				DataTable mDataTable = (DataTable)mExecuteStoredProcedure.Execute(ExecuteStoredProcedureReturnObjectTypeEnum.DataTable);
 
 				PortalMail mGroupMail = null;
+				Exception mSendException = null;
 				foreach (DataRow mDataRow in mDataTable.Rows)
 				{
 					string mTo1 = CommonHelper.ReplaceNullString(mDataRow["Email"].ToString());
@@ -95,8 +96,14 @@ namespace Portal.Admin.UserAccount
 
 						mGroupMail.Execute();
 					}
-					catch
-					{ }
+					catch (Exception mSendError)
+					{
+						mSendException = mSendError;
+					}
+				}
+				if (mSendException != null)
+				{
+					throw mSendException;
 				}
 
 				SuccessReport mSuccessReport = new SuccessReport(BaseUrl,
