@@ -189,11 +189,11 @@ namespace Portal
 		{
 			AuthenticationTicket = null;
 			// If the previous page was itself a logout request, the existing cookie value is kept,
-			// so the return target never becomes the logout page. This branch reads the request
-			// cookie without a null check.
+			// so the return target never becomes the logout page. A missing request cookie gives
+			// an empty value.
 			if (Regex.IsMatch(CommonHelper.RedirectBack().Trim().ToLower(), @"login\.aspx[\s\S]+\&PageMode\=Logout", RegexOptions.IgnoreCase))
 			{
-				HttpCookie iHttpCookie = new HttpCookie("RedirectBackPageBeforeLogin", HttpContext.Current.Request.Cookies["RedirectBackPageBeforeLogin"].Value);
+				HttpCookie iHttpCookie = new HttpCookie("RedirectBackPageBeforeLogin", HttpContext.Current.Request.Cookies["RedirectBackPageBeforeLogin"] != null ? HttpContext.Current.Request.Cookies["RedirectBackPageBeforeLogin"].Value : "");
 				iHttpCookie.Expires = DateTime.Now.AddMinutes(CommonHelper.ReplaceNullInt(CommonHelper.GetOption("CookieExpireInMinute"), 480));
 				Response.Cookies.Add(iHttpCookie);
 			}
@@ -254,9 +254,8 @@ namespace Portal
 			catch (ThreadAbortException) { }
 			catch (Exception e)
 			{
-				// Unlike the other handlers, this one includes the stack trace in the message
-				// shown to the user.
-				ErrorReport iErrorReport = new ErrorReport(BaseUrl, ClientImagesLogicalPath, CommonHelper.GetResourceString("PortalUserUI_CS_ForgetPassword", "忘记密码"), e.Message + e.StackTrace);
+				// Like the other handlers, this one shows only the exception message to the user.
+				ErrorReport iErrorReport = new ErrorReport(BaseUrl, ClientImagesLogicalPath, CommonHelper.GetResourceString("PortalUserUI_CS_ForgetPassword", "忘记密码"), e.Message);
 				PageClose.LightboxMessage = iErrorReport.Render();
 				PageClose.LightboxOn = true;
 				PageClose.LightboxType = LightboxTypeEnum.Error;
