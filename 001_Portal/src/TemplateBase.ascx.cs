@@ -65,7 +65,7 @@ namespace Portal
                     if (lCookie != null)
                     {
                         FormsAuthenticationTicket lFormsAuthenticationTicket = FormsAuthentication.Decrypt(lCookie.Value);
-                        if (lFormsAuthenticationTicket != null)
+                        if (lFormsAuthenticationTicket != null && !lFormsAuthenticationTicket.Expired)
                         {
                             string[] lDecryptString = lFormsAuthenticationTicket.UserData.Split(new char[] { '|' });
                             if (lDecryptString.Length >= 5)
@@ -823,6 +823,8 @@ namespace Portal
                     PageClose.LightboxMessage = lErrorReport2.Render();
                     PageClose.LightboxOn = true;
                     PageClose.LightboxType = LightboxTypeEnum.Message;
+                    Response.Write(PageClose.LightboxMessage);
+                    Response.End();
                 }
                 if (this.mNeedAdminEditor && mUserAdminEditor == 0)
                 {
@@ -830,11 +832,13 @@ namespace Portal
                     PageClose.LightboxMessage = lErrorReport2.Render();
                     PageClose.LightboxOn = true;
                     PageClose.LightboxType = LightboxTypeEnum.Message;
+                    Response.Write(PageClose.LightboxMessage);
+                    Response.End();
                 }
 
                 //设置Cookie滑动过期
                 //1、用于Cookie制作
-                string lFormsAuthenticationCookieValue = FormsAuthentication.Encrypt(pFormsAuthenticationTicket);
+                string lFormsAuthenticationCookieValue = FormsAuthentication.Encrypt(FormsAuthentication.RenewTicketIfOld(pFormsAuthenticationTicket));
                 //2、添加Cookie。
                 HttpCookie lCookie = new HttpCookie(CookieName.AuthenticationTicket.ToString(), lFormsAuthenticationCookieValue);
                 lCookie.Expires = DateTime.Now.AddMinutes(CommonHelper.ReplaceNullInt(CommonHelper.GetOption(OptionName.CookieExpireInMinute.ToString()), 8 * 60));
