@@ -91,7 +91,7 @@ namespace PortalComponent.BL.Admin.Community
 				
 				string v_Title = "";
 				// With no matching row the title stays empty, and the warning is still rendered.
-				if (v_DataTable.Rows.Count >= 1) v_Title = CommonHelper.ReplaceNullString(v_DataTable.Rows[0]["Title"].ToString());
+				if (v_DataTable.Rows.Count >= 1) v_Title = HttpUtility.HtmlEncode(CommonHelper.ReplaceNullString(v_DataTable.Rows[0]["Title"].ToString()));
 				string v_MenuName = CommonHelper.GetActivePageMenuNameFromThisContextPage(ThisContextPage);
 				// The URL to return to keeps the same directory and item, for example
 				// "...&CommunityDirectory=Forum&CommunityItem=12", so the tree page can act on the
