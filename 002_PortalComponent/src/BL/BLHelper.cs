@@ -270,6 +270,31 @@ namespace PortalComponent.BL
 		}// ResourcesSave();
 		//==========================================================================================
 		/// <summary>
+		/// The logical path under which an uploaded file is stored in a folder: the client's file
+		/// name, or, while a file of that name is there, the name with "(1)", "(2)", ... before the
+		/// extension, so no earlier upload is overwritten. A type the web server would run is refused.
+		/// </summary>
+		/// <param name="pFolderLogicalPath">the folder's logical path, without the closing "/"</param>
+		/// <param name="pClientFileName">the file name the client sent</param>
+		/// <returns></returns>
+		public static string UploadLogicalPath(string pFolderLogicalPath, string pClientFileName)
+		{
+			string sName = Path.GetFileName(pClientFileName);
+			string sExtension = Path.GetExtension(sName.TrimEnd('.', ' ')).ToLowerInvariant();
+			if (sName.IndexOf(':') >= 0 ||
+				Array.IndexOf(new string[] { ".aspx", ".asp", ".ashx", ".asmx", ".asax", ".ascx", ".axd", ".asa", ".cer", ".cdx",
+				                             ".config", ".cshtml", ".vbhtml", ".svc", ".soap", ".rem", ".shtml", ".shtm", ".stm",
+				                             ".master" }, sExtension) >= 0)
+				throw new InvalidOperationException("This file type is not permitted.");
+
+			string sBaseName = Path.GetFileNameWithoutExtension(sName);
+			string sNameExtension = Path.GetExtension(sName);
+			for (int i = 1; File.Exists(HttpContext.Current.Server.MapPath(string.Format("{0}/{1}", pFolderLogicalPath, sName))); i++)
+				sName = string.Format("{0}({1}){2}", sBaseName, i, sNameExtension);
+			return string.Format("{0}/{1}", pFolderLogicalPath, sName);
+		}// UploadLogicalPath();
+		//==========================================================================================
+		/// <summary>
 		/// 资源管理器修改
 		/// </summary>
 		/// <param name="pUserName">用户登录名</param>

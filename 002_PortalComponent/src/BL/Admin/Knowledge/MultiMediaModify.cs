@@ -159,16 +159,17 @@ namespace PortalComponent.BL.Admin.Knowledge
             {
                 if(pMultiMediaFile!=null)
                 {
+                    string MultiMediaDirectory=string.Format("{0:####}-{1:0#}-{2:0#}",DateTime.Today.Year,DateTime.Today.Month,DateTime.Today.Day);
+                    string MultiMediaServerFileDirectroy=string.Format("{0}{1}",mRandomResourceLogicalPath,MultiMediaDirectory);
+                    string MultiMediaClientFileLogicalPathWithName=BLHelper.UploadLogicalPath(MultiMediaServerFileDirectroy,pMultiMediaFile.FileName);
+
                     string TempMultiMediaFileName=MultiMediaFileNameGet(pCulture);
                     //Delete Old File
                     RandomResourceDelete RandomResourceDelete=new RandomResourceDelete(UserName,mRandomResourceLogicalPath,TempMultiMediaFileName);
                     RandomResourceDelete.Execute();
 
                     //Save New File
-                    string MultiMediaDirectory=string.Format("{0:####}-{1:0#}-{2:0#}",DateTime.Today.Year,DateTime.Today.Month,DateTime.Today.Day);
-                    string MultiMediaServerFileDirectroy=string.Format("{0}{1}",mRandomResourceLogicalPath,MultiMediaDirectory);
                     string MultiMediaServerFileDirectroyFull=HttpContext.Current.Server.MapPath(MultiMediaServerFileDirectroy);						
-                    string MultiMediaClientFileLogicalPathWithName=string.Format("{0}/{1}",MultiMediaServerFileDirectroy,Path.GetFileName(pMultiMediaFile.FileName));
                     string MultiMediaServerFileFullName=HttpContext.Current.Server.MapPath(MultiMediaClientFileLogicalPathWithName);
                     if(!Directory.Exists(MultiMediaServerFileDirectroyFull))Directory.CreateDirectory(MultiMediaServerFileDirectroyFull);
                     pMultiMediaFile.SaveAs(MultiMediaServerFileFullName);
@@ -221,7 +222,7 @@ namespace PortalComponent.BL.Admin.Knowledge
                     }
                     else
                     {
-                        Result.AppendFormat("<a class='GridNormal' href='{0}' target='_blank' style='margin-right:10px;'>{1}</a>",CommonHelper.HtmlEscape(FlashMediaURL),Path.GetFileName(pMultiMediaFile.FileName));
+                        Result.AppendFormat("<a class='GridNormal' href='{0}' target='_blank' style='margin-right:10px;'>{1}</a>",CommonHelper.HtmlEscape(FlashMediaURL),HttpUtility.HtmlEncode(Path.GetFileName(pMultiMediaFile.FileName)));
                     }
                 }
                 else
@@ -275,12 +276,13 @@ namespace PortalComponent.BL.Admin.Knowledge
                     }
                     else
                     {
-                        Result.AppendFormat("<a class='GridNormal' href='{0}' target='_blank' style='margin-right:10px;'>{1}</a>",CommonHelper.HtmlEscape(FlashMediaURL),Path.GetFileName(OldMultiMediaFileName));
+                        Result.AppendFormat("<a class='GridNormal' href='{0}' target='_blank' style='margin-right:10px;'>{1}</a>",CommonHelper.HtmlEscape(FlashMediaURL),HttpUtility.HtmlEncode(Path.GetFileName(OldMultiMediaFileName)));
                     }
                 }
             }
             catch
             {
+                throw;
             }
             return Result.ToString();
 		}

@@ -161,7 +161,7 @@ namespace PortalComponent.BL.Admin.Knowledge
                     string MultiMediaDirectory=string.Format("{0:####}-{1:0#}-{2:0#}",DateTime.Today.Year,DateTime.Today.Month,DateTime.Today.Day);
                     string MultiMediaServerFileDirectroy=string.Format("{0}{1}",mRandomResourceLogicalPath,MultiMediaDirectory);
                     string MultiMediaServerFileDirectroyFull=HttpContext.Current.Server.MapPath(MultiMediaServerFileDirectroy);						
-                    string MultiMediaClientFileLogicalPathWithName=string.Format("{0}/{1}",MultiMediaServerFileDirectroy,Path.GetFileName(pMultiMediaFile.FileName));
+                    string MultiMediaClientFileLogicalPathWithName=BLHelper.UploadLogicalPath(MultiMediaServerFileDirectroy,pMultiMediaFile.FileName);
                     string MultiMediaServerFileFullName=HttpContext.Current.Server.MapPath(MultiMediaClientFileLogicalPathWithName);
                     if(!Directory.Exists(MultiMediaServerFileDirectroyFull))Directory.CreateDirectory(MultiMediaServerFileDirectroyFull);
                     pMultiMediaFile.SaveAs(MultiMediaServerFileFullName);
@@ -214,12 +214,13 @@ namespace PortalComponent.BL.Admin.Knowledge
                     }
                     else
                     {
-                        Result.AppendFormat("<a class='GridNormal' href='{0}' target='_blank' style='margin-right:10px;'>{1}</a>",CommonHelper.HtmlEscape(FlashMediaURL),Path.GetFileName(MultiMediaClientFileLogicalPathWithName));
+                        Result.AppendFormat("<a class='GridNormal' href='{0}' target='_blank' style='margin-right:10px;'>{1}</a>",CommonHelper.HtmlEscape(FlashMediaURL),HttpUtility.HtmlEncode(Path.GetFileName(MultiMediaClientFileLogicalPathWithName)));
                     }
                 }
             }
             catch
             {
+                throw;
             }
             return Result.ToString();
 		}
