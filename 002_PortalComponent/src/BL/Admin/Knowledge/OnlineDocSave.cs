@@ -148,7 +148,7 @@ namespace PortalComponent.BL.Admin.Knowledge
                     string xFolderName = String.Format("{0:####}-{1:0#}-{2:0#}", DateTime.Today.Year, DateTime.Today.Month, DateTime.Today.Day);
                     string xFilePath = String.Format("{0}{1}", this.mRandomResourceLogicalPath, xFolderName);
                     string xFilePathPhysical = HttpContext.Current.Server.MapPath(xFilePath);
-                    string xFileNameLogical = String.Format("{0}/{1}", xFilePath, Path.GetFileName(pOnlineDocFile.FileName));
+                    string xFileNameLogical = BLHelper.UploadLogicalPath(xFilePath, pOnlineDocFile.FileName);
                     string xFileNamePhysical = HttpContext.Current.Server.MapPath(xFileNameLogical);
 
                     if (!Directory.Exists(xFilePathPhysical)) Directory.CreateDirectory(xFilePathPhysical);
@@ -186,6 +186,7 @@ namespace PortalComponent.BL.Admin.Knowledge
             }
             catch
             {
+                throw;
             }
 
             return OnlineDocTags.ToString();
