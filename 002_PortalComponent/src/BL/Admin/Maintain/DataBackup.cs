@@ -133,7 +133,7 @@ namespace PortalComponent.BL.Admin.Maintain
             {
                 ExecuteTable vExecuteTable = new ExecuteTable(CommonHelper.BuiltInConnectionString, pTableName);
                 DataTable vExecuteResultDataTable = (DataTable)vExecuteTable.Execute(ExecuteTableReturnObjectTypeEnum.DataTable);
-                if ((null != vExecuteResultDataTable) && (vExecuteResultDataTable.Rows.Count > 0) && (vExecuteResultDataTable.Columns.Count > 0))
+                if ((null != vExecuteResultDataTable) && (vExecuteResultDataTable.Columns.Count > 0))
                 {
                     bool bIsIdentityTable = false;
                     if ((pTableName.Trim().ToLower() != "UniqueNumber".ToLower()) && (pTableName.Trim().ToLower() != "SeaParameter".ToLower()) && (pTableName.Trim().ToLower() != "Option".ToLower()) && (pTableName.Trim().ToLower() != "OptionContent".ToLower()))
@@ -239,7 +239,7 @@ namespace PortalComponent.BL.Admin.Maintain
                                 if (col != (vExecuteResultDataTable.Columns.Count - 1))
                                     if ((drRow[col] != null) && (drRow[col] != DBNull.Value))
                                         sbValues.AppendFormat("\tN'{0}',{1}"
-                                            , drRow[col].ToString().Replace("'", "''")
+                                            , ((DateTime)drRow[col]).ToString("yyyy-MM-dd'T'HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture)
                                             , Environment.NewLine
                                             );
                                     else
@@ -249,7 +249,7 @@ namespace PortalComponent.BL.Admin.Maintain
                                 else
                                     if ((drRow[col] != null) && (drRow[col] != DBNull.Value))
                                         sbValues.AppendFormat("\tN'{0}'{1}"
-                                            , drRow[col].ToString().Replace("'", "''")
+                                            , ((DateTime)drRow[col]).ToString("yyyy-MM-dd'T'HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture)
                                             , Environment.NewLine
                                             );
                                     else
@@ -262,7 +262,7 @@ namespace PortalComponent.BL.Admin.Maintain
                                 if (col != (vExecuteResultDataTable.Columns.Count - 1))
                                     if ((drRow[col] != null) && (drRow[col] != DBNull.Value))
                                         sbValues.AppendFormat("\t{0},{1}"
-                                            , drRow[col].ToString()
+                                            , FormatSqlValue(drRow[col])
                                             , Environment.NewLine
                                             );
                                     else
@@ -272,7 +272,7 @@ namespace PortalComponent.BL.Admin.Maintain
                                 else
                                     if ((drRow[col] != null) && (drRow[col] != DBNull.Value))
                                         sbValues.AppendFormat("\t{0}{1}"
-                                            , drRow[col].ToString()
+                                            , FormatSqlValue(drRow[col])
                                             , Environment.NewLine
                                             );
                                     else
@@ -302,6 +302,14 @@ namespace PortalComponent.BL.Admin.Maintain
             catch (Exception pErr) { throw pErr; }
 
             return vTableInsertScriptsBuilder.ToString();
+        }
+
+        private static string FormatSqlValue(object pValue)
+        {
+            if (pValue is Guid) return string.Format("'{0}'", pValue);
+            if (pValue is byte[]) return "0x" + BitConverter.ToString((byte[])pValue).Replace("-", "");
+            if (pValue is IFormattable) return ((IFormattable)pValue).ToString(null, System.Globalization.CultureInfo.InvariantCulture);
+            return pValue.ToString();
         }
     }
 }
