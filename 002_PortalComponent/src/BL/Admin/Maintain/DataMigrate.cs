@@ -79,6 +79,7 @@ namespace PortalComponent.BL.Admin.Maintain
                     {
                         foreach (XmlNode appSettingNode in xNode.ChildNodes)
                         {
+                            if (appSettingNode.Attributes == null || appSettingNode.Attributes["key"] == null) continue;
                             if (appSettingNode.Attributes["key"].Value.Trim().ToLower() == "BuiltInConnectionString".ToLower()) appSettingNode.Attributes["value"].Value = "";
                         }
                     }
