@@ -146,11 +146,12 @@ namespace PortalComponent.BL.Admin
 				StringBuilder strOut					= new StringBuilder("");
 				string FileNameWithoutExt				= Path.GetFileNameWithoutExtension(mMaterialName).Replace("-","_");
 				string FileNameOnlyExt					= Path.GetExtension(mMaterialName).Replace(".","");
+				string FunctionNameSuffix				= ToScriptIdentifier(FileNameWithoutExt + "_" + FileNameOnlyExt);
 
 				strOut.Append("\n\n");
 				strOut.Append("<script type='text/javascript'> \n");
 				strOut.Append("<!-- <![CDATA[ \n");
-				strOut.Append(String.Format("function MaterialDeleteConfirm_{0}_{1}() \n",FileNameWithoutExt,FileNameOnlyExt));
+				strOut.Append(String.Format("function MaterialDeleteConfirm_{0}() \n",FunctionNameSuffix));
 				strOut.Append("{ \n");
 				strOut.Append(String.Format("var AjaxUrl=\"{0}Admin/DeleteMaterial.aspx?MaterialName={1}&ReGenerateClientStyleSheet={2}\"; \n",this.BaseUrl,System.Web.HttpContext.Current.Server.UrlEncode(this.mMaterialName),this.mReGenerateClientStyleSheet));
 				strOut.Append("$.ajax \n");
@@ -178,7 +179,7 @@ namespace PortalComponent.BL.Admin
 				strOut.Append(String.Format("<div id='divMaterialDeleteConfirm_{0}_{1}' class='LightLightbox'>",FileNameWithoutExt,FileNameOnlyExt));
 				strOut.Append(String.Format("<div class='LightLightboxTitle'>{0}</div>",CommonHelper.GetResourceString("KnowledgeUI_CommunityUI_CS_RenderMaterial_DeleteConfirmTitle","确认吗？")));
 				strOut.Append("<table class='LightLightboxConfirm'><tr>");
-				strOut.Append(String.Format("<td class='LightLightboxConfirm'><a class='LightLightboxConfirm' href='javascript:MaterialDeleteConfirm_{0}_{1}();'>{2}</a></td>",FileNameWithoutExt,FileNameOnlyExt,CommonHelper.GetResourceString("KnowledgeUI_CommunityUI_CS_RenderMaterial_DeleteConfirmYes","是")));
+				strOut.Append(String.Format("<td class='LightLightboxConfirm'><a class='LightLightboxConfirm' href='javascript:MaterialDeleteConfirm_{0}();'>{1}</a></td>",FunctionNameSuffix,CommonHelper.GetResourceString("KnowledgeUI_CommunityUI_CS_RenderMaterial_DeleteConfirmYes","是")));
 				strOut.Append(String.Format("<td class='LightLightboxConfirm'><a class='LightLightboxConfirm' href='javascript:ObjectFadeout(\"divMaterialDeleteConfirm_{0}_{1}\",0,\"block\");'>{2}</a></td>",FileNameWithoutExt,FileNameOnlyExt,CommonHelper.GetResourceString("KnowledgeUI_CommunityUI_CS_RenderMaterial_DeleteConfirmNo","否")));
 				strOut.Append("</tr></table>");
 				strOut.Append("</div>");
@@ -191,6 +192,17 @@ namespace PortalComponent.BL.Admin
 			}
 
 			return strReturnValue;
+		}
+
+		private static string ToScriptIdentifier(string pValue)
+		{
+			StringBuilder sb = new StringBuilder();
+			foreach (char c in pValue)
+			{
+				if (char.IsLetterOrDigit(c) || c=='_') sb.Append(c);
+				else sb.Append("_" + ((int)c).ToString("X4"));
+			}
+			return sb.ToString();
 		}
 	}
 }
