@@ -84,9 +84,9 @@ namespace PortalComponent.BL.Admin.Resource
                     "{0}<br/><br/>{1}： {2}<br/>{3}： {4}<br/><br/>{5}",
                     CommonHelper.GetResourceString("RandomResourceDeleteConfirm_CS_Render_DeleteWarnMessageOne", "以下条目即将被删除"),
                     CommonHelper.GetResourceString("RandomResourceDeleteConfirm_CS_Render_DeleteWarnMessageTwo", "目录"),
-                    mRandomResourceDirectory.ToString(),
+                    HttpUtility.HtmlEncode(mRandomResourceDirectory.ToString()),
                     CommonHelper.GetResourceString("RandomResourceDeleteConfirm_CS_Render_DeleteWarnMessageThree", "条目"),
-                    mRandomResourceName,
+                    HttpUtility.HtmlEncode(mRandomResourceName),
                     CommonHelper.GetResourceString("RandomResourceDeleteConfirm_CS_Render_DeleteWarnMessageFour", "您确认这一操作吗？")
                 ),
                 DestinationUrl);
