@@ -64,12 +64,14 @@ namespace PortalComponent.BL.Admin.Resource
 
                     if (!System.IO.Directory.Exists(realPath)) System.IO.Directory.CreateDirectory(realPath);
 
+                    String storedName = Path.GetFileName(BLHelper.UploadLogicalPath(String.Format("{0}{1}", mRandomResourceLogicalPath, directory), ui.RandomResource.FileName));
+
                     String localFilename = String.Format("{0}\\{1}", CommonHelper.PathTrim(realPath, "\\"),
-                                                                      Path.GetFileName(ui.RandomResource.FileName));
+                                                                      storedName);
 
                     Url = String.Format("{0}{1}/{2}", mRandomResourceLogicalPath, 
                                                       directory, 
-                                                      Path.GetFileName(ui.RandomResource.FileName));
+                                                      storedName);
 
                     FileType = Path.GetExtension(ui.RandomResource.FileName);
 
@@ -110,7 +112,7 @@ namespace PortalComponent.BL.Admin.Resource
                     BLHelper.ResourcesSave(UserName,
                                            String.Format("{0}{1}/{2}", mRandomResourceLogicalPath, 
                                                                        directory, 
-                                                                       Path.GetFileName(ui.RandomResource.FileName)), // 资源的Logical Path
+                                                                       storedName), // 资源的Logical Path
                                            ui.Tag,                                                     // Tag
                                            String.Empty,                                               // 分发组ID
                                            String.Empty,                                               // 分发组短名称
