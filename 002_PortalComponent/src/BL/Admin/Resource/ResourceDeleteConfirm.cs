@@ -85,9 +85,9 @@ namespace PortalComponent.BL.Admin.Resource {
 					CommonHelper.GetResourceString("ResourceDeleteConfirm_CS_Render_DeleteWarnMessageTwo", "类型"),
 					this.mResourceDirectory.ToString(),
 					CommonHelper.GetResourceString("ResourceDeleteConfirm_CS_Render_DeleteWarnMessageThree", "所在目录"),
-					this.mParentPath,
+					HttpContext.Current.Server.HtmlEncode(this.mParentPath),
 					CommonHelper.GetResourceString("ResourceDeleteConfirm_CS_Render_DeleteWarnMessageFour", "项目"),
-					this.mResourceItem,
+					HttpContext.Current.Server.HtmlEncode(this.mResourceItem),
 					CommonHelper.GetResourceString("ResourceDeleteConfirm_CS_Render_DeleteWarnMessageFive", "您确认这一操作吗？")
 					),
 					cancelUrl
