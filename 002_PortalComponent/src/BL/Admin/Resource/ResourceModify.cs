@@ -151,16 +151,19 @@ namespace PortalComponent.BL.Admin.Resource
 
                                 if (File.Exists(fileThumbnailPath))
                                 {
+                                    Directory.CreateDirectory(Path.GetDirectoryName(fileBackupThumbnailPath));
                                     File.Copy(fileThumbnailPath, fileBackupThumbnailPath, false);
                                     File.Delete(fileThumbnailPath);
                                 }
                                 if (File.Exists(fileFullSizePath))
                                 {
+                                    Directory.CreateDirectory(Path.GetDirectoryName(fileBackupFullSizePath));
                                     File.Copy(fileFullSizePath, fileBackupFullSizePath, false);
                                     File.Delete(fileFullSizePath);
                                 }
                                 if (File.Exists(filePreviewPath))
                                 {
+                                    Directory.CreateDirectory(Path.GetDirectoryName(fileBackupPreviewPath));
                                     File.Copy(filePreviewPath, fileBackupPreviewPath, false);
                                     File.Delete(filePreviewPath);
                                 }
