@@ -1982,8 +1982,8 @@ namespace PortalComponent.BL.Admin.Resource
 				if (pDimensionWidth>0 && pDimensionHeight>0)
 					imageFile=string.Format("{0} x {1}<br/>",pDimensionWidth,pDimensionHeight);
 				string fileSummaryOverThumb="";
-				if (this.mSR_Show_Resource_Summary_Over_Thumb && pFileSummary.Trim().Length>0) fileSummaryOverThumb=pFileSummary;
-				else fileSummaryOverThumb=string.Format("{0} (R{1})<br/>{2}{3}<br/>{4}",CommonHelper.GetFileSizeAsString(pFileSize),pFileScore,imageFile,pFileDate,pFileInfo.Name);
+				if (this.mSR_Show_Resource_Summary_Over_Thumb && pFileSummary.Trim().Length>0) fileSummaryOverThumb=CommonHelper.HtmlEscape(pFileSummary);
+				else fileSummaryOverThumb=string.Format("{0} (R{1})<br/>{2}{3}<br/>{4}",CommonHelper.GetFileSizeAsString(pFileSize),pFileScore,imageFile,pFileDate,CommonHelper.HtmlEscape(pFileInfo.Name));
 							
 				//--Resource Unapproved Dot Line
 				string strUnapproved="";
@@ -2008,7 +2008,7 @@ namespace PortalComponent.BL.Admin.Resource
 							BaseUrl,
 							string.Format("http://{0}{1}",HttpContext.Current.Request.ServerVariables["SERVER_NAME"].ToString(),CommonHelper.HtmlEscape(resourceLogicalPath)),
 							CommonHelper.HtmlEscape(fileNameWithoutPath),
-							fileSummaryOverThumb,
+							CommonHelper.HtmlJavaScriptEscape(fileSummaryOverThumb),
 							pSerial);
 						thumbnailBuilder.Append("<br/>");
 						thumbnailBuilder.AppendFormat("<input readonly class='ThumbnailLabel' value='{0}' {1}/> \n",CommonHelper.HtmlEscape(fileTitle),pageDirectoryScript);
@@ -2023,7 +2023,7 @@ namespace PortalComponent.BL.Admin.Resource
 							BaseUrl,
 							string.Format("http://{0}{1}",HttpContext.Current.Request.ServerVariables["SERVER_NAME"].ToString(),CommonHelper.HtmlEscape(resourceLogicalPath)),
 							CommonHelper.HtmlEscape(fileNameWithoutPath),
-							fileSummaryOverThumb,
+							CommonHelper.HtmlJavaScriptEscape(fileSummaryOverThumb),
 							CommonHelper.HtmlJavaScriptEscape(preview),
 							CommonHelper.HtmlJavaScriptEscape(modifyResourceUrl));
 						thumbnailBuilder.Append("</td></tr> \n");
@@ -2038,7 +2038,7 @@ namespace PortalComponent.BL.Admin.Resource
 						if (mSR_Show_Resource_Summary)
 						{
 							thumbnailBuilder.Append("<tr><td> \n");
-							thumbnailBuilder.AppendFormat("<div class='SR_Resource_Summary' />{0}</div> \n",pFileSummary);
+							thumbnailBuilder.AppendFormat("<div class='SR_Resource_Summary' />{0}</div> \n",CommonHelper.HtmlEscape(pFileSummary));
 							thumbnailBuilder.Append("</td></tr> \n");
 						}
 
@@ -2068,7 +2068,7 @@ namespace PortalComponent.BL.Admin.Resource
 								BaseUrl,
 								string.Format("http://{0}{1}",HttpContext.Current.Request.ServerVariables["SERVER_NAME"].ToString(),CommonHelper.HtmlEscape(resourceLogicalPath)),
 								CommonHelper.HtmlEscape(fileNameWithoutPath),
-								fileSummaryOverThumb,
+								CommonHelper.HtmlJavaScriptEscape(fileSummaryOverThumb),
 								pSerial);
 							thumbnailBuilder.Append("<br/>");
 							thumbnailBuilder.AppendFormat("<input readonly class='ThumbnailLabel' value='{0}' {1}/> \n",CommonHelper.HtmlEscape(fileTitle),pageDirectoryScript);
@@ -2083,7 +2083,7 @@ namespace PortalComponent.BL.Admin.Resource
 								BaseUrl,
 								string.Format("http://{0}{1}",HttpContext.Current.Request.ServerVariables["SERVER_NAME"].ToString(),CommonHelper.HtmlEscape(resourceLogicalPath)),
 								CommonHelper.HtmlEscape(fileNameWithoutPath),
-								fileSummaryOverThumb,
+								CommonHelper.HtmlJavaScriptEscape(fileSummaryOverThumb),
 								CommonHelper.HtmlJavaScriptEscape(preview),
 								CommonHelper.HtmlJavaScriptEscape(modifyResourceUrl));
 							thumbnailBuilder.Append("</td></tr> \n");
@@ -2098,7 +2098,7 @@ namespace PortalComponent.BL.Admin.Resource
 							if (mSR_Show_Resource_Summary)
 							{
 								thumbnailBuilder.Append("<tr><td> \n");
-								thumbnailBuilder.AppendFormat("<div class='SR_Resource_Summary' />{0}</div> \n",pFileSummary);
+								thumbnailBuilder.AppendFormat("<div class='SR_Resource_Summary' />{0}</div> \n",CommonHelper.HtmlEscape(pFileSummary));
 								thumbnailBuilder.Append("</td></tr> \n");
 							}
 
@@ -2130,7 +2130,7 @@ namespace PortalComponent.BL.Admin.Resource
 								CommonHelper.HtmlEscape(thumbnailTemp),
 								string.Format("http://{0}{1}",HttpContext.Current.Request.ServerVariables["SERVER_NAME"].ToString(),CommonHelper.HtmlEscape(resourceLogicalPath)),
 								CommonHelper.HtmlEscape(fileNameWithoutPath),
-								fileSummaryOverThumb,
+								CommonHelper.HtmlJavaScriptEscape(fileSummaryOverThumb),
 								pSerial);
 							thumbnailBuilder.Append("<br/>");
 							thumbnailBuilder.AppendFormat("<input readonly class='ThumbnailLabel' value='{0}' {1}/> \n",CommonHelper.HtmlEscape(fileTitle),pageDirectoryScript);
@@ -2145,7 +2145,7 @@ namespace PortalComponent.BL.Admin.Resource
 								CommonHelper.HtmlEscape(thumbnailTemp),
 								string.Format("http://{0}{1}",HttpContext.Current.Request.ServerVariables["SERVER_NAME"].ToString(),CommonHelper.HtmlEscape(resourceLogicalPath)),
 								CommonHelper.HtmlEscape(fileNameWithoutPath),
-								fileSummaryOverThumb,
+								CommonHelper.HtmlJavaScriptEscape(fileSummaryOverThumb),
 								CommonHelper.HtmlJavaScriptEscape(preview),
 								CommonHelper.HtmlJavaScriptEscape(modifyResourceUrl));
 							thumbnailBuilder.Append("</td></tr> \n");
@@ -2160,7 +2160,7 @@ namespace PortalComponent.BL.Admin.Resource
 							if (mSR_Show_Resource_Summary)
 							{
 								thumbnailBuilder.Append("<tr><td> \n");
-								thumbnailBuilder.AppendFormat("<div class='SR_Resource_Summary' />{0}</div> \n",pFileSummary);
+								thumbnailBuilder.AppendFormat("<div class='SR_Resource_Summary' />{0}</div> \n",CommonHelper.HtmlEscape(pFileSummary));
 								thumbnailBuilder.Append("</td></tr> \n");
 							}
 
