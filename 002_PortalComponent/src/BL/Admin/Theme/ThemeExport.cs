@@ -94,6 +94,7 @@ namespace PortalComponent.BL.Admin.Theme
                 // theme name. For example, with XmlThemeFile "D:\Themes\theme.xml" and ThemeName "
                 // Blue ", the folder is "D:\Themes\Blue". Every image below is copied into this
                 // folder, and the folder is then zipped.
+                if (mThemeName == null || mThemeName.Trim().Length == 0) throw new ArgumentException("ThemeName must not be empty.", "ThemeName");
                 string tThemeFolder = string.Format("{0}\\{1}",CommonHelper.PathTrim(System.IO.Path.GetDirectoryName(mXmlThemeFile),"\\"), mThemeName.Trim());
                 // The archive goes next to the theme folder under the same trimmed name, so the
                 // example above gives "D:\Themes\Blue.zip". An older archive of that name is
