@@ -40,6 +40,7 @@ namespace PortalComponent.BL.Admin.Tools
             }
             catch
             {
+                throw;
             }
         }
     }
