@@ -95,7 +95,10 @@ namespace PortalComponent.BL.Admin.UserAccount
                     {
                         File.Delete(sFilePath);
                         string sFileParentDirectoryPath = Path.GetDirectoryName(sFilePath);
-                        if (Directory.Exists(sFileParentDirectoryPath)) Directory.Delete(sFileParentDirectoryPath, true);
+                        // Each uploaded portrait gets a folder of its own, named by a new Guid, which
+                        // also holds its full-size copy when it was scaled; only such a folder goes whole.
+                        Guid sFolderGuid;
+                        if (Directory.Exists(sFileParentDirectoryPath) && Guid.TryParse(Path.GetFileName(sFileParentDirectoryPath), out sFolderGuid)) Directory.Delete(sFileParentDirectoryPath, true);
                     }
                 }
                 
