@@ -167,7 +167,7 @@ namespace PortalComponent.BL.Community.Forum
 				DataTable dt						= (DataTable)esp.Execute(ExecuteStoredProcedureReturnObjectTypeEnum.DataTable);
 				
 				string strTopicTitle				= "";
-				if (dt.Rows.Count>=1) strTopicTitle	= CommonHelper.ReplaceNullString(dt.Rows[0]["Title"].ToString());
+				if (dt.Rows.Count>=1) strTopicTitle	= System.Web.HttpUtility.HtmlEncode(CommonHelper.ReplaceNullString(dt.Rows[0]["Title"].ToString()));
 
 				string strActivePageMenuName		= CommonHelper.GetActivePageMenuNameFromThisContextPage(this.ThisContextPage);
 				string strTargetPage				= string.Format("{0}&TopicID={1}",CommonHelper.AttachMenuContextPageMode2Url("DeleteTopic.aspx",strActivePageMenuName,PageModeEnum.DataSave),this.mTopicID);
