@@ -69,7 +69,7 @@ namespace PortalComponent.BL
                             //输出错误邮箱信息
                             mResultMessage = string.Format("{0}<br/><br/>{1}<br/><br/>"
                                 , CommonHelper.GetResourceString("PortalUser_CS_ForgetPasswordErrorEmailAddressUnMatch", "邮箱不匹配")
-                                , CommonHelper.ReplaceNullString((string)oInputHashTable["EmailAddress"], "")
+                                , HttpUtility.HtmlEncode(CommonHelper.ReplaceNullString((string)oInputHashTable["EmailAddress"], ""))
                                 );
 
                             break;
@@ -80,7 +80,7 @@ namespace PortalComponent.BL
                             //输出错误用户信息
                             mResultMessage = string.Format("{0}<br/><br/>{1}<br/><br/>"
                                 , CommonHelper.GetResourceString("PortalUser_CS_ForgetPasswordErrorUserNotFound", "用户不存在")
-                                , CommonHelper.ReplaceNullString((string)oInputHashTable["Name"], "")
+                                , HttpUtility.HtmlEncode(CommonHelper.ReplaceNullString((string)oInputHashTable["Name"], ""))
                                 );
 
                             break;
@@ -119,7 +119,7 @@ namespace PortalComponent.BL
                             //输出寻回密码提示信息
                             mResultMessage = string.Format("{0}<br/><br/>{1}<br/><br/>"
                                 , CommonHelper.GetResourceString("PortalUser_CS_ForgetPasswordSuccess", "密码成功发送到您的邮箱")
-                                , CommonHelper.ReplaceNullString((string)oInputHashTable["EmailAddress"], "")
+                                , HttpUtility.HtmlEncode(CommonHelper.ReplaceNullString((string)oInputHashTable["EmailAddress"], ""))
                                 );
 
                             break;
