@@ -769,7 +769,7 @@ namespace PortalComponent {
                   // parked file moves up into the freed name. For example, to move up 3, file 2
                   // goes to the temporary number, 3 becomes 2, and the temporary file becomes 3.
                   if (lBannerLayerToOrderUp > 1 && lBannerLayerCnt == lBannerLayerToOrderUp) {
-                    if (File.Exists(lClientImagePhysicalPath)) {
+                    {
                       string lSourceClientImageLogicalPath = "";
                       string lSourceClientImagePhysicalPath = "";
                       if (pMainDirectoryName.Trim().Length > 0) {
@@ -782,7 +782,7 @@ namespace PortalComponent {
                       lSourceClientImagePhysicalPath = HttpContext.Current.Server.MapPath(lSourceClientImageLogicalPath);
                       
                       try {
-                        File.Move(lClientImagePhysicalPath, lSourceClientImagePhysicalPath);
+                        if (File.Exists(lClientImagePhysicalPath)) File.Move(lClientImagePhysicalPath, lSourceClientImagePhysicalPath);
                       } catch{}
 
                       string lTmpClientImageLogicalPath = "";
@@ -806,8 +806,8 @@ namespace PortalComponent {
                           pCulture, lBannerLayerToOrderUp, lFileExtension));
                       }
                       lTargetClientImagePhysicalPath = HttpContext.Current.Server.MapPath(lTargetClientImageLogicalPath);
-                      // The parked file is only moved back inside this branch, so it depends on
-                      // the given layer's file existing for that format.
+                      // The parked file is moved back whenever it exists for that format, whether
+                      // or not the given layer's file existed.
                       if (File.Exists(lTmpClientImagePhysicalPath)) {
                         try {
                           File.Move(lTmpClientImagePhysicalPath, lTargetClientImagePhysicalPath);
@@ -962,7 +962,7 @@ namespace PortalComponent {
                   // to layer + 1. For example, to move down 2, file 2 goes to the temporary
                   // number, 3 becomes 2, and the temporary file becomes 3.
                   if (lBannerLayerToOrderDown < lBannerLayerCount && lBannerLayerCnt == lBannerLayerToOrderDown + 1) {
-                    if (File.Exists(lClientImagePhysicalPath)) {
+                    {
                       string lSourceClientImageLogicalPath = "";
                       string lSourceClientImagePhysicalPath = "";
                       if (pMainDirectoryName.Trim().Length > 0) {
@@ -975,7 +975,7 @@ namespace PortalComponent {
                       lSourceClientImagePhysicalPath = HttpContext.Current.Server.MapPath(lSourceClientImageLogicalPath);
                       
                       try {
-                        File.Move(lClientImagePhysicalPath, lSourceClientImagePhysicalPath);
+                        if (File.Exists(lClientImagePhysicalPath)) File.Move(lClientImagePhysicalPath, lSourceClientImagePhysicalPath);
                       } catch{}
 
                       string lTmpClientImageLogicalPath = "";
@@ -999,8 +999,8 @@ namespace PortalComponent {
                           pCulture, lBannerLayerToOrderDown + 1, lFileExtension));
                       }
                       lTargetClientImagePhysicalPath = HttpContext.Current.Server.MapPath(lTargetClientImageLogicalPath);
-                      // The parked file is only moved back when file layer + 1 existed for this
-                      // format.
+                      // The parked file is moved back whenever it exists for this format, whether
+                      // or not file layer + 1 existed.
                       if (File.Exists(lTmpClientImagePhysicalPath)) {
                         try {
                           File.Move(lTmpClientImagePhysicalPath, lTargetClientImagePhysicalPath);
