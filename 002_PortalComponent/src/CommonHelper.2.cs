@@ -155,7 +155,7 @@ namespace PortalComponent
         /// <param name="pValue">?</param>
         public static void SetOption(string pKey, string pValue)
         {
-            // Any database failure is swallowed, so the caller gets no sign that the write failed.
+            // Any database failure is passed on to the caller, so a failed write is not silent.
             try
             {
                 ExecuteStoredProcedure commandExecuter = null;
@@ -167,7 +167,7 @@ namespace PortalComponent
                 commandExecuter = new ExecuteStoredProcedure(CommonHelper.BuiltInConnectionString, "OptionSet", paraValues);
                 Hashtable result = (Hashtable)commandExecuter.Execute(ExecuteStoredProcedureReturnObjectTypeEnum.HashTable);
             }
-            catch { }
+            catch { throw; }
         }
 
         /// <summary>
