@@ -513,7 +513,7 @@ namespace PortalComponent
             try
             {
                 HighlightedString = Regex.Replace(pOriginalString,
-                                   string.Format("(?!\\<[^\\>]*){0}(?![^\\<]*\\>)", pKeyword),
+                                   string.Format("(?!\\<[^\\>]*){0}(?![^\\<]*\\>)", Regex.Escape(pKeyword)),
                                    new MatchEvaluator(Highlight),
                                    RegexOptions.IgnoreCase);
             }
@@ -544,7 +544,7 @@ namespace PortalComponent
             try
             {
                 HighlightedString = Regex.Replace(pOriginalString,
-                                   string.Format("(?!\\<[^\\>]*){0}(?![^\\<]*\\>)", pKeyword),
+                                   string.Format("(?!\\<[^\\>]*){0}(?![^\\<]*\\>)", Regex.Escape(pKeyword)),
                                    new MatchEvaluator(HighlightGridTitle),
                                    RegexOptions.IgnoreCase);
             }
@@ -575,7 +575,7 @@ namespace PortalComponent
             try
             {
                 HighlightedString = Regex.Replace(pOriginalString,
-                                   string.Format("(?!\\<[^\\>]*){0}(?![^\\<]*\\>)", pKeyword),
+                                   string.Format("(?!\\<[^\\>]*){0}(?![^\\<]*\\>)", Regex.Escape(pKeyword)),
                                    new MatchEvaluator(HighlightGridNormal),
                                    RegexOptions.IgnoreCase);
             }
