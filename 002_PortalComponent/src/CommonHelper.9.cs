@@ -224,8 +224,8 @@ namespace PortalComponent
                             int vFullSizeClientImagesWidth = 0;
                             int vFullSizeClientImagesHeight = 0;
                             // Without a full-size file, the full-size width and height stay 0 and
-                            // its URLs stay empty. HtmlCodePicture and the Info panel then receive
-                            // those zero values.
+                            // its URLs stay empty. HtmlCodePicture then receives those zero
+                            // values.
                             if (File.Exists(vZipOriginalFilePullPathLocal))
                             {
                                 vFullSizeLogicalFilePath = FullSizeResourceUrl(vResourcesUrl);
@@ -275,13 +275,13 @@ namespace PortalComponent
                             arrSubTabToolTip.Add("View");
                             arrSubTabHtml.Add(sbTabView.ToString());
 
-                            // Info reports the full-size dimensions, which are 0x0 when no
-                            // full-size file exists.
+                            // Info reports the displayed picture's native dimensions, matching
+                            // the file size it shows.
                             if (pRenderInfo)
                             {
                                 sbTabInfo.AppendFormat("<table {0} style='margin-bottom:2px;'><tr><td class='GridNormal'>", "width='100%' border='0' cellspacing='0' cellpadding='14'");
                                 sbTabInfo.AppendFormat("<span class='Code'>");
-                                sbTabInfo.AppendFormat("{0}:&nbsp;{1}&nbsp;(&nbsp;{2}x{3}&nbsp;)<br/>{4}:&nbsp;{5}<br/>{6}:&nbsp;{7}", GetResourceString("CommonHelper_CS_RenderResource_FileInfoSize", "文件尺寸"), GetFileSizeAsString(vOriginalFileInfo.Length), vFullSizeClientImagesWidth, vFullSizeClientImagesHeight, GetResourceString("CommonHelper_CS_RenderResource_FileInfoDate", "文件日期"), vOriginalFileInfo.LastWriteTime, GetResourceString("ResourceUI_CS_Render_FileTag", "文件标签"), UIHelper.GetResourcesTag(pLogicalFilePath));
+                                sbTabInfo.AppendFormat("{0}:&nbsp;{1}&nbsp;(&nbsp;{2}x{3}&nbsp;)<br/>{4}:&nbsp;{5}<br/>{6}:&nbsp;{7}", GetResourceString("CommonHelper_CS_RenderResource_FileInfoSize", "文件尺寸"), GetFileSizeAsString(vOriginalFileInfo.Length), vOriginalClientImagesSize.Width, vOriginalClientImagesSize.Height, GetResourceString("CommonHelper_CS_RenderResource_FileInfoDate", "文件日期"), vOriginalFileInfo.LastWriteTime, GetResourceString("ResourceUI_CS_Render_FileTag", "文件标签"), UIHelper.GetResourcesTag(pLogicalFilePath));
                                 // Summary and description are added only in the lightbox. Outside
                                 // it, the description is already shown beside the view.
                                 if (pLightboxView) sbTabInfo.AppendFormat("<br/>{0}:<span class='Code' style='height:35px;overflow:hidden;padding:5px;'>{1}</span>", GetResourceString("ResourceUI_CS_Render_FileSummary", "文件概述"), UIHelper.GetResourcesSummary(pLogicalFilePath));
