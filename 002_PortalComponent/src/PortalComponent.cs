@@ -941,13 +941,6 @@ namespace PortalComponent
         /// </summary>
         public class FlvFile
         {
-            /// <summary>
-            /// Both static fields are overwritten on every call and afterwards hold the text of the
-            /// last file read.
-            /// </summary>
-            private static string onMetaData = "";
-            private static string bytesToFile = "";
-
             #region Get FLV Meta Info
             /// <summary>
             /// Returns null only when the file does not exist. Otherwise it always returns an
@@ -980,8 +973,8 @@ namespace PortalComponent
                         byte[] fileBytes = new byte[1000];
                         fs.Seek(27, SeekOrigin.Begin);
                         int byteLen = fs.Read(fileBytes, 0, 1000);
-                        bytesToFile = ByteArrayToString(fileBytes);
-                        onMetaData = bytesToFile.Substring(0, 10);
+                        string bytesToFile = ByteArrayToString(fileBytes);
+                        string onMetaData = bytesToFile.Substring(0, 10);
                         // Values are read only when the text "onMetaData" begins exactly at byte
                         // 27. Otherwise every value stays 0 and hasMetaData stays false.
                         if (onMetaData == "onMetaData")
@@ -991,12 +984,12 @@ namespace PortalComponent
                             // bytes read start one byte after the key name. For example "duration"
                             // has 8 letters, hence +9; "videodatarate" has 13, hence +14. Keep
                             // this rule if another key is added.
-                            duration = GetNextDouble(fileBytes, bytesToFile.IndexOf("duration") + 9, 8);
-                            width = GetNextDouble(fileBytes, bytesToFile.IndexOf("width") + 6, 8);
-                            height = GetNextDouble(fileBytes, bytesToFile.IndexOf("height") + 7, 8);
-                            videodatarate = GetNextDouble(fileBytes, bytesToFile.IndexOf("videodatarate") + 14, 8);
-                            audiodatarate = GetNextDouble(fileBytes, bytesToFile.IndexOf("audiodatarate") + 14, 8);
-                            framerate = GetNextDouble(fileBytes, bytesToFile.IndexOf("framerate") + 10, 8);
+                            duration = bytesToFile.IndexOf("duration") < 0 ? 0 : GetNextDouble(fileBytes, bytesToFile.IndexOf("duration") + 9, 8);
+                            width = bytesToFile.IndexOf("width") < 0 ? 0 : GetNextDouble(fileBytes, bytesToFile.IndexOf("width") + 6, 8);
+                            height = bytesToFile.IndexOf("height") < 0 ? 0 : GetNextDouble(fileBytes, bytesToFile.IndexOf("height") + 7, 8);
+                            videodatarate = bytesToFile.IndexOf("videodatarate") < 0 ? 0 : GetNextDouble(fileBytes, bytesToFile.IndexOf("videodatarate") + 14, 8);
+                            audiodatarate = bytesToFile.IndexOf("audiodatarate") < 0 ? 0 : GetNextDouble(fileBytes, bytesToFile.IndexOf("audiodatarate") + 14, 8);
+                            framerate = bytesToFile.IndexOf("framerate") < 0 ? 0 : GetNextDouble(fileBytes, bytesToFile.IndexOf("framerate") + 10, 8);
                         }
                     }
                     catch
