@@ -29,7 +29,7 @@ namespace PortalComponent
         //知识文档表格
         public const string Knowledge = "width='100%' border='0' cellspacing='0' cellpadding='0'";
         //文章表格
-        public const string Article = "100%' border='0' cellspacing='0' cellpadding='8'";
+        public const string Article = "width='100%' border='0' cellspacing='0' cellpadding='8'";
         //填位表格
         public const string PlaceHolder = "width='100%' border='0' cellspacing='0' cellpadding='0'";
         //填位表格
