@@ -391,6 +391,11 @@ namespace PortalComponent.UI.Admin.DesignAssistant
 			return myBuilder.ToString();
 		}
 
+		private static bool IsImageFileName(string pFileName)
+		{
+			return Array.IndexOf(Enum.GetNames(typeof(ClientImagesFormatEnum)), Path.GetExtension(pFileName).Replace(".", "").ToLowerInvariant()) >= 0;
+		}
+
 		public string RenderGeneratedCode(string pGeneratedCode)
 		{
 			string myReturn = "";
@@ -543,7 +548,7 @@ namespace PortalComponent.UI.Admin.DesignAssistant
 		
 				if (myFileCollection != null)
 					if (myFileCollection.Count > i * 2)
-						if (myFileCollection[i * 2].ContentLength > 0 && myFileCollection[i * 2].FileName != "")
+						if (myFileCollection[i * 2].ContentLength > 0 && myFileCollection[i * 2].FileName != "" && IsImageFileName(myFileCollection[i * 2].FileName))
 						{
 							myFileInActiveTabBackgroundImageTemp = myFileCollection[i * 2];
 						
@@ -559,7 +564,7 @@ namespace PortalComponent.UI.Admin.DesignAssistant
 	
 				if (myFileCollection != null)
 				    if (myFileCollection.Count > i * 2 + 1)
-						if (myFileCollection[i * 2 + 1].ContentLength > 0 && myFileCollection[i * 2 + 1].FileName != "")
+						if (myFileCollection[i * 2 + 1].ContentLength > 0 && myFileCollection[i * 2 + 1].FileName != "" && IsImageFileName(myFileCollection[i * 2 + 1].FileName))
 						{
 							myFileActiveTabBackgroundImageTemp = myFileCollection[i * 2 + 1];
 				
@@ -593,10 +598,10 @@ namespace PortalComponent.UI.Admin.DesignAssistant
 			myTabContentBorderWidth = CommonHelper.ReplaceNullString(myHttpRequest.Form["textTabContentBorderWidth"]);
 
 			if (myFileCollection != null)
-				if (myFileCollection.Count > mTabCount * 2 + 2)
-					if (myFileCollection[mTabCount * 2 + 2].ContentLength > 0 && myFileCollection[mTabCount * 2 + 2].FileName != "")
+				if (myFileCollection.Count > myTabCount * 2)
+					if (myFileCollection[myTabCount * 2].ContentLength > 0 && myFileCollection[myTabCount * 2].FileName != "" && IsImageFileName(myFileCollection[myTabCount * 2].FileName))
 					{
-						myFileTabContentBackgroundImage = myFileCollection[mTabCount * 2 + 2];
+						myFileTabContentBackgroundImage = myFileCollection[myTabCount * 2];
 	
 						string myTempStr = HttpContext.Current.Server.MapPath(string.Format("{0}{1}/{2}", mDesignAssistantImageLogicalPath, myTinyFolder, Path.GetFileName(myFileTabContentBackgroundImage.FileName)));
 						myFileTabContentBackgroundImage.SaveAs(myTempStr);
