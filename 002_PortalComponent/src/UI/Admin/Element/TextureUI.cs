@@ -96,6 +96,7 @@ namespace PortalComponent.UI.Admin.Element
 			aPortalInput.AddMisc(string.Format("<td class='GridNormal' {0}>{1}</td>\n",CommonHelper.TableCellBorderWidthStyle("BLR"),RenderGridUi()));
 			aStringBuilder.Append(aPortalInput.Render());
 			aStringBuilder.Append("</tr>\n");
+			aStringBuilder.Append("</table>\n");
 			PortalRoundCornerGrid aPortalRoundCornerGrid1=new PortalRoundCornerGrid(PortalRoundCornerGridEnum.GridFooter,CommonHelper.GetResourceString(string.Format("Menu_Xml_AdminTextureAdd_Description_{0}",mGrid),"当前区域底纹描述"));
 			aStringBuilder.Append(aPortalRoundCornerGrid1.Render());
 			aStringBuilder.Append("<br/>\n");
@@ -457,13 +458,13 @@ namespace PortalComponent.UI.Admin.Element
 
 			// The ';' before opacity makes this match the standard "opacity:" entry written by the
 			// save step, not "-moz-opacity", which has '-' in front of it. The value is scaled to
-			// a percentage and truncated by the int cast. "0.5" gives 50, "1" gives 100, and
-			// "0.29" gives 28, because 0.29*100 is slightly below 29 in double arithmetic.
+			// a percentage and rounded to the nearest whole number. "0.5" gives 50, "1" gives 100,
+			// and "0.29" gives 29.
 			if(Regex.IsMatch(aCss,@"(?<=\s*\;\s*opacity\s*\:\s*)[0]*[\.]*\d+(?=\s*\;)",RegexOptions.IgnoreCase))
 			{
 				try
 				{
-					aOpacity=(int)(double.Parse(Regex.Match(aCss,@"(?<=\s*\;\s*opacity\s*\:\s*)[0]*[\.]*\d+(?=\s*\;)",RegexOptions.IgnoreCase).Value)*100);
+					aOpacity=(int)Math.Round(double.Parse(Regex.Match(aCss,@"(?<=\s*\;\s*opacity\s*\:\s*)[0]*[\.]*\d+(?=\s*\;)",RegexOptions.IgnoreCase).Value)*100);
 				}
 				catch
 				{

@@ -162,6 +162,7 @@ namespace PortalComponent.UI.Admin.GridLayout
             objPortalInput.AddMisc(string.Format("<td class='GridNormal' {0}>{1}</td>\n", CommonHelper.TableCellBorderWidthStyle("BLR"), RenderGridUi()));
             strRenderHtml.Append(objPortalInput.Render());
             strRenderHtml.Append("</tr>\n");
+            strRenderHtml.Append("</table>\n");
             #endregion
 
             #region 输出窗体尾部
@@ -593,10 +594,10 @@ namespace PortalComponent.UI.Admin.GridLayout
                     {
                     try
                         {
-                        // The fraction is scaled to a percentage and cut down to a whole number by
-                        // the int cast, so 0.555 gives 55 and 1 gives 100. If parsing fails, the
+                        // The fraction is scaled to a percentage and rounded to the nearest whole
+                        // number, so 0.57 gives 57 and 1 gives 100. If parsing fails, the
                         // value falls back to full opacity.
-                        intOpacityValue = (int)(Double.Parse(Regex.Match(strCss, @"(?<=\s*\;\s*opacity\s*\:\s*)[0]*[\.]*\d+(?=\s*\;)", RegexOptions.IgnoreCase).Value) * 100);
+                        intOpacityValue = (int)Math.Round(Double.Parse(Regex.Match(strCss, @"(?<=\s*\;\s*opacity\s*\:\s*)[0]*[\.]*\d+(?=\s*\;)", RegexOptions.IgnoreCase).Value) * 100);
                         }
                     catch
                         {
