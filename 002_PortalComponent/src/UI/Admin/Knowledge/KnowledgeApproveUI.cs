@@ -131,7 +131,7 @@ namespace PortalComponent.UI.Admin.Knowledge
 				// pInput is reused for every element. Each Render call is appended at once so its
 				// output lands inside the surrounding tr tags.
 				pInput.AddLiteral(
-					new PortalComponent.UI.PortalInput.PortalLiteral(this.Title,
+					new PortalComponent.UI.PortalInput.PortalLiteral(CommonHelper.HtmlEscape(this.Title),
 					new PortalComponent.UI.PortalInput.PortalTableElement("GridHighlight","100%",3,TalnodorCellOpenCloseEnum.CellOpenAndClose,"TBRL"))
 					);
 				sb.Append(pInput.Render());
@@ -140,21 +140,21 @@ namespace PortalComponent.UI.Admin.Knowledge
 				sb.Append("<tr>\n");
 				pInput.AddLiteral(
 					new PortalComponent.UI.PortalInput.PortalLiteral(
-					string.Format("{0}:{1}",CommonHelper.GetResourceString("KnowledgeApproveQuery_CS_Render_ApprovedBy","审核者"),this.ApprovedBy),
+					string.Format("{0}:{1}",CommonHelper.GetResourceString("KnowledgeApproveQuery_CS_Render_ApprovedBy","审核者"),CommonHelper.HtmlEscape(this.ApprovedBy)),
 					new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal","33%",TalnodorCellOpenCloseEnum.CellOpenAndClose,"BL"))
 					);
 				sb.Append(pInput.Render());
 
 				pInput.AddLiteral(
 					new PortalComponent.UI.PortalInput.PortalLiteral(
-					string.Format("{0}:{1}",CommonHelper.GetResourceString("KnowledgeApproveQuery_CS_Render_Author","作者"),this.Author),
+					string.Format("{0}:{1}",CommonHelper.GetResourceString("KnowledgeApproveQuery_CS_Render_Author","作者"),CommonHelper.HtmlEscape(this.Author)),
 					new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal","33%",TalnodorCellOpenCloseEnum.CellOpenAndClose,"B"))		
 					);
 				sb.Append(pInput.Render());
 
 				pInput.AddLiteral(
 					new PortalComponent.UI.PortalInput.PortalLiteral(
-					String.Format("{0}:{1}",CommonHelper.GetResourceString("KnowledgeApproveQuery_CS_Render_UpdateTime","日期"),this.UpdateTime),
+					String.Format("{0}:{1}",CommonHelper.GetResourceString("KnowledgeApproveQuery_CS_Render_UpdateTime","日期"),CommonHelper.HtmlEscape(this.UpdateTime)),
 					new PortalComponent.UI.PortalInput.PortalTableElement("GridNormal","33%",TalnodorCellOpenCloseEnum.CellOpenAndClose,"BR"))		
 					);
 				sb.Append(pInput.Render());
