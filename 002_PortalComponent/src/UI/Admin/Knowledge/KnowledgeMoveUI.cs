@@ -243,8 +243,9 @@ namespace PortalComponent.UI.Admin.Knowledge
 				{
 					bool found01=false;
 					// A remembered PageDirectory node carries a sub menu id, so the owning main
-					// menu is looked up to rebuild the path. Unlike Render, this branch reads Menu
-					// without a null check.
+					// menu is looked up to rebuild the path. With no Menu set, the path stays at
+					// the root.
+					if(this.Menu!=null)
 					foreach(MainMenu mainMenu01 in this.Menu.MainMenus)
 					{
 						foreach(SubMenu subMenu01 in mainMenu01.SubMenus)
@@ -268,6 +269,7 @@ namespace PortalComponent.UI.Admin.Knowledge
 					// page menu, and its sub and main menus are found to build a four-step path.
 					// If no menu matches, the path stays at the root.
 					bool found02=false;
+					if(this.Menu!=null)
 					foreach(MainMenu mainMenu02 in this.Menu.MainMenus)
 					{
 						foreach(SubMenu subMenu02 in mainMenu02.SubMenus)
