@@ -613,21 +613,21 @@ namespace PortalComponent.UI.Admin.Community
 
 				lTitleOptionSB.AppendFormat("<span style='margin-left:20px;'>{0}</span>&nbsp;", CommonHelper.GetResourceString("KnowledgeReferenceUI_CS_RenderReferenceOption_PresentationTitleColor", "标题链接颜色"));
 				lTitleOptionSB.AppendFormat("<input type='text' class='GridNormalTextBox' id='textTitleColor' name='textTitleColor' value='{0}' style='width:60px;text-align:center;' />", lTitleColor);
-				lTitleOptionSB.AppendFormat("<input type='text' class='ColorPreview' id='TitleColorPreview' readonly style='background-color:{0};' onmousemove='javascript:PickColor(this.id,\"textTitleColor\",0,\"{0}\");' />", lTitleColorPreview);
+				lTitleOptionSB.AppendFormat("<input type='text' class='ColorPreview' id='TitleColorPreview' readonly style='background-color:{0};' onmousemove='javascript:PickColor(this.id,\"textTitleColor\",0,\"{0}\");' />", CommonHelper.HtmlJavaScriptEscape(lTitleColorPreview));
 				lTitleOptionSB.AppendFormat("<span class='Separator'>|</span>{0}&nbsp;", CommonHelper.GetResourceString("KnowledgeReferenceUI_CS_RenderReferenceOption_PresentationTitleHoverColor", "加亮颜色"));
 				lTitleOptionSB.AppendFormat("<input type='text' class='GridNormalTextBox' id='textTitleHoverColor' name='textTitleHoverColor' value='{0}' style='width:60px;text-align:center;' />", lTitleHoverColor);
-				lTitleOptionSB.AppendFormat("<input type='text' class='ColorPreview' id='TitleHoverColorPreview' readonly style='background-color:{0};' onmousemove='javascript:PickColor(this.id,\"textTitleHoverColor\",0,\"{0}\");' /><br/>", lTitleHoverColorPreview);
+				lTitleOptionSB.AppendFormat("<input type='text' class='ColorPreview' id='TitleHoverColorPreview' readonly style='background-color:{0};' onmousemove='javascript:PickColor(this.id,\"textTitleHoverColor\",0,\"{0}\");' /><br/>", CommonHelper.HtmlJavaScriptEscape(lTitleHoverColorPreview));
 
 				lTitleOptionSB.AppendFormat("<span style='margin-left:20px;'>{0}</span>&nbsp;", CommonHelper.GetResourceString("KnowledgeReferenceUI_CS_RenderReferenceOption_PresentationDateColor", "时间文字颜色"));
 				lTitleOptionSB.AppendFormat("<input type='text' class='GridNormalTextBox' id='textDateColor' name='textDateColor' value='{0}' style='width:60px;text-align:center;' />", lDateColor);
-				lTitleOptionSB.AppendFormat("<input type='text' class='ColorPreview' id='DateColorPreview' readonly style='background-color:{0};' onmousemove='javascript:PickColor(this.id,\"textDateColor\",0,\"{0}\");' />", lDateColorPreview);
+				lTitleOptionSB.AppendFormat("<input type='text' class='ColorPreview' id='DateColorPreview' readonly style='background-color:{0};' onmousemove='javascript:PickColor(this.id,\"textDateColor\",0,\"{0}\");' />", CommonHelper.HtmlJavaScriptEscape(lDateColorPreview));
 				lTitleOptionSB.AppendFormat("<span class='Separator'>|</span>{0}&nbsp;", CommonHelper.GetResourceString("KnowledgeReferenceUI_CS_RenderReferenceOption_PresentationDateHoverColor", "加亮颜色"));
 				lTitleOptionSB.AppendFormat("<input type='text' class='GridNormalTextBox' id='textDateHoverColor' name='textDateHoverColor' value='{0}' style='width:60px;text-align:center;' />", lDateHoverColor);
-				lTitleOptionSB.AppendFormat("<input type='text' class='ColorPreview' id='DateHoverColorPreview' readonly style='background-color:{0};' onmousemove='javascript:PickColor(this.id,\"textDateHoverColor\",0,\"{0}\");' /><br/>", lDateHoverColorPreview);
+				lTitleOptionSB.AppendFormat("<input type='text' class='ColorPreview' id='DateHoverColorPreview' readonly style='background-color:{0};' onmousemove='javascript:PickColor(this.id,\"textDateHoverColor\",0,\"{0}\");' /><br/>", CommonHelper.HtmlJavaScriptEscape(lDateHoverColorPreview));
 
 				lTitleOptionSB.AppendFormat("<span style='margin-left:20px;'>{0}</span>&nbsp;", CommonHelper.GetResourceString("KnowledgeReferenceUI_CS_RenderReferenceOption_PresentationLabelColor", "标签文字颜色"));
 				lTitleOptionSB.AppendFormat("<input type='text' class='GridNormalTextBox' id='textLabelColor' name='textLabelColor' value='{0}' style='width:60px;text-align:center;' />", lLabelColor);
-				lTitleOptionSB.AppendFormat("<input type='text' class='ColorPreview' id='LabelColorPreview' readonly style='background-color:{0};' onmousemove='javascript:PickColor(this.id,\"textLabelColor\",0,\"{0}\");' />", lLabelColorPreview);
+				lTitleOptionSB.AppendFormat("<input type='text' class='ColorPreview' id='LabelColorPreview' readonly style='background-color:{0};' onmousemove='javascript:PickColor(this.id,\"textLabelColor\",0,\"{0}\");' />", CommonHelper.HtmlJavaScriptEscape(lLabelColorPreview));
 
 				lTitleOptionSB.Append("</div>");
 
@@ -643,14 +643,14 @@ namespace PortalComponent.UI.Admin.Community
 
 				lDigestOptionSB.AppendFormat("<span style='margin-left:20px;'>{0}</span>&nbsp;", CommonHelper.GetResourceString("KnowledgeReferenceUI_CS_RenderReferenceOption_PresentationDigestColor", "摘要内容文字颜色"));
 				lDigestOptionSB.AppendFormat("<input type='text' class='GridNormalTextBox' id='textDigestColor' name='textDigestColor' value='{0}' style='width:60px;text-align:center;' />", lDigestColor);
-				lDigestOptionSB.AppendFormat("<input type='text' class='ColorPreview' id='DigestColorPreview' readonly style='background-color:{0};' onmousemove='javascript:PickColor(this.id,\"textDigestColor\",0,\"{0}\");' /><br/>", lDigestColorPreview);
+				lDigestOptionSB.AppendFormat("<input type='text' class='ColorPreview' id='DigestColorPreview' readonly style='background-color:{0};' onmousemove='javascript:PickColor(this.id,\"textDigestColor\",0,\"{0}\");' /><br/>", CommonHelper.HtmlJavaScriptEscape(lDigestColorPreview));
 
 				lDigestOptionSB.AppendFormat("<span style='margin-left:20px;'>{0}</span>&nbsp;", CommonHelper.GetResourceString("KnowledgeReferenceUI_CS_RenderReferenceOption_PresentationReadMoreLinkLabelColor", "阅读全文链接颜色"));
 				lDigestOptionSB.AppendFormat("<input type='text' class='GridNormalTextBox' id='textReadMoreLinkLabelColor' name='textReadMoreLinkLabelColor' value='{0}' style='width:60px;text-align:center;' />", lReadMoreLinkLabelColor);
-				lDigestOptionSB.AppendFormat("<input type='text' class='ColorPreview' id='ReadMoreLinkLabelColorPreview' readonly style='background-color:{0};' onmousemove='javascript:PickColor(this.id,\"textReadMoreLinkLabelColor\",0,\"{0}\");' />", lReadMoreLinkLabelColorPreview);
+				lDigestOptionSB.AppendFormat("<input type='text' class='ColorPreview' id='ReadMoreLinkLabelColorPreview' readonly style='background-color:{0};' onmousemove='javascript:PickColor(this.id,\"textReadMoreLinkLabelColor\",0,\"{0}\");' />", CommonHelper.HtmlJavaScriptEscape(lReadMoreLinkLabelColorPreview));
 				lDigestOptionSB.AppendFormat("<span class='Separator'>|</span>{0}&nbsp;", CommonHelper.GetResourceString("KnowledgeReferenceUI_CS_RenderReferenceOption_PresentationReadMoreLinkLabelHoverColor", "加亮颜色"));
 				lDigestOptionSB.AppendFormat("<input type='text' class='GridNormalTextBox' id='textReadMoreLinkLabelHoverColor' name='textReadMoreLinkLabelHoverColor' value='{0}' style='width:60px;text-align:center;' />", lReadMoreLinkLabelHoverColor);
-				lDigestOptionSB.AppendFormat("<input type='text' class='ColorPreview' id='ReadMoreLinkLabelHoverColorPreview' readonly style='background-color:{0};' onmousemove='javascript:PickColor(this.id,\"textReadMoreLinkLabelHoverColor\",0,\"{0}\");' />", lReadMoreLinkLabelHoverColorPreview);
+				lDigestOptionSB.AppendFormat("<input type='text' class='ColorPreview' id='ReadMoreLinkLabelHoverColorPreview' readonly style='background-color:{0};' onmousemove='javascript:PickColor(this.id,\"textReadMoreLinkLabelHoverColor\",0,\"{0}\");' />", CommonHelper.HtmlJavaScriptEscape(lReadMoreLinkLabelHoverColorPreview));
 
 				lDigestOptionSB.Append("</div>");
 
