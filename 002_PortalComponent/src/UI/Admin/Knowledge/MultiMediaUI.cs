@@ -643,7 +643,7 @@ namespace PortalComponent.UI.Admin.Knowledge
             {
                 ussb.Append("<tr> \n");
                 ussb.AppendFormat("<td class='GridNormal' {0}> \n", CommonHelper.TableCellBorderWidthStyle("BLR"));
-                ussb.AppendFormat("<span class='Code'><a class='GridNormal' href='{0}'>{1}</a></span>", CommonHelper.HtmlEscape(pFileName), Path.GetFileName(pFileName));
+                ussb.AppendFormat("<span class='Code'><a class='GridNormal' href='{0}'>{1}</a></span>", CommonHelper.HtmlEscape(pFileName), HttpUtility.HtmlEncode(Path.GetFileName(pFileName)));
                 ussb.AppendFormat("</td> \n");
                 ussb.Append("</tr> \n");
             }

@@ -617,7 +617,7 @@ namespace PortalComponent.UI.Admin.Knowledge
                     content.AppendFormat("<td class='{0}' {1}> \n", GridTypeEnum.GridNormal.ToString(), CommonHelper.TableCellBorderWidthStyle("BLR"));
 					// The href uses the full stored path and the link text shows only the
 					// file-name part. For example, "/docs/a/report.pdf" shows "report.pdf".
-					content.AppendFormat("<span class='{0}'><a class='{1}' href='{2}'>{3}</a></span>", CodeEnum.Code.ToString(), GridTypeEnum.GridNormal.ToString(), CommonHelper.HtmlEscape(pFileName), Path.GetFileName(pFileName));
+					content.AppendFormat("<span class='{0}'><a class='{1}' href='{2}'>{3}</a></span>", CodeEnum.Code.ToString(), GridTypeEnum.GridNormal.ToString(), CommonHelper.HtmlEscape(pFileName), HttpUtility.HtmlEncode(Path.GetFileName(pFileName)));
                     content.AppendFormat("</td> \n");
                     content.Append("</tr> \n");
 				}
