@@ -150,7 +150,7 @@ namespace PortalComponent.UI.Admin.Resource
 
                 PortalComponent.UI.PortalInput.PortalInput MyPortalInput = new PortalComponent.UI.PortalInput.PortalInput();
 
-                PortalRoundCornerGrid MyPortalRoundCornerGrid1 = new PortalRoundCornerGrid(PortalRoundCornerGridEnum.GridHeader, String.Format("{0}&nbsp;&nbsp;(&nbsp;{1}：{2}&nbsp;)", CommonHelper.GetResourceString("ResourceMoveUI_CS_Render_Header", "选择目标位置"), CommonHelper.GetResourceString("ResourceMoveUI_CS_Render_ResourceItem", "被移动项目"), mResourceItem));
+                PortalRoundCornerGrid MyPortalRoundCornerGrid1 = new PortalRoundCornerGrid(PortalRoundCornerGridEnum.GridHeader, String.Format("{0}&nbsp;&nbsp;(&nbsp;{1}：{2}&nbsp;)", CommonHelper.GetResourceString("ResourceMoveUI_CS_Render_Header", "选择目标位置"), CommonHelper.GetResourceString("ResourceMoveUI_CS_Render_ResourceItem", "被移动项目"), HttpUtility.HtmlEncode(mResourceItem)));
                 sb.Append(MyPortalRoundCornerGrid1.Render());
 
 
