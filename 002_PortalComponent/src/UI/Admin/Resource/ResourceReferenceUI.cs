@@ -451,7 +451,7 @@ public class ResourceReferenceUI:PortalComponentBase
         }
         // Replace removes every occurrence of the logical path, not only the leading one. The rest
         // is split on '/' and empty pieces are skipped.
-        string mTreeNodesRelativePath=mSelectedPath.Replace(ResourceLogicalPath,"");
+        string mTreeNodesRelativePath=string.IsNullOrEmpty(ResourceLogicalPath)?mSelectedPath:mSelectedPath.Replace(ResourceLogicalPath,"");
         string[] mTreeNodesPath=mTreeNodesRelativePath.Split('/');
         StringBuilder mTreeNodesOnTheWay_pre=new StringBuilder("");
         string mTreeNodePath=ResourceLogicalPath;
