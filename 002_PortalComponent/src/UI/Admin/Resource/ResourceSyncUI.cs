@@ -125,7 +125,7 @@ namespace PortalComponent.UI.Admin.Resource
 			                sb.AppendFormat("<li class='wait' id='resource{0}' title='{1}'>{2}</li>\n",
 							                i,
 							                CommonHelper.HtmlEscape(SingleResource.FullName),
-							                SingleResource.Name);
+							                HttpUtility.HtmlEncode(SingleResource.Name));
 		                }
 		                i++;
                     }
@@ -161,7 +161,7 @@ namespace PortalComponent.UI.Admin.Resource
                 sb.Append("$(\"#buttonResourceSyncDatabaseStart\").attr(\"disabled\",true); \n");
 
                 sb.Append("var ResourceId=\"#resource\" + ResourceSyncDatabaseSerial; \n");
-                sb.AppendFormat("var AjaxUrl=\"{0}Admin/Resource/SyncResource.aspx?PageMode=ResourceSyncDatabase&ResourceItem=\" + $(ResourceId).attr(\"title\"); \n",
+                sb.AppendFormat("var AjaxUrl=\"{0}Admin/Resource/SyncResource.aspx?PageMode=ResourceSyncDatabase&ResourceItem=\" + encodeURIComponent($(ResourceId).attr(\"title\")); \n",
                                 this.BaseUrl);
                 sb.Append("$.ajax \n");
                 sb.Append("({ \n");
@@ -248,7 +248,7 @@ namespace PortalComponent.UI.Admin.Resource
                         sb.AppendFormat("<li class='wait' id='record{0}' title='{1}'>{2}</li>\n",
                                         i,
                                         CommonHelper.HtmlEscape(LogicalPath),
-                                        Title);
+                                        HttpUtility.HtmlEncode(Title));
                         i++;
                     }
                 }
@@ -283,7 +283,7 @@ namespace PortalComponent.UI.Admin.Resource
                 sb.Append("$(\"#buttonDatabaseSyncResourceStart\").attr(\"disabled\",true); \n");
 
                 sb.Append("var ResourceId=\"#record\" + DatabaseSyncResourceSerial; \n");
-                sb.AppendFormat("var AjaxUrl=\"{0}Admin/Resource/SyncResource.aspx?PageMode=DatabaseSyncResource&ResourceItem=\" + $(ResourceId).attr(\"title\"); \n",
+                sb.AppendFormat("var AjaxUrl=\"{0}Admin/Resource/SyncResource.aspx?PageMode=DatabaseSyncResource&ResourceItem=\" + encodeURIComponent($(ResourceId).attr(\"title\")); \n",
                                 this.BaseUrl);
                 sb.Append("$.ajax \n");
                 sb.Append("({ \n");
