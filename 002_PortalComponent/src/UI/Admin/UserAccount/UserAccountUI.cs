@@ -984,10 +984,16 @@ RenderSubStringBuilder.Append("</table>\n\n");
                 RenderedUserGroups = CommonHelper.ReplaceNullString(Request.Form["checkUserGroup"]);
 
                 StringBuilder UserRoleSelected = new StringBuilder("");
-                int UserRoleTotalCount = CommonHelper.ReplaceNullInt(Request.Form["hiddenUserRoleCount"]);
-                for (int i = 1; i <= UserRoleTotalCount; i++)
-                    if (CommonHelper.ReplaceNullString(Request.Form[string.Format("checkUserRole{0}", i)], "") == "on")
-                        UserRoleSelected.AppendFormat("{0},", i);
+                PortalHashTable UserRoleParameterValues = new PortalHashTable();
+                ExecuteStoredProcedure UserRoleSelect = new ExecuteStoredProcedure(CommonHelper.BuiltInConnectionString, "UserRoleSelect", UserRoleParameterValues);
+                DataTable UserRolesTable = (DataTable)UserRoleSelect.Execute(ExecuteStoredProcedureReturnObjectTypeEnum.DataTable);
+                if (UserRolesTable != null)
+                    foreach (DataRow UserRoleRow in UserRolesTable.Rows)
+                    {
+                        int UserRoleID = CommonHelper.ReplaceNullInt(UserRoleRow["ID"].ToString());
+                        if (CommonHelper.ReplaceNullString(Request.Form[string.Format("checkUserRole{0}", UserRoleID)], "") == "on")
+                            UserRoleSelected.AppendFormat("{0},", UserRoleID);
+                    }
                 if (CommonHelper.ReplaceNullString(Request.Form["checkDeletePortrait"], "").Trim().ToLower() != "on".Trim().ToLower())
                 {
                     HttpFileCollection files = Request.Files;
