@@ -36,6 +36,7 @@ namespace PortalComponent.UI
                         break;
               }
               string vCorrectAnswer = string.Format("{0} {1} {2}",vN1,vOperDescription,vN2);
+              HttpContext.Current.Session["CaptchaCorrectAnswer"] = vCorrectAnswer;
     
               string vStrFinalMessageClass = "";
               string vStrInvalidRenderMarker = "";
@@ -73,7 +74,7 @@ namespace PortalComponent.UI
                 string vFishHook = "";
 
                 vCurrentAnswer = CommonHelper.ReplaceNullString(vR.Form["textCaptchaAnswer"]);
-                vOriginalAnswer = PortalFuscator.UnFuscate(CommonHelper.ReplaceNullString(vR.Form["hiddenCaptcha"]));
+                vOriginalAnswer = CommonHelper.ReplaceNullString(HttpContext.Current.Session["CaptchaCorrectAnswer"] as string);
                 vFishHook = CommonHelper.ReplaceNullString(vR.Form["textFishHook"]);
                 int vResultN = 0;
                 int vN1 = CommonHelper.ReplaceNullInt(Regex.Match(vOriginalAnswer, @"\d+(?=\s*[+-x]\s*\d+\s*)", RegexOptions.IgnoreCase).Value.Trim());
@@ -91,7 +92,7 @@ namespace PortalComponent.UI
                         vResultN = vN1 + vN2;
                         break;
                 }
-                if(vFishHook.Trim().Length > 0)
+                if(vFishHook.Trim().Length > 0 || vOriginalAnswer.Trim().Length == 0)
                 {
                     vResult = false;
                 }
