@@ -156,13 +156,13 @@ namespace PortalComponent.UI.Flash
                 mFrameHeight = rect.YMax;
 
                 // The frame rate is an 8.8 value stored fraction byte first, so r1 is the fraction
-                // and r2 the whole part. Bytes 0x00, 0x18 give r1 = 0 and r2 = 24, the text "24.0"
-                // and a rate of 24.
+                // and r2 the whole part. Bytes 0x00, 0x18 give r1 = 0 and r2 = 24, and a rate of
+                // 24.
                 UInt16 r1 = mSWFReader.ReadUI8();
                 UInt16 r2 = mSWFReader.ReadUI8();
 
                 //Get Frame Rate
-                mFrameRate = Convert.ToSingle(String.Format("{0}.{1}", r2, r1));
+                mFrameRate = r2 + r1 / 256f;
 
                 //Get Frame Count
                 mFrameCount = mSWFReader.ReadUI16();
