@@ -1255,7 +1255,7 @@ namespace PortalComponent.UI
                                                 pKnowledgeTemplate = new KnowledgeTemplate(KnowledgeTemplateLogicalPath, pPageDirectoryTemplate, 4);
                                             }
                                             pStaticPageUrl = String.Format("{0}#Content{1}",
-                                                                           System.Web.HttpContext.Current.Request.RawUrl,
+                                                                           CommonHelper.HtmlEscape(System.Web.HttpContext.Current.Request.RawUrl),
                                                                            pKnowledgeID
                                                                           );
                                             if (mPrintFriendly)
@@ -2730,7 +2730,7 @@ namespace PortalComponent.UI
                                             pResult.AppendFormat("<table {0}>\n", "width='100%' border='0' cellspacing='0' cellpadding='0'");
                                             pResult.AppendFormat("<tr><td class='{0}'><a class='Icon' href='{1}#Title{2}'><img src='{3}{4}' title='UP' alt='UP' style='border:0px;' /></a></td></tr>\n",
                                                                  pKnowledgeHeaderPresentation,
-                                                                 HttpContext.Current.Request.RawUrl,
+                                                                 CommonHelper.HtmlEscape(HttpContext.Current.Request.RawUrl),
                                                                  pKnowledgeID,
                                                                  ClientImagesLogicalPath,
                                                                  CommonHelper.SystemElementUpIconNaming()
