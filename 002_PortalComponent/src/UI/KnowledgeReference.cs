@@ -674,7 +674,7 @@ namespace PortalComponent.UI
 						// Administrators, chief editors, named users with editor permission on the
 						// row, and editors of the matching page menu may see hidden or unapproved
 						// articles.
-						if(mMenu.UserAdmin == 1 || mMenu.UserChiefEditor == 1 || ((_UName.Trim().Length > 0 && _KREditorPermission == 1) || _PageMenu.EditorPermission == 1))
+						if(mMenu.UserAdmin == 1 || mMenu.UserChiefEditor == 1 || ((_UName.Trim().Length > 0 && _KREditorPermission == 1) || (_PageMenu != null && _PageMenu.EditorPermission == 1)))
 							_Permission = 1;
 
 						// Everyone sees visible, approved articles. Hidden or unapproved ones are
