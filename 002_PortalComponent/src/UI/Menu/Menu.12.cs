@@ -68,7 +68,7 @@ namespace PortalComponent.UI.Menu
                                                 }
                                                 else
                                                 {
-                                                    mStrUrl = string.Format("http://{0}{1}/", CommonHelper.PathTrim(HttpContext.Current.Request.ServerVariables["SERVER_NAME"].ToString(), "/"), mPageMenu.Url);
+                                                    mStrUrl = string.Format("http://{0}{1}", CommonHelper.PathTrim(HttpContext.Current.Request.ServerVariables["SERVER_NAME"].ToString(), "/"), mPageMenu.Url);
                                                 }
                                                 mSbSiteMap.AppendFormat(@"<url> {0}", System.Environment.NewLine);
                                                 // Escaped because a query string containing "&"
