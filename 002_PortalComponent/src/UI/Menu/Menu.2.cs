@@ -690,7 +690,7 @@ namespace PortalComponent.UI.Menu
                     // String.Replace swaps every occurrence of the same placeholder at once.
                     // Naming a column the row does not have makes the DataRow indexer throw.
                     xmlAttribute.Value = xmlAttribute.Value.Replace
-                        (placeholder, CommonHelper.XmlEscape(pDataRow[columnName].ToString()));
+                        (placeholder, pDataRow[columnName].ToString());
                 }
             }
 
