@@ -100,7 +100,7 @@ namespace PortalComponent.UI.Menu
 
                 mStrRet.Append("</div>\n");
             }
-            catch { }
+            catch { mStrRet = new StringBuilder(""); }
 
             return mStrRet.ToString();
         }
