@@ -203,11 +203,11 @@ namespace PortalComponent.UI.Page
 			oTempStringBuilder.Append("<head>\n");
             if (CommonHelper.RenderPoweredBy)
             {
-                oTempStringBuilder.AppendFormat("<title>{0} - {1}</title>\n", this.mTitle, CommonHelper.GetResourceString("PageOpen_CS_Render_Title", "Powered by RALRERIA CMS"));
+                oTempStringBuilder.AppendFormat("<title>{0} - {1}</title>\n", HttpUtility.HtmlEncode(this.mTitle), CommonHelper.GetResourceString("PageOpen_CS_Render_Title", "Powered by RALRERIA CMS"));
             }
             else
             {
-                oTempStringBuilder.AppendFormat("<title>{0}</title>\n", this.mTitle);
+                oTempStringBuilder.AppendFormat("<title>{0}</title>\n", HttpUtility.HtmlEncode(this.mTitle));
             }
             if (CommonHelper.RenderPoweredBy)
             {
