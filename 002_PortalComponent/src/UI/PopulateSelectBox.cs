@@ -127,6 +127,10 @@ namespace PortalComponent.UI
 			{
 				tHtmlBuilder.AppendFormat("<option value='0' selected>{0}</option>\n", ex.Message);
 			}
+			finally
+			{
+				if (tSqlDataReader != null) tSqlDataReader.Close();
+			}
 
 			return tHtmlBuilder.ToString();
 		}
