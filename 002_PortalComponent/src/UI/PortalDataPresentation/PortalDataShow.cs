@@ -144,6 +144,7 @@ namespace PortalComponent.UI.PortalDataPresentation
 					for (int i = 0; i <= mShowColumns.Count-1; i++)
 					{
 						myShowColumn = mShowColumns[i];
+						int myOriginalColspan = myShowColumn.Colspan;
 
 						myColContent = myShowColumn.ResolveDataFormatString(myRow);
 
@@ -151,8 +152,8 @@ namespace PortalComponent.UI.PortalDataPresentation
 						// balance of 1, ceil(2/3)*3-1-1 = 1, so Colspan is capped at 1.
 						myNotNeededColSpan = (int)Math.Ceiling((double)(myBalance + 1)/ (double)mHorizontalRepeat)* mHorizontalRepeat -1 - myBalance;
 
-						// The capping and padding change the ShowColumn itself, so the adjusted
-						// Colspan carries into later rows and later renders.
+						// The capping and padding change the ShowColumn itself; its original
+						// Colspan is put back once the item has been written.
 						if (myShowColumn.Colspan > myNotNeededColSpan)
 							myShowColumn.Colspan = myNotNeededColSpan;
 
@@ -165,7 +166,7 @@ namespace PortalComponent.UI.PortalDataPresentation
 						if (myBalance < myBalanceEnForcedAsMultipleOfHorizontalRepeat && myBalance == myTotalData)
 							myShowColumn.Colspan += myBalanceEnForcedAsMultipleOfHorizontalRepeat-myBalance; 
 						
-						if ((myBalance + myShowColumn.Colspan + mHorizontalRepeat) % mHorizontalRepeat == 0) 
+						if (myBalance % mHorizontalRepeat == 0) 
 							myTrBegin = "<tr>\n"; 
 						else 
 							myTrBegin = "";
@@ -193,6 +194,7 @@ namespace PortalComponent.UI.PortalDataPresentation
 						myBalance++;
 						myBalance += myShowColumn.Colspan;
 						myTotalData += myShowColumn.Colspan;
+						myShowColumn.Colspan = myOriginalColspan;
 					}
 					myReturnValue.Append("</table>\n\n");
 				}
