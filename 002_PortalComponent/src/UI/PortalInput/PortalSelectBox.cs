@@ -250,9 +250,9 @@ namespace PortalComponent.UI.PortalInput
 			BufferOriginal.Append(this.mDataBind.Render());
 
 			// The wildcard option is appended after the data options, so it is always last. It
-			// carries no selected attribute of its own.
+			// is marked selected when the refilled value is "0".
 			if(this.mWildCard)
-				tWildCard = "<option value='0'>*</option>";
+				tWildCard = string.Format("<option value='0'{0}>*</option>", this.mPostBackValue == "0" ? " selected" : "");
 			BufferOriginal.AppendFormat("{0}\n</select>", tWildCard);				
 				
 			// With a table element, the whole select is passed to its Render to be wrapped.
