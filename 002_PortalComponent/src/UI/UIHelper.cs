@@ -752,7 +752,7 @@ namespace PortalComponent.UI
                 DataTable vKnowledgeDataTable = vDataSet.Tables["Knowledge"];
                 DataTable vPageDirectoryDataTable = vDataSet.Tables["PageDirectory"];
                 if (vKnowledgeDataTable != null && vKnowledgeDataTable.Rows.Count > 0)
-                    vReturnValue = CommonHelper.ReplaceNullString((string)vKnowledgeDataTable.Rows[0]["Content"]);
+                    vReturnValue = CommonHelper.ReplaceNullString(vKnowledgeDataTable.Rows[0]["Content"].ToString());
 
                 vReturnValue = Regex.Replace(
                     vReturnValue, @"(?<=(?:href|src)\s*\=\s*['""]\s*)\/(?=[^'""]*['""])",
