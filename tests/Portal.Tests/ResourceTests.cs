@@ -147,6 +147,19 @@ public class ResourceTests
 	}
 
 	[Fact]
+	public void G2_RenameIntoNewFolder()
+	{
+		var b = Site.Admin();
+		Send(b, Url("AddResource", "Save", In("File")),
+			("fileResource", "g2n.txt", T("g2n")), ("fileResourcePreviewImage", "g2n.png", Site.Png), ("textTitle", null, T("G2n")), ("textTag", null, T("")), ("submitSaveAndReturn", null, T("1")));
+		// A new name in a folder that isn't there yet: the file, its preview image and its row all go there.
+		Send(b, Url("ModifyResource", "Modify", Item("g2n.txt")), ("textName", null, T("g2new/g2n.txt")), ("textTitle", null, T("G2n moved")), ("textTag", null, T("")), ("submitModifyAndReturn", null, T("1")));
+		Assert.True(File.Exists(Disk + "g2new/g2n.txt") && !File.Exists(Disk + "g2n.txt"));
+		Assert.Single(Directory.GetFiles(Disk + "g2new/_preview_", "g2n.txt*"));
+		Assert.Contains("G2n moved", b.Get(Url("ModifyResource", "File", Item("g2n.txt", Parent + "g2new/"))));
+	}
+
+	[Fact]
 	public void G3_Approve()
 	{
 		var b = Site.Admin();
@@ -184,6 +197,20 @@ public class ResourceTests
 		File.WriteAllBytes(lMaterial, Site.Png);
 		Assert.Equal("success", b.Get("Admin/DeleteMaterial.aspx?MaterialName=g4.gif"));
 		Assert.False(File.Exists(lMaterial));
+	}
+
+	[Fact]
+	public void G4_RandomUploadSameName()
+	{
+		var b = Site.Admin();
+		var lTicket = T(b.Cookies.GetCookies(new Uri(Site.BaseUrl))["AuthenticationTicket"].Value);
+		string Up(string pBody) => Regex.Match(Send(b, "Admin/Resource/UEditorFileUpload.aspx", ("AuthenticationTicket", null, lTicket), ("fileRandomResource", "g4same.txt", T(pBody))), "'url':'([^']+)'").Groups[1].Value;
+		// A second file of the same name on the same day is kept beside the first, each link to its own file.
+		var lFirst = Up("first");
+		var lSecond = Up("second");
+		Assert.NotEqual(lFirst, lSecond);
+		Assert.Equal("first", File.ReadAllText(Path.Combine(Site.Root, "run/test/site" + lFirst)));
+		Assert.Equal("second", File.ReadAllText(Path.Combine(Site.Root, "run/test/site" + lSecond)));
 	}
 
 	[Fact]
