@@ -113,6 +113,24 @@ public class AdminContentTests
 	}
 
 	[Fact]
+	public void E4_UploadsOfOneNameKeepTheirOwnFiles()
+	{
+		var b = Site.Admin();
+		var t = Tree(b, "E4u");
+		// Two items given a file of the same name on the same day: the second upload leaves the first item's file as it was.
+		foreach (var (lKind, lField, lExtension) in new[] { ("MultiMedia", "fileMultiMediaFile", ".mp3"), ("OnlineDoc", "fileOnlineDocFile", ".pdf") })
+		{
+			var lName = "e4u" + Unique() + lExtension;
+			int lFirst = Upload(b, $"Admin/Knowledge/Add{lKind}.aspx?PageMode=BusinessLogicSave&Parent={t.Page}", lField, lName, System.Text.Encoding.ASCII.GetBytes("first upload"), All("textKnowledgeTitle", "E4u first"));
+			Upload(b, $"Admin/Knowledge/Add{lKind}.aspx?PageMode=BusinessLogicSave&Parent={t.Page}", lField, lName, System.Text.Encoding.ASCII.GetBytes("second upload"), All("textKnowledgeTitle", "E4u second"));
+			var lModify = b.Get($"Admin/Knowledge/Modify{lKind}.aspx?KnowledgeItem={lFirst}");
+			var lFile = Regex.Match(lModify, $"href='([^']*{Regex.Escape(Path.GetFileNameWithoutExtension(lName))}[^']*)'");
+			Assert.True(lFile.Success, lModify);
+			Assert.Equal("first upload", Visitor(lFile.Groups[1].Value));
+		}
+	}
+
+	[Fact]
 	public void E5_Publishing()
 	{
 		var b = Site.Admin();
