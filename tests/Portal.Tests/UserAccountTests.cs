@@ -60,6 +60,16 @@ public class UserAccountTests
 	}
 
 	[Fact]
+	public void H1_MemberCannotSaveAccounts()
+	{
+		AddAccount(Site.Admin(), "h1plain", "3");
+		var lMember = Site.NewBrowser();
+		Site.SignIn(lMember, "h1plain", "pw_h1plain");
+		Assert.Contains("本页需要系统管理员权限", AddAccount(lMember, "h1bymember", "1"));
+		Assert.Contains("用户验证没有通过", SignInAs("h1bymember"));
+	}
+
+	[Fact]
 	public void H2_Groups()
 	{
 		var b = Site.Admin();
@@ -114,6 +124,16 @@ public class UserAccountTests
 		}
 
 		Assert.Matches(@">admin</td>\s*<td[^>]*>[1-9]\d*</td>", b.Get(P + "CountdownUserActivity.aspx?PageMode=BusinessLogicQuery&Activity=0"));
+	}
+
+	[Fact]
+	public void H3_GroupMailWithoutMailServer()
+	{
+		var b = Site.Admin();
+		AddAccount(b, "h3dan", "3");
+		for (var i = 0; i < 300 && Site.Listening(25); i++) Thread.Sleep(100); // another test's server still holds the port
+		Assert.Contains("站内邮件群发中发生错误", b.Post(P + "GroupMail.aspx?PageMode=BusinessLogicSendMail",
+			("textTo", "h3dan"), ("textFrom", "admin@example.com"), ("textSubject", "H3 lost"), ("textBody", "Nobody takes this")));
 	}
 
 	[Fact]
