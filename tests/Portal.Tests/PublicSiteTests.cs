@@ -82,6 +82,18 @@ public class PublicSiteTests
 	}
 
 	[Fact]
+	public void B1_TitleListLinksKeepTheAddress()
+	{
+		// A page that lists its items by title links each title and its "up" icon back to the address asked for, here with an apostrophe in the keyword.
+		var b = Site.Admin();
+		var t = Site.Tree(b, "Titles " + Guid.NewGuid().ToString("N").Substring(0, 8), ("selectPageDirectoryPresentation", "4"));
+		int lItem = Site.AddKnowledge(b, "AddKnowledge.aspx", "Knowledge", t.Page, Site.All("textKnowledgeTitle", "Okapi notes"), Site.All("textKnowledgeContent", "<p>Okapis</p>"));
+		var lPage = Site.NewBrowser().Get($"GetKnowledge.aspx?Culture=zh-CN&ActivePageMenuName={t.PageName}&Keyword=okapi's");
+		Assert.Matches($"href='[^']*#Content{lItem}'", lPage);
+		Assert.Matches($"href='[^']*#Title{lItem}'", lPage);
+	}
+
+	[Fact]
 	public void B6_Comments()
 	{
 		var b = Site.NewBrowser();
