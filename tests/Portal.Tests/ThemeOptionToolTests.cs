@@ -69,6 +69,15 @@ public class ThemeOptionToolTests
 	}
 
 	[Fact]
+	public void I1_theme_export_with_no_theme_name_keeps_the_themes()
+	{
+		var b = Site.Admin();
+		b.Get("Admin/Theme/MaintainTheme.aspx?PageMode=ThemeExport&ThemeName=");
+		Assert.True(File.Exists(Path.Combine(Site.Root, "run/test/site/Writable/Theme/Default.zip")));
+		Assert.Contains("<b>界面主题 - Default</b>", b.Get("Admin/Theme/MaintainTheme.aspx"));
+	}
+
+	[Fact]
 	public void I1_theme_list_saved_from_one_page_keeps_the_themes_of_other_pages()
 	{
 		var b = Site.Admin();
@@ -112,6 +121,14 @@ public class ThemeOptionToolTests
 		MyCss(".i3{color:red}");
 		Assert.Contains("冲突", MyCss("body{color:red}"));
 		Assert.Contains(".i3{color:red}", b.Get("Writable/ClientImages/mycss.css"));
+	}
+
+	[Fact]
+	public void I3_grid_opacity_reads_back_as_saved()
+	{
+		var b = Site.Admin();
+		b.Upload("Admin/GridLayout/AddGridLayout.aspx?PageMode=Administer_Save&Grid=PageTexture", new[] { ("textPageTextureOpacity", "57"), ("submitSave", "1") });
+		Assert.Matches("Opacity'[^>]+value='57'", b.Get("Admin/GridLayout/AddGridLayout.aspx"));
 	}
 
 	[Fact]
