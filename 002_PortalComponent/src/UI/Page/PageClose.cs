@@ -61,13 +61,13 @@ namespace PortalComponent.UI.Page {
 
 		/// <summary>
 		/// Builds the end of the page from the footer through the closing html tag. pCleanPage set
-		/// to true forces the plain print footer whatever PrintFriendly holds.
+		/// to true leaves out every footer, as PageOpen.Render(true) opens no frame to close.
 		/// </summary>
 		public string Render(bool pCleanPage) {
 			StringBuilder pOut = new StringBuilder("");
-			// Both a clean page and a print-friendly page skip the layout template. A clean page
-			// still falls into the else branch, so it gets the print footer, the overlay markup
-			// and the closing body and html tags.
+			// Both a clean page and a print-friendly page skip the layout template. The else
+			// belongs to the inner check, so only a print-friendly page gets the print footer; a
+			// clean page gets just the overlay markup and the closing body and html tags.
 			if (!pCleanPage) if (!this.mPrintFriendly) {
 				// The option is trimmed and lower-cased before it is compared, so " 3 " selects
 				// layout 3. An empty or unknown value falls through to layout 1.
