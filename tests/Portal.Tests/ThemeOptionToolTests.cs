@@ -107,6 +107,27 @@ public class ThemeOptionToolTests
 	}
 
 	[Fact]
+	public void I2_banner_layers_moved_keep_their_pictures()
+	{
+		var b = Site.Admin();
+		var lDisk = Path.Combine(Site.Root, "run/test/site/Writable/ClientImages/Banner_zh-CN_");
+		byte[] lJpg = { 255, 216, 255, 224 };
+		// The banner form's save: a picture for the zh-CN layer given, then the layer command the layer's menu links to.
+		void Banner(int pLayer, string pCommand, string pFile, byte[] pData) =>
+			b.Upload($"Admin/Element/AddElement.aspx?PageMode=Administer_Save&Element=Banner&MainDirectoryName=&BannerLayer2Save=zh-CN%3a{pLayer}%2cen-US%3a1&BannerLayerCommand={pCommand}",
+				new[] { ("submitSave", "1") }, ("fileBannerzh-CN", pFile, pData), ("fileBanneren-US", "none.png", new byte[0]));
+		Banner(1, "AddAfter%3azh-CN%3a1", "one.png", Site.Png);
+		Banner(2, "", "two.jpg", lJpg);
+		Banner(2, "OrderUp%3azh-CN%3a2", "none.png", new byte[0]);
+		Assert.Equal(lJpg, File.ReadAllBytes(lDisk + "1.jpg"));
+		Assert.Equal(Site.Png, File.ReadAllBytes(lDisk + "2.png"));
+		Banner(1, "OrderDown%3azh-CN%3a1", "none.png", new byte[0]);
+		Assert.Equal(Site.Png, File.ReadAllBytes(lDisk + "1.png"));
+		Assert.Equal(lJpg, File.ReadAllBytes(lDisk + "2.jpg"));
+		Banner(2, "Delete%3azh-CN%3a2", "none.png", new byte[0]);
+	}
+
+	[Fact]
 	public void I3_saved_option_is_what_the_site_reads_next()
 	{
 		var b = Site.Admin();
