@@ -166,4 +166,12 @@ public class ThemeOptionToolTests
 		Assert.Contains("<urlset", lMap);
 		Assert.Contains("pHome.aspx", lMap);
 	}
+
+	[Fact]
+	public void I4_sitemap_gives_each_page_its_own_address()
+	{
+		var b = Site.Admin();
+		b.Get("Admin/Tools/SearchEngineAssistanceSiteMap.aspx");
+		Assert.Contains("/GetKnowledge/zh-cn/pHome.aspx</loc>", b.Get("sitemap.xml"));
+	}
 }
