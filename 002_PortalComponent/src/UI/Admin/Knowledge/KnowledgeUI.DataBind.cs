@@ -23,10 +23,9 @@ namespace PortalComponent.UI.Admin.Knowledge
 	{
 		#region public memeber function
 		/// <summary>
-		/// Hides the base method with "new", so only a call made through a KnowledgeUI reference
-		/// reaches this overload. It always builds the values in Input mode.
+		/// It always builds the values in Input mode.
 		/// </summary>
-		public new PortalHashTable BuildStoredProcedureParameterValues()
+		public PortalHashTable BuildStoredProcedureParameterValues()
 		{
 			return BuildStoredProcedureParameterValues(PageModeEnum.Input);
 		}
