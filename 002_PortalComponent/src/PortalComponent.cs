@@ -980,16 +980,12 @@ namespace PortalComponent
                         if (onMetaData == "onMetaData")
                         {
                             hasMetaData = true;
-                            // Each offset is the key's position plus its length plus one, so the 8
-                            // bytes read start one byte after the key name. For example "duration"
-                            // has 8 letters, hence +9; "videodatarate" has 13, hence +14. Keep
-                            // this rule if another key is added.
-                            duration = bytesToFile.IndexOf("duration") < 0 ? 0 : GetNextDouble(fileBytes, bytesToFile.IndexOf("duration") + 9, 8);
-                            width = bytesToFile.IndexOf("width") < 0 ? 0 : GetNextDouble(fileBytes, bytesToFile.IndexOf("width") + 6, 8);
-                            height = bytesToFile.IndexOf("height") < 0 ? 0 : GetNextDouble(fileBytes, bytesToFile.IndexOf("height") + 7, 8);
-                            videodatarate = bytesToFile.IndexOf("videodatarate") < 0 ? 0 : GetNextDouble(fileBytes, bytesToFile.IndexOf("videodatarate") + 14, 8);
-                            audiodatarate = bytesToFile.IndexOf("audiodatarate") < 0 ? 0 : GetNextDouble(fileBytes, bytesToFile.IndexOf("audiodatarate") + 14, 8);
-                            framerate = bytesToFile.IndexOf("framerate") < 0 ? 0 : GetNextDouble(fileBytes, bytesToFile.IndexOf("framerate") + 10, 8);
+                            duration = GetMetaDataDouble(fileBytes, bytesToFile, "duration");
+                            width = GetMetaDataDouble(fileBytes, bytesToFile, "width");
+                            height = GetMetaDataDouble(fileBytes, bytesToFile, "height");
+                            videodatarate = GetMetaDataDouble(fileBytes, bytesToFile, "videodatarate");
+                            audiodatarate = GetMetaDataDouble(fileBytes, bytesToFile, "audiodatarate");
+                            framerate = GetMetaDataDouble(fileBytes, bytesToFile, "framerate");
                         }
                     }
                     catch
@@ -1002,6 +998,17 @@ namespace PortalComponent
                     metaInfo = new FlvMetaInfo(hasMetaData, duration, width, height, videodatarate, audiodatarate, framerate);
                 }
                 return metaInfo;
+            }
+
+            /// <summary>
+            /// The 8-byte value that follows the key name in the metadata text: it starts one byte after
+            /// the name, so at the key's position plus its length plus one ("duration" gives +9). A key
+            /// that is missing gives 0.
+            /// </summary>
+            private static double GetMetaDataDouble(byte[] pBytes, string pText, string pKey)
+            {
+                int lPosition = pText.IndexOf(pKey);
+                return lPosition < 0 ? 0 : GetNextDouble(pBytes, lPosition + pKey.Length + 1, 8);
             }
 
             /// <summary>
