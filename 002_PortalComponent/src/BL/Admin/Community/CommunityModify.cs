@@ -157,15 +157,17 @@ namespace PortalComponent.BL.Admin.Community
 										} catch {}
 									}
 
-									// Only the banner layer named by BannerLayer2Save for this
-									// culture is renamed.
-									int v_BannerLayers = CommonHelper.BannerLayerResolve(BannerLayer2Save, v_Culture);
-									string v_FilePath5 = HttpContext.Current.Server.MapPath(String.Format("{0}{1}", mClientImagesLogicalPath, CommonHelper.BannerNaming(v_MainDirectoryName, v_Culture, v_BannerLayers, v_ClientImagesFormat)));
-									string v_FilePath6 = HttpContext.Current.Server.MapPath(String.Format("{0}{1}", mClientImagesLogicalPath, CommonHelper.BannerNaming(CommunityUIObj.Name, v_Culture, v_BannerLayers, v_ClientImagesFormat)));
-									if (File.Exists(v_FilePath5)) {
-										try {
-											File.Move(v_FilePath5,  v_FilePath6);
-										} catch {}
+									// Every banner layer of this culture, as counted in the
+									// stored banner map, is renamed.
+									int v_BannerLayers = CommonHelper.BannerLayersResolve(v_BannerMapOld, v_Culture);
+									for (int v_BannerLayer = 1; v_BannerLayer <= v_BannerLayers; v_BannerLayer ++) {
+										string v_FilePath5 = HttpContext.Current.Server.MapPath(String.Format("{0}{1}", mClientImagesLogicalPath, CommonHelper.BannerNaming(v_MainDirectoryName, v_Culture, v_BannerLayer, v_ClientImagesFormat)));
+										string v_FilePath6 = HttpContext.Current.Server.MapPath(String.Format("{0}{1}", mClientImagesLogicalPath, CommonHelper.BannerNaming(CommunityUIObj.Name, v_Culture, v_BannerLayer, v_ClientImagesFormat)));
+										if (File.Exists(v_FilePath5)) {
+											try {
+												File.Move(v_FilePath5,  v_FilePath6);
+											} catch {}
+										}
 									}
 								}
 							}
