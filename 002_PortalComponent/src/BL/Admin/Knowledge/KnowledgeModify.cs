@@ -126,7 +126,7 @@ namespace PortalComponent.BL.Admin.Knowledge
                             if (MainDirectoryNameOld.Trim().ToLower() != MainKnowledgeUI.Name.Trim().ToLower() && MainImagesCultures != null)
                             {
                                 // Each culture and each image format gets its own inactive icon,
-                                // active icon and banner file. All of them are moved so the files
+                                // active icon and banner files. All of them are moved so the files
                                 // follow the new directory name.
                                 for (Int32 i = 0; i <= MainImagesCultures.Count - 1; i++)
                                 {
@@ -155,17 +155,19 @@ namespace PortalComponent.BL.Admin.Knowledge
                                             catch { }
                                         }
 
-                                        // The banner layer comes from BannerLayer2Save for each
-                                        // culture, so only the banner of the layer being edited is
-                                        // renamed.
-                                        Int32 BannerLayerIndex = CommonHelper.BannerLayerResolve(BannerLayer2Save, CultureName);
-                                        String BannerOldFileName = ClientImagesPhysicalPath(mClientImagesLogicalPath + CommonHelper.BannerNaming(MainDirectoryNameOld, CultureName, BannerLayerIndex, FormatName));
-                                        String BannerNewFileName = ClientImagesPhysicalPath(mClientImagesLogicalPath + CommonHelper.BannerNaming(MainKnowledgeUI.Name, CultureName, BannerLayerIndex, FormatName));
-
-                                        if (System.IO.File.Exists(BannerOldFileName))
+                                        // Every banner layer of the culture, as counted in the
+                                        // stored banner map, is renamed.
+                                        Int32 BannerLayerCount = CommonHelper.BannerLayersResolve(MainBannerMapOld, CultureName);
+                                        for (Int32 BannerLayerIndex = 1; BannerLayerIndex <= BannerLayerCount; BannerLayerIndex++)
                                         {
-                                            try { System.IO.File.Move(BannerOldFileName, BannerNewFileName); }
-                                            catch { }
+                                            String BannerOldFileName = ClientImagesPhysicalPath(mClientImagesLogicalPath + CommonHelper.BannerNaming(MainDirectoryNameOld, CultureName, BannerLayerIndex, FormatName));
+                                            String BannerNewFileName = ClientImagesPhysicalPath(mClientImagesLogicalPath + CommonHelper.BannerNaming(MainKnowledgeUI.Name, CultureName, BannerLayerIndex, FormatName));
+
+                                            if (System.IO.File.Exists(BannerOldFileName))
+                                            {
+                                                try { System.IO.File.Move(BannerOldFileName, BannerNewFileName); }
+                                                catch { }
+                                            }
                                         }
                                     }
                                 }
