@@ -88,6 +88,25 @@ public class ForumTests
 	}
 
 	[Fact]
+	public void F1_Boards_RenameKeepsEveryBannerLayer()
+	{
+		var a = Site.Admin();
+		var name = Unique("fr");
+		AddBoard(a, name);
+		var community = CommunityID(a, name);
+		// A picture for each of two zh-CN banner layers, then a new name: both layers' files follow it.
+		void Save(string pName, int pLayer, byte[] pBanner) =>
+			a.Upload($"Admin/Community/ModifyCommunity.aspx?PageMode=ModifyCommunity&CommunityDirectory=Community&CommunityItem={community}&BannerLayer2Save=zh-CN%3a{pLayer}%2cen-US%3a1",
+				new[] { ("textCommunityName", pName), ("textCommunityTitle" + C, name + " community"), ("checkCommunityPublic", "on"), ("submitModify", "1") }, Site.BannerFiles(pBanner));
+		Save(name, 1, Site.Png);
+		Save(name, 2, Site.Png);
+		Save(name + "r", 1, new byte[0]);
+		var lDisk = Path.Combine(Site.Root, $"run/test/site/Writable/ClientImages/Banner_{name}r_zh-CN_");
+		Assert.True(File.Exists(lDisk + "1.png"));
+		Assert.True(File.Exists(lDisk + "2.png"));
+	}
+
+	[Fact]
 	public void F1_Boards_NameInUseIsRefused()
 	{
 		var a = Site.Admin();

@@ -171,6 +171,10 @@ public sealed class Site : IDisposable
 
 	static readonly string[] Cultures = { "zh-cn", "en-us" };
 
+	/// <summary>The file inputs of a main directory's or community's form in their order (icons, active icons, banners; each by culture), a picture in the zh-CN banner only.</summary>
+	public static (string, string, byte[])[] BannerFiles(byte[] pBanner) =>
+		new[] { "fileInActiveMainMenuIcon", "fileActiveMainMenuIcon", "fileBanner" }.SelectMany(f => new[] { (f + "zh-CN", "b.png", f == "fileBanner" ? pBanner : new byte[0]), (f + "en-US", "b.png", new byte[0]) }).ToArray();
+
 	/// <summary>The same value for a field in every culture the site is installed with.</summary>
 	public static (string, string)[] All(string pField, string pValue) => Cultures.Select(c => (pField + c, pValue)).ToArray();
 
