@@ -67,6 +67,24 @@ public class AdminContentTests
 	}
 
 	[Fact]
+	public void E3_RenamedMainKeepsEveryBannerLayer()
+	{
+		var b = Site.Admin();
+		var u = Unique();
+		int lMain = AddKnowledge(b, "AddKnowledge.aspx", "MainDirectory", 0, ("textMainDirectoryName", "m" + u), ("textMainDirectoryOverviewPageDirectoryName", "o" + u), All("textMainDirectoryTitle", "E3 banner main"));
+		// A picture for each of two zh-CN banner layers, then a new name: both layers' files follow it.
+		void Save(string pName, int pLayer, byte[] pBanner) =>
+			b.Upload($"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyDataPost&KnowledgeDirectory=MainDirectory&KnowledgeItem={lMain}&BannerLayer2Save=zh-CN%3a{pLayer}%2cen-US%3a1",
+				Fields(new object[] { ("textMainDirectoryName", pName), ("textMainDirectoryOverviewPageDirectoryName", "o" + u), All("textMainDirectoryTitle", "E3 banner main"), ("submitModify", "1") }), BannerFiles(pBanner));
+		Save("m" + u, 1, Png);
+		Save("m" + u, 2, Png);
+		Save("r" + u, 1, new byte[0]);
+		var lDisk = Path.Combine(Root, $"run/test/site/Writable/ClientImages/Banner_r{u}_zh-CN_");
+		Assert.True(File.Exists(lDisk + "1.png"));
+		Assert.True(File.Exists(lDisk + "2.png"));
+	}
+
+	[Fact]
 	public void E3_EmptyTitleIsRefused()
 	{
 		var b = Site.Admin();
