@@ -33,4 +33,11 @@ public class InstallTests
 		b.SetupCookie("DatabasePassword", Site.SqlPassword);
 		Assert.DoesNotContain("测试未通过", b.Get("Setup/DatabaseConnectionTest.aspx"));
 	}
+
+	[Fact]
+	public void Admin_password_is_masked_and_its_cookie_ends_with_the_install()
+	{
+		Assert.Contains("type=\"password\" id=\"textAdminPassword\"", Site.NewBrowser().Get("Setup/account.aspx"));
+		Assert.DoesNotContain("AdminPassword=", Site.SetupCookiesAfterInstall);
+	}
 }

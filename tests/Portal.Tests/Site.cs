@@ -18,6 +18,7 @@ public sealed class Site : IDisposable
 	public static readonly string Root = FindRoot();
 	public static readonly string BaseUrl = $"http://127.0.0.1:{SitePort}/";
 	public string InstallLog = "";
+	public static string SetupCookiesAfterInstall = "";
 	public Uri FirstUrl;
 
 	public Site()
@@ -98,6 +99,7 @@ public sealed class Site : IDisposable
 			if (!lStep.Contains($"CommonSetCookie(\"StartStep{i}Result\",\"1\"")) throw new Exception($"StartStep{i} failed:\n{lStep}");
 			if (i == 1) WaitForRestart(lRestarts);
 		}
+		SetupCookiesAfterInstall = b.Cookies.GetCookieHeader(new Uri(BaseUrl + "Setup/"));
 		return lLog;
 	}
 

@@ -55,7 +55,7 @@ namespace Portal.Setup
                 Response.Write("<h1>站点管理账户</h1>\n");
                 Response.Write("<table class=\"field\" cellspacing=\"0\" cellpadding=\"0\">\n");
                 Response.Write("<tr><td class=\"field_caption\">站点管理用户名：</td><td class=\"field\"><input class=\"field\" type=\"text\" id=\"textAdminUserName\" name=\"textAdminUserName\" onkeyup=\"javascript:AdminUserAccountSetCookie();\" onblur=\"javascript:AdminUserAccountSetCookie();\" /></td></tr>\n");
-                Response.Write("<tr><td class=\"field_caption\">密码：</td><td class=\"field\"><input class=\"field\" type=\"text\" id=\"textAdminPassword\" name=\"textAdminPassword\" onkeyup=\"javascript:AdminUserAccountSetCookie();\" onblur=\"javascript:AdminUserAccountSetCookie();\" /></td></tr>\n");
+                Response.Write("<tr><td class=\"field_caption\">密码：</td><td class=\"field\"><input class=\"field\" type=\"password\" id=\"textAdminPassword\" name=\"textAdminPassword\" onkeyup=\"javascript:AdminUserAccountSetCookie();\" onblur=\"javascript:AdminUserAccountSetCookie();\" /></td></tr>\n");
                 Response.Write("</table>\n");
                 Response.Write("<table class=\"remind\" cellspacing=\"0\" cellpadding=\"0\"><tr><td class=\"remind\">\n");
                 Response.Write("<p>\n");

@@ -163,6 +163,9 @@ namespace Portal.Setup
 						se.AppendFormat(") ");
 						
 						string RunSqlScriptTwoResult = Helper.RunSqlScript(DatabaseConnectionString, "AdminUserAccount", se.ToString(), false);
+						// The account is written: the administrator password's cookie (set by account.aspx on the Setup path) is expired.
+						Response.Cookies["AdminPassword"].Path = String.Format("{0}/Setup",CommonHelper.PathTrim(CommonHelper.ReplaceNullString(Request.ApplicationPath),"/"));
+						Response.Cookies["AdminPassword"].Expires = DateTime.Now.AddDays(-1);
 						
 						if(Cultures != null && Cultures.Trim().Length > 0)
 						{
