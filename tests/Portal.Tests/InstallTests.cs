@@ -38,6 +38,6 @@ public class InstallTests
 	public void Admin_password_is_masked_and_its_cookie_ends_with_the_install()
 	{
 		Assert.Contains("type=\"password\" id=\"textAdminPassword\"", Site.NewBrowser().Get("Setup/account.aspx"));
-		Assert.DoesNotContain("AdminPassword=", Site.SetupCookiesAfterInstall);
+		Assert.DoesNotContain("Password=", Site.SetupCookiesAfterInstall);
 	}
 }

@@ -163,9 +163,13 @@ namespace Portal.Setup
 						se.AppendFormat(") ");
 						
 						string RunSqlScriptTwoResult = Helper.RunSqlScript(DatabaseConnectionString, "AdminUserAccount", se.ToString(), false);
-						// The account is written: the administrator password's cookie (set by account.aspx on the Setup path) is expired.
-						Response.Cookies["AdminPassword"].Path = String.Format("{0}/Setup",CommonHelper.PathTrim(CommonHelper.ReplaceNullString(Request.ApplicationPath),"/"));
-						Response.Cookies["AdminPassword"].Expires = DateTime.Now.AddDays(-1);
+						// The account is written: the password cookies (set by account.aspx and database.aspx on the Setup path,
+						// the database password standing in for a blank administrator password) are expired.
+						foreach (string vPasswordCookie in new string[] { "AdminPassword", "DatabasePassword" })
+						{
+							Response.Cookies[vPasswordCookie].Path = String.Format("{0}/Setup",CommonHelper.PathTrim(CommonHelper.ReplaceNullString(Request.ApplicationPath),"/"));
+							Response.Cookies[vPasswordCookie].Expires = DateTime.Now.AddDays(-1);
+						}
 						
 						if(Cultures != null && Cultures.Trim().Length > 0)
 						{
