@@ -429,6 +429,25 @@ public class Engine : IDisposable
             w.ResultSet(cols, new List<object[]> { new object[] { "db_owner", User, new byte[] { 1 } } }, true);
             return 0;
         }
+        if (name == "sp_10" || name.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase))
+        {
+            // sp_executesql, as SqlClient sends a text command with parameters: the statement, the parameters' declarations, their values.
+            var x = new Frame { Depth = depth + 1 };
+            try
+            {
+                if (args.Count > 1)
+                    foreach (var d in ((DeclareVariableStatement)Parse("DECLARE " + args[1].Value).Batches[0].Statements[0]).Declarations)
+                    {
+                        string n = d.VariableName.Value.ToLowerInvariant(), type = Translator.TypeText(d.DataType);
+                        x.Vars[n] = new Var { Type = type, Value = Values.Convert(args.FirstOrDefault(a => n.Equals(a.Name, StringComparison.OrdinalIgnoreCase))?.Value, type) };
+                    }
+                foreach (var batch in Parse((string)args[0].Value).Batches)
+                    foreach (var st in batch.Statements)
+                        if (Run(st, x) == Flow.Return) return 0;
+            }
+            finally { Cleanup(x); }
+            return 0;
+        }
         if (LoadObject(name, "P") is not ProcedureStatementBody proc) throw new SqlError($"Could not find stored procedure '{name}'.", 2812);
         var f = new Frame { Depth = depth + 1 };
         var (rowLimit, nocount) = (RowLimit, noCount);

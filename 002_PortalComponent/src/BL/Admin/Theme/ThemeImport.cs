@@ -6,6 +6,8 @@ namespace PortalComponent.BL.Admin.Theme
 	using System.Text;
 	using System.IO;
 	using System.Collections;
+	using System.Data.SqlClient;
+	using System.Text.RegularExpressions;
 
 	using PortalComponent.UI.Menu;
     using PortalComponent.BL.DataAccess;
@@ -284,9 +286,19 @@ namespace PortalComponent.BL.Admin.Theme
                     vFile.Close();
                     if (vUpdateScript.Trim().Length > 0)
                     {
-                        ExecuteSQL vExecuteSQL = new ExecuteSQL(CommonHelper.BuiltInConnectionString, vUpdateScript);
-                        Boolean vResult = (Boolean)vExecuteSQL.Execute(ExecuteSQLReturnObjectTypeEnum.Boolean);
-                        vExecuteSQL.Close();
+                        // Only the lines ThemeExport writes are run, each with its value and key as parameters.
+                        using (SqlConnection vConnection = new SqlConnection(CommonHelper.BuiltInConnectionString))
+                        {
+                            vConnection.Open();
+                            foreach (Match vLine in Regex.Matches(vUpdateScript, @"^UPDATE dbo\.\[(?<T>Option)\] SET (?<C>Value)=N'(?<V>(?:[^']|'')*)' WHERE \[(?<K>Key)\]=N'(?<I>(?:[^']|'')*)'\t\t\r?$"
+                                + @"|^UPDATE dbo\.\[(?<T>MainDirectory|Community)\] SET (?<C>InActiveMainMenuIconMap|ActiveMainMenuIconMap|BannerMap|BannerContentLayer)=N'(?<V>(?:[^']|'')*)' WHERE \[(?<K>ID)\]=(?<I>\d+)\t\t\r?$", RegexOptions.Multiline))
+                            {
+                                SqlCommand vCommand = new SqlCommand(string.Format("UPDATE dbo.[{0}] SET {1}=@Value WHERE [{2}]=@Key", vLine.Groups["T"].Value, vLine.Groups["C"].Value, vLine.Groups["K"].Value), vConnection);
+                                vCommand.Parameters.AddWithValue("@Value", vLine.Groups["V"].Value.Replace("''", "'"));
+                                vCommand.Parameters.AddWithValue("@Key", vLine.Groups["I"].Value.Replace("''", "'"));
+                                vCommand.ExecuteNonQuery();
+                            }
+                        }
                     }
                     CommonHelper.RefreshOptions();
                     CommonHelper.GenerateRoundCornerImages(this.mClientImagesLogicalPath);
