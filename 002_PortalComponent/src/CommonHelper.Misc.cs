@@ -168,16 +168,14 @@ namespace PortalComponent
 		}
 		#endregion
 
-		#region "目錄底下所有檔案(不包含子目錄)"
+		#region "目錄底下所有檔案(包含子目錄)"
 		/// <summary>
-		/// 目錄底下所有檔案(不包含子目錄)
+		/// 目錄底下所有檔案(包含子目錄)
 		/// </summary>
 		/// <param name="pDirectory">指定目錄</param>
 		/// <param name="pArrayListFile">目錄檔案儲存的陣列</param>
 		public static void DirectoryGetFiles(string pDirectory, ref ArrayList pArrayListFile)
 		{
-			// Despite the region title, this overload passes true and so includes every
-			// subdirectory.
 			DirectoryGetFiles(pDirectory, ref pArrayListFile, true);
 		}
 		#endregion
