@@ -59,7 +59,7 @@ namespace PortalComponent.UI.Flash
             get { return mFileLength; }
         }
         /// <summary>
-        /// Width of Flash Movie in Pixels
+        /// Width of Flash Movie in Twips (20 to a Pixel)
         /// </summary>
         public Int32 FrameWidth
         {
@@ -68,7 +68,7 @@ namespace PortalComponent.UI.Flash
             get { return mFrameWidth; }
         }
         /// <summary>
-        /// Height of Flash Movie in Pixels
+        /// Height of Flash Movie in Twips (20 to a Pixel)
         /// </summary>
         public Int32 FrameHeight
         {
