@@ -217,9 +217,9 @@ namespace PortalComponent
 		}
 		#endregion
 
-		#region "目錄底下所有檔案(含過濾樣式特定條件)(不包含子目錄)"
+		#region "目錄底下所有檔案(含過濾樣式特定條件)(包含子目錄)"
 		/// <summary>
-		/// 目錄底下所有檔案(不包含子目錄)
+		/// 目錄底下所有檔案(包含子目錄)
 		/// </summary>
 		/// <param name="pDirectory">指定目錄</param>
 		/// <param name="pPattern">過濾樣式</param>
@@ -227,7 +227,6 @@ namespace PortalComponent
 		/// <param name="pArrayListFile">目錄檔案儲存的陣列</param>
 		public static void DirectoryGetFiles(string pDirectory, string pPattern, string pExclude, ref ArrayList pArrayListFile)
 		{
-			// This overload also passes true, so it recurses into subdirectories.
 			DirectoryGetFiles(pDirectory, pPattern, pExclude, ref pArrayListFile, true);
 		}
 		#endregion
