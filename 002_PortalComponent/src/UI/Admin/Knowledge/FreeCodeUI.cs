@@ -711,12 +711,12 @@ namespace PortalComponent.UI.Admin.Knowledge {
         __Serial = CommonHelper.ReplaceNullInt(Request.Form["textKnowledgeSerial"]);
 
         // Each date part goes through its own ReplaceNull helper, which supplies a fallback when
-        // the field is missing. The DateTime constructor still throws ArgumentOutOfRangeException
-        // for combinations such as 31 February.
+        // the field is missing. A day past the end of the chosen month, such as 31 February, is
+        // taken as the month's last day.
         __UpdateTime = new DateTime(
           CommonHelper.ReplaceNullYear(Request.Form["selectKnowledgeUpdateTimeYear"]),
           CommonHelper.ReplaceNullMonth(Request.Form["selectKnowledgeUpdateTimeMonth"]),
-          CommonHelper.ReplaceNullDay(Request.Form["selectKnowledgeUpdateTimeDay"]), 
+          Math.Min(CommonHelper.ReplaceNullDay(Request.Form["selectKnowledgeUpdateTimeDay"]), DateTime.DaysInMonth(CommonHelper.ReplaceNullYear(Request.Form["selectKnowledgeUpdateTimeYear"]), CommonHelper.ReplaceNullMonth(Request.Form["selectKnowledgeUpdateTimeMonth"]))), 
           CommonHelper.ReplaceNullHour(Request.Form["selectKnowledgeUpdateTimeHour"]),
           CommonHelper.ReplaceNullMinute(Request.Form["selectKnowledgeUpdateTimeMinute"]), 
           CommonHelper.ReplaceNullSecond(Request.Form["selectKnowledgeUpdateTimeSecond"])

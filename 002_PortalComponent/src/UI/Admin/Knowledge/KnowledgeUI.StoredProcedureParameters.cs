@@ -778,9 +778,9 @@ switch (mKnowledgeDirectory)
             // Any mode not listed below is treated as an edit.
             default:
                 mSerialTemp = CommonHelper.ReplaceNullInt(httpRequest.Form["textKnowledgeSerial"]);
-		// DateTime's constructor throws ArgumentOutOfRangeException for impossible combinations
-		// such as 31 in a 30-day month. This happens before any field is changed.
-		mUpdateTimeTemp = new DateTime(CommonHelper.ReplaceNullYear(httpRequest.Form["selectKnowledgeUpdateTimeYear"]), CommonHelper.ReplaceNullMonth(httpRequest.Form["selectKnowledgeUpdateTimeMonth"]), CommonHelper.ReplaceNullDay(httpRequest.Form["selectKnowledgeUpdateTimeDay"]), CommonHelper.ReplaceNullHour(httpRequest.Form["selectKnowledgeUpdateTimeHour"]), CommonHelper.ReplaceNullMinute(httpRequest.Form["selectKnowledgeUpdateTimeMinute"]), CommonHelper.ReplaceNullSecond(httpRequest.Form["selectKnowledgeUpdateTimeSecond"]));
+		// A day past the end of the chosen month, such as 31 in a 30-day month, is taken as the
+		// month's last day.
+		mUpdateTimeTemp = new DateTime(CommonHelper.ReplaceNullYear(httpRequest.Form["selectKnowledgeUpdateTimeYear"]), CommonHelper.ReplaceNullMonth(httpRequest.Form["selectKnowledgeUpdateTimeMonth"]), Math.Min(CommonHelper.ReplaceNullDay(httpRequest.Form["selectKnowledgeUpdateTimeDay"]), DateTime.DaysInMonth(CommonHelper.ReplaceNullYear(httpRequest.Form["selectKnowledgeUpdateTimeYear"]), CommonHelper.ReplaceNullMonth(httpRequest.Form["selectKnowledgeUpdateTimeMonth"]))), CommonHelper.ReplaceNullHour(httpRequest.Form["selectKnowledgeUpdateTimeHour"]), CommonHelper.ReplaceNullMinute(httpRequest.Form["selectKnowledgeUpdateTimeMinute"]), CommonHelper.ReplaceNullSecond(httpRequest.Form["selectKnowledgeUpdateTimeSecond"]));
 		mEditorTemp = CommonHelper.ReplaceNullString(httpRequest.Form["textKnowledgeEditor"]).Trim();
 		mDedicatedToTemp = CommonHelper.ReplaceNullString(httpRequest.Form["textKnowledgeDedicatedTo"]).Trim();
 		mCommentsPermissionTemp = CommonHelper.ReplaceNullString(httpRequest.Form["textKnowledgeCommentsPermission"]).Trim();

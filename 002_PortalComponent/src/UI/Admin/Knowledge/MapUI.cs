@@ -509,12 +509,12 @@ namespace PortalComponent.UI.Admin.Knowledge
 			string tRedirectBack = mRedirectBack;
 
 			tSerial = CommonHelper.ReplaceNullInt(tHttpRequest.Form["textKnowledgeSerial"]);
-			// The DateTime constructor throws on an impossible combination, for example day 31 in
-			// a 30-day month. The ReplaceNull helpers are assumed to supply in-range parts for
-			// missing fields.
+			// A day past the end of the chosen month, for example day 31 in a 30-day month, is
+			// taken as the month's last day. The ReplaceNull helpers are assumed to supply in-range
+			// parts for missing fields.
 			tUpdateTime = new DateTime(CommonHelper.ReplaceNullYear(tHttpRequest.Form["selectKnowledgeUpdateTimeYear"]),
 				CommonHelper.ReplaceNullMonth(tHttpRequest.Form["selectKnowledgeUpdateTimeMonth"]),
-				CommonHelper.ReplaceNullDay(tHttpRequest.Form["selectKnowledgeUpdateTimeDay"]),
+				Math.Min(CommonHelper.ReplaceNullDay(tHttpRequest.Form["selectKnowledgeUpdateTimeDay"]), DateTime.DaysInMonth(CommonHelper.ReplaceNullYear(tHttpRequest.Form["selectKnowledgeUpdateTimeYear"]), CommonHelper.ReplaceNullMonth(tHttpRequest.Form["selectKnowledgeUpdateTimeMonth"]))),
 				CommonHelper.ReplaceNullHour(tHttpRequest.Form["selectKnowledgeUpdateTimeHour"]),
 				CommonHelper.ReplaceNullMinute(tHttpRequest.Form["selectKnowledgeUpdateTimeMinute"]),
 				CommonHelper.ReplaceNullSecond(tHttpRequest.Form["selectKnowledgeUpdateTimeSecond"]));

@@ -766,13 +766,13 @@ namespace PortalComponent.UI.Admin.Knowledge
             //赋予实参数
 
             serial = CommonHelper.ReplaceNullInt(Request.Form["textKnowledgeSerial"]);
-            // The DateTime constructor throws if the combined parts form no valid date, for
-            // example day 31 in a 30-day month.
+            // A day past the end of the chosen month, for example day 31 in a 30-day month, is
+            // taken as the month's last day.
             updateTime =
                         new DateTime(
                                      CommonHelper.ReplaceNullYear(Request.Form["selectKnowledgeUpdateTimeYear"]),
                                      CommonHelper.ReplaceNullMonth(Request.Form["selectKnowledgeUpdateTimeMonth"]),
-                                     CommonHelper.ReplaceNullDay(Request.Form["selectKnowledgeUpdateTimeDay"]),
+                                     Math.Min(CommonHelper.ReplaceNullDay(Request.Form["selectKnowledgeUpdateTimeDay"]), DateTime.DaysInMonth(CommonHelper.ReplaceNullYear(Request.Form["selectKnowledgeUpdateTimeYear"]), CommonHelper.ReplaceNullMonth(Request.Form["selectKnowledgeUpdateTimeMonth"]))),
                                      CommonHelper.ReplaceNullHour(Request.Form["selectKnowledgeUpdateTimeHour"]),
                                      CommonHelper.ReplaceNullMinute(Request.Form["selectKnowledgeUpdateTimeMinute"]),
                                      CommonHelper.ReplaceNullSecond(Request.Form["selectKnowledgeUpdateTimeSecond"])

@@ -746,10 +746,9 @@ namespace PortalComponent.UI.Admin.Knowledge
 			// Each value is read from the posted form, so the copies taken from the fields above
 			// serve only as starting values.
 			pSerial = CommonHelper.ReplaceNullInt(pRequest.Form["textKnowledgeSerial"]);
-			// The date is built from six separate selects. A combination that is not a real date,
-			// such as day 31 in a 30-day month, makes the DateTime constructor throw
-			// ArgumentOutOfRangeException.
-			pUpdateTime = new DateTime(CommonHelper.ReplaceNullYear(pRequest.Form["selectKnowledgeUpdateTimeYear"]), CommonHelper.ReplaceNullMonth(pRequest.Form["selectKnowledgeUpdateTimeMonth"]), CommonHelper.ReplaceNullDay(pRequest.Form["selectKnowledgeUpdateTimeDay"]), CommonHelper.ReplaceNullHour(pRequest.Form["selectKnowledgeUpdateTimeHour"]), CommonHelper.ReplaceNullMinute(pRequest.Form["selectKnowledgeUpdateTimeMinute"]), CommonHelper.ReplaceNullSecond(pRequest.Form["selectKnowledgeUpdateTimeSecond"]));
+			// The date is built from six separate selects. A day past the end of the chosen month,
+			// such as day 31 in a 30-day month, is taken as the month's last day.
+			pUpdateTime = new DateTime(CommonHelper.ReplaceNullYear(pRequest.Form["selectKnowledgeUpdateTimeYear"]), CommonHelper.ReplaceNullMonth(pRequest.Form["selectKnowledgeUpdateTimeMonth"]), Math.Min(CommonHelper.ReplaceNullDay(pRequest.Form["selectKnowledgeUpdateTimeDay"]), DateTime.DaysInMonth(CommonHelper.ReplaceNullYear(pRequest.Form["selectKnowledgeUpdateTimeYear"]), CommonHelper.ReplaceNullMonth(pRequest.Form["selectKnowledgeUpdateTimeMonth"]))), CommonHelper.ReplaceNullHour(pRequest.Form["selectKnowledgeUpdateTimeHour"]), CommonHelper.ReplaceNullMinute(pRequest.Form["selectKnowledgeUpdateTimeMinute"]), CommonHelper.ReplaceNullSecond(pRequest.Form["selectKnowledgeUpdateTimeSecond"]));
 			pEditor = CommonHelper.ReplaceNullString(pRequest.Form["textKnowledgeEditor"]).Trim();
 			pDedicatedTo = CommonHelper.ReplaceNullString(pRequest.Form["textKnowledgeDedicatedTo"]).Trim();
 			pCommentsPermission = CommonHelper.ReplaceNullString(pRequest.Form["textKnowledgeCommentsPermission"]).Trim();
