@@ -434,6 +434,9 @@ namespace PortalComponent
                 CleanJavascript = Regex.Replace(pOriginalString, "\\<\\s*[sS][cC][rR][iI][pP][tT]\\s*[^\\>]*\\s*\\>[\\s\\S]+?\\<\\s*\\/\\s*[sS][cC][rR][iI][pP][tT][^\\>]*\\s*\\>", "");
                 CleanJavascript = Regex.Replace(CleanJavascript, "[a-zA-Z0-9_]+\\s*\\=\\s*[']\\s*[jJ][aA][vV][aA][sS][cC][rR][iI][pP][tT]\\s*\\:\\s*[^']*\\s*[']", "");
                 CleanJavascript = Regex.Replace(CleanJavascript, "[a-zA-Z0-9_]+\\s*\\=\\s*[\"]\\s*[jJ][aA][vV][aA][sS][cC][rR][iI][pP][tT]\\s*\\:\\s*[^\"]*\\s*[\"]", "");                
+                CleanJavascript = Regex.Replace(CleanJavascript, "\\<\\s*[sS][cC][rR][iI][pP][tT][^\\>]*\\>?", "");
+                CleanJavascript = Regex.Replace(CleanJavascript, "(?<=[\\s\\/\"'])[oO][nN][a-zA-Z]+\\s*\\=(?<=\\<[a-zA-Z](?:[^\\<\\>\"']|\"[^\"]*\"|'[^']*')*[oO][nN][a-zA-Z]+\\s*\\=)\\s*(?:\"[^\"]*\"|'[^']*'|[^\\s\\>]*)", "");
+                CleanJavascript = Regex.Replace(CleanJavascript, "[a-zA-Z0-9_]+\\s*\\=\\s*[jJ][aA][vV][aA][sS][cC][rR][iI][pP][tT]\\s*\\:[^\\s\\>]*", "");
             }
             catch
             {
