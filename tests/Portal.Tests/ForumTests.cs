@@ -155,6 +155,15 @@ public class ForumTests
 	}
 
 	[Fact]
+	public void D3_NewTopic_EventAttributesAreDropped()
+	{
+		var forum = AddBoard(Site.Admin(), Unique("fj"));
+		var m = Member(Unique("mj"));
+		var topic = NewTopic(m, forum, Unique("Attr"), "<p class=\"note\" onclick=\"toggle()\">plain words</p> <b onmouseover=\"hint()\">bold</b>");
+		Assert.Contains("<p class=\"note\" >plain words</p> <b >bold</b>", ShowTopic(m, topic));
+	}
+
+	[Fact]
 	public void D3_NewTopic_EmptyBodyIsRefused()
 	{
 		var forum = AddBoard(Site.Admin(), Unique("fe"));
