@@ -104,6 +104,18 @@ public class AdminContentTests
 	}
 
 	[Fact]
+	public void E3_DayPastMonthEndSaves()
+	{
+		var b = Site.Admin();
+		var t = Tree(b, "E3d");
+		// Day 31 in April is kept within the month: the item and the document save, dated the 30th.
+		var lDate = new[] { ("selectKnowledgeUpdateTimeYear", "2024"), ("selectKnowledgeUpdateTimeMonth", "4"), ("selectKnowledgeUpdateTimeDay", "31") };
+		int lItem = AddKnowledge(b, "AddKnowledge.aspx", "Knowledge", t.Page, All("textKnowledgeTitle", "E3d item"), All("textKnowledgeContent", "<p>E3d body</p>"), lDate);
+		Assert.Contains("<option value='30' selected>30日", b.Get($"Admin/Knowledge/ModifyKnowledge.aspx?PageMode=ModifyUserInterFace&KnowledgeDirectory=Knowledge&KnowledgeItem={lItem}"));
+		Upload(b, $"Admin/Knowledge/AddOnlineDoc.aspx?PageMode=BusinessLogicSave&Parent={t.Page}", "fileOnlineDocFile", "e3d.pdf", System.Text.Encoding.ASCII.GetBytes("%PDF-1.4 e3d"), All("textKnowledgeTitle", "E3d doc"), lDate);
+	}
+
+	[Fact]
 	public void E3_PageDirectoryFormNamesJQueryVersion() => Assert.Contains("加载 jQuery&nbsp;v1.9.1", Site.Admin().Get("Admin/Knowledge/AddKnowledge.aspx?KnowledgeDirectory=PageDirectory&Parent=0"));
 
 	[Fact]
